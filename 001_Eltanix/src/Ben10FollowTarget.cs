@@ -1,0 +1,12 @@
+using UnityEngine;
+using ElvaLia;
+
+namespace Eltanix
+{
+	/// <summary>
+	/// Eltanix follow target.
+	/// </summary>
+	public class Ben10FollowTarget : FollowTarget
+	{
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Eltanix {
+	public class Ben10GameSettingsDataController : ElvaLia.GameSettingsDataController 
+	{
+	
+	}
+}

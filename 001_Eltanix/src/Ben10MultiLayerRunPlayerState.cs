@@ -1,0 +1,50 @@
+using ElvaLia;
+using UnityEngine;
+
+namespace Eltanix
+{
+    /// <summary>
+    /// Run state that also drives animator layer 1 and damages enemies on contact instead of taking
+    /// a hit.
+    /// </summary>
+    public class Ben10MultiLayerRunPlayerState : Ben10RunPlayerState
+    {
+        public override void OnHitModuleObject(CollisionData collisionData)
+        {
+            if (collisionData != null && collisionData.ModuleObject != null && collisionData.ModuleObject.Config != null)
+            {
+                // Both enemy object types are hurt by the player here, and the player then moves
+                // to state 50.
+                if(collisionData.ModuleObject.Config.ObjectType == ModuleObjectType.EnemyHurt || collisionData.ModuleObject.Config.ObjectType == ModuleObjectType.EnemyConfig)
+                {
+                    // The flag is cleared before the enemy is hurt and the state changes.
+                    PlayerController.Data.AttackPosition = false;
+                    collisionData.HitInfo.gameObject.GetComponent<EnemyController>().GetHurt(PlayerController.CurrentCharacter.Level.Attack, true);
+                    this.ChangeState(50, true);
+                }
+                else
+                {
+                    base.OnHitModuleObject(collisionData);
+                }
+            }
+            else
+            {
+                base.OnHitModuleObject(collisionData);
+            }
+        }
+
+        protected override void StartActions()
+        {
+            base.StartActions();
+            // Layer 1 is set to full weight on start and back to zero on finish, so it only blends
+            // while this state is active.
+            this.SetAnimatorLayerWeight(1, 1);
+        }
+
+        protected override void FinishActions()
+        {
+            base.FinishActions();
+            this.SetAnimatorLayerWeight(1, 0);
+        }
+    }
+}
