@@ -21,12 +21,12 @@ namespace ElvaLia
         {
             // Input during a lane change is queued and takes effect only when the destination lane
             // is reached.
-            TransitionOnFinish = (int)States.JUMP;
+            TransitionOnFinish = (int)StatesEnum.JUMP;
         }
 
         public override void OnRoll()
         {
-            TransitionOnFinish = (int)States.ROLL;
+            TransitionOnFinish = (int)StatesEnum.ROLL;
         }
 
         public override void OnChangeLane(ChangeLaneDirection _direction)
@@ -37,20 +37,20 @@ namespace ElvaLia
             {
                 if (_direction == ChangeLaneDirection.Left)
                 {
-                    TransitionOnFinish = (int)States.CHANGE_LANE_LEFT;
+                    TransitionOnFinish = (int)StatesEnum.CHANGE_LANE_LEFT;
                 }
                 else
                 {
-                    TransitionOnFinish = (int)States.CHANGE_LANE_RIGHT;
+                    TransitionOnFinish = (int)StatesEnum.CHANGE_LANE_RIGHT;
                 }
             }
             else if (_direction == ChangeLaneDirection.Left)
             {
-                ChangeState((int)States.CHANGE_LANE_LEFT);
+                ChangeState((int)StatesEnum.CHANGE_LANE_LEFT);
             }
             else
             {
-                ChangeState((int)States.CHANGE_LANE_RIGHT);
+                ChangeState((int)StatesEnum.CHANGE_LANE_RIGHT);
             }
         }
 
@@ -73,20 +73,20 @@ namespace ElvaLia
 
                     if (CurrentChangeDirection == ChangeLaneDirection.Left)
                     {
-                        ChangeState((int)States.WALL_RUN_LEFT);
+                        ChangeState((int)StatesEnum.WALL_RUN_LEFT);
                     }
                     else
                     {
-                        ChangeState((int)States.WALL_RUN_RIGHT);
+                        ChangeState((int)StatesEnum.WALL_RUN_RIGHT);
                     }
                 }
                 else if (CurrentChangeDirection == ChangeLaneDirection.Left)
                 {
-                    ChangeState((int)States.HIT_CHANGE_LANE_LEFT);
+                    ChangeState((int)StatesEnum.HIT_CHANGE_LANE_LEFT);
                 }
                 else
                 {
-                    ChangeState((int)States.HIT_CHANGE_LANE_RIGHT);
+                    ChangeState((int)StatesEnum.HIT_CHANGE_LANE_RIGHT);
                 }
             }
         }
@@ -134,9 +134,9 @@ namespace ElvaLia
 				MaxDestinationX = DestinationLaneXPosition + Offset;
 
                 // A queued input wins. Otherwise the state goes back to running.
-                if (TransitionOnFinish == (int)States.NONE)
+                if (TransitionOnFinish == (int)StatesEnum.NONE)
                 {
-                    TransitionOnFinish = (int)States.RUN;
+                    TransitionOnFinish = (int)StatesEnum.RUN;
                 }
 
             }
@@ -168,7 +168,7 @@ namespace ElvaLia
                         IsStarted = false;
 
                         BackToCenterLane();
-                        ChangeState((int)States.FALL);
+                        ChangeState((int)StatesEnum.FALL);
                         // The timer is reset only after a fall fires, so airborne time builds up
                         // over the whole change.
                         OffsetBeforeNotify = 0;

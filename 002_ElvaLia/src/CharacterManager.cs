@@ -87,7 +87,7 @@ namespace ElvaLia
 			string data = null;
 			if(DataManager != null) {
 				DataManager.Init(false);
-				DataController dataController = DataManager.GetDataController(DataProvider.DataId.CHARACTERS_DATA);
+				DataController dataController = DataManager.GetDataController(DataController.DataControllerType.CharactersData);
 				if(dataController != null) {
 					data = dataController.Data;
 				}
@@ -136,8 +136,8 @@ namespace ElvaLia
 				// Finds the DataManager in the scene, not the field set by Init.
 				DataManager dataManager = GameObject.FindObjectOfType<DataManager>();
 				dataManager.Init(false);
-				dataManager.GetDataController(DataProvider.DataId.CHARACTERS_DATA).SetNewData<CharacterListData>(characterListData);
-				dataManager.GetDataController(DataProvider.DataId.CHARACTERS_DATA).SaveData();            
+				dataManager.GetDataController(DataController.DataControllerType.CharactersData).SetNewData<CharacterListData>(characterListData);
+				dataManager.GetDataController(DataController.DataControllerType.CharactersData).SaveData();            
 						
 				// Reloads from storage so CharactersData matches what was just saved.
 				LoadAllCharacters(true);

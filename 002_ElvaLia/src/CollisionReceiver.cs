@@ -6,6 +6,17 @@ namespace ElvaLia {
 	/// contact, so it fires only once.
 	/// </summary>
 	public class CollisionReceiver : MonoBehaviour {
+		/// <summary>
+		/// Ids of CollisionReceiverType: what kind of receiver the player touched.
+		/// </summary>
+		public static class Type {
+			public const int MODULE_OBJECT = 0;
+			public const int COLLECTIBLE = 1;
+			public const int TRIGGER = 2;
+			public const int PROJETILE = 3;
+			public const int TUTORIAL = 4;
+		}
+
 		[HideInInspector]
 		public int CollisionReceiverType;
 		public bool DisableColliderOnCollide = true;

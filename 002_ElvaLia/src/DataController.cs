@@ -13,6 +13,19 @@ namespace ElvaLia {
 	/// </summary>
 	public abstract class DataController : MonoBehaviour {
 
+		/// <summary>
+		/// Ids of ControllerType, the key of each controller in the DataManager.
+		/// </summary>
+		public static class DataControllerType {
+			public const int LevelsData = 1;
+			public const int PlayerData = 4;
+			public const int StoreData = 5;
+			public const int CharactersData = 8;
+			public const int TutorialData = 9;
+			public const int ChestsData = 11;
+			public const int LevelChestsData = 12;
+		}
+
 		protected const string ENGINE_BASE_RESOURCES_PATH = "Assets/ElvaLia/Resources/";
 		public const string DATA_PATH_FORMAT = "Assets/ElvaLia/Resources/{0}{1}";
 		public const string DEFAULT_FILE_EXTENSION = ".json";

@@ -12,6 +12,9 @@ namespace ElvaLia {
 		protected const string TAG_DESC = "desc";
 		protected const string TAG_PREFAB_PATH = "prefab";
 		protected const string TAG_IMAGE_PATH = "image";
+		protected const string OPEN_BRACE = "{";
+		protected const string CLOSE_BRACE = "}";
+		protected const string EMPTY_STRING = "";
 
 		public String Id;
 		public String Name;

@@ -13,12 +13,12 @@ namespace ElvaLia
 
         public override void OnJump()
         {
-            TransitionOnFinish = (int)States.JUMP;
+            TransitionOnFinish = (int)StatesEnum.JUMP;
         }
 
         public override void OnRoll()
         {
-            TransitionOnFinish = (int)States.ROLL;
+            TransitionOnFinish = (int)StatesEnum.ROLL;
         }
 
         public override void OnTap()

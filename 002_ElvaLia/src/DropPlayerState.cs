@@ -8,12 +8,12 @@ namespace ElvaLia
 
         public override void OnJump()
         {
-            TransitionOnFinish = (int)States.JUMP;
+            TransitionOnFinish = (int)StatesEnum.JUMP;
         }
 
         public override void OnRoll()
         {
-            TransitionOnFinish = (int)States.ROLL;
+            TransitionOnFinish = (int)StatesEnum.ROLL;
         }
 
         /// <summary>
@@ -23,11 +23,11 @@ namespace ElvaLia
         {
             if (_direction == ChangeLaneDirection.Left)
             {
-                TransitionOnFinish = (int)States.CHANGE_LANE_LEFT;
+                TransitionOnFinish = (int)StatesEnum.CHANGE_LANE_LEFT;
             }
             else
             {
-                TransitionOnFinish = (int)States.CHANGE_LANE_RIGHT;
+                TransitionOnFinish = (int)StatesEnum.CHANGE_LANE_RIGHT;
             }
         }
 
@@ -45,10 +45,10 @@ namespace ElvaLia
             {
                 DropSpeed = PlayerController.Config.DropConfig.DropVelocity;
 
-                if (TransitionOnFinish == (int)States.NONE)
+                if (TransitionOnFinish == (int)StatesEnum.NONE)
                 {
                     // The default after a drop is a roll.
-                    TransitionOnFinish = (int)States.ROLL;
+                    TransitionOnFinish = (int)StatesEnum.ROLL;
                 }
             }
         }

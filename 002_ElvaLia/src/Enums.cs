@@ -117,6 +117,14 @@ namespace ElvaLia
 			// Result
 			string result = string.Empty;
 
+			// A const-int id class (ScriptableEnum style) is no enum: its int constant with this value
+			// names it.
+			if(!typeof(K).IsEnum)
+			{
+				var field = Array.Find(typeof(K).GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static), f => f.IsLiteral && value.Equals(f.GetRawConstantValue()));
+				return field != null ? field.Name : result;
+			}
+
 			// Get enum string values
 			var names = Enums.GetEnumNames<K>();
 

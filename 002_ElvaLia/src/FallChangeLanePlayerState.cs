@@ -31,7 +31,7 @@ namespace ElvaLia
         public override void OnRoll()
         {
             // A roll queues a fast fall instead of switching at once.
-            TransitionOnFinish = (int)States.FAST_FALL;
+            TransitionOnFinish = (int)StatesEnum.FAST_FALL;
         }
 
         public override void OnChangeLane(ChangeLaneDirection _direction)
@@ -40,20 +40,20 @@ namespace ElvaLia
             {
                 if (_direction == ChangeLaneDirection.Left)
                 {
-                    TransitionOnFinish = (int)States.CHANGE_LANE_LEFT;
+                    TransitionOnFinish = (int)StatesEnum.CHANGE_LANE_LEFT;
                 }
                 else
                 {
-                    TransitionOnFinish = (int)States.CHANGE_LANE_RIGHT;
+                    TransitionOnFinish = (int)StatesEnum.CHANGE_LANE_RIGHT;
                 }
             }
             else if (_direction == ChangeLaneDirection.Left)
             {
-                ChangeState((int)States.CHANGE_LANE_LEFT);
+                ChangeState((int)StatesEnum.CHANGE_LANE_LEFT);
             }
             else
             {
-                ChangeState((int)States.CHANGE_LANE_RIGHT);
+                ChangeState((int)StatesEnum.CHANGE_LANE_RIGHT);
             }
         }
 
@@ -68,20 +68,20 @@ namespace ElvaLia
             {
                 if (CurrentChangeDirection == ChangeLaneDirection.Left)
                 {
-                    ChangeState((int)States.WALL_RUN_LEFT);
+                    ChangeState((int)StatesEnum.WALL_RUN_LEFT);
                 }
                 else
                 {
-                    ChangeState((int)States.WALL_RUN_RIGHT);
+                    ChangeState((int)StatesEnum.WALL_RUN_RIGHT);
                 }
             }
             else if (CurrentChangeDirection == ChangeLaneDirection.Left)
             {
-                ChangeState((int)States.HIT_CHANGE_LANE_LEFT);
+                ChangeState((int)StatesEnum.HIT_CHANGE_LANE_LEFT);
             }
             else
             {
-                ChangeState((int)States.HIT_CHANGE_LANE_RIGHT);
+                ChangeState((int)StatesEnum.HIT_CHANGE_LANE_RIGHT);
             }
         }
 
@@ -118,11 +118,11 @@ namespace ElvaLia
 				MinDestinationX = DestinationLaneXPosition - Offset;
 				MaxDestinationX = DestinationLaneXPosition + Offset;
 
-                if (TransitionOnFinish == (int)States.NONE)
+                if (TransitionOnFinish == (int)StatesEnum.NONE)
                 {
                     // If no input was queued, the state goes back to falling once the lane is
                     // reached.
-                    TransitionOnFinish = (int)States.FALL;
+                    TransitionOnFinish = (int)StatesEnum.FALL;
                 }
 
             }

@@ -18,25 +18,25 @@ namespace ElvaLia
             // flag is still set.
             if (PlayerController.Config.JumpConfig.CanDoubleJump && PlayerController.Data.DoubleJumpEnable)
             {
-                ChangeState((int)States.DOUBLE_JUMP);
+                ChangeState((int)StatesEnum.DOUBLE_JUMP);
 
             }
         }
 
         public override void OnRoll()
         {
-            ChangeState((int)States.FAST_FALL);
+            ChangeState((int)StatesEnum.FAST_FALL);
         }
 
         public override void OnChangeLane(ChangeLaneDirection _direction)
         {
             if (_direction == ChangeLaneDirection.Left)
             {
-                ChangeState((int)States.FALL_CHANGE_LANE_LEFT);
+                ChangeState((int)StatesEnum.FALL_CHANGE_LANE_LEFT);
             }
             else
             {
-                ChangeState((int)States.FALL_CHANGE_LANE_RIGHT);
+                ChangeState((int)StatesEnum.FALL_CHANGE_LANE_RIGHT);
             }
         }
 
@@ -53,10 +53,10 @@ namespace ElvaLia
                 FallHeight = PlayerController.Config.FallConfig.FallHeight;
                 FallSpeed = PlayerController.Config.FallConfig.FallVelocity;
 
-                if (TransitionOnFinish == (int)States.NONE)
+                if (TransitionOnFinish == (int)StatesEnum.NONE)
                 {
                     // If no input was queued, a front roll follows the fall.
-                    TransitionOnFinish = (int)States.FRONT_ROLL;
+                    TransitionOnFinish = (int)StatesEnum.ROLL;
                 }
 
             }

@@ -19,11 +19,11 @@ namespace ElvaLia
 
                 FastFallSpeed = PlayerController.Config.FallConfig.FastFallVelocity;
 
-                if (TransitionOnFinish == (int)States.NONE)
+                if (TransitionOnFinish == (int)StatesEnum.NONE)
                 {
                     // Overrides the base default of FRONT_ROLL, because base.StartActions already
                     // put FRONT_ROLL there. As a result, a fast fall never goes on to RUN.
-                    TransitionOnFinish = (int)States.RUN;
+                    TransitionOnFinish = (int)StatesEnum.RUN;
                 }
             }
         }

@@ -157,11 +157,11 @@ namespace ElvaLia
 				// This memnber
 				string thisItemLine = string.Empty;
 				// Add member as pair key/value
-				thisItemLine += "\"" + TAG_MUSIC + "\":" + objectToSerialize.MusicEnabled.ToString().ToLower() + ",";
-				// Booleans are lowercased so they become valid JSON literals true and false.
-				thisItemLine += "\"" + TAG_SOUND + "\":" + objectToSerialize.SoundEnabled.ToString().ToLower() + ",";
-				thisItemLine += "\"" + TAG_NOTIFICATIONS + "\":" + objectToSerialize.NotificationsEnabled.ToString().ToLower() + ",";
-				thisItemLine += "\"" + TAG_CHILD_MODE + "\":" + objectToSerialize.ChildMode.ToString().ToLower() + ",";
+				thisItemLine += "\"" + TAG_MUSIC + "\":\"" + objectToSerialize.MusicEnabled + "\",";
+				// Booleans are written as the strings "True"/"False" that JsonUtils.DeserializeBoolParam reads.
+				thisItemLine += "\"" + TAG_SOUND + "\":\"" + objectToSerialize.SoundEnabled + "\",";
+				thisItemLine += "\"" + TAG_NOTIFICATIONS + "\":\"" + objectToSerialize.NotificationsEnabled + "\",";
+				thisItemLine += "\"" + TAG_CHILD_MODE + "\":\"" + objectToSerialize.ChildMode + "\",";
 				
 				// Norlmalize comma
 				// Remove last comma form json inline

@@ -106,11 +106,11 @@ namespace ElvaLia
 			{
 				if (_direction == ChangeLaneDirection.Left)
 				{
-					TransitionOnFinish = (int)StatesEnum.CHANGERIGHT;
+					TransitionOnFinish = (int)StatesEnum.CHANGE_LANE_RIGHT;
 				}
 				else
 				{
-					TransitionOnFinish = (int)StatesEnum.CHANGELEFT;
+					TransitionOnFinish = (int)StatesEnum.CHANGE_LANE_LEFT;
 				}
 				return;
 			}
@@ -118,11 +118,11 @@ namespace ElvaLia
 			{
 				if (_direction == ChangeLaneDirection.Left)
 				{
-					ChangeState((int)StatesEnum.CHANGERIGHT);
+					ChangeState((int)StatesEnum.CHANGE_LANE_RIGHT);
 				}
 				else
 				{
-					ChangeState((int)StatesEnum.CHANGELEFT);
+					ChangeState((int)StatesEnum.CHANGE_LANE_LEFT);
 				}
 			}
 
@@ -137,22 +137,22 @@ namespace ElvaLia
 			{
 				if (CurrentChangeDirection == ChangeLaneDirection.Left)
 				{
-					ChangeState((int)StatesEnum.WALLRUNLEFT);
+					ChangeState((int)StatesEnum.WALL_RUN_LEFT);
 				}
 				else
 				{
-					ChangeState((int)StatesEnum.WALLRUNRIGHT);
+					ChangeState((int)StatesEnum.WALL_RUN_RIGHT);
 				}
 			}
 			else
 			{
 				if (CurrentChangeDirection == ChangeLaneDirection.Left)
 				{
-					ChangeState((int)StatesEnum.FALLCHANGELEFT);
+					ChangeState((int)StatesEnum.FALL_CHANGE_LANE_LEFT);
 				}
 				else
 				{
-					ChangeState((int)StatesEnum.FALLCHANGERIGHT);
+					ChangeState((int)StatesEnum.FALL_CHANGE_LANE_RIGHT);
 				}
 			}
 		}
@@ -194,9 +194,9 @@ namespace ElvaLia
 				MaxDestinationX = DestinationLaneXPosition + Offset;
 				// Keeps a transition queued before the state started, such as a roll, and only
 				// defaults to falling when nothing was queued.
-				if (TransitionOnFinish == (int)StatesEnum.NULL)
+				if (TransitionOnFinish == (int)StatesEnum.NONE)
 				{
-					TransitionOnFinish = (int)StatesEnum.FALLING;
+					TransitionOnFinish = (int)StatesEnum.FALL;
 				}
 			}
 		}

@@ -40,7 +40,7 @@ namespace ElvaLia
 			// has re-enabled it.
 			if (PlayerController.Config.JumpConfig.CanDoubleJump && PlayerController.Data.DoubleJumpEnable)
 			{
-				TransitionOnFinish = (int)StatesEnum.DOUBLEJUMP;
+				TransitionOnFinish = (int)StatesEnum.DOUBLE_JUMP;
 			}
 		}
 		/// <summary>
@@ -58,11 +58,11 @@ namespace ElvaLia
 		{
 			if (_direction == ChangeLaneDirection.Left)
 			{
-				ChangeState((int)StatesEnum.JUMPCHANGELEFT);
+				ChangeState((int)StatesEnum.JUMP_CHANGE_LANE_LEFT);
 			}
 			else
 			{
-				ChangeState((int)StatesEnum.JUMPCHANGERIGHT);
+				ChangeState((int)StatesEnum.JUMP_CHANGE_LANE_RIGHT);
 			}
 		}
 		/// <summary>
@@ -87,9 +87,9 @@ namespace ElvaLia
 				ConfigJump();
 				// Stored so a mid-air lane change or wall jump can aim at the same peak height.
 				PlayerController.Data.JumpDestinationHeight = PlayerController.transform.position.y + JumpHeight;
-				if (TransitionOnFinish == (int)StatesEnum.NULL)
+				if (TransitionOnFinish == (int)StatesEnum.NONE)
 				{
-					TransitionOnFinish = (int)StatesEnum.FALLING;
+					TransitionOnFinish = (int)StatesEnum.FALL;
 				}
 			}
 		}

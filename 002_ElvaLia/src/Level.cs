@@ -402,7 +402,7 @@ namespace ElvaLia {
 					this.DataManager.Init( false );
 
 					// Get the json encoded in the source used
-					DataController dataController = DataManager.GetDataController( DataManager.DataSource );
+					DataController dataController = DataManager.GetDataController( DataController.DataControllerType.LevelsData );
 					// Check data controller in data manager
 					if (dataController != null) {
 						serializedData = dataController.Data;

@@ -53,7 +53,7 @@ namespace ElvaLia
 				RestoreCharacterConfiguration(MainCharacter);
 
 				//INIT
-				ChangeState(null, (int)PlayerStates.Type.INITIALIZING, true);
+				ChangeState(null, (int)StatesEnum.INITIALIZING, true);
 
 				//Camera needs a raycast for Input
 				InputManager.Instance.AddNewCameraForRaycast(Camera.main);	
@@ -162,7 +162,7 @@ namespace ElvaLia
 			Debug.Log("[PlayerController] DoubleTap!");		
 		}
 
-		public virtual void MoveLeft(InputEventArgs obj)		
+		public virtual void MoveLeft(InputEventArgs obj = null)		
 		{			
 			Debug.Log("[PlayerController] Left!");
 
@@ -177,7 +177,7 @@ namespace ElvaLia
 			}
 		}
 
-		public virtual void MoveRight(InputEventArgs obj)		
+		public virtual void MoveRight(InputEventArgs obj = null)		
 		{			
 			Debug.Log("[PlayerController] Right!");
 
@@ -192,7 +192,7 @@ namespace ElvaLia
 			}
 		}
 
-		public virtual void MoveDown(InputEventArgs obj)		
+		public virtual void MoveDown(InputEventArgs obj = null)		
 		{
 			Debug.Log("[PlayerController] Down!");
 
@@ -208,7 +208,7 @@ namespace ElvaLia
 			
 		}
 
-		public virtual void MoveUp(InputEventArgs obj)		
+		public virtual void MoveUp(InputEventArgs obj = null)		
 		{
 			Debug.Log("[PlayerController] Up!");
 
@@ -438,14 +438,14 @@ namespace ElvaLia
 				// object type counts as a module-object hit.
 				switch(collisionData.ModuleObject.Config.ObjectType)
 				{
-				case (int)ModuleObject.ObjectType.COLLECTIBLE:
-				case (int)ModuleObject.ObjectType.COLLECTIBLE_COINS:
-				case (int)ModuleObject.ObjectType.COLLECTIBLE_SEQUENCE:
-				case (int)ModuleObject.ObjectType.COLLECTIBLE_MAGNET:
+				case (int)ModuleObjectType.COLLECTIBLE:
+				case (int)ModuleObjectType.COLLECTIBLE_COINS:
+				case (int)ModuleObjectType.COLLECTIBLE_SEQUENCE:
+				case (int)ModuleObjectType.COLLECTIBLE_MAGNET:
 					state.OnHitCollectible(collisionData);
 					break;
 
-				case (int)ModuleObject.ObjectType.FLOOR:
+				case (int)ModuleObjectType.FLOOR:
 					state.OnHitFloor(collisionData);
 					break;	
 
@@ -464,7 +464,7 @@ namespace ElvaLia
 			if(moduleObject != null)
 			{
 				this.DestroyCollidedObject(moduleObject);
-				this.ChangeState((int)PlayerStates.Type.DEFEND);
+				this.ChangeState((int)StatesEnum.DEFEND);
 			}
 		}
 		
@@ -483,7 +483,7 @@ namespace ElvaLia
 					Die();
 				else{
 					this.DestroyCollidedObject (moduleObject);
-					this.ChangeState ((int)PlayerStates.Type.POINT_LOST);			
+					this.ChangeState ((int)StatesEnum.POINT_LOST);			
 				}
 
 				// Fires after Die or POINT_LOST, carrying the remaining lives, which can be zero
@@ -497,7 +497,7 @@ namespace ElvaLia
 
 		public virtual void Die()
 		{
-			this.ChangeState ((int)PlayerStates.Type.DIE);
+			this.ChangeState ((int)StatesEnum.DIE);
 		}
 
 		public virtual void Shoot()
@@ -509,7 +509,7 @@ namespace ElvaLia
 				if(CurrentCharacter  != null)
 					CurrentCharacter.DoSpecialSkill();
 
-				this.ChangeState((int)PlayerStates.Type.SKILL);
+				this.ChangeState((int)StatesEnum.SKILL);
 			}
 		}
 		#endregion
@@ -534,11 +534,11 @@ namespace ElvaLia
 				{
 					canDefend = true;
 				}
-				else if(collisionData.ModuleObject.Config.ObjectType == (int)ModuleObject.ObjectType.OBSTACLE)
+				else if(collisionData.ModuleObject.Config.ObjectType == (int)ModuleObjectType.OBSTACLE)
 				{
 					canDefend = !Config.DefenseConfig.AffectedByObstacles;
 				}
-				else if(collisionData.ModuleObject.Config.ObjectType == (int)ModuleObject.ObjectType.ENEMY)
+				else if(collisionData.ModuleObject.Config.ObjectType == (int)ModuleObjectType.ENEMY)
 				{
 					canDefend= !Config.DefenseConfig.AffectedByEnemies;
 				}

@@ -54,7 +54,7 @@ namespace ElvaLia
 			{				
 				DataManager.Init();				
 				string jsonData = null;
-				DataController data = DataManager.GetDataController((int)DataController.Type.SAVED_DATA);
+				DataController data = DataManager.GetDataController(DataController.DataControllerType.PlayerData);
 				if(data != null)
 					jsonData = data.Data;
 
@@ -109,7 +109,7 @@ namespace ElvaLia
         {
             if (Player != null && DataManager != null)
             {
-                DataManager.SaveNewDataByController((int)DataController.Type.SAVED_DATA, Player);
+                DataManager.SaveNewDataByController(DataController.DataControllerType.PlayerData, Player);
             }
         }
         #region Achievements

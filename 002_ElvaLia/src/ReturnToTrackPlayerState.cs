@@ -19,11 +19,11 @@ namespace ElvaLia
 		{
 			if (_direction == ChangeLaneDirection.Left)
 			{
-				TransitionOnFinish = (int)StatesEnum.CHANGELEFT;
+				TransitionOnFinish = (int)StatesEnum.CHANGE_LANE_LEFT;
 			}
 			else
 			{
-				TransitionOnFinish = (int)StatesEnum.CHANGERIGHT;
+				TransitionOnFinish = (int)StatesEnum.CHANGE_LANE_RIGHT;
 			}
 		}
 		public override void OnRoll()

@@ -93,7 +93,7 @@ namespace ElvaLia
 					if (OffsetBeforeNotify >= 0.1f)
 					{
 						IsStarted = false;
-						ChangeState((int)StatesEnum.FALLING);
+						ChangeState((int)StatesEnum.FALL);
 						OffsetBeforeNotify = 0;
 					}
 				}

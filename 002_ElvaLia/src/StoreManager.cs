@@ -73,7 +73,7 @@ namespace ElvaLia
                     // Calls the DataManager's Init before reading the player data controller.
                     DataManager.Init();
 
-                    DataController controller = DataManager.GetDataController((int)DataManagerStorageType.PlayerData);
+                    DataController controller = DataManager.GetDataController(DataController.DataControllerType.StoreData);
 
                     if (controller != null)
                     {

@@ -46,7 +46,7 @@ namespace ElvaLia
 		/// </summary>
 		protected override void ApplyTransitionOnFinish()
 		{
-			ChangeState((int)StatesEnum.FALLING);
+			ChangeState((int)StatesEnum.FALL);
 		}
 		#endregion
 	}

@@ -43,11 +43,11 @@ namespace ElvaLia
 		{
 			if (CurrentWallDirection == ChangeLaneDirection.Left)
 			{
-				ChangeState((int)StatesEnum.WALLRUNJUMPLEFT);
+				ChangeState((int)StatesEnum.WALL_RUN_JUMP_LEFT);
 			}
 			else
 			{
-				ChangeState((int)StatesEnum.WALLRUNJUMPRIGHT);
+				ChangeState((int)StatesEnum.WALL_RUN_JUMP_RIGHT);
 			}
 
 		}
@@ -55,11 +55,11 @@ namespace ElvaLia
 		{
 			if (CurrentWallDirection == ChangeLaneDirection.Left)
 			{
-				ChangeState((int)StatesEnum.WALLRUNROLLLEFT);
+				ChangeState((int)StatesEnum.WALL_RUN_ROLL_LEFT);
 			}
 			else
 			{
-				ChangeState((int)StatesEnum.WALLRUNROLLRIGHT);
+				ChangeState((int)StatesEnum.WALL_RUN_ROLL_RIGHT);
 			}
 
 		}
@@ -70,17 +70,17 @@ namespace ElvaLia
 			{
 				if (_direction == ChangeLaneDirection.Left)
 				{
-					ChangeState((int)StatesEnum.WALLRUNCHANGELEFT);
+					ChangeState((int)StatesEnum.WALL_RUN_CHANGE_LANE_LEFT);
 				}
 				else
 				{
-					ChangeState((int)StatesEnum.WALLRUNCHANGERIGHT);
+					ChangeState((int)StatesEnum.WALL_RUN_CHANGE_LANE_RIGHT);
 				}
 			}
 		}
 		public override void OnTap()
 		{
-			ChangeState((int)StatesEnum.WALLRUNTAP);
+			ChangeState((int)StatesEnum.WALL_RUN_TAP);
 		}
 		protected override void OnCollisionActionReturn(CollisionData data)
 		{
@@ -111,11 +111,11 @@ namespace ElvaLia
 				{
 					// A wall run always ends in the wall fall for its side, overriding any queued
 					// transition.
-					TransitionOnFinish = (int)StatesEnum.WALLRUNFALLLEFT;
+					TransitionOnFinish = (int)StatesEnum.WALL_RUN_FALL_LEFT;
 				}
 				else
 				{
-					TransitionOnFinish = (int)StatesEnum.WALLRUNFALLRIGHT;
+					TransitionOnFinish = (int)StatesEnum.WALL_RUN_FALL_RIGHT;
 				}
 			}
 		}

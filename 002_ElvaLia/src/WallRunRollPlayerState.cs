@@ -67,11 +67,11 @@ namespace ElvaLia
 		{
 			if (_direction == ChangeLaneDirection.Left)
 			{
-				TransitionOnFinish = (int)StatesEnum.CHANGELEFT;
+				TransitionOnFinish = (int)StatesEnum.CHANGE_LANE_LEFT;
 			}
 			else
 			{
-				TransitionOnFinish = (int)StatesEnum.CHANGERIGHT;
+				TransitionOnFinish = (int)StatesEnum.CHANGE_LANE_RIGHT;
 			}
 		}
 		protected override void OnCollisionActionReturn(CollisionData data)
@@ -111,7 +111,7 @@ namespace ElvaLia
 				DestinationLaneXPosition = PlayerController.Data.InitialXOffset + ((PlayerController.Data.ActualLane - 1) * PlayerController.Data.TrackWidth);
 				MinDestinationX = DestinationLaneXPosition - Offset;
 				MaxDestinationX = DestinationLaneXPosition + Offset;
-				if (TransitionOnFinish == (int)StatesEnum.NULL)
+				if (TransitionOnFinish == (int)StatesEnum.NONE)
 				{
 					// Defaults to a normal roll when nothing was queued before the state started.
 					TransitionOnFinish = (int)StatesEnum.ROLL;

@@ -1,0 +1,81 @@
+// Stand-in for the Unity engine: WWW does a real HTTP GET (or POST with a WWWForm) in the background.
+using System;
+using System.Collections.Generic;
+using System.Net.Http;
+using System.Text;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+	public class WWWForm
+	{
+		internal readonly List<KeyValuePair<string, string>> m_Fields = new List<KeyValuePair<string, string>>();
+		public void AddField(string fieldName, string value) { m_Fields.Add(new KeyValuePair<string, string>(fieldName, value ?? "")); }
+		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
+		public Dictionary<string, string> headers { get { return new Dictionary<string, string>(); } }
+		public byte[] data { get { return new FormUrlEncodedContent(m_Fields).ReadAsByteArrayAsync().Result; } }
+	}
+
+	/// <summary>Polled with isDone (or yielded from a coroutine); error is null on success.</summary>
+	public class WWW : CustomYieldInstruction, IDisposable
+	{
+		static readonly HttpClient s_Client = new HttpClient { Timeout = TimeSpan.FromSeconds(20) };
+		readonly string m_Url;
+		volatile bool m_Done;
+		byte[] m_Bytes = new byte[0];
+		string m_Error;
+		Dictionary<string, string> m_Headers = new Dictionary<string, string>();
+		public WWW(string url) : this(url, (HttpContent)null) { }
+		public WWW(string url, WWWForm form) : this(url, form == null ? null : new FormUrlEncodedContent(form.m_Fields)) { }
+		public WWW(string url, byte[] postData) : this(url, postData == null ? null : new ByteArrayContent(postData)) { }
+		static readonly List<Task> s_Pending = new List<Task>();
+		/// <summary>While requests are in flight a frame lasts at least its real length, so game-time timeouts match the clock.</summary>
+		internal static void Pace()
+		{
+			Task[] pending;
+			lock (s_Pending) { s_Pending.RemoveAll(t => t.IsCompleted); pending = s_Pending.ToArray(); }
+			if (pending.Length > 0) Task.WaitAny(pending, (int)Math.Ceiling(EngineHost.FrameTime * 1000f));
+		}
+		WWW(string url, HttpContent post)
+		{
+			m_Url = url;
+			Task task = Task.Run(async () =>
+			{
+				try
+				{
+					using (HttpResponseMessage r = post == null ? await s_Client.GetAsync(url) : await s_Client.PostAsync(url, post))
+					{
+						m_Bytes = await r.Content.ReadAsByteArrayAsync();
+						foreach (var h in r.Headers) m_Headers[h.Key.ToUpperInvariant()] = string.Join(",", h.Value);
+						if (!r.IsSuccessStatusCode) m_Error = (int)r.StatusCode + " " + r.ReasonPhrase;
+					}
+				}
+				catch (Exception e) { m_Error = e is TaskCanceledException ? "Request timeout" : e.Message; }
+				finally { m_Done = true; }
+			});
+			lock (s_Pending) s_Pending.Add(task);
+		}
+		public string url { get { return m_Url; } }
+		public bool isDone { get { return m_Done; } }
+		public float progress { get { return m_Done ? 1f : 0f; } }
+		public string error { get { return m_Done ? m_Error : null; } }
+		public byte[] bytes { get { return m_Done ? m_Bytes : new byte[0]; } }
+		public int bytesDownloaded { get { return bytes.Length; } }
+		public string text
+		{
+			get
+			{
+				byte[] b = bytes;
+				int skip = b.Length >= 3 && b[0] == 0xEF && b[1] == 0xBB && b[2] == 0xBF ? 3 : 0;
+				return Encoding.UTF8.GetString(b, skip, b.Length - skip);
+			}
+		}
+		public Dictionary<string, string> responseHeaders { get { return m_Done ? m_Headers : new Dictionary<string, string>(); } }
+		public Texture2D texture { get { return new Texture2D(2, 2); } }
+		public AudioClip GetAudioClip() { return new AudioClip(); }
+		public override bool keepWaiting { get { return !m_Done; } }
+		public void Dispose() { }
+		public static string EscapeURL(string s) { return Uri.EscapeDataString(s ?? ""); }
+		public static string UnEscapeURL(string s) { return Uri.UnescapeDataString(s ?? ""); }
+	}
+}
