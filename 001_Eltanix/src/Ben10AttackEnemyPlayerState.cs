@@ -28,12 +28,12 @@ namespace Eltanix
         /// </summary>
         public override void OnJump()
         {
-            this.TransitionOnFinish = TransitionOnFinishType.Jump;
+            this.TransitionOnFinish = (int)Ben10PlayerStateEnum.Jump;
         }
 
         public override void OnRoll()
         {
-            this.TransitionOnFinish = TransitionOnFinishType.Roll;
+            this.TransitionOnFinish = (int)Ben10PlayerStateEnum.Roll;
         }
 
         public override void OnTap()

@@ -102,7 +102,7 @@ namespace Eltanix
                     this.PlayerController.CurrentCharacter.Id.Equals("XLR8"))
 					this.PlayerController.CurrentCharacter.DoSpecialSkill();
 				else
-					this.TransitionOnFinish = TransitionOnFinishType.SpecialAttack;
+					this.TransitionOnFinish = (int)Ben10PlayerStateEnum.Shoot;
 			}
 		}
 

@@ -11,7 +11,7 @@ namespace Eltanix
 
     public override void CollisionWithGate()
     {
-      Ben10GameManager.Instance.Ben10PlayerManager.PlayerController.ChangeState((int)Ben10PlayerStateEnum.ATTACK);
+      Ben10GameManager.Instance.Ben10PlayerManager.PlayerController.ChangeState((int)Ben10PlayerStateEnum.AttackEnemy);
     }
 
     /// <summary>
@@ -22,7 +22,7 @@ namespace Eltanix
     {
       if(SmokeParticle != null)
       {
-        if(state.Equals((int)Ben10PlayerStateEnum.RUN))
+        if(state.Equals((int)Ben10PlayerStateEnum.Run))
         {
           SmokeParticle.SetActive(true);
         }

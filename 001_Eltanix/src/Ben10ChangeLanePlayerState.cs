@@ -30,11 +30,11 @@ namespace Eltanix
 					{
 						if (_direction == ChangeLaneDirection.Left)
 						{
-							this.TransitionOnFinish = TransitionOnFinishType.ChangeLaneLeft;
+							this.TransitionOnFinish = (int)Ben10PlayerStateEnum.ChangeLaneLeft;
 						}
 						else
 						{
-							this.TransitionOnFinish = TransitionOnFinishType.ChangeLaneRight;
+							this.TransitionOnFinish = (int)Ben10PlayerStateEnum.ChangeLaneRight;
 						}
 					}
 					else
@@ -68,13 +68,13 @@ namespace Eltanix
 			// transition on finish in
 			switch (this.TransitionOnFinish)
 			{
-				case TransitionOnFinishType.ChangeLaneRight:
+				case (int)Ben10PlayerStateEnum.ChangeLaneRight:
 					ChangeLane(ChangeLaneDirection.Right);
 					break;
-				case TransitionOnFinishType.ChangeLaneLeft:
+				case (int)Ben10PlayerStateEnum.ChangeLaneLeft:
 					ChangeLane(ChangeLaneDirection.Left);
 					break;
-				case TransitionOnFinishType.Jump:
+				case (int)Ben10PlayerStateEnum.Jump:
 					// EnemyDetector is not null-checked here, unlike OnChangeLane, so the detector
 					// must exist when the queued transition is applied.
 					if (PlayerController.Config.AttackConfig.JumpAttack && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.Up) != null)
@@ -86,7 +86,7 @@ namespace Eltanix
 						this.ChangeState(this.TransitionOnFinish, true);
 					}
 					break;
-				case TransitionOnFinishType.Roll:
+				case (int)Ben10PlayerStateEnum.Roll:
 					if (PlayerController.Config.AttackConfig.RollAttack && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.DownForward))
 					{
 						this.ChangeState(45, true);
@@ -139,12 +139,12 @@ namespace Eltanix
 						}
 
 						// didnt attacking, normal change
-						this.ChangeState(TransitionOnFinishType.ChangeLaneLeft, true);
+						this.ChangeState((int)Ben10PlayerStateEnum.ChangeLaneLeft, true);
 					}
 					else
 					{
 						// normal change
-						this.ChangeState(TransitionOnFinishType.ChangeLaneLeft, true);
+						this.ChangeState((int)Ben10PlayerStateEnum.ChangeLaneLeft, true);
 					}
 				}
 				else if (PlayerController.Config.AttackConfig.MoveAttack)
@@ -166,12 +166,12 @@ namespace Eltanix
 					}
 
 					// didnt attacking, normal change
-					this.ChangeState(TransitionOnFinishType.ChangeLaneRight, true);
+					this.ChangeState((int)Ben10PlayerStateEnum.ChangeLaneRight, true);
 				}
 				else
 				{
 					// change normal
-					this.ChangeState(TransitionOnFinishType.ChangeLaneRight, true);
+					this.ChangeState((int)Ben10PlayerStateEnum.ChangeLaneRight, true);
 				}
 
 			}

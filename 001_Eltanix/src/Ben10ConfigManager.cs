@@ -342,7 +342,7 @@ namespace Eltanix
 
 			if (MustShowUpdateDialog()) {
 				retFlag = true;
-				Ben10GameManager.Instance.PopUpManager.Show(ePopUpType.eWelcomeScreenForced, false);
+				Ben10GameManager.Instance.PopUpManager.Show((int)Ben10PopUpType.UpdateDialog, false);
 				Debug.Log ("[Ben10ConfigManager] Showing Update Dialog");
 				updateDialogShowed = true;
 			}

@@ -27,11 +27,11 @@ namespace Eltanix
             if (Ben10GameManager.Instance.Ben10PlayerManager.Player.Lives > 0)
 			{
                 this.PlayerController.gameObject.GetComponent<CharacterController>().enabled = false;
-				Ben10GameManager.Instance.PopUpManager.Show(StateType.Respawn, false);
+				Ben10GameManager.Instance.PopUpManager.Show((int)Ben10PopUpType.Continue, false);
 			}
 			else
 			{
-				Ben10GameManager.Instance.PopUpManager.Show(StateType.GameOver, false);
+				Ben10GameManager.Instance.PopUpManager.Show((int)Ben10PopUpType.LevelFailed, false);
 			}
 		}
 

@@ -21,7 +21,7 @@ namespace Eltanix
 
 		public override void OnHitModuleObject(CollisionData collisionData)
 		{
-			if (collisionData != null && collisionData.ModuleObject != null && collisionData.ModuleObject.Config != null && collisionData.ModuleObject.Config.ObjectType == ModuleObjectType.Enemy)
+			if (collisionData != null && collisionData.ModuleObject != null && collisionData.ModuleObject.Config != null && collisionData.ModuleObject.Config.ObjectType == ModuleObjectType.ENEMY)
 			{
 				// Without AvoidAttack, every queued enemy is hurt; with it, the enemy is told it
 				// was avoided and the player goes to state 24 instead.

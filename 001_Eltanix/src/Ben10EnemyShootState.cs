@@ -48,7 +48,7 @@ namespace Eltanix
 				}
 				else
 				{
-					Debug.LogError("Shooting Enemy hasnt ShootSource associated");
+					ElvaLia.Debug.LogError("Shooting Enemy hasnt ShootSource associated");
 				}
 			}
 		}

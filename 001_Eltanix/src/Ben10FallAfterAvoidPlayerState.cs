@@ -25,7 +25,7 @@ namespace Eltanix
         /// </summary>
         public override void OnChangeLane(ChangeLaneDirection _direction)
         {
-            if (_direction == ChangeLaneDirection.LANE_RIGHT)
+            if (_direction == ChangeLaneDirection.Right)
             {
                 TransitionOnFinish = 5;
             }

@@ -25,7 +25,7 @@ namespace Eltanix
             {
                 if (EnemyDetector != null && PlayerController.Config.AttackConfig.MoveAttack)
                 {
-                    if (_direction == ChangeLaneDirection.LANE_LEFT && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.ENEMY_LEFT_BELOW) != null)
+                    if (_direction == ChangeLaneDirection.Left && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.ENEMY_LEFT_BELOW) != null)
                     {
                         // Every enemy in the lower-left zone is queued for destruction, not only
                         // the nearest one.
@@ -35,7 +35,7 @@ namespace Eltanix
 
                         ChangeState(61);
                     }
-                    else if (_direction == ChangeLaneDirection.LANE_RIGHT && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.ENEMY_RIGHT_BELOW) != null)
+                    else if (_direction == ChangeLaneDirection.Right && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.ENEMY_RIGHT_BELOW) != null)
                     {
                         // Every enemy in the lower-right zone is queued for destruction, not only
                         // the nearest one.

@@ -19,11 +19,11 @@ namespace Eltanix
             // check CanChangeLane.
             if (EnemyDetector != null && PlayerController.Config.AttackConfig.MoveAttack)
             {
-                if (_direction == ChangeLaneDirection.LANE_LEFT && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.ENEMY_LEFT_MID) != null)
+                if (_direction == ChangeLaneDirection.Left && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.ENEMY_LEFT_MID) != null)
                 {
                     ChangeState(43);
                 }
-                else if (_direction == ChangeLaneDirection.LANE_RIGHT && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.ENEMY_RIGHT_MID) != null)
+                else if (_direction == ChangeLaneDirection.Right && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.ENEMY_RIGHT_MID) != null)
                 {
                     ChangeState(42);
                 }

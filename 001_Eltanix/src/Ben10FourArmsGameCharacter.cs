@@ -9,7 +9,7 @@ namespace Eltanix
     /// </summary>
     public override void CollisionWithGate()
     {
-      Ben10GameManager.Instance.Ben10PlayerManager.PlayerController.ChangeState((int)Ben10PlayerStateEnum.REACT);
+      Ben10GameManager.Instance.Ben10PlayerManager.PlayerController.ChangeState((int)Ben10PlayerStateEnum.FrontHitAttack);
     }
   }
 }

@@ -81,7 +81,7 @@ namespace Eltanix
       Ben10LanguageManager localizationManager = Ben10GameManager.Instance.LanguageManager;
 
       bool isVoAvailable = playerController != null && (!playerController.OnlyEnglishVO || localizationManager.CurrentLanguage == Language.En 
-        || ((int)localizationManager.CurrentLanguage == (int)Language.System && localizationManager.GetSystemLanguageIsoCode().Equals("en")));
+        || ((int)localizationManager.CurrentLanguage == (int)Language.Default && localizationManager.GetSystemLanguageIsoCode().Equals("en")));
       return isVoAvailable;
     }
   }

@@ -23,8 +23,8 @@ namespace Eltanix
 
 		public GameModeInitialData()
 		{
-			SectionToOpen = (int)SectionType.MainMenu;
-			PopUpToOpen = (int)PopUpType.FaintedTransition;
+			SectionToOpen = (int)MenuSection.None;
+			PopUpToOpen = (int)Ben10PopUpType.None;
 			LevelToInit = null;
 		}
 

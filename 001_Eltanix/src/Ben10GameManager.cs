@@ -129,9 +129,9 @@ namespace Eltanix
 				// Otherwise returning to the app would stack a second pause popup or pause a menu.
 				if(pause)
 				{
-					if(CurrentGameMode != null && CurrentGameMode.GameModeType == (int)GameModeType.Gameplay && !IsPaused)
+					if(CurrentGameMode != null && CurrentGameMode.GameModeType == (int)Ben10GameModeType.Gameplay && !IsPaused)
 					{
-						PopUpManager.Show((int)PopUpStore.PauseGame, false);
+						PopUpManager.Show((int)Ben10PopUpType.Pause, false);
 					}
 				}
 				base.OnApplicationPause(pause);
@@ -151,7 +151,7 @@ namespace Eltanix
 			bool result = false;
 			// CurrentGameMode is dereferenced without a null check, so this must only be called
 			// after a game mode is set.
-			bool canBePaused = Instance.CurrentGameMode.GameModeType != (int)GameModeType.Loading && Instance.CurrentGameMode.GameModeType != (int)GameModeType.Credits;
+			bool canBePaused = Instance.CurrentGameMode.GameModeType != (int)Ben10GameModeType.Loading && Instance.CurrentGameMode.GameModeType != (int)Ben10GameModeType.Credits;
 
             if (canBePaused)
             {
@@ -211,11 +211,11 @@ namespace Eltanix
 		{
 			SetGameModeInitialData(initialData);
 			
-			if(gameModeType == (int)GameModeType.Gameplay)
+			if(gameModeType == (int)Ben10GameModeType.Gameplay)
 			{
 				ChangeGameMode(CurrentGameplayGameMode);
 			}
-			else if(gameModeType == (int)GameModeType.Menu)
+			else if(gameModeType == (int)Ben10GameModeType.Menu)
 			{
 				ChangeGameMode(CurrentMenuGameMode);
 			}
@@ -266,25 +266,25 @@ namespace Eltanix
 
 		public void RestartGame()
 		{
-			RestartGameWithParameters((int)MenuSectionStore.None, (int)PopUpStore.None);
+			RestartGameWithParameters((int)MenuSection.None, (int)Ben10PopUpType.None);
 		}
 
 		public void RestartLevel()
 		{
-			RestartLevelWithParameters((int)MenuSectionStore.None, (int)PopUpStore.None, GetCurrentLevelId());
+			RestartLevelWithParameters((int)MenuSection.None, (int)Ben10PopUpType.None, GetCurrentLevelId());
 		}
 		
-		public void RestartGameWithParameters(int sectionToOpen = (int)MenuSectionStore.None, int popUpToOpen = (int)PopUpStore.None)
+		public void RestartGameWithParameters(int sectionToOpen = (int)MenuSection.None, int popUpToOpen = (int)Ben10PopUpType.None)
 		{
 			// The game is unpaused before reloading the menu scene, so the new scene does not
 			// start paused.
 			PauseGame(false);
-			LoadingManager.ReloadScene((int)BenSceneType.Menu, sectionToOpen, popUpToOpen, null);
+			LoadingManager.ReloadScene((int)Ben10GameModeType.Menu, sectionToOpen, popUpToOpen, null);
 		}
 
-		public void RestartLevelWithParameters(int sectionToOpen = (int)MenuSectionStore.None, int popUpToOpen = (int)PopUpStore.None, string levelIdToInit = null)
+		public void RestartLevelWithParameters(int sectionToOpen = (int)MenuSection.None, int popUpToOpen = (int)Ben10PopUpType.None, string levelIdToInit = null)
 		{
-			LoadingManager.ReloadScene((int)BenSceneType.Gameplay, sectionToOpen, popUpToOpen, levelIdToInit);
+			LoadingManager.ReloadScene((int)Ben10GameModeType.Gameplay, sectionToOpen, popUpToOpen, levelIdToInit);
 		}
 
 		public void LevelCompleted(List<bool> completedWinConditions = null)
@@ -302,7 +302,7 @@ namespace Eltanix
 			// exist at level end.
 			Instance.Ben10PlayerManager.AddCoins(coins);
 			
-			Instance.PopUpManager.Show((int)PopUpStore.Complete, true);
+			Instance.PopUpManager.Show((int)Ben10PopUpType.LevelCompleted, true);
 		}
 
 		public void SetGameModeInitialData(GameModeInitialData data)
@@ -318,7 +318,7 @@ namespace Eltanix
 				if(gameMode.Equals(CurrentMenuGameMode))
 				{
 					int sectionToOpen = GameModeInitialData.SectionToOpen;
-					if(sectionToOpen != (int)MenuSectionStore.None
+					if(sectionToOpen != (int)MenuSection.None
 					   && CurrentMenuGameMode.UIHUDMainMenu != null
 					   && CurrentMenuGameMode.UIHUDMainMenu is UIHUDMenu)
 					{
@@ -326,7 +326,7 @@ namespace Eltanix
 					}
 
 					int popUpToOpen = GameModeInitialData.PopUpToOpen;
-					if(popUpToOpen != (int)PopUpStore.None)
+					if(popUpToOpen != (int)Ben10PopUpType.None)
 					{
 						Instance.PopUpManager.Show(popUpToOpen, false);
 					}
@@ -412,7 +412,7 @@ namespace Eltanix
 		
 		public void GoToExperienceScreen()
 		{
-			Instance.PopUpManager.Show((int)PopUpStore.Experience, true);
+			Instance.PopUpManager.Show((int)Ben10PopUpType.LevelCompleteExperience, true);
 		}
 
 		public string GetCurrentLevelId()
@@ -437,7 +437,7 @@ namespace Eltanix
 			float lives = Ben10PlayerManager.Player.Lives;
 			if (lives > 0)
 			{
-				RestartGameWithParameters((int)MenuSectionStore.Map, (int)PopUpStore.None);
+				RestartGameWithParameters((int)MenuSection.Map, (int)Ben10PopUpType.None);
 			}
 			else
 			{
@@ -448,7 +448,7 @@ namespace Eltanix
                 
 				StoreItemData defaultLivesItemData = Ben10StoreManager.Instance.GetItem("lives_02");
 				Instance.Ben10StoreManager.SetActualStoreItemData(defaultLivesItemData);
-				RestartGameWithParameters((int)MenuSectionStore.Map, (int)PopUpStore.LivesDetail);
+				RestartGameWithParameters((int)MenuSection.Map, (int)Ben10PopUpType.StoreItemInfo);
 			}
 		}
 
@@ -459,7 +459,7 @@ namespace Eltanix
 
 		public void GoToLevel(string levelId)
 		{
-			RestartLevelWithParameters((int)MenuSectionStore.None, (int)PopUpStore.None, levelId);
+			RestartLevelWithParameters((int)MenuSection.None, (int)Ben10PopUpType.None, levelId);
 		}
 		
 		public void GoToNextLevelDetails()
@@ -470,7 +470,7 @@ namespace Eltanix
 				string nextLevelId = Ben10LevelManager.GetNextLevelIdTo(currentLevelId);
 				Instance.SetCurrentLevel(nextLevelId);
 
-				Instance.PopUpManager.Show((int)PopUpStore.Details, true);
+				Instance.PopUpManager.Show((int)Ben10PopUpType.LevelInfo, true);
 			}
 		}
 		

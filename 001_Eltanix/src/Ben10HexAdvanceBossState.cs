@@ -31,7 +31,7 @@ namespace Eltanix
 
 				if( BossController.transform.position.z >= Distance )
 				{
-					ChangeState((int)BossStateEnum.HexShootBossIdle, true);
+					ChangeState((int)BossStateEnum.IdleShoot, true);
 				}
 			}
 		}

@@ -41,10 +41,10 @@ namespace Eltanix
 		protected override void CollisionTriggerBehaviour(int collisionReceiverType, CollisionReceiver collisionReceiver)
 		{	
 			if (collisionReceiver.gameObject.GetComponent<BossStartShootModuleObject> () != null) {
-				ChangeState((int) BossStateEnum.StartShootings);
+				ChangeState((int) BossStateEnum.ShootCharge);
 			}else if (collisionReceiver.gameObject.GetComponent<BossStopTriggerModuleObject> () != null)
 			{
-				ChangeState((int) BossStateEnum.Stop);
+				ChangeState((int) BossStateEnum.IdleShoot);
 			}
 			
 		}

@@ -43,13 +43,13 @@ namespace Eltanix
 				{
 					if( BossController.transform.position.x <= Destination )
 					{
-						ChangeState((int)BossStateEnum.HexShootBossChangeLaneDone, true);
+						ChangeState((int)BossStateEnum.GroundIdle, true);
 					}
 				}else
 				{
 					if( BossController.transform.position.x >= Destination )
 					{
-						ChangeState((int)BossStateEnum.HexShootBossChangeLaneDone, true);
+						ChangeState((int)BossStateEnum.GroundIdle, true);
 					}
 				}
 			}

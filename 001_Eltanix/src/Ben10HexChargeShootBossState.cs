@@ -49,16 +49,16 @@ namespace Eltanix
 					// to lane-change done with no ground shots left.
 					if(MustMove)
 					{
-						ChangeState((int)BossStateEnum.HexShootBossDeadlyAdvance, true);
+						ChangeState((int)BossStateEnum.DieAdvance, true);
 					}else
 					{
 						if( BossController != null && BossController.BossData.Lives <= 1 )
 						{
 							BossController.BossData.ShootsOnGround = 0;
-							ChangeState((int)BossStateEnum.HexShootBossChangeLaneDone, true);
+							ChangeState((int)BossStateEnum.GroundIdle, true);
 						}else
 						{
-							ChangeState((int)BossStateEnum.HexShootBossDeadlyLanding, true);
+							ChangeState((int)BossStateEnum.DieLanding, true);
 						}
 					}
 				}

@@ -19,7 +19,7 @@ namespace Eltanix
 				// Waits for both the timer and remaining ground shots; with zero shots it stays
 				// idle.
 				if (IdleTime <= 0 && BossController.BossData.ShootsOnGround > 0) {
-					ChangeState ((int)BossStateEnum.HexShootBossGroundIdle, true);
+					ChangeState ((int)BossStateEnum.GroundChargeShoot, true);
 				}
 			}
 		}

@@ -46,7 +46,7 @@ namespace Eltanix
 				// with height 8 to y 4.
 				if( BossController.transform.position.y <= ActualHeight - Height )
 				{
-					ChangeState((int)BossStateEnum.HexShootBossChangeLaneDone, true);
+					ChangeState((int)BossStateEnum.GroundIdle, true);
 				}
 			}
 		}

@@ -49,13 +49,13 @@ namespace Eltanix
 					// done.
 					if( ShootingTime <= 0 )
 					{
-						ChangeState((int)BossStateEnum.HexShootBossIdle, true);
+						ChangeState((int)BossStateEnum.IdleShoot, true);
 					}
 				}else
 				{
 					if ( ShootingTime <= 0 )
 					{
-						ChangeState((int)BossStateEnum.HexShootBossChangeLaneDone, true);
+						ChangeState((int)BossStateEnum.GroundIdle, true);
 					}
 				}
 			}

@@ -28,7 +28,7 @@ namespace Eltanix
 				// then idles in the air.
 				if( BossController.transform.position.y >= ActualHeight + Height )
 				{
-					ChangeState((int)BossStateEnum.AirIdle, true);
+					ChangeState((int)BossStateEnum.IdleShoot, true);
 				}
 			}
 		}

@@ -20,7 +20,7 @@ namespace Eltanix
         {
             // Enemy hits are resolved as attacks; any other object falls back to the base
             // collision handling.
-            if (collisionData != null && collisionData.ModuleObject != null && collisionData.ModuleObject.Config != null && collisionData.ModuleObject.Config.ObjectType == ModuleObjectDefinitions.ObjectType.ENEMY)
+            if (collisionData != null && collisionData.ModuleObject != null && collisionData.ModuleObject.Config != null && collisionData.ModuleObject.Config.ObjectType == ModuleObjectType.ENEMY)
             {
                 var enemyController = collisionData.HitInfo.gameObject.GetComponent<EnemyController>();
                 EnemyCollided(enemyController);

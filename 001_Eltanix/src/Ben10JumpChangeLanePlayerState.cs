@@ -32,7 +32,7 @@ namespace Eltanix
                     if (_direction == CurrentChangeDirection)
                     {
                         //Charging another change to left/right
-                        if (_direction == ChangeLaneDirection.LANE_LEFT)
+                        if (_direction == ChangeLaneDirection.Left)
                         {
                             ChangeState(31);
                         }
@@ -57,11 +57,11 @@ namespace Eltanix
             switch (TransitionOnFinish)
             {
                 case 5:
-                    ChangeLane(ChangeLaneDirection.LANE_RIGHT);
+                    ChangeLane(ChangeLaneDirection.Right);
                     break;
 
                 case 6:
-                    ChangeLane(ChangeLaneDirection.LANE_LEFT);
+                    ChangeLane(ChangeLaneDirection.Left);
                     break;
 
                 case 2:
@@ -104,7 +104,7 @@ namespace Eltanix
                 {
                     base.OnChangeLane(_direction);
                 }
-                else if (_direction == ChangeLaneDirection.LANE_LEFT)
+                else if (_direction == ChangeLaneDirection.Left)
                 {
                     // Side attacks here look at mid-height enemies, as the player is in the air
                     // between lanes.

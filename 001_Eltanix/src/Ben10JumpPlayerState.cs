@@ -23,7 +23,7 @@ namespace Eltanix
                 // for destruction.
                 if (EnemyDetector != null && PlayerController.Config.AttackConfig.MoveAttack)
                 {
-                    if (_direction == ChangeLaneDirection.LANE_LEFT && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.ENEMY_LEFT_BELOW) != null)
+                    if (_direction == ChangeLaneDirection.Left && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.ENEMY_LEFT_BELOW) != null)
                     {
                         var enemies = PlayerController.GetComponentInChildren<Ben10EnemyDetector>().EnemiesAtLocation<DestructibleObject>(EnemyLocation.ENEMY_LEFT_BELOW, "Enemy");
 
@@ -31,7 +31,7 @@ namespace Eltanix
 
                         ChangeState(61);
                     }
-                    else if (_direction == ChangeLaneDirection.LANE_RIGHT && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.ENEMY_RIGHT_BELOW) != null)
+                    else if (_direction == ChangeLaneDirection.Right && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.ENEMY_RIGHT_BELOW) != null)
                     {
                         var enemies = PlayerController.GetComponentInChildren<Ben10EnemyDetector>().EnemiesAtLocation<DestructibleObject>(EnemyLocation.ENEMY_RIGHT_BELOW, "Enemy");
                         PlayerController.GetComponentInChildren<Ben10EnemyDetector>().AddObjectsToDestroy(enemies);

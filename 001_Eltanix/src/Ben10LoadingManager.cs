@@ -160,7 +160,7 @@ namespace Eltanix
         /// With no mode given, restarts whatever mode is running now, so a reload returns the
         /// player to the same mode.
         /// </summary>
-        public void ReloadScene(int gameModeToStart = (int) Ben10GameModeType.None, int sectionToOpen = (int)MenuSection.None, int popUpToOpen = (int)PopUpType.None, string levelToInit = null)
+        public void ReloadScene(int gameModeToStart = (int) Ben10GameModeType.None, int sectionToOpen = (int)MenuSection.None, int popUpToOpen = (int)Ben10PopUpType.None, string levelToInit = null)
         {
             if (CurrentScene < 0)
             {
@@ -180,7 +180,7 @@ namespace Eltanix
         /// <summary>
         /// Ignored when nextScene is already current, unless forceLoad is true.
         /// </summary>
-        public void SwitchScene(int nextScene, bool forceLoad = false, int gameModeToStart = (int)Ben10GameModeType.None, int sectionToOpen = (int)MenuSection.None, int popUpToOpen = (int)PopUpType.None, string levelToInit = null)
+        public void SwitchScene(int nextScene, bool forceLoad = false, int gameModeToStart = (int)Ben10GameModeType.None, int sectionToOpen = (int)MenuSection.None, int popUpToOpen = (int)Ben10PopUpType.None, string levelToInit = null)
         {
             if (CurrentScene != nextScene || forceLoad)
             {

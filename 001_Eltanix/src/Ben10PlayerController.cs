@@ -228,7 +228,7 @@ namespace Eltanix
 
                 // A lane respawn offset is applied only for forward hits whose front or default
                 // action is Destroy or Hurt.
-                if (collisionDirection == VectorDirection.Forward && collisionConfig.RespawnOffsetLane != RespawnOffsetLane.None
+                if (collisionDirection == VectorDirection.Front && collisionConfig.RespawnOffsetLane != RespawnOffsetLane.None
                     && ((collisionConfig.AdvancedConfig && (collisionConfig.FrontCollisionAction == CollisionAction.Destroy || collisionConfig.FrontCollisionAction == CollisionAction.Hurt)) ||
                         (collisionConfig.DefaultCollisionAction == CollisionAction.Destroy || collisionConfig.DefaultCollisionAction == CollisionAction.Hurt)))
                 {

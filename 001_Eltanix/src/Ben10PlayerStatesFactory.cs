@@ -23,7 +23,7 @@ namespace Eltanix {
 				if(statesCount > 1)
 				{
 					bool isAppliedTheSkill = playerController.CurrentCharacter.SpecialSkill != null 
-						&& playerController.CurrentCharacter.SpecialSkill.CurrentState == CharacterSkillState.APPLIED;
+						&& playerController.CurrentCharacter.SpecialSkill.CurrentState == CharacterSkillState.Using;
 
 					string currentCharacterId = playerController.CurrentCharacter.Id;
 

@@ -30,14 +30,14 @@ namespace Eltanix
                     {
                         List<DestructibleObject> list = PlayerController.GetComponentInChildren<Ben10EnemyDetector>().EnemiesAtLocation<DestructibleObject>(EnemyLocation.LeftSideLane, "Enemy");
                         PlayerController.GetComponentInChildren<Ben10EnemyDetector>().AddObjectsToDestroy(list);
-                        ChangeState(Ben10PlayerController.LEAVINGTURN_ENEMYLEFT_PLAYERSTATE_ID, true);
+                        ChangeState((int)Ben10PlayerStateEnum.LeftAttack, true);
                     }
                     // Buscamos un enemigo que esté en un carril a la derecha
                     else if (_direction == ChangeLaneDirection.Right && PlayerController.GetComponentInChildren<Ben10EnemyDetector>().GetNearestEnemyAtLocation(EnemyLocation.RightSideLane) != null)
                     {
                         List<DestructibleObject> list = PlayerController.GetComponentInChildren<Ben10EnemyDetector>().EnemiesAtLocation<DestructibleObject>(EnemyLocation.RightSideLane, "Enemy");
                         PlayerController.GetComponentInChildren<Ben10EnemyDetector>().AddObjectsToDestroy(list);
-                        ChangeState(Ben10PlayerController.LEAVINGTURN_ENEMYRIGHT_PLAYERSTATE_ID, true);
+                        ChangeState((int)Ben10PlayerStateEnum.RightAttack, true);
                     }
                     else if (_direction == ChangeLaneDirection.Right)
                     {
@@ -61,7 +61,7 @@ namespace Eltanix
             }
             else
             {
-                ChangeState(Ben10PlayerController.RUN_PLAYERSTATE_ID, true);
+                ChangeState((int)Ben10PlayerStateEnum.Run, true);
             }
         }
 
@@ -76,16 +76,16 @@ namespace Eltanix
                 // A jump becomes an attack only when an enemy is at floor level.
                 if (PlayerController.GetComponentInChildren<Ben10EnemyDetector>().GetNearestEnemyAtLocation(EnemyLocation.Floor) != null)
                 {
-                    ChangeState(Ben10PlayerController.ENEMYJUMPATTACK_PLAYERSTATE_ID, true);
+                    ChangeState((int)Ben10PlayerStateEnum.UpAttack, true);
                 }
                 else
                 {
-                    ChangeState(JUMP_PLAYERSTATE_ID, true);
+                    ChangeState((int)Ben10PlayerStateEnum.Jump, true);
                 }
             }
             else
             {
-                ChangeState(JUMP_PLAYERSTATE_ID, true);
+                ChangeState((int)Ben10PlayerStateEnum.Jump, true);
             }
 
         }
@@ -101,16 +101,16 @@ namespace Eltanix
                 // A roll becomes an attack only when an enemy is at head height.
                 if (PlayerController.GetComponentInChildren<Ben10EnemyDetector>().GetNearestEnemyAtLocation(EnemyLocation.Head) != null)
                 {
-                    ChangeState(Ben10PlayerController.ENEMYROLLATTACK_PLAYERSTATE_ID, true);
+                    ChangeState((int)Ben10PlayerStateEnum.FrontAttack, true);
                 }
                 else
                 {
-                    ChangeState(ROLL_PLAYERSTATE_ID, true);
+                    ChangeState((int)Ben10PlayerStateEnum.Roll, true);
                 }
             }
             else
             {
-                ChangeState(ROLL_PLAYERSTATE_ID, true);
+                ChangeState((int)Ben10PlayerStateEnum.Roll, true);
             }
         }
     }

@@ -20,7 +20,7 @@ namespace Eltanix
                 
                 // Only EnemyHurt objects are handled here; anything else falls to the base roll
                 // collision logic.
-                if (collisionData.ModuleObject.Config.ObjectType == ModuleObjectType.EnemyHurt)
+                if (collisionData.ModuleObject.Config.ObjectType == ModuleObjectType.ENEMY)
                 {
                     // When AvoidAttack is set, the enemy is dodged instead of damaged, and the
                     // else branch handles it.

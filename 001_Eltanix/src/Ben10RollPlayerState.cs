@@ -29,14 +29,14 @@ namespace Eltanix
                     {
                         List<DestructibleObject> list = PlayerController.GetComponentInChildren<Ben10EnemyDetector>().EnemiesAtLocation<DestructibleObject>(EnemyLocation.LeftSideLane, "Enemy");
                         PlayerController.GetComponentInChildren<Ben10EnemyDetector>().AddObjectsToDestroy(list);
-                        ChangeState(Ben10PlayerController.LEAVINGTURN_ENEMYLEFT_PLAYERSTATE_ID, true);
+                        ChangeState((int)Ben10PlayerStateEnum.LeftAttack, true);
                     }
                     // Buscamos un enemigo que esté en un carril a la derecha
                     else if (_direction == ChangeLaneDirection.Right && PlayerController.GetComponentInChildren<Ben10EnemyDetector>().GetNearestEnemyAtLocation(EnemyLocation.RightSideLane) != null)
                     {
                         List<DestructibleObject> list = PlayerController.GetComponentInChildren<Ben10EnemyDetector>().EnemiesAtLocation<DestructibleObject>(EnemyLocation.RightSideLane, "Enemy");
                         PlayerController.GetComponentInChildren<Ben10EnemyDetector>().AddObjectsToDestroy(list);
-                        ChangeState(Ben10PlayerController.LEAVINGTURN_ENEMYRIGHT_PLAYERSTATE_ID, true);
+                        ChangeState((int)Ben10PlayerStateEnum.RightAttack, true);
                     }
                     else
                     {
@@ -58,7 +58,7 @@ namespace Eltanix
             //Si el ataque de salto está potenciado y llevamos encima un enemigo, ataco
             if (EnemyDetector != null && PlayerController.Config.AttackConfig.JumpAttack && PlayerController.Config.AttackConfig.JumpAttack && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.Floor))
             {
-                ChangeState(Ben10PlayerController.ENEMYJUMPATTACK_PLAYERSTATE_ID, true);
+                ChangeState((int)Ben10PlayerStateEnum.UpAttack, true);
             }
 
             // base.OnJump runs even after the attack state change, so both transitions are
@@ -75,11 +75,11 @@ namespace Eltanix
             //Si el ataque de roll está potenciado y llevamos encima un enemigo, ataco
             if (EnemyDetector != null && PlayerController.Config.AttackConfig.RollAttack && PlayerController.Config.AttackConfig.RollAttack && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.Head))
             {
-                ChangeState(Ben10PlayerController.ENEMYROLLATTACK_PLAYERSTATE_ID, true);
+                ChangeState((int)Ben10PlayerStateEnum.FrontAttack, true);
             }
             // A roll during a roll does not change state at once; it sets the next roll to start
             // when this one finishes.
-            TransitionOnFinish = ROLL_PLAYERSTATE_ID;
+            TransitionOnFinish = (int)Ben10PlayerStateEnum.Roll;
         }
 
         public override void OnTap()

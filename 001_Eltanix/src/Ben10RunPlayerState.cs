@@ -31,14 +31,14 @@ namespace Eltanix
                     {
                         List<DestructibleObject> list = PlayerController.GetComponentInChildren<Ben10EnemyDetector>().EnemiesAtLocation<DestructibleObject>(EnemyLocation.LeftSideLane, "Enemy");
                         PlayerController.GetComponentInChildren<Ben10EnemyDetector>().AddObjectsToDestroy(list);
-                        ChangeState(Ben10PlayerController.LEAVINGTURN_ENEMYLEFT_PLAYERSTATE_ID, true);
+                        ChangeState((int)Ben10PlayerStateEnum.LeftAttack, true);
                     }
                     // Buscamos un enemigo que esté en un carril a la derecha
                     else if (_direction == ChangeLaneDirection.Right && PlayerController.GetComponentInChildren<Ben10EnemyDetector>().GetNearestEnemyAtLocation(EnemyLocation.RightSideLane) != null)
                     {
                         List<DestructibleObject> list = PlayerController.GetComponentInChildren<Ben10EnemyDetector>().EnemiesAtLocation<DestructibleObject>(EnemyLocation.RightSideLane, "Enemy");
                         PlayerController.GetComponentInChildren<Ben10EnemyDetector>().AddObjectsToDestroy(list);
-                        ChangeState(Ben10PlayerController.LEAVINGTURN_ENEMYRIGHT_PLAYERSTATE_ID, true);
+                        ChangeState((int)Ben10PlayerStateEnum.RightAttack, true);
                     }
                     else
                     {
@@ -70,11 +70,11 @@ namespace Eltanix
                         // An enemy on another lane is jumped over instead of attacked.
                         if (e != null && e.GetActualLane() != PlayerController.Data.ActualLane)
                         {
-                            ChangeState(Ben10PlayerController.JUMP_PLAYERSTATE_ID, true);
+                            ChangeState((int)Ben10PlayerStateEnum.Jump, true);
                         }
                         else
                         {
-                            ChangeState(Ben10PlayerController.ENEMYJUMPATTACK_PLAYERSTATE_ID, true);
+                            ChangeState((int)Ben10PlayerStateEnum.UpAttack, true);
                         }
                     }
                     else
@@ -106,7 +106,7 @@ namespace Eltanix
             {
                 if (PlayerController.GetComponentInChildren<Ben10EnemyDetector>().GetNearestEnemyAtLocation(EnemyLocation.Head) != null)
                 {
-                    ChangeState(Ben10PlayerController.ENEMYROLLATTACK_PLAYERSTATE_ID, true);
+                    ChangeState((int)Ben10PlayerStateEnum.FrontAttack, true);
                 }
                 else
                 {

@@ -15,12 +15,12 @@ namespace Eltanix
         {
             // Jump and roll only choose the state that follows when shooting ends; they never cut
             // it short.
-            TransitionOnFinish = Ben10PlayerController.JUMP_PLAYERSTATE_ID;
+            TransitionOnFinish = (int)Ben10PlayerStateEnum.Jump;
         }
 
         public override void OnRoll()
         {
-            TransitionOnFinish = Ben10PlayerController.ROLL_PLAYERSTATE_ID;
+            TransitionOnFinish = (int)Ben10PlayerStateEnum.Roll;
         }
 
         public override void OnTap()

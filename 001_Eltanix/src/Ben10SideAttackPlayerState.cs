@@ -45,12 +45,12 @@ namespace Eltanix
 		/// </summary>
 		public override void OnJump()
         {
-            TransitionOnFinish = (int)(EStateTransitions.Jump);
+            TransitionOnFinish = (int)Ben10PlayerStateEnum.Jump;
         }
 
         public override void OnRoll()
         {
-            TransitionOnFinish = (int)(EStateTransitions.Roll);
+            TransitionOnFinish = (int)Ben10PlayerStateEnum.Roll;
         }
 
         public override void OnDoubleTap()
@@ -66,11 +66,11 @@ namespace Eltanix
 
             if (_direction == ChangeLaneDirection.Right)
             {
-                TransitionOnFinish = (int)(EStateTransitions.Right);
+                TransitionOnFinish = (int)Ben10PlayerStateEnum.ChangeLaneRight;
             }
             else
             {
-                TransitionOnFinish = (int)(EStateTransitions.Left);
+                TransitionOnFinish = (int)Ben10PlayerStateEnum.ChangeLaneLeft;
             }
         }
 
@@ -79,7 +79,7 @@ namespace Eltanix
         {
             // Only collisions whose config type is ModuleObject are handled here; every other hit
             // goes to the base lane-change handling.
-            if (null != collisionData && null != collisionData.ModuleObject && null != collisionData.ModuleObject.Config && (int)ECollisionModuleType.ModuleObject == collisionData.ModuleObject.Config.ObjectType)
+            if (null != collisionData && null != collisionData.ModuleObject && null != collisionData.ModuleObject.Config && ModuleObjectType.ENEMY == collisionData.ModuleObject.Config.ObjectType)
             {
                 if (null != PlayerController)
                 {
@@ -106,22 +106,22 @@ namespace Eltanix
                             // must exist in the transition table.
                             if (CurrentChangeDirection == ChangeLaneDirection.Left)
                             {
-                                ChangeState((int)(EStateTransitions.Failure), true);
+                                ChangeState((int)Ben10PlayerStateEnum.ReturnToTrackLeft, true);
                             }
                             else
                             {
-                                ChangeState((int)(EStateTransitions.Failure2), true);
+                                ChangeState((int)Ben10PlayerStateEnum.ReturnToTrackRight, true);
                             }
                         }
                         else
                         {
                             if (CurrentChangeDirection == ChangeLaneDirection.Left)
                             {
-                                ChangeState((int)(EStateTransitions.DodgeLeft), true);
+                                ChangeState((int)Ben10PlayerStateEnum.AvoidEnemyLeft, true);
                             }
                             else
                             {
-                                ChangeState((int)(EStateTransitions.DodgeRight), true);
+                                ChangeState((int)Ben10PlayerStateEnum.AvoidEnemyRight, true);
                             }
                         }
                     }
@@ -231,7 +231,7 @@ namespace Eltanix
                 // the attack ends in Run.
                 if (0 == TransitionOnFinish)
                 {
-                    TransitionOnFinish = (int)(EStateTransitions.Run);
+                    TransitionOnFinish = (int)Ben10PlayerStateEnum.Run;
                 }
             }
         }
@@ -326,25 +326,25 @@ namespace Eltanix
             {
                 if (CurrentChangeDirection == ChangeLaneDirection.Left)
                 {
-                    ChangeState((int)(EStateTransitions.SuccessAttackSideLeft), true); // Este permite moverse a los lados
+                    ChangeState((int)Ben10PlayerStateEnum.LeftHitAttack, true); // Este permite moverse a los lados
                 }
                 else
                 {
-                    ChangeState((int)(EStateTransitions.SuccessAttackSideRight), true); // Este permite moverse a los lados
+                    ChangeState((int)Ben10PlayerStateEnum.RightHitAttack, true); // Este permite moverse a los lados
                 }
                 // The hurt state is sent after the player's own state change.
-                collisionData.ModuleObject.gameObject.GetComponentInParent<Ben10BossEnemyController>().ChangeState((int)Eltanix.EBossStates.Hurt);
+                collisionData.ModuleObject.gameObject.GetComponentInParent<Ben10BossEnemyController>().ChangeState((int)Eltanix.BossStateEnum.Hurt);
             }
             else if (null != collisionData.HitInfo.gameObject.GetComponent<Ben10DestructibleBoxController>())
             {
                 collisionData.HitInfo.gameObject.GetComponent<ElvaLia.DestructibleObject>().GetHurt(PlayerController.CurrentCharacter.Level.Attack, true);
                 if (CurrentChangeDirection == ChangeLaneDirection.Left)
                 {
-                    ChangeState((int)(EStateTransitions.SuccessAttackSideLeft), true); // Este permite moverse a los lados
+                    ChangeState((int)Ben10PlayerStateEnum.LeftHitAttack, true); // Este permite moverse a los lados
                 }
                 else
                 {
-                    ChangeState((int)(EStateTransitions.SuccessAttackSideRight), true); // Este permite moverse a los lados
+                    ChangeState((int)Ben10PlayerStateEnum.RightHitAttack, true); // Este permite moverse a los lados
                 }
             }
             else
@@ -352,11 +352,11 @@ namespace Eltanix
                 AttackAffectedEnemies(collisionData);
                 if (CurrentChangeDirection == ChangeLaneDirection.Left)
                 {
-                    ChangeState((int)(EStateTransitions.SuccessAttackSideLeft), true); // Este permite moverse a los lados
+                    ChangeState((int)Ben10PlayerStateEnum.LeftHitAttack, true); // Este permite moverse a los lados
                 }
                 else
                 {
-                    ChangeState((int)(EStateTransitions.SuccessAttackSideRight), true); // Este permite moverse a los lados
+                    ChangeState((int)Ben10PlayerStateEnum.RightHitAttack, true); // Este permite moverse a los lados
                 }
             }
         }

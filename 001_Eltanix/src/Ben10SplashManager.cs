@@ -66,7 +66,7 @@ namespace Eltanix
         {
             if (Ben10GameManager.Instance.Ben10PlayerManager != null && Ben10GameManager.Instance.Ben10PlayerManager.GetLevelPlayerData(FIRST_LEVEL_ID) != null)
             {
-                Ben10GameManager.Instance.LoadingManager.SwitchScene((int)Ben10SceneType.GAMEPLAY, false, (int)Ben10GameModeType.MainMenu, (int)MenuSection.None, (int)PopUpType.None);
+                Ben10GameManager.Instance.LoadingManager.SwitchScene((int)SceneEnum.Gameplay, false, (int)Ben10GameModeType.Menu, (int)MenuSection.None, (int)Ben10PopUpType.None);
             }
             else
             {
@@ -91,7 +91,7 @@ namespace Eltanix
                 // terms have been accepted.
                 if (PlayerPrefs.GetInt(TOU_ACCEPTED, 0) == 0)
 				{
-					Ben10GameManager.Instance.PopUpManager.Show((int)PopUpType.TermsOfUse, false);
+					Ben10GameManager.Instance.PopUpManager.Show((int)Ben10PopUpType.TermsOfUsePopUp, false);
                     return;
                 }
 

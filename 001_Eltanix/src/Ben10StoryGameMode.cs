@@ -92,8 +92,8 @@ namespace Eltanix
 			int modeToStart = PlayerPrefs.GetInt(PREF_GAMEMODETOSTART_ID);
 			// Falls back to LVL_0001 when no level was stored.
 			string levelId = PlayerPrefs.GetString(PREF_LEVEL_ID, "LVL_0001");
-			Ben10GameManager.Instance.LoadingManager.SwitchScene((int)Ben10ScenesLoader.SceneType.Gameplay, false,
-			                                                     modeToStart, (int)SectionType.MainMenu, (int)PopUpType.FaintedTransition, levelId);
+			Ben10GameManager.Instance.LoadingManager.SwitchScene((int)SceneEnum.Gameplay, false,
+			                                                     modeToStart, (int)MenuSection.None, (int)Ben10PopUpType.None, levelId);
 			
 			// Clears the prefs only after SwitchScene has been called, because the mode and level
 			// values are read from them just above.
@@ -133,8 +133,8 @@ namespace Eltanix
 			PlayerPrefs.SetInt(PREF_GAMEMODETOSTART_ID, (int)modeTostart);
 			PlayerPrefs.SetString(PREF_LEVEL_ID, levelIdToStart);
 			
-			Ben10GameManager.Instance.LoadingManager.SwitchScene((int)Ben10ScenesLoader.SceneType.Story, false,
-			                                                     (int)ScreenType.None, (int)SectionType.MainMenu, (int)PopUpType.FaintedTransition, null);
+			Ben10GameManager.Instance.LoadingManager.SwitchScene((int)SceneEnum.Story, false,
+			                                                     (int)Ben10GameModeType.None, (int)MenuSection.None, (int)Ben10PopUpType.None, null);
 		}
 		
 		/// <summary>

@@ -91,7 +91,7 @@ namespace Eltanix
                     // IsPaused is checked again even though the outer check already excludes it.
                     if (LaunchTime <= 0 && !IsPaused)
                     {
-                        ChangeState((int)(EStateTransitions.Fall), true);
+                        ChangeState((int)Ben10PlayerStateEnum.Fall, true);
                     }
                 }
             }

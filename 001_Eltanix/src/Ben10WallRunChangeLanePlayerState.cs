@@ -33,11 +33,11 @@ namespace Eltanix
             {
                 if (_direction == ChangeLaneDirection.Left)
                 {
-                    TransitionOnFinish = (int)(EStateTransitions.Left);
+                    TransitionOnFinish = (int)Ben10PlayerStateEnum.ChangeLaneLeft;
                 }
                 else
                 {
-                    TransitionOnFinish = (int)(EStateTransitions.Right);
+                    TransitionOnFinish = (int)Ben10PlayerStateEnum.ChangeLaneRight;
                 }
             }
             else
@@ -59,23 +59,23 @@ namespace Eltanix
         {
             switch (TransitionOnFinish)
             {
-                case (int)(EStateTransitions.Left):
+                case (int)Ben10PlayerStateEnum.ChangeLaneLeft:
                     {
                         ChangeLane(ChangeLaneDirection.Left);
                         break;
                     }
-                case (int)(EStateTransitions.Right):
+                case (int)Ben10PlayerStateEnum.ChangeLaneRight:
                     {
                         ChangeLane(ChangeLaneDirection.Right);
                         break;
                     }
-                case (int)(EStateTransitions.Jump):
+                case (int)Ben10PlayerStateEnum.Jump:
                     {
                         // Queued jumps and rolls only consult the detector, which StartActions
                         // must have set before the state finishes.
                         if (PlayerController.Config.AttackConfig.JumpAttack && null != EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.LocationAround))
                         {
-                            ChangeState((int)(EStateTransitions.JumpAttack), true);
+                            ChangeState((int)Ben10PlayerStateEnum.UpAttack, true);
                         }
                         else
                         {
@@ -83,11 +83,11 @@ namespace Eltanix
                         }
                         break;
                     }
-                case (int)(EStateTransitions.Roll):
+                case (int)Ben10PlayerStateEnum.Roll:
                     {
                         if (PlayerController.Config.AttackConfig.RollAttack && null != EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.LocationFront))
                         {
-                            ChangeState((int)(EStateTransitions.ToRollAttack), true);
+                            ChangeState((int)Ben10PlayerStateEnum.FrontAttack, true);
                         }
                         else
                         {
@@ -118,28 +118,28 @@ namespace Eltanix
                 {
                     if (PlayerController.Config.AttackConfig.MoveAttack && null != EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.LocationUp))
                     {
-                        ChangeState((int)(EStateTransitions.AttackSideLeft), true);
+                        ChangeState((int)Ben10PlayerStateEnum.LeftAttack, true);
                     }
                     else
                     {
-                        ChangeState((int)(EStateTransitions.Left), true);
+                        ChangeState((int)Ben10PlayerStateEnum.ChangeLaneLeft, true);
                     }
                 }
                 else
                 {
                     if (PlayerController.Config.AttackConfig.MoveAttack && null != EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.LocationDown))
                     {
-                        ChangeState((int)(EStateTransitions.AttackSideRight), true);
+                        ChangeState((int)Ben10PlayerStateEnum.RightAttack, true);
                     }
                     else
                     {
-                        ChangeState((int)(EStateTransitions.Right), true);
+                        ChangeState((int)Ben10PlayerStateEnum.ChangeLaneRight, true);
                     }
                 }
             }
             else
             {
-                ChangeState((int)(EStateTransitions.Fall), true);
+                ChangeState((int)Ben10PlayerStateEnum.Fall, true);
             }
         }
 

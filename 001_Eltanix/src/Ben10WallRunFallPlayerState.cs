@@ -27,13 +27,13 @@ namespace Eltanix
                 {
                     List<DestructibleObject> enemyList = ((Component)PlayerController).GetComponentInChildren<Ben10EnemyDetector>().EnemiesAtLocation<DestructibleObject>(EnemyLocation.LocationUp, "Enemy");
                     ((Component)PlayerController).GetComponentInChildren<Ben10EnemyDetector>().AddObjectsToDestroy(enemyList);
-                    ChangeState((int)(EStateTransitions.AttackSideLeft), true);
+                    ChangeState((int)Ben10PlayerStateEnum.LeftAttack, true);
                 }
                 else if (_direction == ChangeLaneDirection.Right && null != ((Component)PlayerController).GetComponentInChildren<Ben10EnemyDetector>().GetNearestEnemyAtLocation(EnemyLocation.LocationDown))
                 {
                     List<DestructibleObject> enemyList = ((Component)PlayerController).GetComponentInChildren<Ben10EnemyDetector>().EnemiesAtLocation<DestructibleObject>(EnemyLocation.LocationDown, "Enemy");
                     ((Component)PlayerController).GetComponentInChildren<Ben10EnemyDetector>().AddObjectsToDestroy(enemyList);
-                    ChangeState((int)(EStateTransitions.AttackSideRight), true);
+                    ChangeState((int)Ben10PlayerStateEnum.RightAttack, true);
                 }
                 else
                 {
@@ -54,11 +54,11 @@ namespace Eltanix
             {
                 if (PlayerController.Config.AttackConfig.JumpAttack && null != EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.LocationAround))
                 {
-                    ChangeState((int)(EStateTransitions.JumpAttack), true);
+                    ChangeState((int)Ben10PlayerStateEnum.UpAttack, true);
                 }
                 else
                 {
-                    ChangeState((int)(EStateTransitions.GroundJump), true);
+                    ChangeState((int)Ben10PlayerStateEnum.Jump, true);
                 }
             }
         }
@@ -72,11 +72,11 @@ namespace Eltanix
                 {
                     List<DestructibleObject> enemyList = ((Component)PlayerController).GetComponentInChildren<Ben10EnemyDetector>().EnemiesAtLocation<DestructibleObject>(EnemyLocation.LocationBehind, "Enemy");
                     ((Component)PlayerController).GetComponentInChildren<Ben10EnemyDetector>().AddObjectsToDestroy(enemyList);
-                    ChangeState((int)(EStateTransitions.ToRollAttack), true);
+                    ChangeState((int)Ben10PlayerStateEnum.FrontAttack, true);
                 }
                 else
                 {
-                    ChangeState((int)(EStateTransitions.FastFall), true);
+                    ChangeState((int)Ben10PlayerStateEnum.FastFall, true);
                 }
             }
         }
@@ -92,7 +92,7 @@ namespace Eltanix
                 }
                 else
                 {
-                    TransitionOnFinish = (int)(EStateTransitions.HardFall);
+                    TransitionOnFinish = (int)Ben10PlayerStateEnum.Drop;
                 }
             }
         }

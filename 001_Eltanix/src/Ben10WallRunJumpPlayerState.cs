@@ -15,7 +15,7 @@ namespace Eltanix
             base.StartState();
             // Kickback moves the lane index down by one; every other id moves it up by one. The
             // previous lane is saved first.
-            if ((int)ECharacterStates.Kickback == Id) // Kickback
+            if ((int)Ben10PlayerStateEnum.WallRunJumpLeft == Id) // Kickback
             {
                 PlayerController.Data.PreviousLane = PlayerController.Data.ActualLane;
                 PlayerController.Data.ActualLane--;
@@ -30,21 +30,21 @@ namespace Eltanix
         {
             switch (TransitionOnFinish)
             {
-                case (int)(EStateTransitions.Left):
+                case (int)Ben10PlayerStateEnum.ChangeLaneLeft:
                     {
                         ChangeLane(ChangeLaneDirection.Left);
                         break;
                     }
-                case (int)(EStateTransitions.Right):
+                case (int)Ben10PlayerStateEnum.ChangeLaneRight:
                     {
                         ChangeLane(ChangeLaneDirection.Right);
                         break;
                     }
-                case (int)(EStateTransitions.Jump):
+                case (int)Ben10PlayerStateEnum.Jump:
                     {
                         if (PlayerController.Config.AttackConfig.JumpAttack && null != EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.LocationAround))
                         {
-                            ChangeState((int)(EStateTransitions.JumpAttack), true);
+                            ChangeState((int)Ben10PlayerStateEnum.UpAttack, true);
                         }
                         else
                         {
@@ -52,11 +52,11 @@ namespace Eltanix
                         }
                         break;
                     }
-                case (int)(EStateTransitions.Roll):
+                case (int)Ben10PlayerStateEnum.Roll:
                     {
                         if (PlayerController.Config.AttackConfig.RollAttack && null != EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.LocationFront))
                         {
-                            ChangeState((int)(EStateTransitions.ToRollAttack), true);
+                            ChangeState((int)Ben10PlayerStateEnum.FrontAttack, true);
                         }
                         else
                         {
@@ -88,28 +88,28 @@ namespace Eltanix
                 {
                     if (PlayerController.Config.AttackConfig.MoveAttack && null != EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.LocationUp))
                     {
-                        ChangeState((int)(EStateTransitions.AttackSideLeft), true);
+                        ChangeState((int)Ben10PlayerStateEnum.LeftAttack, true);
                     }
                     else
                     {
-                        ChangeState((int)(EStateTransitions.Left), true);
+                        ChangeState((int)Ben10PlayerStateEnum.ChangeLaneLeft, true);
                     }
                 }
                 else
                 {
                     if (PlayerController.Config.AttackConfig.MoveAttack && null != EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.LocationDown))
                     {
-                        ChangeState((int)(EStateTransitions.AttackSideRight), true);
+                        ChangeState((int)Ben10PlayerStateEnum.RightAttack, true);
                     }
                     else
                     {
-                        ChangeState((int)(EStateTransitions.Right), true);
+                        ChangeState((int)Ben10PlayerStateEnum.ChangeLaneRight, true);
                     }
                 }
             }
             else
             {
-                ChangeState((int)(EStateTransitions.Fall), true);
+                ChangeState((int)Ben10PlayerStateEnum.Fall, true);
             }
         }
 

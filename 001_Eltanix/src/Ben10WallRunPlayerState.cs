@@ -36,11 +36,11 @@ namespace Eltanix
             {
                 if (_direction == ChangeLaneDirection.Left && null != EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.LocationUp))
                 {
-                    ChangeState((int)(EStateTransitions.AttackSideLeft), true);
+                    ChangeState((int)Ben10PlayerStateEnum.LeftAttack, true);
                 }
                 else if (_direction == ChangeLaneDirection.Right && null != EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.LocationDown))
                 {
-                    ChangeState((int)(EStateTransitions.AttackSideRight), true);
+                    ChangeState((int)Ben10PlayerStateEnum.RightAttack, true);
                 }
                 else
                 {
@@ -69,7 +69,7 @@ namespace Eltanix
             {
                 if (null != EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.LocationAround))
                 {
-                    ChangeState((int)(EStateTransitions.JumpAttack), true);
+                    ChangeState((int)Ben10PlayerStateEnum.UpAttack, true);
                 }
                 else
                 {
@@ -88,7 +88,7 @@ namespace Eltanix
             {
                 if (null != EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.LocationBehind))
                 {
-                    ChangeState((int)(EStateTransitions.ToRollAttack), true);
+                    ChangeState((int)Ben10PlayerStateEnum.FrontAttack, true);
                 }
                 else
                 {
@@ -181,22 +181,22 @@ namespace Eltanix
                 {
                     if (CheckWallOnDirection(_direction))
                     {
-                        ChangeState((int)(EStateTransitions.WallChangeRight), true);
+                        ChangeState((int)Ben10PlayerStateEnum.WallRunChangeLaneRight, true);
                     }
                     else
                     {
-                        ChangeState((int)(EStateTransitions.WallFallRight), true);
+                        ChangeState((int)Ben10PlayerStateEnum.WallRunFallRight, true);
                     }
                 }
                 else
                 {
                     if (CheckWallOnDirection(_direction))
                     {
-                        ChangeState((int)(EStateTransitions.WallChangeLeft), true);
+                        ChangeState((int)Ben10PlayerStateEnum.WallRunChangeLaneLeft, true);
                     }
                     else
                     {
-                        ChangeState((int)(EStateTransitions.WallFallLeft), true);
+                        ChangeState((int)Ben10PlayerStateEnum.WallRunFallLeft, true);
                     }
                 }
             }

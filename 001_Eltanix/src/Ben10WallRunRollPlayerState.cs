@@ -26,11 +26,11 @@ namespace Eltanix
             {
                 if (_direction == ChangeLaneDirection.Left)
                 {
-                    TransitionOnFinish = (int)(EStateTransitions.Left);
+                    TransitionOnFinish = (int)Ben10PlayerStateEnum.ChangeLaneLeft;
                 }
                 else
                 {
-                    TransitionOnFinish = (int)(EStateTransitions.Right);
+                    TransitionOnFinish = (int)Ben10PlayerStateEnum.ChangeLaneRight;
                 }
             }
             else
@@ -45,21 +45,21 @@ namespace Eltanix
         {
             switch (TransitionOnFinish)
             {
-                case (int)(EStateTransitions.Left):
+                case (int)Ben10PlayerStateEnum.ChangeLaneLeft:
                     {
                         ChangeLane(ChangeLaneDirection.Left);
                         break;
                     }
-                case (int)(EStateTransitions.Right):
+                case (int)Ben10PlayerStateEnum.ChangeLaneRight:
                     {
                         ChangeLane(ChangeLaneDirection.Right);
                         break;
                     }
-                case (int)(EStateTransitions.Jump):
+                case (int)Ben10PlayerStateEnum.Jump:
                     {
                         if (PlayerController.Config.AttackConfig.JumpAttack && null != EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.LocationAround))
                         {
-                            ChangeState((int)(EStateTransitions.JumpAttack), true);
+                            ChangeState((int)Ben10PlayerStateEnum.UpAttack, true);
                         }
                         else
                         {
@@ -67,13 +67,13 @@ namespace Eltanix
                         }
                         break;
                     }
-                case (int)(EStateTransitions.Roll):
+                case (int)Ben10PlayerStateEnum.Roll:
                     {
                         if (PlayerController.Config.AttackConfig.RollAttack && null != EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.LocationFront))
                         {
                             // Here a roll near a front enemy goes to Attack, not the ToRollAttack
                             // used by the other wall states.
-                            ChangeState((int)(EStateTransitions.Attack), true);
+                            ChangeState((int)Ben10PlayerStateEnum.AttackEnemy, true);
                         }
                         else
                         {
@@ -105,28 +105,28 @@ namespace Eltanix
                 {
                     if (PlayerController.Config.AttackConfig.MoveAttack && null != EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.LocationUp))
                     {
-                        ChangeState((int)(EStateTransitions.AttackSideLeft), true);
+                        ChangeState((int)Ben10PlayerStateEnum.LeftAttack, true);
                     }
                     else
                     {
-                        ChangeState((int)(EStateTransitions.Left), true);
+                        ChangeState((int)Ben10PlayerStateEnum.ChangeLaneLeft, true);
                     }
                 }
                 else
                 {
                     if (PlayerController.Config.AttackConfig.MoveAttack && null != EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.LocationDown))
                     {
-                        ChangeState((int)(EStateTransitions.AttackSideRight), true);
+                        ChangeState((int)Ben10PlayerStateEnum.RightAttack, true);
                     }
                     else
                     {
-                        ChangeState((int)(EStateTransitions.Right), true);
+                        ChangeState((int)Ben10PlayerStateEnum.ChangeLaneRight, true);
                     }
                 }
             }
             else
             {
-                ChangeState((int)(EStateTransitions.Fall), true);
+                ChangeState((int)Ben10PlayerStateEnum.Fall, true);
             }
         }
 

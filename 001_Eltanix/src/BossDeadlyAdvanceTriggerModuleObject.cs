@@ -15,7 +15,7 @@ namespace Eltanix
 			
 			if (boss != null)
 			{
-				boss.ChangeState((int) BossStateEnum.DeadlyAdvance);
+				boss.ChangeState((int) BossStateEnum.DieAdvance);
 			}
 		}
 	}

@@ -14,7 +14,7 @@ namespace Eltanix
 			
 			if (boss != null)
 			{
-				boss.ChangeState((int) BossStateEnum.DeadlyLanding);
+				boss.ChangeState((int) BossStateEnum.DieLanding);
 			}
 		}
 	}

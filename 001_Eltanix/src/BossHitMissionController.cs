@@ -28,7 +28,7 @@ namespace Eltanix
 
         protected override bool IsValidMissionType(int missionType)
         {
-            return missionType == (int)Ben10WinConditionType.BossHitsFirst || missionType == (int)Ben10WinConditionType.BossHitsSecond;
+            return missionType == (int)Ben10WinConditionType.BossHit || missionType == (int)Ben10WinConditionType.HexHit;
         }
 
         protected override void LoadControllerWithMissionData()

@@ -20,7 +20,7 @@ namespace Eltanix
 
 			if(IsBossDefeated())
 			{
-				Debug.LogError ("[BossLevelFinishedTrigger] Going Forward!!");
+				ElvaLia.Debug.LogError ("[BossLevelFinishedTrigger] Going Forward!!");
 				
 				var boss = FindObjectOfType<Ben10BossEnemyController>();
 
@@ -29,9 +29,9 @@ namespace Eltanix
 				}
 			}else
 			{
-				Debug.LogError ("[BossLevelFinishedTrigger] Level Failed!!");
+				ElvaLia.Debug.LogError ("[BossLevelFinishedTrigger] Level Failed!!");
 
-				Ben10GameManager.Instance.PopUpManager.Show ((int)PopUpType.Defeat);
+				Ben10GameManager.Instance.PopUpManager.Show ((int)Ben10PopUpType.LevelFailed);
 			}
 		}
         

@@ -11,7 +11,7 @@ namespace Eltanix
 			
 			if (boss != null)
 			{
-				boss.ChangeState((int) BossStateEnum.StartShootings);
+				boss.ChangeState((int) BossStateEnum.ShootCharge);
 			}
 		}
 	}

@@ -90,7 +90,7 @@ public class ChestManager : Singleton<ChestManager>
             // Chests
             string deserializedChestData = null;
 			
-            DataController chestDataController = DataManager.GetDataController((int)DataTags.DataType.CHESTS);
+            DataController chestDataController = DataManager.GetDataController((int)Ben10DataControllerType.Chests);
 			
             if (chestDataController != null)
             {
@@ -105,7 +105,7 @@ public class ChestManager : Singleton<ChestManager>
 			// Level Chests
             string deserializedLevelChestsData = null;
 			
-            DataController levelChestDataController = DataManager.GetDataController((int)DataTags.DataType.LEVEL_CHESTS);
+            DataController levelChestDataController = DataManager.GetDataController((int)Ben10DataControllerType.LevelChests);
 			
             if (levelChestDataController != null)
             {
@@ -136,8 +136,8 @@ public class ChestManager : Singleton<ChestManager>
                 DataManager.Init(false);
                 // The stored list is replaced, not merged, then reloaded so memory matches
                 // storage. An empty or null list saves nothing.
-                DataManager.GetDataController((int)DataTags.DataType.CHESTS).SetNewData<ChestListData>(chestListData);
-                DataManager.GetDataController((int)DataTags.DataType.CHESTS).SaveData();
+                DataManager.GetDataController((int)Ben10DataControllerType.Chests).SetNewData<ChestListData>(chestListData);
+                DataManager.GetDataController((int)Ben10DataControllerType.Chests).SaveData();
             }
 
             LoadAllChests(true);
@@ -164,8 +164,8 @@ public class ChestManager : Singleton<ChestManager>
             if (DataManager != null)
             {
                 DataManager.Init(false);
-                DataManager.GetDataController((int)DataTags.DataType.LEVEL_CHESTS).SetNewData<LevelChestListData>(levelChestListData);
-                DataManager.GetDataController((int)DataTags.DataType.LEVEL_CHESTS).SaveData();
+                DataManager.GetDataController((int)Ben10DataControllerType.LevelChests).SetNewData<LevelChestListData>(levelChestListData);
+                DataManager.GetDataController((int)Ben10DataControllerType.LevelChests).SaveData();
             }
 
             LoadAllChests(true);

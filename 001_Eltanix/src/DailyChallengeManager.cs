@@ -252,7 +252,7 @@ namespace Eltanix
                 CollectedPrizes.Add(nextPrizeId);
                 SaveReward();
                 ClearCollectedItems();
-                Ben10GameManager.Instance.PopUpManager.Show((int)Eltanix.PopUpType.DailyChallennge, false);
+                Ben10GameManager.Instance.PopUpManager.Show((int)Ben10PopUpType.Reward, false);
             }
             else
             {
@@ -358,7 +358,7 @@ namespace Eltanix
         /// </summary>
         protected virtual void HandleOnCollectibleCollected(Collectible collectible)
         {
-            if(collectible != null && collectible.CollectibleType == (int)CollectibleType.DailyChallenge)
+            if(collectible != null && collectible.CollectibleType == (int)Ben10CollectibleType.Challenge)
             {
                 this.ItemCollected(collectible.gameObject);
             }

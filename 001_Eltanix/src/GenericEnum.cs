@@ -65,6 +65,10 @@ namespace Eltanix
         Gameplay = 3,
         GameplayInfinite = 4,
         Story = 5,
+        Loading = 6,
+        Credits = 7,
+        UpToSpeed = 8,
+        XenoTournament = 9,
     };
 
     /// <summary>
@@ -180,7 +184,11 @@ namespace Eltanix
         /// number of popups.
         /// </summary>
         None,
-        Count
+        Count,
+        TapToRunInGame, //29
+        PaidStoreDialogPopUp,
+        StoreItemBuyFailed, //31
+        UpdateDialog
     };
 
     public enum Ben10WinConditionType
@@ -272,6 +280,17 @@ namespace Eltanix
         SumoOrange,
         SumoPurple,
         SumoRed,
+    }
+
+    /// <summary>
+    /// Enemy types with the numbers of ElvaLia.EnemyTypeEnum (EnemyConfig.Type).
+    /// </summary>
+    public enum EnemyType
+    {
+        Base,
+        Flyer,
+        BaseShooter,
+        FlyerShooter
     }
 
     /// <summary>

@@ -17,13 +17,13 @@ namespace Eltanix
       {
         switch (direction)
         {
-          case ElvaLia.ChangeLaneDirection.RIGHT:
+          case ElvaLia.ChangeLaneDirection.Right:
             ActivateRightHand(activate);
             break;
-          case ElvaLia.ChangeLaneDirection.LEFT:
+          case ElvaLia.ChangeLaneDirection.Left:
             ActivateLeftHand(activate);
             break;
-          case ElvaLia.ChangeLaneDirection.UP:
+          case ElvaLia.ChangeLaneDirection.Up:
             ActivateDropEffect(activate);
             break;
         }

@@ -28,7 +28,7 @@ namespace Eltanix
 
         protected override bool IsValidMissionType(int missionType)
         {
-            return missionType == (int)Ben10WinConditionType.EnemiesByType;
+            return missionType == (int)Ben10WinConditionType.KillEnemiesByType;
         }
 
         protected override bool IsValidEnemy(DestructibleObject destructibleObject)

@@ -21,7 +21,7 @@ namespace Eltanix
 
         protected override bool IsValidMissionType(int missionType)
         {
-            return missionType == (int)Ben10WinConditionType.EnemiesAll;
+            return missionType == (int)Ben10WinConditionType.KillEnemies;
         }
 
         public override void UpdateMissionState()
@@ -45,7 +45,7 @@ namespace Eltanix
 
         protected virtual bool IsValidEnemy(DestructibleObject enemy)
         {
-            return enemy != null && enemy.Config != null && enemy.Config.ObjectType == LevelObjectType.Enemy;
+            return enemy != null && enemy.Config != null && enemy.Config.ObjectType == ModuleObjectType.ENEMY;
         }
     }
 }

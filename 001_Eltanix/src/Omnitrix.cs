@@ -79,7 +79,7 @@ namespace Eltanix
 
 		public OmnitrixData Deserialize(Dictionary<string, object> objectDict)
 		{
-			OmnitrixData diamond = this.DeserializeDataObject(objectDict);
+			OmnitrixData diamond = this.DeserializeDataObject<OmnitrixData>(objectDict);
 
 			// Levels are left unset when the dictionary is null or empty.
 			if (objectDict != null && objectDict.Count > 0)

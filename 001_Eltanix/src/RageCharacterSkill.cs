@@ -88,7 +88,7 @@ namespace Eltanix
     {
       base.StartState(state);
       // Rage ends when the skill becomes ready again, meaning after the cooldown.
-      if (state == ElvaLia.CharacterSkillState.READY)
+      if (state == ElvaLia.CharacterSkillState.Ready)
       {
         SetRageActive(false);        
       }
@@ -98,7 +98,7 @@ namespace Eltanix
     {
       base.UpdateAction (deltaTime);
       // The glow pulses only while the skill is active and in cooldown.
-      if (IsActive && !IsReady && CurrentState == ElvaLia.CharacterSkillState.IN_COOLDOWN && GlowRageMaterial)
+      if (IsActive && !IsReady && CurrentState == ElvaLia.CharacterSkillState.Freeze && GlowRageMaterial)
       {
         GlowRageMaterialActions(deltaTime);
       }
@@ -119,9 +119,9 @@ namespace Eltanix
         PlayerController.Config.DefenseConfig.DestroyCollidedObject = true;
         // Re-entering RUN lets the run state pick up the changed defence settings; other states
         // are left as they are.
-        if (PlayerController.ActiveStates.Count > 0 && PlayerController.ActiveStates[0].Id == (int)Ben10PlayerStateEnum.RUN)
+        if (PlayerController.ActiveStates.Count > 0 && PlayerController.ActiveStates[0].Id == (int)Ben10PlayerStateEnum.Run)
         {
-          PlayerController.ChangeState ((int)Ben10PlayerStateEnum.RUN);
+          PlayerController.ChangeState ((int)Ben10PlayerStateEnum.Run);
         }
         SetMaterialInRageMode (true);
         // The glow restarts from zero and rises on each activation.
@@ -139,9 +139,9 @@ namespace Eltanix
       {
         PlayerController.Config.DefenseConfig = PreviousDefenseValue;
         PreviousValueDefined = false;
-        if (PlayerController.ActiveStates.Count > 0 && PlayerController.ActiveStates[0].Id == (int)Ben10PlayerStateEnum.RUN)
+        if (PlayerController.ActiveStates.Count > 0 && PlayerController.ActiveStates[0].Id == (int)Ben10PlayerStateEnum.Run)
         {
-          PlayerController.ChangeState ((int)Ben10PlayerStateEnum.RUN);
+          PlayerController.ChangeState ((int)Ben10PlayerStateEnum.Run);
         }
         SetMaterialInRageMode (false);
         CurrentRageMaterialColorAlpha = 0;

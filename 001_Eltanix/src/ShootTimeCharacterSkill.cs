@@ -100,7 +100,7 @@ namespace Eltanix
 			base.StartState(state);
 			
 			// Returning to READY restores the character's original material values.
-			if(state == CharacterSkillState.READY)
+			if(state == CharacterSkillState.Ready)
 			{
 				SetSkillActive(false);
 			}
@@ -113,7 +113,7 @@ namespace Eltanix
 			// Called every frame; ShootActions itself checks that the skill is ACTIVE.
 			ShootActions();
 			
-			if(CurrentState == CharacterSkillState.ACTIVE && GlowSkillMaterial)
+			if(CurrentState == CharacterSkillState.Using && GlowSkillMaterial)
 			{
 				GlowSkillMaterialActions(deltaTime);
 			}
@@ -179,7 +179,7 @@ namespace Eltanix
 		
 		protected virtual void ShootActions()
 		{
-			if(IsActive && !IsReady && CurrentState == CharacterSkillState.ACTIVE && EnemyDetector != null)
+			if(IsActive && !IsReady && CurrentState == CharacterSkillState.Using && EnemyDetector != null)
 			{
 				// The area is centred on the player plus ShootRangeRectCenter, so it moves with
 				// the runner.
@@ -293,7 +293,7 @@ namespace Eltanix
 			// Any active player states are dropped back to READY before the material changes.
 			if(PlayerController.ActiveStates.Count > 0)
 			{
-				PlayerController.ChangeState(PlayerControllerState.READY);
+				PlayerController.ChangeState((int)Ben10PlayerStateEnum.Run);
 			}
 			
 			// Each activation restarts the glow from zero, rising first.

@@ -21,7 +21,7 @@ namespace Eltanix
 				if (!level.Equals("LVL_0001") && !level.Equals("LVL_0002") && !level.Equals("LVL_0003") && !level.Equals("LVL_0004") &&
 				    		!level.Equals("LVL_0005") && !level.Equals("LVL_0010") && !level.Equals("LVL_0015")) {
 					
-					Ben10GameManager.Instance.PopUpManager.Show ((int)PopUpType.TapToRunInGame);
+					Ben10GameManager.Instance.PopUpManager.Show ((int)Ben10PopUpType.TapToRunInGame);
 				}
 			}
 

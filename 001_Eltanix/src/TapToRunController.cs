@@ -163,7 +163,7 @@ namespace Eltanix
 					initAction.StartLevelAction();
 				}
 			} else {
-				Debug.LogError("[Ben10TapToRunController] PlayerController is null or there is no TransformationManager inside PlayerController");
+				ElvaLia.Debug.LogError("[Ben10TapToRunController] PlayerController is null or there is no TransformationManager inside PlayerController");
 			}
 
 			// Enabled again even when the run could not start, so tapping is not left blocked.

@@ -16,7 +16,7 @@ public class TestLanguage : MonoBehaviour
             }
             else if (Input.GetKeyDown (KeyCode.R)) {
 				// R shows the paid store dialog popup for testing.
-				Eltanix.Ben10GameManager.Instance.PopUpManager.Show((int)Eltanix.PopUpType.PaidStoreDialogPopUp, true);
+				Eltanix.Ben10GameManager.Instance.PopUpManager.Show((int)Eltanix.Ben10PopUpType.PaidStoreDialogPopUp, true);
 			}
         }
     }

@@ -217,7 +217,7 @@ namespace Eltanix
 		/// <summary>
 		/// Init TransformationManager.
 		/// </summary>
-		public virtual void Init(bool startCharge)
+		public virtual void Init(bool startCharge = false)
 		{
 			// Each Init starts a full transformation window and an empty recharge, so a team
 			// change also resets any running cooldown.
@@ -634,7 +634,7 @@ namespace Eltanix
 					OnTransformed(character);
 				}
 
-				Debug.Log("Transformation Into Alien " + name);
+				ElvaLia.Debug.Log("Transformation Into Alien " + name);
 			}
 		}
 
@@ -893,12 +893,12 @@ namespace Eltanix
 		        }
 		        else
 		        {
-		            Debug.LogWarning("[TransformationManager] Invalid AlienId");
+		            ElvaLia.Debug.LogWarning("[TransformationManager] Invalid AlienId");
 		        }
 		    }
 		    else
 		    {
-		        Debug.LogWarning("[TransformationManager] Invalid AlienId or CharactersTeam");
+		        ElvaLia.Debug.LogWarning("[TransformationManager] Invalid AlienId or CharactersTeam");
 		    }
 		}
 

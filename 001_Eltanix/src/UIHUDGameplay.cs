@@ -99,7 +99,7 @@ namespace Eltanix
             // dismissal; the result screen leaves it as it is.
             if (uiManager != null)
             {
-                if (uiManager.PopUpType != Ben10PopUpType.PopUpType_Result)
+                if (uiManager.PopUpType != (int)Ben10PopUpType.LevelCompleted)
                 {
                     Open(false, null);
                 }   
@@ -116,7 +116,7 @@ namespace Eltanix
             // handling runs.
             if (uiManager != null)
             {
-                if (uiManager.PopUpType != Ben10PopUpType.PopUpType_Result)
+                if (uiManager.PopUpType != (int)Ben10PopUpType.LevelCompleted)
                 {
                     Close(false, null);
                 }
@@ -171,7 +171,7 @@ namespace Eltanix
             {
                 // hide the menu
                 Close(false, null);
-                Ben10GameManager.Instance.PopUpManager.Show(Ben10PopUpType.PopUpType_Pause, false);
+                Ben10GameManager.Instance.PopUpManager.Show((int)Ben10PopUpType.Pause, false);
             }
         }
 

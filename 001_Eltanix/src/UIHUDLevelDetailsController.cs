@@ -85,7 +85,7 @@ namespace Eltanix
             // right level.
             Ben10GameManager.Instance.CurrentMenuGameMode.HideMainMenu();
             Ben10GameManager.Instance.SetCurrentLevel(LevelId);
-            Ben10GameManager.Instance.PopUpManager.Show((int)SelsaVan.LevelInfo);
+            Ben10GameManager.Instance.PopUpManager.Show((int)Ben10PopUpType.LevelInfo);
         }
 
 
@@ -117,7 +117,7 @@ namespace Eltanix
 
         protected virtual void HandleOnPopUpDismissed(UIManager uiManager)
         {
-            if (uiManager != null && uiManager.PopUpType == (int)SelsaVan.LevelInfo)
+            if (uiManager != null && uiManager.PopUpType == (int)Ben10PopUpType.LevelInfo)
             {
                 Ben10GameManager.Instance.CurrentMenuGameMode.UIHUDMainMenu.Open();
             }

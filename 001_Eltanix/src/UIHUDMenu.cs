@@ -106,7 +106,7 @@ namespace Eltanix
 
         public virtual void ShowSettings()
         {
-            ShowPopUp((int)SelsaVan.Settings, true);
+            ShowPopUp((int)Ben10PopUpType.Settings, true);
         }
 
         public virtual void OpenChallenge()
@@ -118,7 +118,7 @@ namespace Eltanix
         {
             UITermsAndPolicyDetailController.IsPolicy = true;
 
-            Ben10GameManager.Instance.PopUpManager.Show((int)SelsaVan.TermsAndPolicyDetail);
+            Ben10GameManager.Instance.PopUpManager.Show((int)Ben10PopUpType.TermsOfUseDetail);
         }
 
 

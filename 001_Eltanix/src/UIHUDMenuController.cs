@@ -277,7 +277,7 @@ namespace Eltanix
 
             if (uiManager != null)
             {
-                if (uiManager.PopUpType == (int)Eltanix.PopUpType.ChestPopUp)
+                if (uiManager.PopUpType == (int)Ben10PopUpType.Reward)
                 {
                     // Closing a chest popup between levels marks the menu as showing again so back
                     // button input reaches it.

@@ -83,7 +83,7 @@ namespace Eltanix
                 {
                     switch (Skill.CurrentState)
                     {
-                        case CharacterSkillState.Active:
+                        case CharacterSkillState.Using:
                             // Active state shows what is left of the power: the bar drains as
                             // GetSkillTimePassed rises, e.g. 0.25 passed leaves the fill at 0.75.
                             // This assumes the skill reports time as a 0..1 fraction.
@@ -183,7 +183,7 @@ namespace Eltanix
                 }
                 else
                 {
-                    PlayerController.ChangeState(PlayerControllerState.AlienPower);
+                    PlayerController.ChangeState((int)Ben10PlayerStateEnum.Shoot);
                 }
             }
         }

@@ -173,7 +173,7 @@ namespace Eltanix {
 			string text = string.Empty;
 			// Count-based items show a quantity; every other type shows a percentage, so 0.25
 			// becomes "25".
-			if(data.Type == ItemsManager.NO_KNOCK_BACK || data.Type == ItemsManager.SLOW_MOTION) {
+			if(data.Type == ItemType.NO_KNOCK_BACK || data.Type == ItemType.SLOW_MOTION) {
 				text = data.Quantity.ToString();
 			} else {
 				text = (data.Percentage * 100f).ToString();

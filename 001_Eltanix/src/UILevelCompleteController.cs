@@ -106,7 +106,7 @@ namespace Eltanix
             {
                 // Only the win popup saves progress; the lost screen shares these methods without
                 // saving.
-                if (WindowManager.PopUpType == (int)PopUpManager.PopUps.LEVEL_COMPLETE)
+                if (WindowManager.PopUpType == (int)ElvaLia.PopUpManager.PopUps.LEVEL_COMPLETE)
                 {
                     AddCompletedLevel();
                 }
@@ -122,7 +122,7 @@ namespace Eltanix
         {
             if (WindowManager != null)
             {
-                if (WindowManager.PopUpType == (int)PopUpManager.PopUps.LEVEL_COMPLETE)
+                if (WindowManager.PopUpType == (int)ElvaLia.PopUpManager.PopUps.LEVEL_COMPLETE)
                 {
                     AddCompletedLevel();
                 }
@@ -142,7 +142,7 @@ namespace Eltanix
         {
             if (WindowManager != null)
             {
-                if (WindowManager.PopUpType == (int)PopUpManager.PopUps.LEVEL_COMPLETE)
+                if (WindowManager.PopUpType == (int)ElvaLia.PopUpManager.PopUps.LEVEL_COMPLETE)
                 {
                     AddCompletedLevel();
                 }
@@ -152,7 +152,7 @@ namespace Eltanix
             {
                 // Lets the reward screen know which popup to return to afterwards.
                 PlayerPrefs.SetString("PREVIOUS_POPUP", "Level_Complete");
-                Ben10GameManager.Instance.PopUpManager.Show((int)PopUpManager.PopUps.REWARD, true);
+                Ben10GameManager.Instance.PopUpManager.Show((int)ElvaLia.PopUpManager.PopUps.REWARD, true);
             }
             else
             {

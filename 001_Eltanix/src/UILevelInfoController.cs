@@ -24,7 +24,7 @@ namespace Eltanix
         {
             LevelId = Ben10GameManager.Instance.GetCurrentLevelId();
             // Up-to-speed mode restarts the level on start instead of closing into a running game.
-            StartLevelUpToSpeed = (Ben10GameManager.Instance.CurrentGameMode != null && Ben10GameManager.Instance.CurrentGameMode.GameModeType == (int)GameModeType.MODE_UP_TO_SPEED);
+            StartLevelUpToSpeed = (Ben10GameManager.Instance.CurrentGameMode != null && Ben10GameManager.Instance.CurrentGameMode.GameModeType == (int)Ben10GameModeType.UpToSpeed);
             base.Init(forceLoad);
         }
 
@@ -77,7 +77,7 @@ namespace Eltanix
         {
             // Outside the tournament mode closing restarts the game instead of only closing the
             // popup.
-            if (Ben10GameManager.Instance.CurrentGameMode.GameModeType != (int)GameModeType.MODE_XENO_TOURNAMENT)
+            if (Ben10GameManager.Instance.CurrentGameMode.GameModeType != (int)Ben10GameModeType.XenoTournament)
             {
                 Ben10GameManager.Instance.RestartGame();
             }

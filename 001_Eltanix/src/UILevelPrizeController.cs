@@ -59,7 +59,7 @@ namespace Eltanix
         {
             if (ThereArePrizesToGive())
             {
-                Ben10GameManager.Instance.PopUpManager.Show((int)PopUpManager.PopUps.REWARD, true);
+                Ben10GameManager.Instance.PopUpManager.Show((int)ElvaLia.PopUpManager.PopUps.REWARD, true);
             }
         }
         #endregion

@@ -124,7 +124,7 @@ namespace Eltanix {
                     // The pause window is hidden rather than dismissed, so the game stays paused
                     // while the options popup is shown.
                     gameObject.SetActive(false);
-                    WindowManager.ShowPopUp(Ben10PopUpType.PopUpType_Options, false);
+                    WindowManager.ShowPopUp((int)Ben10PopUpType.Settings, false);
                 });
             }
         }

@@ -106,7 +106,7 @@ namespace Eltanix
 
             // Refreshes the label on return from the language picker, which is opened from this
             // window.
-            if (uiManager != null && uiManager.PopUpType == PopUpType.UI_LANGUAGE_SELECTION)
+            if (uiManager != null && uiManager.PopUpType == (int)Ben10PopUpType.Language)
             {
                 InitLanguageText();
             }
@@ -127,7 +127,7 @@ namespace Eltanix
             Close(false, (uiController) =>
                   {
                       gameObject.SetActive(false);
-                      Ben10GameManager.Instance.PopUpManager.Show(PopUpType.UI_CREDITS, false);
+                      Ben10GameManager.Instance.PopUpManager.Show((int)Ben10PopUpType.Credits, false);
                   }
             );
         }
@@ -147,7 +147,7 @@ namespace Eltanix
             Close(false, (uiController) =>
                   {
                       gameObject.SetActive(false);
-                      Ben10GameManager.Instance.PopUpManager.Show(PopUpType.UI_LANGUAGE_SELECTION, false);
+                      Ben10GameManager.Instance.PopUpManager.Show((int)Ben10PopUpType.Language, false);
                   }
             );
         }
@@ -229,7 +229,7 @@ namespace Eltanix
         // Debug Functions
         public virtual void OpenDebugScreen()
         {
-            Ben10GameManager.Instance.PopUpManager.Show(PopUpType.UI_DEBUG, false);
+            Ben10GameManager.Instance.PopUpManager.Show((int)Ben10PopUpType.Debug, false);
         }
 
         // TERMS AND POLICIES
@@ -241,7 +241,7 @@ namespace Eltanix
             Close(false, (uiController) =>
                   {
                       gameObject.SetActive(false);
-                      Ben10GameManager.Instance.PopUpManager.Show(PopUpType.UI_TERMS_AND_POLICIES_DETAIL, false);
+                      Ben10GameManager.Instance.PopUpManager.Show((int)Ben10PopUpType.TermsOfUseDetail, false);
                   }
             );
         }

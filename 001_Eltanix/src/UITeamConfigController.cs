@@ -78,7 +78,7 @@ namespace Eltanix
 				// The chosen character is passed to the upgrade popup through the game mode, so it
 				// must be set before ShowPopUp.
 				Ben10GameManager.Instance.CurrentGameplayGameMode.CharacterIdSelected = member.CharacterDataId;
-				ShowPopUp((int) Ben10PopUps.TransformationUpgrade);
+				ShowPopUp((int) Ben10PopUpType.ImproveAlien);
 			}
 		}
 			
@@ -87,12 +87,12 @@ namespace Eltanix
             Debug.Log("[UITeamConfigController] ShowTeamSelection");
             Ben10GameManager.Instance.CurrentGameplayGameMode.CurrentTeamMemberSelected = teamMemberIndex;
 
-            ShowPopUp((int)Ben10PopUps.AlienTeamSelection);
+            ShowPopUp((int)Ben10PopUpType.TeamSelection);
         }
 
         protected void ShowOmnitrixDetails()
         {
-            ShowPopUp((int)Ben10PopUps.OmnitrixDetails);
+            ShowPopUp((int)Ben10PopUpType.ImproveOmnitrix);
         }
 
         protected void LoadTeam()

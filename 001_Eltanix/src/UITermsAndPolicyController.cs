@@ -12,7 +12,7 @@ namespace Eltanix
             Close(false, (uiController) =>
                   {
                       gameObject.SetActive(false);
-                      Ben10GameManager.Instance.PopUpManager.Show(PopUpType.UI_TERMS_AND_POLICIES_DETAIL, false);
+                      Ben10GameManager.Instance.PopUpManager.Show((int)Ben10PopUpType.TermsOfUseDetail, false);
                   }
             );
         }
@@ -23,7 +23,7 @@ namespace Eltanix
             Close(false, (uiController) =>
                   {
                       gameObject.SetActive(false);
-                      Ben10GameManager.Instance.PopUpManager.Show(PopUpType.UI_TERMS_AND_POLICIES_DETAIL, false);
+                      Ben10GameManager.Instance.PopUpManager.Show((int)Ben10PopUpType.TermsOfUseDetail, false);
                   }
             );
         }

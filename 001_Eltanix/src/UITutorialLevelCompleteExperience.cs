@@ -47,11 +47,11 @@ namespace Eltanix
             {
                 string alienId = Ben10GameManager.Instance.TransformationManager.CharactersTeam[GetReadyToUpgradeAlienIndex()];
                 Ben10GameManager.Instance.CurrentGameplayGameMode.CharacterIdSelected = alienId;
-                Ben10GameManager.Instance.PopUpManager.Show(UIControlEnum.UI_ALIEN_UPGRADE_TUTORIAL, false);
+                Ben10GameManager.Instance.PopUpManager.Show((int)Ben10PopUpType.ImproveAlien, false);
             }
             else
             {
-                Ben10GameManager.Instance.PopUpManager.Show(UIControlEnum.UI_OMNITRIX_UPGRADE_TUTORIAL, false);
+                Ben10GameManager.Instance.PopUpManager.Show((int)Ben10PopUpType.ImproveOmnitrix, false);
             }
             NextStep();
         }

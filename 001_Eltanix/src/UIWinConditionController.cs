@@ -313,12 +313,12 @@ namespace Eltanix
             {
                 switch (condData.Type)
                 {
-                    case (int)Ben10WinConditionType.Adventure:
+                    case (int)Ben10WinConditionType.KillEnemies:
                         {
                             CheckSpriteForAdventure();
                             break;
                         }
-                    case (int)Ben10WinConditionType.EnemyType:
+                    case (int)Ben10WinConditionType.KillEnemiesByType:
                         {
                             CheckSpriteForEnemyType();
                             break;
@@ -413,19 +413,19 @@ namespace Eltanix
                     // we are in Bubble City
                     if (data.Id == "0")
                     {
-                        if( enemyType == (int)Ben10EnemyType.Running )
+                        if( enemyType == (int)EnemyTypeEnum.Base )
                         {
                           // HoverBot
                           WinConditionImage.overrideSprite = EnemiesSprites[0];
                           NotCounterTextKey = GOAL_DEFEAT_HOVERBOT_KEY;
                         }
-                        else if( enemyType == (int)Ben10EnemyType.Flying )
+                        else if( enemyType == (int)EnemyTypeEnum.Flyer )
                         {
                           // Flying Bot
                           WinConditionImage.overrideSprite = EnemiesSprites[1];
                           NotCounterTextKey = GOAL_DEFEAT_FLYINGBOT_KEY;
                         }
-                        else if( enemyType == (int)Ben10EnemyType.Special )
+                        else if( enemyType == (int)EnemyTypeEnum.BaseShooter )
                         {
                           //Shooting Bot
                           WinConditionImage.overrideSprite = EnemiesSprites[2];
@@ -435,13 +435,13 @@ namespace Eltanix
                     // we are in Monsters Valley
                     else if (data.Id == "1")
                     {
-                        if( enemyType == (int)Ben10EnemyType.Running )
+                        if( enemyType == (int)EnemyTypeEnum.Base )
                         {
                           // TedyBear
                           WinConditionImage.overrideSprite = EnemiesSprites[3];
                           NotCounterTextKey = GOAL_DEFEAT_TEDYBEAR_KEY;
                         }
-                        else if( enemyType == (int)Ben10EnemyType.Flying )
+                        else if( enemyType == (int)EnemyTypeEnum.Flyer )
                         {
                           // FlyingBooks
                           WinConditionImage.overrideSprite = EnemiesSprites[4];

@@ -35,7 +35,7 @@ namespace Eltanix
 
         public virtual void Retry()
         {
-            Ben10GameManager.Instance.PopUpManager.Show((int)PopUpManager.PopUps.IN_GAME_MENU, true);
+            Ben10GameManager.Instance.PopUpManager.Show((int)ElvaLia.PopUpManager.PopUps.IN_GAME_MENU, true);
         }
 
         public virtual void ContinueLevel()

@@ -86,7 +86,7 @@ namespace Eltanix
 		
 		protected virtual void HitActions()
 		{			
-			if(IsActive && !IsReady && CurrentState == CharacterSkillState.ACTIVE && EnemyDetector != null)
+			if(IsActive && !IsReady && CurrentState == CharacterSkillState.Using && EnemyDetector != null)
 			{
 				List<ModuleObject> enemiesInRectArea = EnemyDetector.EnemiesInArea<ModuleObject>(HitRangeRectExtents, 
 					(Singleton<PlayerManager>.Instance.PlayerController.transform.position + this.HitRangeRectCenter),

@@ -5,6 +5,15 @@ namespace UnityEngine.EventSystems
 	public abstract class UIBehaviour : MonoBehaviour
 	{
 		public virtual bool IsActive() { return isActiveAndEnabled; }
+		protected virtual void Awake() { }
+		protected virtual void OnEnable() { }
+		protected virtual void Start() { }
+		protected virtual void OnDisable() { }
+		protected virtual void OnDestroy() { }
+		protected virtual void OnRectTransformDimensionsChange() { }
+		protected virtual void OnTransformParentChanged() { }
+		protected virtual void OnCanvasGroupChanged() { }
+		public bool IsDestroyed() { return this == null; }
 	}
 	public class EventSystem : UIBehaviour
 	{

@@ -181,22 +181,22 @@ namespace UnityEngine
 		{
 			get
 			{
-				Quaternion q = normalized;
-				float sinx = 2f * (q.w * q.x - q.y * q.z);
-				float ex, ey, ez;
-				if (Math.Abs(sinx) >= 0.99999f)
+				Quaternion n = normalized;
+				double x = n.x, y = n.y, z = n.z, w = n.w, sinx = 2.0 * (w * x - y * z), ex, ey, ez;
+				if (Math.Abs(sinx) >= 1.0 - 1e-6)
 				{
-					ex = Math.Sign(sinx) * 90f;
-					ey = (float)Math.Atan2(2f * (q.w * q.y - q.x * q.z), 1f - 2f * (q.y * q.y + q.z * q.z)) * Mathf.Rad2Deg;
-					ez = 0f;
+					ex = Math.Sign(sinx) * Math.PI / 2;
+					ey = Math.Atan2(2.0 * (w * y - x * z), 1.0 - 2.0 * (y * y + z * z));
+					ez = 0.0;
 				}
 				else
 				{
-					ex = (float)Math.Asin(sinx) * Mathf.Rad2Deg;
-					ey = (float)Math.Atan2(2f * (q.w * q.y + q.x * q.z), 1f - 2f * (q.x * q.x + q.y * q.y)) * Mathf.Rad2Deg;
-					ez = (float)Math.Atan2(2f * (q.w * q.z + q.x * q.y), 1f - 2f * (q.x * q.x + q.z * q.z)) * Mathf.Rad2Deg;
+					ex = Math.Asin(sinx);
+					ey = Math.Atan2(2.0 * (w * y + x * z), 1.0 - 2.0 * (x * x + y * y));
+					ez = Math.Atan2(2.0 * (w * z + x * y), 1.0 - 2.0 * (x * x + z * z));
 				}
-				return new Vector3(Mathf.Repeat(ex, 360f), Mathf.Repeat(ey, 360f), Mathf.Repeat(ez, 360f));
+				const double k = 180.0 / Math.PI;
+				return new Vector3(Mathf.Repeat((float)(ex * k), 360f), Mathf.Repeat((float)(ey * k), 360f), Mathf.Repeat((float)(ez * k), 360f));
 			}
 			set { this = Euler(value); }
 		}

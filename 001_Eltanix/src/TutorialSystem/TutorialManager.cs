@@ -72,7 +72,7 @@ namespace Eltanix.TutorialSystem
                 if (DataManager != null)
                 {
                     DataManager.Init();
-                    DataController dataController = DataManager.GetDataController(DataController.DataControllerType.TutorialData);
+                    DataController dataController = DataManager.GetDataController((int)Ben10DataControllerType.Tutorials);
                     if (dataController != null)
                     {
                         jsonData = dataController.Data;
@@ -115,7 +115,7 @@ namespace Eltanix.TutorialSystem
                 // Player input is turned off while the pop-up is shown. Tutorial events turn it
                 // back on, as after a transformation.
                 GameManager.Instance.PlayerManager.PlayerController.DisableListenEvent();
-                UIManager tutorialGO = Ben10GameManager.Instance.PopUpManager.Show(UIControlEnum.UI_GAME_HUD_TUTORIAL, true);
+                UIManager tutorialGO = Ben10GameManager.Instance.PopUpManager.Show((int)Ben10PopUpType.Tutorial, true);
                 ActualTutorial = tutorialGO.GetComponent<GameTutorialEvent>();
             }
         }

@@ -54,7 +54,12 @@ namespace SmartLocalization
 				return;
 			}
 			instance = this;
-			if (LoadLanguageFile(StartLanguage) == null)
+			Dictionary<string, string> loaded = LoadLanguageFile(StartLanguage);
+			if (loaded != null)
+			{
+				texts = loaded;
+			}
+			else
 			{
 				Debug.LogWarning("LanguageManager: no " + LanguagesFolder + StartLanguage + " file; no texts loaded");
 			}

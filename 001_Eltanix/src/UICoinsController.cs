@@ -1,0 +1,62 @@
+using UnityEngine;
+using UnityEngine.UI;
+using ElvaLia;
+
+namespace Eltanix
+{
+    /// <summary>
+    /// Shows the player's soft coins in a Text. The value is read again on Init and every frame, and
+    /// the text is only rewritten when it changes (purchases, rewards, lives bought...).
+    /// </summary>
+    public class UICoinsController : UIBaseController
+    {
+        public Text ValueText;
+
+        /// <summary>
+        /// Format applied to the value, e.g. "x{0}".
+        /// </summary>
+        public string Format = "{0}";
+
+        protected float CurrentValue = -1f;
+
+        public override void InitControllers(bool forceLoad = false)
+        {
+            CurrentValue = -1f;
+            UpdateValue();
+        }
+
+        protected virtual void Update()
+        {
+            if (IsInitialized)
+            {
+                UpdateValue();
+            }
+        }
+
+        public virtual void UpdateValue()
+        {
+            float newValue = GetValue();
+
+            if (ValueText != null && newValue != CurrentValue)
+            {
+                CurrentValue = newValue;
+                ValueText.text = string.Format(Format, Mathf.FloorToInt(newValue));
+            }
+        }
+
+        /// <summary>
+        /// The shown amount; 0 while the player data is not loaded.
+        /// </summary>
+        protected virtual float GetValue()
+        {
+            PlayerData player = GetPlayer();
+            return player != null ? player.SoftCoins : 0f;
+        }
+
+        protected PlayerData GetPlayer()
+        {
+            Ben10PlayerManager playerManager = Ben10GameManager.Instance.Ben10PlayerManager;
+            return playerManager != null ? playerManager.Player : null;
+        }
+    }
+}

@@ -1,0 +1,152 @@
+// The start: the HUDs of scene 2 (main menu and run HUD) with the texts their controllers write.
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.UI.Extensions;
+using ElvaLia;
+using Eltanix;
+using static Player.Scenes;
+
+namespace Player
+{
+	public static class Hud
+	{
+		/// <summary>
+		/// The main menu: scoreboard (score, soft coins, lives, hard coins), sections (store, map, team) with
+		/// their buttons, and the next level's card.
+		/// </summary>
+		public static UIHUDMenu Menu(GameObject ui)
+		{
+			GameObject root = Go("UI_MainMenu", ui, false);
+			UIHUDMenu menu = root.AddComponent<UIHUDMenu>();
+			menu.Header = Comp<RectTransform>("Header", root);
+
+			GameObject board = Go("Scoreboard", menu.Header.gameObject);
+			UIHUDMenuScoreboardController scoreboard = board.AddComponent<UIHUDMenuScoreboardController>();
+			scoreboard.HighScore = Score("HighScore", board);
+			scoreboard.Coins = Widgets.Coins("SoftCoins", board);
+			scoreboard.Lives = Widgets.Lives("Lives", board);
+			scoreboard.ExpCoins = Widgets.HardCoins("HardCoins", board);
+			menu.ScoreboardController = scoreboard;
+
+			GameObject sections = Go("Sections", root, false);
+			UIHUDMenuController controller = sections.AddComponent<UIHUDMenuController>();
+			controller.MenuHeader = menu.Header;
+			Go("Pages", sections).AddComponent<ScrollSnap>();
+			GameObject store = Go("Store", sections);
+			UIStoreController storeController = store.AddComponent<UIStoreController>();
+			storeController.BodyContainer = Comp<RectTransform>("StoreBody", store, false);
+			storeController.CoinsController = Widgets.Coins("StoreSoftCoins", storeController.BodyContainer.gameObject);
+			storeController.ExperienceController = Widgets.HardCoins("StoreHardCoins", storeController.BodyContainer.gameObject);
+			storeController.LivesController = Widgets.Lives("StoreLives", storeController.BodyContainer.gameObject);
+			storeController.Categories = Widgets.StoreCategories(storeController.BodyContainer.gameObject);
+			controller.StoreController = storeController;
+			controller.MapController = Widgets.Map(Go("Map", sections));
+			GameObject team = Go("Team", sections);
+			UIHUDTeamSectionController teamController = team.AddComponent<UIHUDTeamSectionController>();
+			teamController.BodyContainer = Comp<RectTransform>("TeamBody", team, false);
+			controller.TeamSectionController = teamController;
+			menu.MenuController = controller;
+
+			GameObject buttons = Go("MenuButtons", root);
+			UIHUDMenuButtonsController buttonsController = buttons.AddComponent<UIHUDMenuButtonsController>();
+			buttonsController.MenuController = controller;
+			buttonsController.MenuButtons = new List<UIHUDMenuButtonController>();
+			foreach (MenuSection section in new[] { MenuSection.Store, MenuSection.Map, MenuSection.Team })
+			{
+				UIHUDMenuButtonController button = Comp<UIHUDMenuButtonController>(section + "Button", buttons);
+				button.PageIndex = (int)section;
+				button.Scroll = sections.GetComponentInChildren<ScrollSnap>(true);
+				buttonsController.MenuButtons.Add(button);
+			}
+			controller.ButtonsController = buttonsController;
+
+			GameObject card = Go("LevelDetails", root);
+			UIHUDLevelDetailsController details = card.AddComponent<UIHUDLevelDetailsController>();
+			details.Title = Label("NextLevel", card);
+			details.WinConditionsController = WinConditions(card);
+			menu.LevelDetails = details;
+			return menu;
+		}
+
+		/// <summary>
+		/// The run HUD ("UI_GameHUD"): score and coins, win conditions, hit points, omnitrix with its transform
+		/// options, collected item and boosters.
+		/// </summary>
+		public static UIHUDGameplay Gameplay(GameObject ui)
+		{
+			GameObject root = Go("UI_GameHUD", ui, false);
+			UIHUDGameplay hud = root.AddComponent<UIHUDGameplay>();
+
+			GameObject board = Go("Scoreboard", root);
+			UIHUDScoreboardController scoreboard = board.AddComponent<UIHUDScoreboardController>();
+			UIScoreLiveController score = Comp<UIScoreLiveController>("Score", board);
+			score.ScoreText = Label("ScoreText", score.gameObject);
+			score.Multiplier = Comp<UIScoreMultiplierLiveController>("Multiplier", board);
+			score.Multiplier.MultiplierText = Label("MultiplierText", score.Multiplier.gameObject);
+			scoreboard.Score = score;
+			scoreboard.Coins = Widgets.Coins("RunCoins", board);
+			hud.ScoreboardController = scoreboard;
+
+			hud.WinConditionsController = WinConditions(root);
+			GameObject hitPoints = Go("HitPoints", root);
+			UIHUDHitPointsController hits = hitPoints.AddComponent<UIHUDHitPointsController>();
+			hits.FillImage = Comp<Image>("Fill", hitPoints);
+			hud.HitPointsController = hits;
+			hud.OmnitrixController = Widgets.Omnitrix(Go("Omnitrix", root));
+			GameObject item = Go("CollectibleItem", root);
+			UIHUDCollectibleItemController itemController = item.AddComponent<UIHUDCollectibleItemController>();
+			itemController.ItemImage = Comp<Image>("ItemImage", item);
+			hud.CollectibleItemController = itemController;
+			hud.BoostersController = Widgets.Boosters(Go("Boosters", root), World.BoosterIds());
+			return hud;
+		}
+
+		static UIScoreController Score(string name, GameObject parent)
+		{
+			UIScoreController score = Comp<UIScoreController>(name, parent);
+			score.ScoreText = Label(name + "Text", score.gameObject);
+			return score;
+		}
+
+		/// <summary>
+		/// A list of win conditions, with one display prefab per condition type that has one.
+		/// </summary>
+		public static UIHUDWinConditionsController WinConditions(GameObject parent)
+		{
+			GameObject go = Go("WinConditions", parent);
+			UIHUDWinConditionsController controller = go.AddComponent<UIHUDWinConditionsController>();
+			controller.WinConditionContainer = Comp<RectTransform>("Container", go);
+			controller.WinConditionsPrefabs = new List<UIHUDWinConditionsController.UIWinConditionData>
+			{
+				WinCondition<UIHUDMetersWinConditionController>(Ben10WinConditionType.Meters),
+				WinCondition<UIHUDCoinsWinConditionController>(Ben10WinConditionType.Coins),
+				WinCondition<UIHUDEnemiesWinConditionController>(Ben10WinConditionType.KillEnemies),
+				WinCondition<UIHUDEnemiesByTypeWinConditionController>(Ben10WinConditionType.KillEnemiesByType),
+				WinCondition<UIHUDBossWinConditionController>(Ben10WinConditionType.BossHit),
+			};
+			return controller;
+		}
+
+		static UIHUDWinConditionsController.UIWinConditionData WinCondition<T>(Ben10WinConditionType type) where T : UIWinConditionController
+		{
+			UIHUDWinConditionsController.UIWinConditionData data = new UIHUDWinConditionsController.UIWinConditionData();
+			data.WinConditionType = type;
+			data.Prefab = Prefabs.Asset(() => WinConditionView<T>(type.ToString(), null));
+			return data;
+		}
+
+		/// <summary>
+		/// A win-condition display: its text and image.
+		/// </summary>
+		public static T WinConditionView<T>(string name, GameObject parent) where T : UIWinConditionController
+		{
+			GameObject go = parent != null ? Go(name, parent) : new GameObject(name);
+			T view = go.AddComponent<T>();
+			view.WinConditionText = Label(name + "Text", go);
+			view.WinConditionImage = Comp<Image>("Icon", go);
+			view.AccomplishedContainer = Comp<RectTransform>("Accomplished", go, false);
+			return view;
+		}
+	}
+}

@@ -1,0 +1,144 @@
+// The start: small UI pieces shared by HUDs and pop-ups (counters, map, store categories, omnitrix).
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using ElvaLia;
+using Eltanix;
+using static Player.Scenes;
+
+namespace Player
+{
+	public static class Widgets
+	{
+		public static UICoinsController Coins(string name, GameObject parent)
+		{
+			UICoinsController coins = Comp<UICoinsController>(name, parent);
+			coins.ValueText = Label(name + "Text", coins.gameObject);
+			return coins;
+		}
+
+		public static UIHardCoinsController HardCoins(string name, GameObject parent)
+		{
+			UIHardCoinsController coins = Comp<UIHardCoinsController>(name, parent);
+			coins.ValueText = Label(name + "Text", coins.gameObject);
+			return coins;
+		}
+
+		public static UILivesController Lives(string name, GameObject parent)
+		{
+			UILivesController lives = Comp<UILivesController>(name, parent);
+			lives.ValueText = Label(name + "Text", lives.gameObject);
+			return lives;
+		}
+
+		public static List<UIStoreCategoryController> StoreCategories(GameObject parent)
+		{
+			return new List<UIStoreCategoryController>();
+		}
+
+		public static UIHUDMapController Map(GameObject go)
+		{
+			UIHUDMapController map = go.AddComponent<UIHUDMapController>();
+			map.BodyContainer = Comp<RectTransform>("MapBody", go, false);
+			map.MapContainer = Go("MapContainer", map.BodyContainer.gameObject).transform;
+			return map;
+		}
+
+		/// <summary>
+		/// An alien's avatar: picture and experience bar.
+		/// </summary>
+		public static UIAlienAvatar Avatar(GameObject parent)
+		{
+			UIAlienAvatar avatar = Comp<UIAlienAvatar>("Avatar", parent);
+			avatar.Avatar = Comp<Image>("Picture", avatar.gameObject);
+			avatar.ExperienceBar = Comp<Image>("ExperienceBar", avatar.gameObject);
+			avatar.ExperienceCompletedMark = Go("ExperienceCompleted", avatar.gameObject, false);
+			return avatar;
+		}
+
+		/// <summary>
+		/// An alien of the team selection's list, with its button.
+		/// </summary>
+		public static UIHUDAlien Alien(string id, GameObject parent)
+		{
+			UIHUDAlien alien = Comp<UIHUDAlien>(id, parent);
+			alien.CharacterDataId = id;
+			alien.Avatar = Avatar(alien.gameObject);
+			alien.AlienButton = alien.gameObject.AddComponent<Button>();
+			return alien;
+		}
+
+		/// <summary>
+		/// The omnitrix of a team window, with its avatar.
+		/// </summary>
+		public static UIOmnitrixController OmnitrixAvatar(GameObject parent)
+		{
+			UIOmnitrixController omnitrix = Comp<UIOmnitrixController>("Omnitrix", parent);
+			UIOmnitrixAvatar avatar = Comp<UIOmnitrixAvatar>("OmnitrixAvatar", omnitrix.gameObject);
+			avatar.Avatar = Comp<Image>("Picture", avatar.gameObject);
+			avatar.ExperienceBar = Comp<Image>("ExperienceBar", avatar.gameObject);
+			avatar.ExperienceCompletedMark = Go("ExperienceCompleted", avatar.gameObject, false);
+			omnitrix.OmnitrixAvatar = avatar;
+			return omnitrix;
+		}
+
+		/// <summary>
+		/// A store item: name, description, amount, price, image and owned mark.
+		/// </summary>
+		public static UIStoreItem StoreItem(string name, GameObject parent)
+		{
+			GameObject go = parent != null ? Go(name, parent) : new GameObject(name);
+			UIStoreItem item = go.AddComponent<UIStoreItem>();
+			item.NameText = Label("Name", go);
+			item.DescriptionText = Label("Description", go);
+			item.AmountText = Label("Amount", go);
+			item.PriceText = Label("Price", go);
+			item.ItemImage = Comp<Image>("Image", go);
+			item.OwnedMark = Go("Owned", go, false);
+			item.Sprites = new List<Sprite>();
+			return item;
+		}
+
+		/// <summary>
+		/// The omnitrix charge with its three transform options (left, down, right).
+		/// </summary>
+		public static UIHUDOmnitrixController Omnitrix(GameObject go)
+		{
+			UIHUDOmnitrixController omnitrix = go.AddComponent<UIHUDOmnitrixController>();
+			omnitrix.FillImage = Comp<Image>("Fill", go);
+			GameObject options = Go("TransformOptions", go);
+			UIHUDTransformContainerController container = options.AddComponent<UIHUDTransformContainerController>();
+			container.GlowContainerImage = Comp<Image>("Glow", options);
+			container.TransformOptions = new List<UIHUDTransformController>();
+			foreach (AlienSelectionPosition position in new[] { AlienSelectionPosition.Left, AlienSelectionPosition.Down, AlienSelectionPosition.Right })
+			{
+				UIHUDTransformController option = Comp<UIHUDTransformController>("Transform" + position, options);
+				option.AlienPosition = position;
+				option.Arrow = Go("Arrow", option.gameObject, false);
+				container.TransformOptions.Add(option);
+			}
+			GameObject skill = Go("Skill", options);
+			UIHUDSkillsController skills = skill.AddComponent<UIHUDSkillsController>();
+			skills.Container = Go("Container", skill, false);
+			skills.SkillImageOn = Comp<Image>("On", skills.Container);
+			skills.SkillImageOff = Comp<Image>("Off", skills.Container);
+			container.AlienPowerController = skills;
+			omnitrix.TransformOptionsController = container;
+			return omnitrix;
+		}
+
+		/// <summary>
+		/// The run HUD's icons of the boosters in use, one per booster id.
+		/// </summary>
+		public static UIBoosterController Boosters(GameObject go, IEnumerable<string> boosterIds)
+		{
+			UIBoosterController boosters = go.AddComponent<UIBoosterController>();
+			boosters.BoosterIcons = new List<GameObject>();
+			foreach (string id in boosterIds)
+			{
+				boosters.BoosterIcons.Add(Go(id, go, false));
+			}
+			return boosters;
+		}
+	}
+}

@@ -1,0 +1,337 @@
+// The start: prefabs of the game world loaded by path (characters, configs, skills, boosters, items, stories),
+// with the ids read from the bundled data files (Resources/GameData).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.Json;
+using UnityEngine;
+using UnityEngine.UI;
+using ElvaLia;
+using Eltanix;
+using static Player.Scenes;
+
+namespace Player
+{
+	public static class World
+	{
+		/// <summary>Character class of each alien that has its own.</summary>
+		static readonly Dictionary<string, Type> CharacterTypes = new Dictionary<string, Type>
+		{
+			{ "DiamondHead", typeof(Ben10DiamondHeadGameCharacter) }, { "HeatBlast", typeof(HeatblastGameCharacter) },
+			{ "FourArms", typeof(Ben10FourArmsGameCharacter) }, { "XLR8", typeof(Ben10XLR8GameCharacter) },
+			{ "CannonBolt", typeof(Ben10CannonboltGameCharacter) },
+		};
+
+		/// <summary>Skill class of each skill id that has its own.</summary>
+		static readonly Dictionary<string, Type> SkillTypes = new Dictionary<string, Type>
+		{
+			{ "HeatBlastSkill", typeof(HeatblastShootCharacterSkill) }, { "DiamondHeadSkill", typeof(DiamondHeadShootCharacterSkill) },
+			{ "FourArmsSkill", typeof(RageCharacterSkill) }, { "XLR8Skill", typeof(XLR8RageCharacterSkill) },
+			{ "CannonBoltSkill", typeof(CannonboltCharacterSkill) },
+		};
+
+		/// <summary>The first story and the chapter stories the special actions show.</summary>
+		static readonly string[] StoryIds = { Ben10SplashManager.FIRST_STORY_ID, "UI_Cinematic_01", "UI_Cinematic_02" };
+		public const int StoryPages = 3;
+
+		public static void Register()
+		{
+			foreach (JsonElement character in List("charactersdata", "characters", "characters"))
+			{
+				string id = Str(character, "id");
+				string path = Str(character, "path") ?? id;
+				foreach (string p in new[] { id, path }.Distinct())
+				{
+					EngineHost.RegisterPrefab(GameCharacter.RES_PATH + p, () => CharacterModel(id).gameObject);
+				}
+				foreach (JsonElement level in Array(character, "levels"))
+				{
+					string config = Str(level, "config");
+					if (!string.IsNullOrEmpty(config))
+					{
+						EngineHost.RegisterPrefab(CharacterManager.CONFIG_PATH + config, () => { GameObject go = new GameObject(config); Run.Config(go, id); return go; });
+					}
+					string skill = Str(level, "skill");
+					if (!string.IsNullOrEmpty(skill))
+					{
+						EngineHost.RegisterPrefab(CharacterManager.SKILL_PATH + skill, () => Skill(skill));
+					}
+				}
+			}
+			EngineHost.RegisterPrefab(GameCharacter.RES_PATH + "BenHigh", () => CharacterModel("BenHigh").gameObject);
+
+			foreach (JsonElement booster in List("gameboosterdata", "boosters", "boosters"))
+			{
+				string id = Str(booster, "id");
+				EngineHost.RegisterPrefab(BoosterManager.BOOSTERS_PATH + (Str(booster, "prefab") ?? id), () => Booster(id));
+			}
+			foreach (JsonElement item in List("itemsdata", "items", "items"))
+			{
+				string prefab = Str(item, "prefab") ?? Str(item, "id");
+				int type = Int(item, "type");
+				EngineHost.RegisterPrefab("Items/" + prefab, () => Item(prefab, type));
+			}
+			foreach (JsonElement module in List("modulesdata", "modules", "modules"))
+			{
+				string id = Str(module, "id");
+				string path = Str(module, "path") ?? id;
+				EngineHost.RegisterPrefab("Modules/" + path, () => Module(id));
+			}
+			foreach (JsonElement mo in List("moduleobjectsdata", "module_objects", "module_objects"))
+			{
+				string id = Str(mo, "id");
+				string path = Str(mo, "path") ?? id;
+				int type = 0;
+				JsonElement setting;
+				if (mo.TryGetProperty("mod_obj_setting", out setting))
+				{
+					type = Int(setting, "type");
+				}
+				EngineHost.RegisterPrefab(ModuleObjectData.MODULE_OBJECT_RES_PATH + path, () => ModuleObject(id, type));
+			}
+			foreach (string story in StoryIds)
+			{
+				EngineHost.RegisterPrefab(StoryManager.STORIES_PATH + story, () => Story(story));
+			}
+		}
+
+		#region data ids
+
+		static JsonDocument Read(string file)
+		{
+			string path = Path.Combine(EngineHost.ResourcesFolder, "GameData", file + ".json");
+			if (!File.Exists(path))
+			{
+				return null;
+			}
+			try
+			{
+				return JsonDocument.Parse(File.ReadAllText(path), new JsonDocumentOptions { AllowTrailingCommas = true, CommentHandling = JsonCommentHandling.Skip });
+			}
+			catch (JsonException)
+			{
+				return null;
+			}
+		}
+
+		/// <summary>The entries of the list at file:{outer:{inner:[...]}}.</summary>
+		static IEnumerable<JsonElement> List(string file, string outer, string inner)
+		{
+			JsonDocument doc = Read(file);
+			JsonElement o, list;
+			if (doc == null || !doc.RootElement.TryGetProperty(outer, out o) || o.ValueKind != JsonValueKind.Object
+				|| !o.TryGetProperty(inner, out list) || list.ValueKind != JsonValueKind.Array)
+			{
+				return Enumerable.Empty<JsonElement>();
+			}
+			return list.EnumerateArray().ToList();
+		}
+
+		static IEnumerable<JsonElement> Array(JsonElement e, string name)
+		{
+			JsonElement a;
+			return e.ValueKind == JsonValueKind.Object && e.TryGetProperty(name, out a) && a.ValueKind == JsonValueKind.Array ? a.EnumerateArray() : Enumerable.Empty<JsonElement>();
+		}
+
+		internal static string Str(JsonElement e, string name)
+		{
+			JsonElement v;
+			if (e.ValueKind == JsonValueKind.Object && e.TryGetProperty(name, out v))
+			{
+				return v.ValueKind == JsonValueKind.String ? v.GetString() : v.ToString();
+			}
+			return null;
+		}
+
+		internal static int Int(JsonElement e, string name)
+		{
+			int n;
+			return int.TryParse(Str(e, name), out n) ? n : 0;
+		}
+
+		public static IEnumerable<string> BoosterIds()
+		{
+			return List("gameboosterdata", "boosters", "boosters").Select(b => Str(b, "id")).Where(id => id != null);
+		}
+
+		public static IEnumerable<string> ItemIds()
+		{
+			return List("itemsdata", "items", "items").Select(b => Str(b, "id")).Where(id => id != null);
+		}
+
+		/// <summary>The aliens (every character but Ben).</summary>
+		public static IEnumerable<string> AlienIds()
+		{
+			return List("charactersdata", "characters", "characters").Select(b => Str(b, "id")).Where(id => id != null && id != Run.MainCharacterId);
+		}
+
+		/// <summary>Text id of each language's name, in Language order.</summary>
+		public static List<string> LanguageKeys()
+		{
+			return Enum.GetNames(typeof(Language)).Select(l => "LANGUAGE_" + l.ToUpperInvariant()).ToList();
+		}
+
+		#endregion
+
+		#region prefabs
+
+		static GameCharacter CharacterModel(string id)
+		{
+			Type type;
+			GameObject go = new GameObject(id);
+			go.AddComponent<Animator>();
+			go.AddComponent<SkinnedMeshRenderer>();
+			Ben10GameCharacter character = (Ben10GameCharacter)go.AddComponent(CharacterTypes.TryGetValue(id, out type) ? type : typeof(Ben10GameCharacter));
+			character.Id = id;
+			character.ParticleEmitter = Go("ParticleEmitter", go).transform;
+			return character;
+		}
+
+		static GameObject Skill(string skill)
+		{
+			Type type;
+			GameObject go = new GameObject(skill);
+			GameCharacterSkill component = (GameCharacterSkill)go.AddComponent(SkillTypes.TryGetValue(skill, out type) ? type : typeof(Ben10GameCharacterSkill));
+			if (component is ShootCharacterSkill)
+			{
+				((ShootCharacterSkill)component).ShotSource = Go("ShotSource", go).transform;
+			}
+			return go;
+		}
+
+		static GameObject Booster(string id)
+		{
+			GameObject go = new GameObject(id);
+			go.AddComponent<GameBooster>();
+			return go;
+		}
+
+		/// <summary>An item prefab: the item class of its type (1 attack, 2 defense, 3 experience, 4 coins, 5 recharge).</summary>
+		static GameObject Item(string id, int type)
+		{
+			GameObject go = new GameObject(id);
+			switch (type)
+			{
+				case 1: go.AddComponent<AttackItem>(); break;
+				case 2: go.AddComponent<DefenseItem>(); break;
+				default: go.AddComponent<GameItem>(); break;
+			}
+			return go;
+		}
+
+		/// <summary>
+		/// A track piece: its anchors (start at z 0, finish at its length) and the places of its module objects:
+		/// a row of coins on a lane, a barrier, and the level end on the finish pieces.
+		/// </summary>
+		static GameObject Module(string id)
+		{
+			GameObject go = new GameObject(id);
+			Ben10Module module = go.AddComponent<Ben10Module>();
+			module.Data = go.GetComponent<ModuleConfig>();
+			module.Data.Id = id;
+			module.Data.PrefabPath = id;
+			module.Data.ModuleLength = 120f;
+			module.StartAnchorPoints = new List<ModuleAnchorPoint>
+			{
+				new ModuleAnchorPoint { AnchorPointIndex = 0, AnchorPointZ = 0, IsLeftAnchor = true },
+				new ModuleAnchorPoint { AnchorPointIndex = 1, AnchorPointZ = 0, IsLeftAnchor = false },
+			};
+			module.FinishAnchorPoints = new List<ModuleAnchorPoint> { new ModuleAnchorPoint { AnchorPointIndex = 2, IsLeftAnchor = true } };
+			int lane = Math.Abs(id.GetHashCode()) % 3 - 1;
+			bool start = id.Contains("_Start_");
+			for (int i = 0; i < 6; i++)
+			{
+				Place("Coin", go, new Vector3(lane * 3f, 1f, (start ? 60f : 20f) + i * 4f));
+			}
+			if (!start)
+			{
+				Place("Obstacle_Barrier", go, new Vector3(-lane * 3f, 0f, 70f));
+			}
+			if (id.Contains("_Finish_"))
+			{
+				Place("Trigger_LevelFinished", go, new Vector3(0f, 0f, 100f));
+			}
+			return go;
+		}
+
+		static void Place(string moduleObjectId, GameObject module, Vector3 position)
+		{
+			ModuleObjectFilter filter = Comp<ModuleObjectFilter>(moduleObjectId + "Filter", module);
+			filter.transform.localPosition = position;
+			filter.FixedModuleObjectList = new List<string> { moduleObjectId };
+		}
+
+		/// <summary>
+		/// A module object of the data's type: coins and chests are collectibles, triggers span the track, the rest
+		/// are obstacles that block the run.
+		/// </summary>
+		static GameObject ModuleObject(string id, int type)
+		{
+			GameObject go = new GameObject(id);
+			BoxCollider box = go.AddComponent<BoxCollider>();
+			ModuleObject mo;
+			if (id.StartsWith("Trigger_LevelFinished"))
+			{
+				mo = go.AddComponent<LevelFinishedTriggerModuleObject>();
+				box.isTrigger = true;
+				box.size = new Vector3(12f, 6f, 1f);
+			}
+			else if (id.StartsWith("Trigger_StartToRun"))
+			{
+				mo = go.AddComponent<StartToRunTriggerModuleObject>();
+				box.isTrigger = true;
+				box.size = new Vector3(12f, 6f, 1f);
+			}
+			else if (id.StartsWith("Trigger_"))
+			{
+				mo = go.AddComponent<TutorialInstantiateTrigger>();
+				box.isTrigger = true;
+				box.size = new Vector3(12f, 6f, 1f);
+			}
+			else if (id.StartsWith("Coin") || id.StartsWith("Chest"))
+			{
+				// A collectible: the module object holds the piece that the runner picks up.
+				mo = go.AddComponent<Ben10ModuleObject>();
+				UnityEngine.Object.DestroyImmediate(box);
+				GameObject piece = Go(id + "Piece", go);
+				piece.AddComponent<BoxCollider>().isTrigger = true;
+				Collectible collectible = id.StartsWith("Coin") ? (Collectible)piece.AddComponent<Ben10Coin>() : piece.AddComponent<GameChest>();
+				collectible.CollectibleType = (int)(id.StartsWith("Coin") ? Ben10CollectibleType.Coin : Ben10CollectibleType.Chest);
+				collectible.CollisionReceiverType = ElvaLia.CollisionReceiver.Type.COLLECTIBLE;
+				box = piece.GetComponent<BoxCollider>();
+			}
+			else
+			{
+				mo = go.AddComponent<Ben10ModuleObject>();
+				mo.CollisionReceiverType = ElvaLia.CollisionReceiver.Type.MODULE_OBJECT;
+				box.size = new Vector3(2.5f, 2f, 1f);
+				box.center = new Vector3(0f, 1f, 0f);
+			}
+			mo.Config = go.GetComponent<ModuleObjectConfig>();
+			mo.Config.Id = id;
+			mo.Config.PrefabPath = id;
+			mo.Config.ObjectType = type;
+			mo.Config.IsBlockingModuleObject = !box.isTrigger;
+			mo.CollisionConfig = go.GetComponent<CollisionConfig>();
+			mo.CollisionConfig.DefaultCollisionAction = box.isTrigger ? CollisionAction.None : CollisionAction.Hurt;
+			return go;
+		}
+
+		/// <summary>A story: a canvas with its pages, each a StoryPage with its text.</summary>
+		static GameObject Story(string id)
+		{
+			GameObject go = new GameObject(id);
+			go.AddComponent<Canvas>();
+			for (int i = 1; i <= StoryPages; i++)
+			{
+				StoryPage page = Comp<StoryPage>("Page" + i, go);
+				Label("StoryText", page.gameObject, id + " " + i + "/" + StoryPages);
+				Label("TapText", page.gameObject, "Tap to continue");
+			}
+			return go;
+		}
+
+		#endregion
+	}
+}
