@@ -313,7 +313,7 @@ namespace Player
 			List<string> names = new List<string>();
 			foreach (UIManager popUp in UnityEngine.Object.FindObjectsOfType<UIManager>())
 			{
-				if (popUp != null && popUp.isActiveAndEnabled)
+				if (popUp != null && popUp.isActiveAndEnabled && popUp.GetComponentInParent<ElvaLia.PopUpManager>() != null)
 				{
 					names.Add(Enum.GetName(typeof(Ben10PopUpType), popUp.PopUpType) ?? popUp.gameObject.name);
 				}

@@ -29,7 +29,8 @@ namespace Player
 			scoreboard.ExpCoins = Widgets.HardCoins("HardCoins", board);
 			menu.ScoreboardController = scoreboard;
 
-			GameObject sections = Go("Sections", root, false);
+			// The sections (store, map, team) stay on screen while the main menu hides for them.
+			GameObject sections = Go("UI_MenuSections", ui, false);
 			UIHUDMenuController controller = sections.AddComponent<UIHUDMenuController>();
 			controller.MenuHeader = menu.Header;
 			Go("Pages", sections).AddComponent<ScrollSnap>();
@@ -48,7 +49,7 @@ namespace Player
 			controller.TeamSectionController = teamController;
 			menu.MenuController = controller;
 
-			GameObject buttons = Go("MenuButtons", root);
+			GameObject buttons = Go("MenuButtons", sections);
 			UIHUDMenuButtonsController buttonsController = buttons.AddComponent<UIHUDMenuButtonsController>();
 			buttonsController.MenuController = controller;
 			buttonsController.MenuButtons = new List<UIHUDMenuButtonController>();
@@ -75,7 +76,10 @@ namespace Player
 		/// </summary>
 		public static UIHUDGameplay Gameplay(GameObject ui)
 		{
+			// The run HUD opens and closes by its animator and hears the pop-ups through its window manager.
 			GameObject root = Go("UI_GameHUD", ui, false);
+			root.AddComponent<Animator>();
+			root.AddComponent<UIWindowManager>().PopUpType = (int)Ben10PopUpType.None;
 			UIHUDGameplay hud = root.AddComponent<UIHUDGameplay>();
 
 			GameObject board = Go("Scoreboard", root);
@@ -92,6 +96,7 @@ namespace Player
 			GameObject hitPoints = Go("HitPoints", root);
 			UIHUDHitPointsController hits = hitPoints.AddComponent<UIHUDHitPointsController>();
 			hits.FillImage = Comp<Image>("Fill", hitPoints);
+			hits.HitPointsPerc = new List<float> { 0.34f, 0.67f, 1f };
 			hud.HitPointsController = hits;
 			hud.OmnitrixController = Widgets.Omnitrix(Go("Omnitrix", root));
 			GameObject item = Go("CollectibleItem", root);
@@ -143,7 +148,7 @@ namespace Player
 		{
 			GameObject go = parent != null ? Go(name, parent) : new GameObject(name);
 			T view = go.AddComponent<T>();
-			view.WinConditionText = Label(name + "Text", go);
+			view.WinConditionText = Label(name + "GoalText", go);
 			view.WinConditionImage = Comp<Image>("Icon", go);
 			view.AccomplishedContainer = Comp<RectTransform>("Accomplished", go, false);
 			return view;

@@ -96,12 +96,33 @@ namespace Player
 			Ben10GameCharacter ben = Character(MainCharacterId, root);
 			player.MainCharacter = ben;
 			player.Data = new PlayerControllerData();
-			player.EnemyDetector = Comp<Ben10EnemyDetector>("EnemyDetector", root);
+			root.AddComponent<CollisionManager>();
+			player.EnemyDetector = EnemyDetector(root);
 			player.ComboController = Comp<Ben10ComboController>("ComboController", root);
 			player.OmnitrixModel = Go("Omnitrix", root);
 			player.StepsEffect = Comp<ParticleSystem>("StepsEffect", root);
 			player.CoinPickParticle = Comp<ParticleSystem>("CoinPickParticle", root);
 			return player;
+		}
+
+		/// <summary>
+		/// The enemy detector with a box for each place around the runner (lanes are 3 units wide).
+		/// </summary>
+		static Ben10EnemyDetector EnemyDetector(GameObject parent)
+		{
+			Ben10EnemyDetector detector = Comp<Ben10EnemyDetector>("EnemyDetector", parent);
+			detector.LocationConfig = new List<CollisionDetectorData>();
+			detector.ObjectsToDestroy = new List<DestructibleObject>();
+			foreach (EnemyLocation location in Enum.GetValues(typeof(EnemyLocation)))
+			{
+				string name = location.ToString().ToUpperInvariant();
+				float x = name.Contains("LEFT") ? -3f : name.Contains("RIGHT") ? 3f : 0f;
+				float y = name.Contains("UP") || name.Contains("HEAD") || name.Contains("ABOVE") ? 3f : name.Contains("DOWN") || name.Contains("BELOW") || name.Contains("FLOOR") ? -0.5f : 1f;
+				float z = name.Contains("BEHIND") ? -4f : name.Contains("AROUND") || name.Contains("MID") ? 0f : 5f;
+				Vector3 size = name.Contains("AROUND") ? new Vector3(9f, 4f, 12f) : new Vector3(2.5f, 2f, 8f);
+				detector.LocationConfig.Add(new CollisionDetectorData(location, new Vector3(x, y, z), size));
+			}
+			return detector;
 		}
 
 		/// <summary>
@@ -126,35 +147,12 @@ namespace Player
 		{
 			Ben10ControllerConfig config = go.AddComponent<Ben10ControllerConfig>();
 			config.ControllerId = id;
-			config.MoveConfig.MoveSpeed = 12f;
-			config.MoveConfig.RunSpeed = 10f;
-			config.MoveConfig.MaxVelocity = 18f;
-			config.MoveConfig.Acceleration = 0.1f;
-			config.JumpConfig.CanDoubleJump = true;
-			config.JumpConfig.JumpHeight = 2.5f;
-			config.JumpConfig.JumpTime = 0.6f;
-			config.JumpConfig.JumpVelocity = 8f;
-			config.JumpConfig.DoubleJumpMultiplier = 1f;
-			config.JumpConfig.JumpAfterAboveAttackMultiplier = 0.6f;
-			config.JumpConfig.JumpCurve = AnimationCurve.EaseInOut(0f, 0f, 1f, 1f);
-			config.FallConfig.FallHeight = 2.5f;
-			config.FallConfig.FallVelocity = 10f;
-			config.FallConfig.FastFallVelocity = 25f;
-			config.FallConfig.FallCurve = AnimationCurve.EaseInOut(0f, 0f, 1f, 1f);
-			config.RollConfig.RollDistance = 8f;
-			config.DropConfig.DropVelocity = 25f;
-			config.DefenseConfig.AffectedByEnemies = true;
-			config.DefenseConfig.AffectedByObstacles = true;
-			config.DefenseConfig.AffectedByProjectiles = true;
-			config.DefenseConfig.DefendingTime = 1f;
-			config.InvulnerabilityConfig.InvulnerabilityTime = 1.5f;
-			config.CharacterControllerConfig.Center = new Vector3(0f, 1f, 0f);
-			config.CharacterControllerConfig.Height = 2f;
-			config.CharacterControllerConfig.Radious = 0.5f;
-			config.AttackConfig.AttackSpeed = 15f;
-			config.AttackConfig.RollAttackSpeed = 15f;
-			config.AttackConfig.RollAttackDistance = 10f;
-			config.AttackConfig.MoveAttackCurve = AnimationCurve.EaseInOut(0f, 0f, 1f, 1f);
+			// The movement sections keep their default (inspector) values; only the attacks differ per character.
+			bool alien = id != MainCharacterId;
+			config.AttackConfig.JumpAttack = alien;
+			config.AttackConfig.MoveAttack = alien;
+			config.AttackConfig.RollAttack = alien;
+			config.AttackConfig.CanDoSkill = alien;
 			return config;
 		}
 

@@ -166,12 +166,13 @@ namespace Player
 		}
 
 		/// <summary>
-		/// The UI root the pop-ups and HUDs sit under.
+		/// The UI root the HUDs sit under, with the scene's pop-up manager (its windows go with the scene).
 		/// </summary>
 		internal static GameObject Canvas()
 		{
 			GameObject root = Root("_Gameplay");
 			root.AddComponent<Canvas>();
+			Comp<Ben10PopUpManager>("PopUpManager", root);
 			return root;
 		}
 
@@ -188,6 +189,7 @@ namespace Player
 			follow.FOV = 60f;
 			follow.FollowSpeed = 8f;
 			follow.enabled = false;
+			camera.gameObject.AddComponent<CameraShake>().enabled = false;
 			AlphaCameraFollowTest cameraStart = camera.gameObject.AddComponent<AlphaCameraFollowTest>();
 			cameraStart.FollowTarget = follow;
 
@@ -240,6 +242,7 @@ namespace Player
 			menuMode.TapToRunController = tapToRun;
 			menuMode.UIHUDMainMenu = menu;
 			menuMode.UIHUDGameplay = hud;
+			menuMode.GameModeAudioClip = AudioClip.Create("MenuMusic", 44100 * 60, 1, 44100, false);
 
 			Ben10GameplayGameMode runMode = Comp<Ben10GameplayGameMode>("GameplayGameMode", modes);
 			runMode.GameModeType = (int)Ben10GameModeType.Gameplay;
@@ -252,6 +255,7 @@ namespace Player
 			runMode.TapToRunController = tapToRun;
 			runMode.UIHUDMainMenu = menu;
 			runMode.UIHUDGameplay = hud;
+			runMode.GameModeAudioClip = AudioClip.Create("GameplayMusic", 44100 * 60, 1, 44100, false);
 		}
 
 		#endregion

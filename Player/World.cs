@@ -238,7 +238,7 @@ namespace Player
 				new ModuleAnchorPoint { AnchorPointIndex = 1, AnchorPointZ = 0, IsLeftAnchor = false },
 			};
 			module.FinishAnchorPoints = new List<ModuleAnchorPoint> { new ModuleAnchorPoint { AnchorPointIndex = 2, IsLeftAnchor = true } };
-			int lane = Math.Abs(id.GetHashCode()) % 3 - 1;
+			int lane = id.Sum(c => (int)c) % 3 - 1;
 			bool start = id.Contains("_Start_");
 			for (int i = 0; i < 6; i++)
 			{
@@ -247,6 +247,10 @@ namespace Player
 			if (!start)
 			{
 				Place("Obstacle_Barrier", go, new Vector3(-lane * 3f, 0f, 70f));
+			}
+			if (id.Contains("_Respawn_"))
+			{
+				Go("RespawnPoint", go).tag = "RespawnPoint";
 			}
 			if (id.Contains("_Finish_"))
 			{
@@ -305,6 +309,7 @@ namespace Player
 			{
 				mo = go.AddComponent<Ben10ModuleObject>();
 				mo.CollisionReceiverType = ElvaLia.CollisionReceiver.Type.MODULE_OBJECT;
+				go.layer = LayerMask.NameToLayer(id.StartsWith("Enemy") ? "Enemy" : "Obstacle");
 				box.size = new Vector3(2.5f, 2f, 1f);
 				box.center = new Vector3(0f, 1f, 0f);
 			}

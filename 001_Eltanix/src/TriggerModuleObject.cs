@@ -5,17 +5,12 @@ namespace Eltanix
 
 	/// <summary>
 	/// Module object whose trigger collider fires a one-shot action when the player runs through it.
-	/// The player's collision manager reports it with receiver type 2 and Ben10PlayerController calls
-	/// LaunchTrigger; subclasses that must stay alive after firing (timers, Invoke, boss reads) skip the base call.
+	/// The player's collision manager reports it with receiver type TRIGGER (2) and Ben10PlayerController
+	/// calls LaunchTrigger; subclasses that must stay alive after firing (timers, Invoke, boss reads) skip the base call.
 	/// </summary>
 	public class TriggerModuleObject : ModuleObject
 	{
 		#region Data
-
-		/// <summary>
-		/// Receiver type the player controller tests for before calling LaunchTrigger.
-		/// </summary>
-		public const int TRIGGER_RECEIVER_TYPE = 2;
 
 		/// <summary>
 		/// When set, the base LaunchTrigger switches the whole object off once it has fired.
@@ -32,7 +27,7 @@ namespace Eltanix
 		{
 			base.Awake ();
 
-			CollisionReceiverType = TRIGGER_RECEIVER_TYPE;
+			CollisionReceiverType = CollisionReceiver.Type.TRIGGER;
 			IsLaunched = false;
 		}
 

@@ -191,7 +191,8 @@ namespace UnityEngine
 			Transform t = transform;
 			Vector3 start = t.position, p = start + motion;
 			CollisionFlags flags = CollisionFlags.None;
-			if (p.y <= 0f && motion.y <= 0f) { if (p.y < 0f) p.y = 0f; flags |= CollisionFlags.Below; }
+			// Touching the floor needs a downward move, as in the engine (a level move leaves the flags empty).
+			if (p.y <= 0f && motion.y < 0f) { p.y = 0f; flags |= CollisionFlags.Below; }
 			t.position = p;
 			List<ControllerColliderHit> hits = new List<ControllerColliderHit>();
 			if (detectCollisions)

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: WWW does a real HTTP GET (or POST with a WWWForm) in the background.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;
@@ -28,12 +29,19 @@ namespace UnityEngine
 		public WWW(string url) : this(url, (HttpContent)null) { }
 		public WWW(string url, WWWForm form) : this(url, form == null ? null : new FormUrlEncodedContent(form.m_Fields)) { }
 		public WWW(string url, byte[] postData) : this(url, postData == null ? null : new ByteArrayContent(postData)) { }
-		static readonly List<Task> s_Pending = new List<Task>();
-		/// <summary>While requests are in flight a frame lasts at least its real length, so game-time timeouts match the clock.</summary>
+		static readonly List<KeyValuePair<Task, float>> s_Pending = new List<KeyValuePair<Task, float>>();
+		/// <summary>
+		/// While a request is in flight (for up to 10 s of game time) a frame lasts at least its real length,
+		/// so the game's own timeouts, counted in game time, match the clock.
+		/// </summary>
 		internal static void Pace()
 		{
 			Task[] pending;
-			lock (s_Pending) { s_Pending.RemoveAll(t => t.IsCompleted); pending = s_Pending.ToArray(); }
+			lock (s_Pending)
+			{
+				s_Pending.RemoveAll(p => p.Key.IsCompleted || Time.unscaledTime - p.Value > 10f);
+				pending = s_Pending.Select(p => p.Key).ToArray();
+			}
 			if (pending.Length > 0) Task.WaitAny(pending, (int)Math.Ceiling(EngineHost.FrameTime * 1000f));
 		}
 		WWW(string url, HttpContent post)
@@ -53,7 +61,7 @@ namespace UnityEngine
 				catch (Exception e) { m_Error = e is TaskCanceledException ? "Request timeout" : e.Message; }
 				finally { m_Done = true; }
 			});
-			lock (s_Pending) s_Pending.Add(task);
+			lock (s_Pending) s_Pending.Add(new KeyValuePair<Task, float>(task, Time.unscaledTime));
 		}
 		public string url { get { return m_Url; } }
 		public bool isDone { get { return m_Done; } }
