@@ -1,6 +1,5 @@
 // The start: does the engine player's part (scenes, prefabs, frames) and runs typed commands.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -123,19 +122,29 @@ namespace Player
 		{
 			if (words.Length < 2 || words[1].IndexOf('.') <= 0)
 			{
-				return "usage: press Type.Method [args]\n";
+				return "usage: press Type.Method [args] (or press ObjectName/Type.Method [args])\n";
 			}
 			int dot = words[1].LastIndexOf('.');
 			string typeName = words[1].Substring(0, dot);
 			string methodName = words[1].Substring(dot + 1);
 			string[] args = words.Skip(2).ToArray();
 
+			// "Name/Type" picks the component on the object of that name; pop-up windows come before what lies under them.
+			string objectName = null;
+			int slash = typeName.LastIndexOf('/');
+			if (slash >= 0)
+			{
+				objectName = typeName.Substring(0, slash);
+				typeName = typeName.Substring(slash + 1);
+			}
 			List<MonoBehaviour> found = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>()
-				.Where(c => c != null && c.isActiveAndEnabled && (c.GetType().Name == typeName || c.GetType().FullName == typeName)).ToList();
+				.Where(c => c != null && c.isActiveAndEnabled && (c.GetType().Name == typeName || c.GetType().FullName == typeName)
+					&& (objectName == null || c.gameObject.name == objectName))
+				.OrderBy(c => c.GetComponentInParent<ElvaLia.PopUpManager>() != null ? 0 : 1).ToList();
 			if (found.Count == 0)
 			{
 				bool known = AppDomain.CurrentDomain.GetAssemblies().Any(a => SafeTypes(a).Any(t => t.Name == typeName || t.FullName == typeName));
-				return known ? "no active " + typeName + " on screen\n" : "unknown type: " + typeName + "\n";
+				return known ? "no active " + (objectName != null ? objectName + "/" : "") + typeName + " on screen\n" : "unknown type: " + typeName + "\n";
 			}
 			Type type = found[0].GetType();
 			List<MethodInfo> methods = type.GetMethods(BindingFlags.Public | BindingFlags.Instance).Where(m => m.Name == methodName).ToList();
@@ -173,10 +182,10 @@ namespace Player
 			}
 			catch (TargetInvocationException e)
 			{
-				return "error in " + type.Name + "." + methodName + ": " + Inner(e).GetType().Name + ": " + Inner(e).Message + "\n";
+				Exception inner = Inner(e);
+				string at = (inner.StackTrace ?? "").Split('\n').Select(l => l.Trim()).FirstOrDefault(l => l.StartsWith("at "));
+				return "error in " + type.Name + "." + methodName + ": " + inner.GetType().Name + ": " + inner.Message + (at != null ? " (" + at + ")" : "") + "\n";
 			}
-			// A tap lets the frame that follows it run, as on a device.
-			EngineHost.RunFrames(1);
 			return "";
 		}
 

@@ -46,6 +46,9 @@ namespace Player
 			GameObject team = Go("Team", sections);
 			UIHUDTeamSectionController teamController = team.AddComponent<UIHUDTeamSectionController>();
 			teamController.BodyContainer = Comp<RectTransform>("TeamBody", team, false);
+			Widgets.Team(teamController, teamController.BodyContainer.gameObject);
+			teamController.BenAvatar = Comp<UIBenSkinAvatar>("Ben", teamController.BodyContainer.gameObject);
+			teamController.BenAvatar.Avatar = teamController.BenAvatar.gameObject.AddComponent<Image>();
 			controller.TeamSectionController = teamController;
 			menu.MenuController = controller;
 
@@ -92,7 +95,7 @@ namespace Player
 			scoreboard.Coins = Widgets.Coins("RunCoins", board);
 			hud.ScoreboardController = scoreboard;
 
-			hud.WinConditionsController = WinConditions(root);
+			hud.WinConditionsController = WinConditions(root, true);
 			GameObject hitPoints = Go("HitPoints", root);
 			UIHUDHitPointsController hits = hitPoints.AddComponent<UIHUDHitPointsController>();
 			hits.FillImage = Comp<Image>("Fill", hitPoints);
@@ -117,27 +120,30 @@ namespace Player
 		/// <summary>
 		/// A list of win conditions, with one display prefab per condition type that has one.
 		/// </summary>
-		public static UIHUDWinConditionsController WinConditions(GameObject parent)
+		public static UIHUDWinConditionsController WinConditions(GameObject parent, bool live = false)
 		{
 			GameObject go = Go("WinConditions", parent);
 			UIHUDWinConditionsController controller = go.AddComponent<UIHUDWinConditionsController>();
 			controller.WinConditionContainer = Comp<RectTransform>("Container", go);
 			controller.WinConditionsPrefabs = new List<UIHUDWinConditionsController.UIWinConditionData>
 			{
-				WinCondition<UIHUDMetersWinConditionController>(Ben10WinConditionType.Meters),
-				WinCondition<UIHUDCoinsWinConditionController>(Ben10WinConditionType.Coins),
-				WinCondition<UIHUDEnemiesWinConditionController>(Ben10WinConditionType.KillEnemies),
-				WinCondition<UIHUDEnemiesByTypeWinConditionController>(Ben10WinConditionType.KillEnemiesByType),
-				WinCondition<UIHUDBossWinConditionController>(Ben10WinConditionType.BossHit),
+				WinCondition<UIHUDMetersWinConditionController>(Ben10WinConditionType.Meters, live),
+				WinCondition<UIHUDCoinsWinConditionController>(Ben10WinConditionType.Coins, live),
+				WinCondition<UIHUDEnemiesWinConditionController>(Ben10WinConditionType.KillEnemies, live),
+				WinCondition<UIHUDEnemiesByTypeWinConditionController>(Ben10WinConditionType.KillEnemiesByType, live),
+				WinCondition<UIHUDBossWinConditionController>(Ben10WinConditionType.BossHit, live),
 			};
 			return controller;
 		}
 
-		static UIHUDWinConditionsController.UIWinConditionData WinCondition<T>(Ben10WinConditionType type) where T : UIWinConditionController
+		/// <summary>
+		/// A condition's display prefab; a live one (run HUD, pause) counts from the running mission.
+		/// </summary>
+		static UIHUDWinConditionsController.UIWinConditionData WinCondition<T>(Ben10WinConditionType type, bool live) where T : UIWinConditionController
 		{
 			UIHUDWinConditionsController.UIWinConditionData data = new UIHUDWinConditionsController.UIWinConditionData();
 			data.WinConditionType = type;
-			data.Prefab = Prefabs.Asset(() => WinConditionView<T>(type.ToString(), null));
+			data.Prefab = Prefabs.Asset(() => { T view = WinConditionView<T>(type.ToString(), null); view.UseWinConditionData = !live; return view; });
 			return data;
 		}
 

@@ -5,6 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using ElvaLia;
 using Eltanix;
+using Eltanix.TutorialSystem;
 using static Player.Scenes;
 
 namespace Player
@@ -44,6 +45,7 @@ namespace Player
 
 		public static void Register()
 		{
+			EngineHost.RegisterPrefab(TutorialManager.TUTORIAL_GAME_UI_PATH, Tutorial);
 			foreach (string name in Enum.GetNames(typeof(Ben10PopUpType)))
 			{
 				Func<GameObject> build;
@@ -84,7 +86,7 @@ namespace Player
 
 		static GameObject TermsDetail()
 		{
-			UITermsAndPolicyDetailController detail = Window<UITermsAndPolicyDetailController>("TermsOfUseDetail", "Close");
+			UITermsAndPolicyDetailController detail = Window<UITermsAndPolicyDetailController>("TermsOfUseDetail", "ClosePopUp");
 			detail.Scroll = Comp<ScrollRect>("Scroll", detail.gameObject);
 			detail.TermsText = Go("TermsText", detail.Scroll.gameObject, false);
 			detail.PolicyText = Go("PolicyText", detail.Scroll.gameObject, false);
@@ -117,7 +119,7 @@ namespace Player
 			UIPauseController pause = Window<UIPauseController>("Pause", "Continue", "Exit", "GoToMenu", "OpenSettings");
 			GameObject go = pause.gameObject;
 			pause.StarsController = Stars(go);
-			pause.WinConditionsController = Hud.WinConditions(go);
+			pause.WinConditionsController = Hud.WinConditions(go, true);
 			pause.CoinsController = Widgets.Coins("Coins", go);
 			return go;
 		}
@@ -140,25 +142,8 @@ namespace Player
 			info.Title = Label("Title", go);
 			info.LivesController = Widgets.Lives("Lives", go);
 			info.WinConditionsController = Hud.WinConditions(go);
-			Team(info, go);
+			Widgets.Team(info, go);
 			return go;
-		}
-
-		/// <summary>
-		/// The three team slots, the omnitrix and the hard coins of a team window.
-		/// </summary>
-		static void Team(UITeamConfigController window, GameObject go)
-		{
-			window.Team = new List<UIHUDTeamMember>();
-			for (int i = 0; i < 3; i++)
-			{
-				UIHUDTeamMember member = Comp<UIHUDTeamMember>("TeamMember" + i, go);
-				member.TeamMemberIndex = i;
-				member.Avatar = Widgets.Avatar(member.gameObject);
-				window.Team.Add(member);
-			}
-			window.OmnitrixController = Widgets.OmnitrixAvatar(go);
-			window.HardCoinsController = Widgets.HardCoins("HardCoins", go);
 		}
 
 		static T LevelEnd<T>(string name) where T : UILevelCompleteController
@@ -192,7 +177,7 @@ namespace Player
 			UIScoreController score = Comp<UIScoreController>("Score", go);
 			score.ScoreText = Label("ScoreText", score.gameObject);
 			window.ScoreController = score;
-			Team(window, go);
+			Widgets.Team(window, go);
 			window.AlienAvatars = new List<UIAlienAvatar>();
 			foreach (UIHUDTeamMember member in window.Team)
 			{
@@ -211,12 +196,12 @@ namespace Player
 
 		static GameObject TeamSelection()
 		{
-			UIHUDTeamSelectionController window = Window<UIHUDTeamSelectionController>("TeamSelection", "ClosePopUpButton");
+			UIHUDTeamSelectionController window = Window<UIHUDTeamSelectionController>("TeamSelection", "ClosePopUp");
 			GameObject go = window.gameObject;
 			window.Team = new List<UIHUDTeamMember>();
 			for (int i = 0; i < 3; i++)
 			{
-				UIHUDTeamMember member = Comp<UIHUDTeamMember>("TeamMember" + i, go);
+				UIHUDTeamMember member = Comp<RectTransform>("TeamMember" + i, go).gameObject.AddComponent<UIHUDTeamMember>();
 				member.TeamMemberIndex = i;
 				member.Avatar = Widgets.Avatar(member.gameObject);
 				window.Team.Add(member);
@@ -232,7 +217,7 @@ namespace Player
 			GameObject items = Go("Items", go);
 			foreach (string id in World.ItemIds())
 			{
-				UIHUDCollectibleItem item = Comp<UIHUDCollectibleItem>(id, items);
+				UIHUDCollectibleItem item = Comp<RectTransform>(id, items).gameObject.AddComponent<UIHUDCollectibleItem>();
 				item.CollectibleItemId = id;
 				item.Avatar = Comp<UICollectibleItemAvatar>("Avatar", item.gameObject);
 				item.Avatar.Icon = Comp<Image>("Icon", item.Avatar.gameObject);
@@ -252,7 +237,7 @@ namespace Player
 		{
 			UIImproveAlienController window = Window<UIImproveAlienController>("ImproveAlien", "GoBack");
 			GameObject go = window.gameObject;
-			window.Alien = Comp<UIHUDTeamMember>("Alien", go);
+			window.Alien = Comp<RectTransform>("Alien", go).gameObject.AddComponent<UIHUDTeamMember>();
 			window.Alien.Avatar = Widgets.Avatar(window.Alien.gameObject);
 			window.HardCoins = Widgets.HardCoins("HardCoins", go);
 			window.ImproveButton = Button("ImproveAlien", go);
@@ -320,7 +305,7 @@ namespace Player
 
 		static GameObject StoreItemInfo()
 		{
-			UIStoreItemDetailsController window = Window<UIStoreItemDetailsController>("StoreItemInfo", "BuyItem", "ClosePopUpButton");
+			UIStoreItemDetailsController window = Window<UIStoreItemDetailsController>("StoreItemInfo", "BuyItem", "ClosePopUp");
 			GameObject go = window.gameObject;
 			window.CoinsController = Widgets.Coins("Coins", go);
 			window.StoreItem = Widgets.StoreItem("Item", go);
@@ -334,7 +319,7 @@ namespace Player
 			window.ItemText = Label("ItemText", window.gameObject);
 			window.ItemSprite = Comp<Image>("ItemImage", window.gameObject);
 			window.AutoCloseTime = 3f;
-			window.Sprites = new List<Sprite>();
+			window.Sprites = Widgets.StoreSprites();
 			return window.gameObject;
 		}
 
@@ -349,16 +334,12 @@ namespace Player
 
 		static GameObject Language()
 		{
-			UILanguageSelectionController window = Window<UILanguageSelectionController>("Language", "ClosePopUpButton");
+			UILanguageSelectionController window = Window<UILanguageSelectionController>("Language", "ClosePopUp");
 			GameObject go = window.gameObject;
 			window.Selector = Comp<RectTransform>("Selector", go);
 			window.Languages = new List<UILanguageElementController>();
 			foreach (Eltanix.Language language in Enum.GetValues(typeof(Eltanix.Language)))
 			{
-				if (language == Eltanix.Language.Default)
-				{
-					continue;
-				}
 				UILanguageElementController element = Comp<UILanguageElementController>(language.ToString(), go);
 				element.Language = language;
 				element.BGImage = element.gameObject.AddComponent<Image>();
@@ -366,6 +347,49 @@ namespace Player
 				Label(language + "Label", element.gameObject, language.ToString().ToLowerInvariant());
 				window.Languages.Add(element);
 			}
+			return go;
+		}
+
+		/// <summary>Gesture event class of each tutorial gesture.</summary>
+		static readonly Dictionary<TutorialGestureEnum, Type> GestureTypes = new Dictionary<TutorialGestureEnum, Type>
+		{
+			{ TutorialGestureEnum.SwipeRightEvent, typeof(SwipeRightGestureTutorialEvent) }, { TutorialGestureEnum.SwipeLeftEvent, typeof(SwipeLeftGestureTutorialEvent) },
+			{ TutorialGestureEnum.SwipeUpEvent, typeof(SwipeUpGestureTutorialEvent) }, { TutorialGestureEnum.SwipeDownEvent, typeof(SwipeDownGestureTutorialEvent) },
+			{ TutorialGestureEnum.TapEvent, typeof(TapGestureTutorialEvent) }, { TutorialGestureEnum.Continue, typeof(ContinueGestureTutorialEvent) },
+		};
+
+		/// <summary>
+		/// The in-run tutorial window: the text of the step, the speaker, the arrow and one gesture event prefab
+		/// per gesture (the transformation ones serve every Transformation* id).
+		/// </summary>
+		static GameObject Tutorial()
+		{
+			GameTutorialEvent window = Window<GameTutorialEvent>("UI_GameHUD_Tutorial");
+			GameObject go = window.gameObject;
+			window.TutorialText = Label("TutorialText", go);
+			window.ContinueButton = Button("Continue", go).gameObject;
+			window.ContinueButton.SetActive(false);
+			window.GwenSprite = Go("Gwen", go, false);
+			window.BenSprite = Go("Ben", go, false);
+			window.BossSprite = Go("Boss", go, false);
+			window.TutorialArrow = Go("Arrow", go, false);
+			List<GestureTutorialEvent> gestures = new List<GestureTutorialEvent>();
+			foreach (TutorialGestureEnum id in Enum.GetValues(typeof(TutorialGestureEnum)))
+			{
+				Type type;
+				if (!GestureTypes.TryGetValue(id, out type))
+				{
+					type = typeof(TransformIntoAlienTutorialEvent);
+				}
+				gestures.Add(Prefabs.Asset(() =>
+				{
+					GestureTutorialEvent gesture = (GestureTutorialEvent)new GameObject(id.ToString()).AddComponent(type);
+					gesture.Id = id;
+					gesture.ShowArrows = id <= TutorialGestureEnum.SwipeDownEvent;
+					return gesture;
+				}));
+			}
+			window.Gestures = gestures.ToArray();
 			return go;
 		}
 

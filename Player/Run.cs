@@ -97,8 +97,8 @@ namespace Player
 			player.MainCharacter = ben;
 			player.Data = new PlayerControllerData();
 			root.AddComponent<CollisionManager>();
-			player.EnemyDetector = EnemyDetector(root);
-			player.ComboController = Comp<Ben10ComboController>("ComboController", root);
+			EnemyDetector(root);
+			Comp<Ben10ComboController>("ComboController", root);
 			player.OmnitrixModel = Go("Omnitrix", root);
 			player.StepsEffect = Comp<ParticleSystem>("StepsEffect", root);
 			player.CoinPickParticle = Comp<ParticleSystem>("CoinPickParticle", root);
@@ -171,6 +171,12 @@ namespace Player
 					state.Id = (int)s.id;
 					state.DefaultTransitionOnFinish = (int)Ben10PlayerStateEnum.Run;
 					state.StateConfig = config;
+					// Half-width of the band around the target lane that counts as arrived.
+					System.Reflection.FieldInfo offset = s.type.GetField("Offset");
+					if (offset != null && offset.FieldType == typeof(float))
+					{
+						offset.SetValue(state, 0.1f);
+					}
 					if (s.side.HasValue)
 					{
 						if (state is ChangeLanePlayerState) ((ChangeLanePlayerState)state).CurrentChangeDirection = s.side.Value;
@@ -222,7 +228,8 @@ namespace Player
 		{
 			MissionControllerFactory.MissionControllerData data = new MissionControllerFactory.MissionControllerData();
 			data.MissionType = type;
-			data.ControllerPrefab = EngineHost.BuildAsset(() => new GameObject(typeof(T).Name).AddComponent<T>().gameObject).GetComponent<T>();
+			// Saved inactive: a controller switches itself on once it has its mission (Init), and binds then.
+			data.ControllerPrefab = EngineHost.BuildAsset(() => { GameObject go = new GameObject(typeof(T).Name); go.SetActive(false); go.AddComponent<T>(); return go; }).GetComponent<T>();
 			return data;
 		}
 

@@ -97,12 +97,11 @@ namespace Player
 		static void Splash()
 		{
 			MainCamera(Root("Main Camera"));
-			DataManager data = Data();
+			Data();
 			Canvas();
 			Root("SplashManager").AddComponent<Ben10SplashManager>();
 			Ben10SplashGameMode mode = Root("SplashGameMode").AddComponent<Ben10SplashGameMode>();
 			mode.GameModeType = (int)Ben10GameModeType.Splash;
-			mode.DataManager = data;
 		}
 
 		#endregion
@@ -112,12 +111,11 @@ namespace Player
 		static void Story()
 		{
 			MainCamera(Root("Main Camera"));
-			DataManager data = Data();
+			Data();
 			Canvas();
 			Input();
 			Ben10StoryGameMode mode = Root("StoryGameMode").AddComponent<Ben10StoryGameMode>();
 			mode.GameModeType = (int)Ben10GameModeType.Story;
-			mode.DataManager = data;
 		}
 
 		#endregion
@@ -193,17 +191,17 @@ namespace Player
 			AlphaCameraFollowTest cameraStart = camera.gameObject.AddComponent<AlphaCameraFollowTest>();
 			cameraStart.FollowTarget = follow;
 
-			DataManager data = Data();
+			Data();
 			GameObject ui = Canvas();
 
 			Input();
 			Managers.Place();
 
-			// Run managers.
-			Ben10ScoreManager score = Root("ScoreManager").AddComponent<Ben10ScoreManager>();
-			Ben10ModuleGenerator generator = Root("ModuleGenerator").AddComponent<Ben10ModuleGenerator>();
-			RunnerInstantiateManager instantiate = Root("InstantiateManager").AddComponent<RunnerInstantiateManager>();
-			RunnerPerformanceChecker performance = Root("PerformanceChecker").AddComponent<RunnerPerformanceChecker>();
+			// Run managers (the gameplay mode finds them).
+			Root("ScoreManager").AddComponent<Ben10ScoreManager>();
+			Root("ModuleGenerator").AddComponent<Ben10ModuleGenerator>();
+			Root("InstantiateManager").AddComponent<RunnerInstantiateManager>();
+			Root("PerformanceChecker").AddComponent<RunnerPerformanceChecker>();
 			Ben10SoundManager sound = Root("SoundManager").AddComponent<Ben10SoundManager>();
 			sound.MusicSource = Comp<AudioSource>("Music", sound.gameObject);
 			sound.FXSource = Comp<AudioSource>("FX", sound.gameObject);
@@ -216,11 +214,10 @@ namespace Player
 			// Player and the Rustbucket it starts in.
 			Root(PlayerStatesFactory.DEFAULT_PARENT_NAME);
 			Ben10PlayerController player = Run.Player();
-			Rustbucket rustbucket = Run.Rustbucket();
+			Run.Rustbucket();
 			follow.Target = player.transform;
 
 			TapToRunController tapToRun = Root("TapToRunController").AddComponent<TapToRunController>();
-			tapToRun.Rustbucket = rustbucket;
 
 			// HUDs: the main menu and the run HUD.
 			UIHUDMenu menu = Hud.Menu(ui);
@@ -234,28 +231,21 @@ namespace Player
 			debug.AddComponent<TestStoreDebug>();
 			debug.GetComponent<TestStory>().StoryId = Ben10SplashManager.FIRST_STORY_ID;
 
-			// Game modes last: both live in this scene; the loading manager starts the one it needs.
+			// Game modes last: both live in this scene; the loading manager starts the one it needs. Each
+			// finds its data manager and run managers itself; the HUDs and the gameplay's tap-to-run are wired.
 			GameObject modes = Root("GameModes");
 			Ben10MenuGameMode menuMode = Comp<Ben10MenuGameMode>("MenuGameMode", modes);
 			menuMode.GameModeType = (int)Ben10GameModeType.Menu;
-			menuMode.DataManager = data;
-			menuMode.TapToRunController = tapToRun;
 			menuMode.UIHUDMainMenu = menu;
 			menuMode.UIHUDGameplay = hud;
-			menuMode.GameModeAudioClip = AudioClip.Create("MenuMusic", 44100 * 60, 1, 44100, false);
+			menuMode.GameModeAudioClip = new AudioClip { name = "MenuMusic", length = 60f };
 
 			Ben10GameplayGameMode runMode = Comp<Ben10GameplayGameMode>("GameplayGameMode", modes);
 			runMode.GameModeType = (int)Ben10GameModeType.Gameplay;
-			runMode.DataManager = data;
-			runMode.ScoreManager = score;
-			runMode.ModuleGenerator = generator;
-			runMode.InstantiateManager = instantiate;
-			runMode.SoundManager = sound;
-			runMode.PerformanceChecker = performance;
 			runMode.TapToRunController = tapToRun;
 			runMode.UIHUDMainMenu = menu;
 			runMode.UIHUDGameplay = hud;
-			runMode.GameModeAudioClip = AudioClip.Create("GameplayMusic", 44100 * 60, 1, 44100, false);
+			runMode.GameModeAudioClip = new AudioClip { name = "GameplayMusic", length = 60f };
 		}
 
 		#endregion

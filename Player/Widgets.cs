@@ -31,9 +31,34 @@ namespace Player
 			return lives;
 		}
 
+		/// <summary>
+		/// One category per kind of store item, each with its item template.
+		/// </summary>
 		public static List<UIStoreCategoryController> StoreCategories(GameObject parent)
 		{
-			return new List<UIStoreCategoryController>();
+			List<UIStoreCategoryController> categories = new List<UIStoreCategoryController>();
+			foreach (StoreItemType type in new[] { StoreItemType.SoftCoins, StoreItemType.HardCoins, StoreItemType.Lives, StoreItemType.Booster, StoreItemType.Other })
+			{
+				UIStoreCategoryController category = Comp<UIStoreCategoryController>(type + "Category", parent);
+				category.ItemType = (int)type;
+				category.ItemsContainer = Go("Items", category.gameObject).transform;
+				category.ItemTemplate = StoreItem(type + "Item", category.gameObject);
+				categories.Add(category);
+			}
+			return categories;
+		}
+
+		/// <summary>
+		/// The pictures of store items, by the item's image index: coins, gems, lives, boosters, items.
+		/// </summary>
+		public static List<Sprite> StoreSprites()
+		{
+			List<Sprite> sprites = new List<Sprite>();
+			foreach (string name in new[] { "Coins", "Gems", "Lives", "Boosters", "Items" })
+			{
+				sprites.Add(new Sprite { name = name });
+			}
+			return sprites;
 		}
 
 		public static UIHUDMapController Map(GameObject go)
@@ -42,6 +67,23 @@ namespace Player
 			map.BodyContainer = Comp<RectTransform>("MapBody", go, false);
 			map.MapContainer = Go("MapContainer", map.BodyContainer.gameObject).transform;
 			return map;
+		}
+
+		/// <summary>
+		/// The three team slots, the omnitrix and the hard coins of a team window.
+		/// </summary>
+		public static void Team(UITeamConfigController window, GameObject go)
+		{
+			window.Team = new List<UIHUDTeamMember>();
+			for (int i = 0; i < 3; i++)
+			{
+				UIHUDTeamMember member = Comp<RectTransform>("TeamMember" + i, go).gameObject.AddComponent<UIHUDTeamMember>();
+				member.TeamMemberIndex = i;
+				member.Avatar = Avatar(member.gameObject);
+				window.Team.Add(member);
+			}
+			window.OmnitrixController = OmnitrixAvatar(go);
+			window.HardCoinsController = HardCoins("HardCoins", go);
 		}
 
 		/// <summary>
@@ -61,7 +103,7 @@ namespace Player
 		/// </summary>
 		public static UIHUDAlien Alien(string id, GameObject parent)
 		{
-			UIHUDAlien alien = Comp<UIHUDAlien>(id, parent);
+			UIHUDAlien alien = Comp<RectTransform>(id, parent).gameObject.AddComponent<UIHUDAlien>();
 			alien.CharacterDataId = id;
 			alien.Avatar = Avatar(alien.gameObject);
 			alien.AlienButton = alien.gameObject.AddComponent<Button>();
@@ -95,7 +137,7 @@ namespace Player
 			item.PriceText = Label("Price", go);
 			item.ItemImage = Comp<Image>("Image", go);
 			item.OwnedMark = Go("Owned", go, false);
-			item.Sprites = new List<Sprite>();
+			item.Sprites = StoreSprites();
 			return item;
 		}
 

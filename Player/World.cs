@@ -150,6 +150,11 @@ namespace Player
 			return int.TryParse(Str(e, name), out n) ? n : 0;
 		}
 
+		static IEnumerable<string> ModuleObjectIds()
+		{
+			return List("moduleobjectsdata", "module_objects", "module_objects").Select(b => Str(b, "id")).Where(id => id != null);
+		}
+
 		public static IEnumerable<string> BoosterIds()
 		{
 			return List("gameboosterdata", "boosters", "boosters").Select(b => Str(b, "id")).Where(id => id != null);
@@ -238,15 +243,43 @@ namespace Player
 				new ModuleAnchorPoint { AnchorPointIndex = 1, AnchorPointZ = 0, IsLeftAnchor = false },
 			};
 			module.FinishAnchorPoints = new List<ModuleAnchorPoint> { new ModuleAnchorPoint { AnchorPointIndex = 2, IsLeftAnchor = true } };
-			int lane = id.Sum(c => (int)c) % 3 - 1;
+			// The track floor: the runner lands on it (its top is just above y = 0).
+			GameObject floor = Go("Floor", go);
+			BoxCollider floorBox = floor.AddComponent<BoxCollider>();
+			floorBox.center = new Vector3(0f, -0.499f, 60f);
+			floorBox.size = new Vector3(9f, 1f, 120f);
+			Ben10ModuleObject floorObject = floor.AddComponent<Ben10ModuleObject>();
+			floorObject.Config = floor.GetComponent<ModuleObjectConfig>();
+			floorObject.Config.Id = "Floor";
+			floorObject.Config.ObjectType = ModuleObjectType.FLOOR;
+			floorObject.CollisionConfig = floor.GetComponent<CollisionConfig>();
+			floorObject.CollisionConfig.DefaultCollisionAction = CollisionAction.Run;
+			floorObject.DisableColliderOnCollide = false;
 			bool start = id.Contains("_Start_");
+			int lane = start ? 0 : id.Sum(c => (int)c) % 3 - 1;
 			for (int i = 0; i < 6; i++)
 			{
 				Place("Coin", go, new Vector3(lane * 3f, 1f, (start ? 60f : 20f) + i * 4f));
 			}
-			if (!start)
+			if (start)
 			{
-				Place("Obstacle_Barrier", go, new Vector3(-lane * 3f, 0f, 70f));
+				// The level's tutorial (if it has one) starts as the runner leaves the Rustbucket.
+				string tutorial = "Trigger_TUT_LVL_" + id.Substring(id.LastIndexOf('_') + 1);
+				if (ModuleObjectIds().Contains(tutorial))
+				{
+					Place(tutorial, go, new Vector3(0f, 0f, 30f));
+				}
+			}
+			else
+			{
+				// The coins' lane stays free; the barrier and the enemy take the other two.
+				int barrier = lane == 1 ? -1 : lane + 1;
+				Place("Obstacle_Barrier", go, new Vector3(barrier * 3f, 0f, 70f));
+				if (ModuleObjectIds().Contains("Enemy_Drone"))
+				{
+					Place("Enemy_Drone", go, new Vector3(-(lane + barrier) * 3f, 0f, 90f));
+				}
+				Place("Chest_Generic", go, new Vector3(lane * 3f, 1f, 100f));
 			}
 			if (id.Contains("_Respawn_"))
 			{
@@ -289,7 +322,9 @@ namespace Player
 			}
 			else if (id.StartsWith("Trigger_"))
 			{
-				mo = go.AddComponent<TutorialInstantiateTrigger>();
+				TutorialInstantiateTrigger tutorial = go.AddComponent<TutorialInstantiateTrigger>();
+				tutorial.TutorialId = id.Substring("Trigger_".Length);
+				mo = tutorial;
 				box.isTrigger = true;
 				box.size = new Vector3(12f, 6f, 1f);
 			}
@@ -301,9 +336,19 @@ namespace Player
 				GameObject piece = Go(id + "Piece", go);
 				piece.AddComponent<BoxCollider>().isTrigger = true;
 				Collectible collectible = id.StartsWith("Coin") ? (Collectible)piece.AddComponent<Ben10Coin>() : piece.AddComponent<GameChest>();
+				if (collectible is GameChest)
+				{
+					((GameChest)collectible).Id = id;
+				}
 				collectible.CollectibleType = (int)(id.StartsWith("Coin") ? Ben10CollectibleType.Coin : Ben10CollectibleType.Chest);
 				collectible.CollisionReceiverType = ElvaLia.CollisionReceiver.Type.COLLECTIBLE;
 				box = piece.GetComponent<BoxCollider>();
+			}
+			else if (id.StartsWith("Enemy"))
+			{
+				mo = Enemy(go);
+				box.size = new Vector3(2f, 2f, 1.5f);
+				box.center = new Vector3(0f, 1f, 0f);
 			}
 			else
 			{
@@ -321,6 +366,51 @@ namespace Player
 			mo.CollisionConfig = go.GetComponent<CollisionConfig>();
 			mo.CollisionConfig.DefaultCollisionAction = box.isTrigger ? CollisionAction.None : CollisionAction.Hurt;
 			return go;
+		}
+
+		/// <summary>Enemy state class of each enemy state id.</summary>
+		static readonly (EnemyStateEnum id, Type type)[] EnemyStates =
+		{
+			(EnemyStateEnum.Idle, typeof(EnemyReadyState)), (EnemyStateEnum.Dying, typeof(EnemyDieState)),
+			(EnemyStateEnum.GoBack, typeof(Ben10EnemyGoBackState)), (EnemyStateEnum.ForceDie, typeof(EnemyAvoidedState)),
+		};
+
+		/// <summary>
+		/// A ground enemy: config, animator, the point it is attacked at, and a state factory with its state prefabs
+		/// (it waits in its lane; hit from above or by an attack it dies, pushed it flies back).
+		/// </summary>
+		static ModuleObject Enemy(GameObject go)
+		{
+			go.layer = LayerMask.NameToLayer("Enemy");
+			go.AddComponent<Animator>();
+			EnemyConfig config = go.AddComponent<EnemyConfig>();
+			config.Health = 1;
+			config.Strenght = 1;
+			config.AdvanceSpeed = 0f;
+			config.DestroyDelay = 1f;
+			config.GoBackSpeed = 20f;
+			config.GoBackDistance = 10f;
+			config.GoUpSpeed = 5f;
+			EnemyStatesFactory factory = go.AddComponent<EnemyStatesFactory>();
+			factory.EnemyStatesList = new List<EnemyState>();
+			foreach (var s in EnemyStates)
+			{
+				factory.EnemyStatesList.Add(Prefabs.Asset(() =>
+				{
+					EnemyState state = (EnemyState)new GameObject(s.id + "State").AddComponent(s.type);
+					state.Id = (int)s.id;
+					state.DefaultTransitionOnFinish = (int)EnemyStateEnum.Idle;
+					state.IsExclusiveState = true;
+					return state;
+				}));
+			}
+			Ben10EnemyController enemy = go.AddComponent<Ben10EnemyController>();
+			enemy.EnemyConfig = config;
+			enemy.EnemyStatesFactory = factory;
+			enemy.AttackPosition = Go("AttackPosition", go).transform;
+			enemy.AttackPosition.localPosition = new Vector3(0f, 2f, 0f);
+			enemy.CollisionReceiverType = ElvaLia.CollisionReceiver.Type.MODULE_OBJECT;
+			return enemy;
 		}
 
 		/// <summary>A story: a canvas with its pages, each a StoryPage with its text.</summary>

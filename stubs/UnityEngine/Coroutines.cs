@@ -8,7 +8,6 @@ namespace UnityEngine
 {
 	public class YieldInstruction { }
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 	public sealed class WaitForSeconds : YieldInstruction
 	{
 		internal float m_Seconds;
@@ -21,31 +20,11 @@ namespace UnityEngine
 		public bool MoveNext() { return keepWaiting; }
 		public virtual void Reset() { }
 	}
-	public class WaitForSecondsRealtime : CustomYieldInstruction
-	{
-		float m_End;
-		public WaitForSecondsRealtime(float time) { m_End = Time.realtimeSinceStartup + time; }
-		public override bool keepWaiting { get { return Time.realtimeSinceStartup < m_End; } }
-	}
-	public sealed class WaitUntil : CustomYieldInstruction
-	{
-		readonly Func<bool> m_Predicate;
-		public WaitUntil(Func<bool> predicate) { m_Predicate = predicate; }
-		public override bool keepWaiting { get { return !m_Predicate(); } }
-	}
-	public sealed class WaitWhile : CustomYieldInstruction
-	{
-		readonly Func<bool> m_Predicate;
-		public WaitWhile(Func<bool> predicate) { m_Predicate = predicate; }
-		public override bool keepWaiting { get { return m_Predicate(); } }
-	}
-
 	public class AsyncOperation : YieldInstruction
 	{
 		internal bool m_Done;
 		internal float m_Progress;
 		public bool allowSceneActivation = true;
-		public int priority;
 		public bool isDone { get { return m_Done; } }
 		public float progress { get { return m_Done ? 1f : m_Progress; } }
 		public event Action<AsyncOperation> completed;
@@ -82,7 +61,7 @@ namespace UnityEngine
 	/// <summary>Scheduler of coroutines and Invoke calls.</summary>
 	internal static class Coroutines
 	{
-		internal enum Phase { Normal, Fixed, EndOfFrame }
+		internal enum Phase { Normal, EndOfFrame }
 		class Invocation { public MonoBehaviour Owner; public string Method; public float Due, Rate; }
 		static readonly List<Coroutine> s_Running = new List<Coroutine>();
 		static readonly List<Invocation> s_Invokes = new List<Invocation>();
@@ -92,7 +71,7 @@ namespace UnityEngine
 		internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine, string method)
 		{
 			if (routine == null) throw new NullReferenceException("routine is null");
-			if (owner.m_Destroyed || owner.m_GameObject == null || !owner.m_GameObject.activeInHierarchy)
+			if (owner.m_Destroyed || owner.m_GameObject == null || owner.m_GameObject.m_IsAsset || !owner.m_GameObject.activeInHierarchy)
 			{
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
 				return null;
@@ -137,7 +116,6 @@ namespace UnityEngine
 		{
 			object w = c.m_Wait;
 			if (w is WaitForEndOfFrame) return phase == Phase.EndOfFrame;
-			if (w is WaitForFixedUpdate) return phase == Phase.Fixed && c.m_YieldFrame < Time.frameCount;
 			if (phase != Phase.Normal) return false;
 			if (w is WaitForSeconds) return Time.time >= c.m_WaitUntil - 1e-5f;
 			if (w is Coroutine) return ((Coroutine)w).m_Done;

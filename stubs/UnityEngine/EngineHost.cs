@@ -134,7 +134,6 @@ namespace UnityEngine
 					}
 				Broadcast("FixedUpdate");
 				Physics.Simulate();
-				Coroutines.Resume(Coroutines.Phase.Fixed);
 				Broadcast("Update");
 				Coroutines.Resume(Coroutines.Phase.Normal);
 				Broadcast("LateUpdate");
@@ -473,7 +472,7 @@ namespace UnityEngine
 			GameObject g = new GameObject(src.name, false);
 			g.m_IsAsset = asAsset;
 			if (asAsset) TrackAsset(g);
-			g.m_ActiveSelf = src.m_ActiveSelf; g.tag = src.tag; g.layer = src.layer; g.isStatic = src.isStatic; g.hideFlags = src.hideFlags;
+			g.m_ActiveSelf = src.m_ActiveSelf; g.tag = src.tag; g.layer = src.layer; g.isStatic = src.isStatic;
 			map[src] = g;
 			Transform st = src.m_Transform;
 			if (st is RectTransform)
@@ -510,7 +509,7 @@ namespace UnityEngine
 			{
 				if (t == typeof(MonoBehaviour) || t == typeof(ScriptableObject)) continue;
 				foreach (FieldInfo f in t.GetFields(kAll))
-					if (!f.IsInitOnly && !f.IsNotSerialized && !typeof(Delegate).IsAssignableFrom(f.FieldType)) l.Add(f);
+					if (!f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && !typeof(Delegate).IsAssignableFrom(f.FieldType)) l.Add(f);
 			}
 			return s_Fields[type] = l.ToArray();
 		}
@@ -555,7 +554,7 @@ namespace UnityEngine
 				return nd;
 			}
 			if (v is UnityEventBase) { object e = ((UnityEventBase)v).Copy(); map[v] = e; return e; }
-			if (t.IsSerializable && t.Assembly != typeof(object).Assembly && !t.IsGenericType)
+			if (t.IsDefined(typeof(SerializableAttribute), false) && t.Assembly != typeof(object).Assembly && !t.IsGenericType)
 			{
 				object n = RuntimeHelpers.GetUninitializedObject(t);
 				map[v] = n;

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: the UI behaviour base and the event system object.
+// Stand-in for the Unity engine: the base of the UI components.
 namespace UnityEngine.EventSystems
 {
 	/// <summary>Base of the UI components; objects with one get a RectTransform.</summary>
@@ -10,18 +10,5 @@ namespace UnityEngine.EventSystems
 		protected virtual void Start() { }
 		protected virtual void OnDisable() { }
 		protected virtual void OnDestroy() { }
-		protected virtual void OnRectTransformDimensionsChange() { }
-		protected virtual void OnTransformParentChanged() { }
-		protected virtual void OnCanvasGroupChanged() { }
-		public bool IsDestroyed() { return this == null; }
-	}
-	public class EventSystem : UIBehaviour
-	{
-		public static EventSystem current { get { return FindObjectOfType<EventSystem>(); } }
-		public GameObject currentSelectedGameObject { get; private set; }
-		public bool sendNavigationEvents = true;
-		public void SetSelectedGameObject(GameObject selected) { currentSelectedGameObject = selected; }
-		public bool IsPointerOverGameObject() { return false; }
-		public bool IsPointerOverGameObject(int pointerId) { return false; }
 	}
 }

@@ -7,13 +7,11 @@ namespace UnityEngine.Events
 {
 	public delegate void UnityAction();
 	public delegate void UnityAction<T0>(T0 arg0);
-	public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
 	public abstract class UnityEventBase
 	{
 		internal List<Delegate> m_Calls = new List<Delegate>();
 		public void RemoveAllListeners() { m_Calls.Clear(); }
-		public int GetPersistentEventCount() { return 0; }
 		/// <summary>A new event with the same listeners (what a cloned object gets).</summary>
 		internal UnityEventBase Copy()
 		{
@@ -44,12 +42,5 @@ namespace UnityEngine.Events
 		public void AddListener(UnityAction<T0> call) { m_Calls.Add(call); }
 		public void RemoveListener(UnityAction<T0> call) { m_Calls.Remove(call); }
 		public void Invoke(T0 arg0) { Each<UnityAction<T0>>(d => d(arg0)); }
-	}
-	[Serializable]
-	public class UnityEvent<T0, T1> : UnityEventBase
-	{
-		public void AddListener(UnityAction<T0, T1> call) { m_Calls.Add(call); }
-		public void RemoveListener(UnityAction<T0, T1> call) { m_Calls.Remove(call); }
-		public void Invoke(T0 arg0, T1 arg1) { Each<UnityAction<T0, T1>>(d => d(arg0, arg1)); }
 	}
 }

@@ -8,18 +8,13 @@ namespace UnityEngine
 	[Flags]
 	public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4, CollidedSides = 1, CollidedAbove = 2, CollidedBelow = 4 }
 	public enum QueryTriggerInteraction { UseGlobal = 0, Ignore = 1, Collide = 2 }
-	public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
-	public enum RigidbodyInterpolation { None = 0, Interpolate = 1, Extrapolate = 2 }
-	public enum CollisionDetectionMode { Discrete = 0, Continuous = 1, ContinuousDynamic = 2 }
-	[Flags]
-	public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126 }
 
 	public struct LayerMask
 	{
 		static readonly string[] s_Names = new string[32];
 		static LayerMask()
 		{
-			string[] n = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI", null, null, "Obstacle", "CoinMagnet", "BossTriggers", "Enemy", "Player", "Collectible", "Floor" };
+			string[] n = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI", null, null, "Obstacle", "CoinMagnet", "BossTriggers", "Enemy" };
 			Array.Copy(n, s_Names, n.Length);
 		}
 		int m_Mask;
@@ -36,17 +31,12 @@ namespace UnityEngine
 		}
 	}
 
-	public class PhysicMaterial : Object { public float bounciness, dynamicFriction, staticFriction; }
-
 	public class Collider : Component
 	{
 		internal bool m_Enabled = true;
 		public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
 		public bool isTrigger;
-		public float contactOffset = 0.01f;
-		public PhysicMaterial material, sharedMaterial;
 		public Collider() { Physics.Track(this); }
-		public Rigidbody attachedRigidbody { get { return m_GameObject == null ? null : m_GameObject.GetComponentInParent<Rigidbody>(); } }
 		/// <summary>Local box of the collider (centre and size, before the transform's scale).</summary>
 		internal virtual Bounds LocalBox { get { return new Bounds(Vector3.zero, Vector3.one); } }
 		internal bool Live { get { return !m_Destroyed && m_Enabled && m_GameObject != null && !m_GameObject.m_IsAsset && m_GameObject.activeInHierarchy; } }
@@ -65,7 +55,6 @@ namespace UnityEngine
 			}
 		}
 		public Vector3 ClosestPoint(Vector3 position) { return bounds.ClosestPoint(position); }
-		public Vector3 ClosestPointOnBounds(Vector3 position) { return bounds.ClosestPoint(position); }
 		public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { return Physics.RayBox(this, ray, maxDistance, out hitInfo); }
 	}
 	public class BoxCollider : Collider
@@ -73,48 +62,6 @@ namespace UnityEngine
 		public Vector3 center, size = Vector3.one;
 		internal override Bounds LocalBox { get { return new Bounds(center, size); } }
 	}
-	public class SphereCollider : Collider
-	{
-		public Vector3 center;
-		public float radius = 0.5f;
-		internal override Bounds LocalBox { get { return new Bounds(center, Vector3.one * radius * 2f); } }
-	}
-	public class CapsuleCollider : Collider
-	{
-		public Vector3 center;
-		public float radius = 0.5f, height = 2f;
-		public int direction = 1;
-		internal override Bounds LocalBox
-		{
-			get { Vector3 s = Vector3.one * radius * 2f; s[direction] = Math.Max(height, radius * 2f); return new Bounds(center, s); }
-		}
-	}
-	public class MeshCollider : Collider
-	{
-		public Mesh sharedMesh;
-		public bool convex;
-		internal override Bounds LocalBox { get { return sharedMesh != null ? sharedMesh.bounds : new Bounds(Vector3.zero, Vector3.one); } }
-	}
-
-	public class Rigidbody : Component
-	{
-		public Vector3 velocity, angularVelocity, centerOfMass;
-		public float mass = 1f, drag, angularDrag = 0.05f, maxAngularVelocity = 7f;
-		public bool useGravity = true, isKinematic, detectCollisions = true, freezeRotation;
-		public RigidbodyConstraints constraints;
-		public RigidbodyInterpolation interpolation;
-		public CollisionDetectionMode collisionDetectionMode;
-		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
-		public void MovePosition(Vector3 p) { transform.position = p; }
-		public void MoveRotation(Quaternion r) { transform.rotation = r; }
-		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) { if (!isKinematic) velocity += mode == ForceMode.Impulse || mode == ForceMode.VelocityChange ? force / (mode == ForceMode.Impulse ? mass : 1f) : force * Time.fixedDeltaTime / mass; }
-		public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force) { }
-		public void Sleep() { }
-		public void WakeUp() { }
-		public bool IsSleeping() { return false; }
-	}
-
 	public class ControllerColliderHit
 	{
 		internal CharacterController m_Controller;
@@ -123,7 +70,6 @@ namespace UnityEngine
 		internal float m_MoveLength;
 		public CharacterController controller { get { return m_Controller; } }
 		public Collider collider { get { return m_Collider; } }
-		public Rigidbody rigidbody { get { return m_Collider.attachedRigidbody; } }
 		public GameObject gameObject { get { return m_Collider.gameObject; } }
 		public Transform transform { get { return m_Collider.transform; } }
 		public Vector3 point { get { return m_Point; } }
@@ -132,28 +78,12 @@ namespace UnityEngine
 		public float moveLength { get { return m_MoveLength; } }
 	}
 
-	public struct ContactPoint
-	{
-		internal Vector3 m_Point, m_Normal;
-		internal Collider m_This, m_Other;
-		public Vector3 point { get { return m_Point; } }
-		public Vector3 normal { get { return m_Normal; } }
-		public Collider thisCollider { get { return m_This; } }
-		public Collider otherCollider { get { return m_Other; } }
-		public float separation { get { return 0f; } }
-	}
-
 	public class Collision
 	{
 		internal Collider m_Collider;
-		internal ContactPoint[] m_Contacts;
-		internal Vector3 m_RelativeVelocity;
 		public Collider collider { get { return m_Collider; } }
 		public GameObject gameObject { get { return m_Collider.gameObject; } }
 		public Transform transform { get { return m_Collider.transform; } }
-		public Rigidbody rigidbody { get { return m_Collider.attachedRigidbody; } }
-		public ContactPoint[] contacts { get { return m_Contacts; } }
-		public Vector3 relativeVelocity { get { return m_RelativeVelocity; } }
 	}
 
 	public struct RaycastHit
@@ -166,7 +96,6 @@ namespace UnityEngine
 		public float distance { get { return m_Distance; } set { m_Distance = value; } }
 		public Collider collider { get { return m_Collider; } }
 		public Transform transform { get { return m_Collider == null ? null : m_Collider.transform; } }
-		public Rigidbody rigidbody { get { return m_Collider == null ? null : m_Collider.attachedRigidbody; } }
 	}
 
 	/// <summary>
@@ -184,7 +113,6 @@ namespace UnityEngine
 		public bool isGrounded { get { return (m_Flags & CollisionFlags.Below) != 0; } }
 		public Vector3 velocity { get { return m_Velocity; } }
 		internal override Bounds LocalBox { get { return new Bounds(center, new Vector3(radius * 2f, Math.Max(height, radius * 2f), radius * 2f)); } }
-		public bool SimpleMove(Vector3 speed) { Move((speed + Physics.gravity) * Time.deltaTime); return isGrounded; }
 		public CollisionFlags Move(Vector3 motion)
 		{
 			if (!Live) return CollisionFlags.None;
@@ -205,6 +133,7 @@ namespace UnityEngine
 					int best = 0;
 					for (int i = 1; i < 6; i++) if (pen[i] < pen[best]) best = i;
 					if (best / 2 != 1 && pen[2] <= stepOffset + 1e-4f) best = 2; // low enough to step onto
+					if (pen[best] <= 1e-5f) continue; // only touching
 					Vector3 n = Vector3.zero;
 					n[best / 2] = best % 2 == 0 ? 1f : -1f;
 					t.position += n * pen[best];
@@ -225,7 +154,6 @@ namespace UnityEngine
 	public static class Physics
 	{
 		public const int DefaultRaycastLayers = -5, AllLayers = -1, IgnoreRaycastLayer = 4;
-		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 		public static bool queriesHitTriggers = true;
 		static readonly List<Collider> s_Colliders = new List<Collider>();
 		static readonly Dictionary<(int, int), (Collider, Collider)> s_Contacts = new Dictionary<(int, int), (Collider, Collider)>();
@@ -242,7 +170,6 @@ namespace UnityEngine
 		}
 		internal static IEnumerable<Collider> Candidates(Collider self) { return Live().Where(c => c != self && !Related(c, self)); }
 		public static void IgnoreCollision(Collider a, Collider b, bool ignore = true) { if (ignore) s_Ignored.Add(Key(a, b)); else s_Ignored.Remove(Key(a, b)); }
-		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true) { }
 
 		static void Send(Collider to, string msg, object arg)
 		{
@@ -257,9 +184,8 @@ namespace UnityEngine
 			}
 			else if (!(a is CharacterController) && !(b is CharacterController))
 			{
-				Vector3 p = a.bounds.ClosestPoint(b.bounds.center);
-				Send(a, "OnCollisionEnter", new Collision { m_Collider = b, m_Contacts = new[] { new ContactPoint { m_Point = p, m_This = a, m_Other = b } } });
-				Send(b, "OnCollisionEnter", new Collision { m_Collider = a, m_Contacts = new[] { new ContactPoint { m_Point = p, m_This = b, m_Other = a } } });
+				Send(a, "OnCollisionEnter", new Collision { m_Collider = b });
+				Send(b, "OnCollisionEnter", new Collision { m_Collider = a });
 			}
 		}
 		static void Exit(Collider a, Collider b)
@@ -271,8 +197,8 @@ namespace UnityEngine
 			}
 			else if (!(a is CharacterController) && !(b is CharacterController))
 			{
-				Send(a, msg, new Collision { m_Collider = b, m_Contacts = new ContactPoint[0] });
-				Send(b, msg, new Collision { m_Collider = a, m_Contacts = new ContactPoint[0] });
+				Send(a, msg, new Collision { m_Collider = b });
+				Send(b, msg, new Collision { m_Collider = a });
 			}
 		}
 		/// <summary>New overlaps of one collider with all others get Enter, ended ones Exit.</summary>
@@ -294,7 +220,7 @@ namespace UnityEngine
 				if (!self.Live) break;
 			}
 		}
-		/// <summary>Once a frame: colliders that have a Rigidbody, are CharacterControllers or moved test their overlaps.</summary>
+		/// <summary>Once a frame: CharacterControllers and colliders that moved test their overlaps.</summary>
 		internal static void Simulate()
 		{
 			s_Colliders.RemoveAll(c => c.m_Destroyed);
@@ -311,7 +237,7 @@ namespace UnityEngine
 				Vector3 pos = bs[i].center, last;
 				bool moved = s_LastPos.TryGetValue(c, out last) && (last - pos).sqrMagnitude > 1e-10f;
 				s_LastPos[c] = pos;
-				if (c.Live && (moved || c is CharacterController || c.attachedRigidbody != null)) Test(c, bs[i], live, bs);
+				if (c.Live && (moved || c is CharacterController)) Test(c, bs[i], live, bs);
 			}
 			foreach (Collider c in s_LastPos.Keys.Where(c => c.m_Destroyed).ToArray()) s_LastPos.Remove(c);
 		}
@@ -363,18 +289,10 @@ namespace UnityEngine
 		{
 			RaycastHit h; return Raycast(new Ray(origin, direction), out h, maxDistance, layerMask, q);
 		}
-		public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers) { return Raycast(start, end - start, (end - start).magnitude, layerMask); }
-		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask = DefaultRaycastLayers) { return Raycast(start, end - start, out hitInfo, (end - start).magnitude, layerMask); }
 		public static Collider[] OverlapBox(Vector3 center, Vector3 halfExtents, Quaternion orientation = default(Quaternion), int layerMask = AllLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
 		{
 			Bounds box = new Bounds(center, halfExtents * 2f);
 			return Live().Where(c => Usable(c, layerMask, q) && c.bounds.Intersects(box)).ToArray();
 		}
-		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
-		{
-			return Live().Where(c => Usable(c, layerMask, q) && c.bounds.SqrDistance(position) <= radius * radius).ToArray();
-		}
-		public static bool CheckBox(Vector3 center, Vector3 halfExtents, Quaternion orientation = default(Quaternion), int layerMask = DefaultRaycastLayers) { return OverlapBox(center, halfExtents, orientation, layerMask).Length > 0; }
-		public static bool CheckSphere(Vector3 position, float radius, int layerMask = DefaultRaycastLayers) { return OverlapSphere(position, radius, layerMask).Length > 0; }
 	}
 }

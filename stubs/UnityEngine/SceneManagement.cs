@@ -64,8 +64,9 @@ namespace UnityEngine.SceneManagement
 		static void Load(Entry e, object id, LoadSceneMode mode)
 		{
 			if (!Known(e, id)) return;
-			// Outside a frame the scene loads at once; inside one (or while another scene is being built), at the end of the frame.
-			if (!EngineHost.InFrame && !s_Loading) Activate(e, mode);
+			// The first scene loads at once; later ones at the end of the current (or next) frame, as in the engine,
+			// so that a button handler that loads a scene finishes on the old one.
+			if (!EngineHost.InFrame && !s_Loading && s_Active.m_Name == null) Activate(e, mode);
 			else EngineHost.AddPendingOp(() => { Activate(e, mode); return true; });
 		}
 		public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { return LoadSceneAsync(sceneBuildIndex, LoadSceneMode.Single); }

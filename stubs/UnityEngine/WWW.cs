@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: WWW does a real HTTP GET (or POST with a WWWForm) in the background.
+// Stand-in for the Unity engine: WWW does a real HTTP GET (or POST with bytes) in the background.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,15 +8,6 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-	public class WWWForm
-	{
-		internal readonly List<KeyValuePair<string, string>> m_Fields = new List<KeyValuePair<string, string>>();
-		public void AddField(string fieldName, string value) { m_Fields.Add(new KeyValuePair<string, string>(fieldName, value ?? "")); }
-		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
-		public Dictionary<string, string> headers { get { return new Dictionary<string, string>(); } }
-		public byte[] data { get { return new FormUrlEncodedContent(m_Fields).ReadAsByteArrayAsync().Result; } }
-	}
-
 	/// <summary>Polled with isDone (or yielded from a coroutine); error is null on success.</summary>
 	public class WWW : CustomYieldInstruction, IDisposable
 	{
@@ -27,7 +18,6 @@ namespace UnityEngine
 		string m_Error;
 		Dictionary<string, string> m_Headers = new Dictionary<string, string>();
 		public WWW(string url) : this(url, (HttpContent)null) { }
-		public WWW(string url, WWWForm form) : this(url, form == null ? null : new FormUrlEncodedContent(form.m_Fields)) { }
 		public WWW(string url, byte[] postData) : this(url, postData == null ? null : new ByteArrayContent(postData)) { }
 		static readonly List<KeyValuePair<Task, float>> s_Pending = new List<KeyValuePair<Task, float>>();
 		/// <summary>
@@ -79,8 +69,6 @@ namespace UnityEngine
 			}
 		}
 		public Dictionary<string, string> responseHeaders { get { return m_Done ? m_Headers : new Dictionary<string, string>(); } }
-		public Texture2D texture { get { return new Texture2D(2, 2); } }
-		public AudioClip GetAudioClip() { return new AudioClip(); }
 		public override bool keepWaiting { get { return !m_Done; } }
 		public void Dispose() { }
 		public static string EscapeURL(string s) { return Uri.EscapeDataString(s ?? ""); }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -7,9 +8,10 @@ using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>Test helper: a restart of the engine stand-in, keeping or dropping the saved data.</summary>
+	/// <summary>Test helper: restarts of the engine stand-in and of the game, as Player/ boots it.</summary>
 	public static class Engine
 	{
+		/// <summary>A restart of the engine, keeping the saved data or starting with none.</summary>
 		public static void Restart(bool fresh = false)
 		{
 			if (fresh)
@@ -17,6 +19,30 @@ namespace Game.Tests
 				EngineHost.PersistentDataPath = Path.Combine(Path.GetTempPath(), "eltanix-tests-" + Guid.NewGuid().ToString("N"));
 			}
 			EngineHost.Reset();
+		}
+
+		/// <summary>Boots the game through Player/ and returns what it printed.</summary>
+		public static string Boot(bool fresh = false)
+		{
+			Restart(fresh);
+			return Player.Game.Boot();
+		}
+
+		/// <summary>Runs typed commands as a player would and returns what they print.</summary>
+		public static string Type(params string[] lines)
+		{
+			return string.Concat(lines.Select(Player.Game.Execute));
+		}
+
+		/// <summary>A first start that accepts the terms, goes through the story into level 1 and finishes it (the editor's key E);
+		/// the next start lands in the menu.</summary>
+		public static string BootToMenu()
+		{
+			Boot(fresh: true);
+			Type("wait 8", "press UITermsAndPolicyController.Accept", "wait 5", "tap", "wait 1", "tap", "wait 1", "tap", "wait 8",
+				"E", "wait 3", "press UILevelCompleteController.GoToMap", "wait 5");
+			Boot();
+			return Type("wait 8", "screen");
 		}
 	}
 }
