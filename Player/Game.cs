@@ -147,7 +147,7 @@ namespace Player
 				return known ? "no active " + (objectName != null ? objectName + "/" : "") + typeName + " on screen\n" : "unknown type: " + typeName + "\n";
 			}
 			Type type = found[0].GetType();
-			List<MethodInfo> methods = type.GetMethods(BindingFlags.Public | BindingFlags.Instance).Where(m => m.Name == methodName).ToList();
+			List<MethodInfo> methods = type.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static).Where(m => m.Name == methodName).ToList();
 			if (methods.Count == 0)
 			{
 				return "unknown method: " + type.Name + "." + methodName + "\n";
@@ -176,6 +176,13 @@ namespace Player
 				}
 			}
 			MonoBehaviour target = found[0];
+			// The button that calls the method (the object's own, or the window's "<Method>Button") must be on and enabled.
+			Transform own = target.transform.Find(methodName + "Button");
+			Button button = own != null ? own.GetComponent<Button>() : target.GetComponent<Button>();
+			if (button != null && !button.IsInteractable())
+			{
+				return "the button " + button.gameObject.name + " is off\n";
+			}
 			try
 			{
 				method.Invoke(target, values);
@@ -287,6 +294,11 @@ namespace Player
 					{
 						sb.Append("  ").Append(go.name).Append(": ").Append(text.text.Replace("\n", " | ")).Append('\n');
 					}
+				}
+				Button button = go.GetComponent<Button>();
+				if (button != null && !button.IsInteractable())
+				{
+					sb.Append("  ").Append(go.name).Append(": (button off)\n");
 				}
 			}
 

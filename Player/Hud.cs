@@ -33,6 +33,9 @@ namespace Player
 			GameObject sections = Go("UI_MenuSections", ui, false);
 			UIHUDMenuController controller = sections.AddComponent<UIHUDMenuController>();
 			controller.MenuHeader = menu.Header;
+			controller.StoreTutorialID = Tutorials.Store;
+			controller.MapTutorialID = Tutorials.Map;
+			controller.TeamTutorialID = Tutorials.Team;
 			Go("Pages", sections).AddComponent<ScrollSnap>();
 			GameObject store = Go("Store", sections);
 			UIStoreController storeController = store.AddComponent<UIStoreController>();
@@ -52,7 +55,7 @@ namespace Player
 			controller.TeamSectionController = teamController;
 			menu.MenuController = controller;
 
-			GameObject buttons = Go("MenuButtons", sections);
+			GameObject buttons = Go("MenuButtons", ui);
 			UIHUDMenuButtonsController buttonsController = buttons.AddComponent<UIHUDMenuButtonsController>();
 			buttonsController.MenuController = controller;
 			buttonsController.MenuButtons = new List<UIHUDMenuButtonController>();
@@ -157,6 +160,19 @@ namespace Player
 			view.WinConditionText = Label(name + "GoalText", go);
 			view.WinConditionImage = Comp<Image>("Icon", go);
 			view.AccomplishedContainer = Comp<RectTransform>("Accomplished", go, false);
+			UIHUDBossWinConditionController boss = view as UIHUDBossWinConditionController;
+			if (boss != null)
+			{
+				// One marker per crystal of the boss's track (BossHurtButtonTrigger.Index).
+				boss.HitButtons = new List<UIHUDBossHitButtonController>();
+				for (int i = 0; i < 3; i++)
+				{
+					UIHUDBossHitButtonController button = Comp<UIHUDBossHitButtonController>("HitButton" + i, go);
+					button.Index = i;
+					button.HitButtonImage = button.gameObject.AddComponent<Image>();
+					boss.HitButtons.Add(button);
+				}
+			}
 			return view;
 		}
 	}

@@ -35,6 +35,7 @@ namespace Player
 			{ "BoosterSelection", BoosterSelection },
 			{ "StoreItemInfo", StoreItemInfo },
 			{ "ShopSuccess", ShopSuccess },
+			{ "StoreItemBuyFailed", StoreItemBuyFailed },
 			{ "StoreWaiting", () => Window<UICreditsController>("StoreWaiting").gameObject },
 			{ "Reward", () => Reward("Reward") },
 			{ "StoreReward", () => Reward("StoreReward") },
@@ -90,6 +91,8 @@ namespace Player
 			detail.Scroll = Comp<ScrollRect>("Scroll", detail.gameObject);
 			detail.TermsText = Go("TermsText", detail.Scroll.gameObject, false);
 			detail.PolicyText = Go("PolicyText", detail.Scroll.gameObject, false);
+			Label("TermsTitle", detail.TermsText, "TermsOfUse");
+			Label("PolicyTitle", detail.PolicyText, "PrivacyPolicy");
 			return detail.gameObject;
 		}
 
@@ -198,6 +201,8 @@ namespace Player
 		{
 			UIHUDTeamSelectionController window = Window<UIHUDTeamSelectionController>("TeamSelection", "ClosePopUp");
 			GameObject go = window.gameObject;
+			window.MustInitAlienList = true;
+			window.MustInitItemsList = true;
 			window.Team = new List<UIHUDTeamMember>();
 			for (int i = 0; i < 3; i++)
 			{
@@ -286,6 +291,8 @@ namespace Player
 			UIHUDBoostersController window = Window<UIHUDBoostersController>("BoosterSelection");
 			GameObject go = window.gameObject;
 			window.IsPopUp = true;
+			// The selection slides in and out by its animator ("Display", "Display_out").
+			go.AddComponent<Animator>();
 			window.Boosters = new List<UIHUDBoosterComponent>();
 			foreach (string id in World.BoosterIds())
 			{
@@ -317,6 +324,18 @@ namespace Player
 		{
 			UIStoreItemBuySuccess window = Window<UIStoreItemBuySuccess>("ShopSuccess", "CloseScreen");
 			window.ItemText = Label("ItemText", window.gameObject);
+			window.ItemSprite = Comp<Image>("ItemImage", window.gameObject);
+			window.AutoCloseTime = 3f;
+			window.Sprites = Widgets.StoreSprites();
+			return window.gameObject;
+		}
+
+		/// <summary>
+		/// The buy-failed window: the item refused, without the success text.
+		/// </summary>
+		static GameObject StoreItemBuyFailed()
+		{
+			UIStoreItemBuySuccess window = Window<UIStoreItemBuySuccess>("StoreItemBuyFailed", "CloseScreen");
 			window.ItemSprite = Comp<Image>("ItemImage", window.gameObject);
 			window.AutoCloseTime = 3f;
 			window.Sprites = Widgets.StoreSprites();

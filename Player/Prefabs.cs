@@ -36,6 +36,8 @@ namespace Player
 			});
 			PopUps.Register();
 			World.Register();
+			Boss.Register();
+			Tutorials.Register();
 			Managers.Register();
 		}
 	}

@@ -14,15 +14,15 @@ namespace Player
 
 		/// <summary>
 		/// Player state prefabs: the state class that serves each Ben10PlayerStateEnum id, and the lane side of the
-		/// states that have one (the base OnChangeLane sends Left to 6 and Right to 5).
+		/// states that have one.
 		/// </summary>
 		static readonly (Ben10PlayerStateEnum id, Type type, ChangeLaneDirection? side)[] States =
 		{
 			(Ben10PlayerStateEnum.Run, typeof(Ben10RunPlayerState), null),
 			(Ben10PlayerStateEnum.Jump, typeof(Ben10JumpPlayerState), null),
 			(Ben10PlayerStateEnum.Roll, typeof(Ben10RollPlayerState), null),
-			(Ben10PlayerStateEnum.ChangeLaneLeft, typeof(Ben10ChangeLanePlayerState), ChangeLaneDirection.Right),
-			(Ben10PlayerStateEnum.ChangeLaneRight, typeof(Ben10ChangeLanePlayerState), ChangeLaneDirection.Left),
+			(Ben10PlayerStateEnum.ChangeLaneLeft, typeof(Ben10ChangeLanePlayerState), ChangeLaneDirection.Left),
+			(Ben10PlayerStateEnum.ChangeLaneRight, typeof(Ben10ChangeLanePlayerState), ChangeLaneDirection.Right),
 			(Ben10PlayerStateEnum.Fall, typeof(Ben10FallPlayerState), null),
 			(Ben10PlayerStateEnum.FastFall, typeof(Ben10FastFallPlayerState), null),
 			(Ben10PlayerStateEnum.Drop, typeof(Ben10DropPlayerState), null),
@@ -37,8 +37,9 @@ namespace Player
 			(Ben10PlayerStateEnum.ReturnToTrackRight, typeof(Ben10ReturnToTrackPlayerState), ChangeLaneDirection.Right),
 			(Ben10PlayerStateEnum.WallRunLeft, typeof(Ben10WallRunPlayerState), ChangeLaneDirection.Left),
 			(Ben10PlayerStateEnum.WallRunRight, typeof(Ben10WallRunPlayerState), ChangeLaneDirection.Right),
-			(Ben10PlayerStateEnum.JumpChangeLaneLeft, typeof(Ben10JumpChangeLanePlayerState), ChangeLaneDirection.Left),
-			(Ben10PlayerStateEnum.JumpChangeLaneRight, typeof(Ben10JumpChangeLanePlayerState), ChangeLaneDirection.Right),
+			// JumpChangeLanePlayerState moves to the next lane up (right) when its direction is Left.
+			(Ben10PlayerStateEnum.JumpChangeLaneLeft, typeof(Ben10JumpChangeLanePlayerState), ChangeLaneDirection.Right),
+			(Ben10PlayerStateEnum.JumpChangeLaneRight, typeof(Ben10JumpChangeLanePlayerState), ChangeLaneDirection.Left),
 			(Ben10PlayerStateEnum.FallChangeLaneLeft, typeof(Ben10FallChangeLanePlayerState), ChangeLaneDirection.Left),
 			(Ben10PlayerStateEnum.FallChangeLaneRight, typeof(Ben10FallChangeLanePlayerState), ChangeLaneDirection.Right),
 			(Ben10PlayerStateEnum.WallRunRollLeft, typeof(Ben10WallRunRollPlayerState), ChangeLaneDirection.Left),
@@ -62,6 +63,7 @@ namespace Player
 			(Ben10PlayerStateEnum.RightHitAttack, typeof(Ben10AttackEnemyPlayerState), null),
 			(Ben10PlayerStateEnum.UpHitAttack, typeof(Ben10AttackEnemyPlayerState), null),
 			(Ben10PlayerStateEnum.DropHitAttack, typeof(Ben10AttackEnemyPlayerState), null),
+			(Ben10PlayerStateEnum.ThrowObjects, typeof(Ben10AttackEnemyPlayerState), null),
 			(Ben10PlayerStateEnum.AvoidEnemyFront, typeof(Ben10AvoidPlayerState), null),
 			(Ben10PlayerStateEnum.AvoidEnemyRight, typeof(Ben10AvoidPlayerState), null),
 			(Ben10PlayerStateEnum.AvoidEnemyLeft, typeof(Ben10AvoidPlayerState), null),
@@ -115,9 +117,11 @@ namespace Player
 			detector.ObjectsToDestroy = new List<DestructibleObject>();
 			foreach (EnemyLocation location in Enum.GetValues(typeof(EnemyLocation)))
 			{
-				string name = location.ToString().ToUpperInvariant();
+				// The side attacks look up LocationUp for the left lane and LocationDown for the right one.
+				string name = location == EnemyLocation.LocationUp ? "LEFT" : location == EnemyLocation.LocationDown ? "RIGHT" : location.ToString().ToUpperInvariant();
 				float x = name.Contains("LEFT") ? -3f : name.Contains("RIGHT") ? 3f : 0f;
-				float y = name.Contains("UP") || name.Contains("HEAD") || name.Contains("ABOVE") ? 3f : name.Contains("DOWN") || name.Contains("BELOW") || name.Contains("FLOOR") ? -0.5f : 1f;
+				// Head: an enemy in the way at the runner's head height, which a roll attack runs into.
+				float y = name.Contains("UP") || name.Contains("ABOVE") ? 3f : name.Contains("HEAD") ? 1.5f : name.Contains("DOWN") || name.Contains("BELOW") || name.Contains("FLOOR") ? -0.5f : 1f;
 				float z = name.Contains("BEHIND") ? -4f : name.Contains("AROUND") || name.Contains("MID") ? 0f : 5f;
 				Vector3 size = name.Contains("AROUND") ? new Vector3(9f, 4f, 12f) : new Vector3(2.5f, 2f, 8f);
 				detector.LocationConfig.Add(new CollisionDetectorData(location, new Vector3(x, y, z), size));

@@ -186,6 +186,10 @@ namespace Player
 			follow.Rotation = new Vector3(15f, 0f, 0f);
 			follow.FOV = 60f;
 			follow.FollowSpeed = 8f;
+			// The defaults too: the run's start restores them (RestorePosition) before the follow's first Start.
+			follow.DefaultOffset = follow.Offset;
+			follow.DefaultRotation = follow.Rotation;
+			follow.DefaultFOV = follow.FOV;
 			follow.enabled = false;
 			camera.gameObject.AddComponent<CameraShake>().enabled = false;
 			AlphaCameraFollowTest cameraStart = camera.gameObject.AddComponent<AlphaCameraFollowTest>();

@@ -220,6 +220,7 @@ namespace Player
 			{
 				case 1: go.AddComponent<AttackItem>(); break;
 				case 2: go.AddComponent<DefenseItem>(); break;
+				case 4: go.AddComponent<CoinsCollectibleItem>(); break;
 				default: go.AddComponent<GameItem>(); break;
 			}
 			return go;
@@ -255,6 +256,22 @@ namespace Player
 			floorObject.CollisionConfig = floor.GetComponent<CollisionConfig>();
 			floorObject.CollisionConfig.DefaultCollisionAction = CollisionAction.Run;
 			floorObject.DisableColliderOnCollide = false;
+			// The track's edges: a blocking wall beside each outer lane (PlayerController.CanChangeLane looks 3 units aside).
+			foreach (float side in new[] { -5f, 5f })
+			{
+				GameObject wall = Go("Wall", go);
+				BoxCollider wallBox = wall.AddComponent<BoxCollider>();
+				wallBox.center = new Vector3(side, 1f, 60f);
+				wallBox.size = new Vector3(1f, 4f, 120f);
+				Ben10ModuleObject wallObject = wall.AddComponent<Ben10ModuleObject>();
+				wallObject.Config = wall.GetComponent<ModuleObjectConfig>();
+				wallObject.Config.Id = "Wall";
+				wallObject.Config.ObjectType = ModuleObjectType.OBSTACLE;
+				wallObject.Config.IsBlockingModuleObject = true;
+				wallObject.CollisionConfig = wall.GetComponent<CollisionConfig>();
+				wallObject.CollisionConfig.DefaultCollisionAction = CollisionAction.Return;
+				wallObject.DisableColliderOnCollide = false;
+			}
 			bool start = id.Contains("_Start_");
 			int lane = start ? 0 : id.Sum(c => (int)c) % 3 - 1;
 			for (int i = 0; i < 6; i++)
@@ -401,6 +418,11 @@ namespace Player
 					state.Id = (int)s.id;
 					state.DefaultTransitionOnFinish = (int)EnemyStateEnum.Idle;
 					state.IsExclusiveState = true;
+					if (state is Ben10EnemyGoBackState)
+					{
+						// Thrown back in an arc: up and down again over the curve's time.
+						((Ben10EnemyGoBackState)state).MoveCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.5f, 1f), new Keyframe(1f, 0f));
+					}
 					return state;
 				}));
 			}

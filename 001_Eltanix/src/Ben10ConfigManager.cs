@@ -48,7 +48,7 @@ namespace Eltanix
 
 		public override void Init(bool forceInit = false) {
 			
-			base.Init(forceInit);
+			base.Init(true);
 			
 			CurrentFilePath = Application.persistentDataPath + "/";
 			JSON_SECTION = ANDROID_JSON_SECTION;

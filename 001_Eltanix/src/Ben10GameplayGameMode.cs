@@ -300,6 +300,7 @@ namespace Eltanix
 			{
                 UIHUDGameplay.gameObject.SetActive(true);
 			}
+			Ben10GameManager.Instance.PopUpManager.Show((int)Ben10PopUpType.BoosterSelection, false);
 		}
 
 

@@ -99,7 +99,7 @@ namespace Eltanix
 				string productId = !string.IsNullOrEmpty(item.ShopIdAndroid) ? item.ShopIdAndroid : item.ShopIdIOS;
 				BillingService.Purchase(productId, (product, paid) =>
 				{
-					RaiseOnFinishedBuy(itemId, paid && Purchase(itemId, false));
+					ShowBuyResult(itemId, paid && Purchase(itemId, false));
 				});
 
 				return true;
@@ -202,7 +202,18 @@ namespace Eltanix
 		{
 			yield return null;
 
+			ShowBuyResult(itemId, success);
+		}
+
+		/// <summary>
+		/// Ends a buy the player started: reports it, then shows the item in the success window or
+		/// the buy-failed one.
+		/// </summary>
+		protected virtual void ShowBuyResult(string itemId, bool success)
+		{
 			RaiseOnFinishedBuy(itemId, success);
+			SetActualStoreItemData(GetItem(itemId));
+			Ben10GameManager.Instance.PopUpManager.Show(success ? (int)Ben10PopUpType.ShopSuccess : UIManager.UI_STORE_ITEM_BUY_FAILED_WINDOW, true);
 		}
 
 		protected virtual void RaiseOnFinishedBuy(string itemId, bool success)

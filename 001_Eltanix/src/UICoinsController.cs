@@ -45,10 +45,16 @@ namespace Eltanix
         }
 
         /// <summary>
-        /// The shown amount; 0 while the player data is not loaded.
+        /// The shown amount: during a run the run's coins (banked only at level complete), else the
+        /// saved soft coins; 0 while the player data is not loaded.
         /// </summary>
         protected virtual float GetValue()
         {
+            Ben10GameManager manager = Ben10GameManager.Instance;
+            if (!manager.IsGameFinished && manager.CurrentGameMode != null && manager.CurrentGameMode == manager.CurrentGameplayGameMode && manager.ScoreManager != null)
+            {
+                return manager.ScoreManager.Coins;
+            }
             PlayerData player = GetPlayer();
             return player != null ? player.SoftCoins : 0f;
         }

@@ -10,11 +10,11 @@ namespace Eltanix
         }
 
         /// <summary>
-        /// Closes the credits window with no follow-up callback.
+        /// Closes the credits pop-up, so the window below it comes back.
         /// </summary>
         public void BackButton()
         {
-            Close(false, null);
+            ClosePopUp(false);
         }
     }
 }

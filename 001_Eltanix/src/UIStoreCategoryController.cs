@@ -53,6 +53,7 @@ namespace Eltanix
 
                 Items[i].gameObject.SetActive(true);
                 Items[i].StoreItemData = itemsData[i];
+                Items[i].name = itemsData[i].Id;
                 Items[i].Init(true);
             }
 

@@ -72,8 +72,9 @@ namespace Eltanix
             string previousPopUp = PlayerPrefs.GetString(PREVIOUS_POPUP_PREF, string.Empty);
             PlayerPrefs.DeleteKey(PREVIOUS_POPUP_PREF);
 
-            // Going back replaces this window on the pop-up stack; otherwise it just closes.
-            if (previousPopUp == PREVIOUS_POPUP_LEVEL_COMPLETE)
+            // Going back replaces this window on the pop-up stack (also when opened from the level complete
+            // window's prize, which the level being finished tells); otherwise it just closes.
+            if (previousPopUp == PREVIOUS_POPUP_LEVEL_COMPLETE || Ben10GameManager.Instance.IsGameFinished)
             {
                 Ben10GameManager.Instance.PopUpManager.Show((int)Ben10PopUpType.LevelCompleted, true);
             }

@@ -21,8 +21,8 @@ namespace ElvaLia
 
 		public CharacterParticlesController ParticlesController; /**< Particles controller */	
 
-		protected List<GameBooster> ActiveBoosters;
-		protected List<GameItem> ActiveItems;		
+		protected List<GameBooster> ActiveBoosters = new List<GameBooster>();
+		protected List<GameItem> ActiveItems = new List<GameItem>();		
 
 		/// <summary>
 		/// Gets level data at same time, using ID given.
@@ -82,8 +82,6 @@ namespace ElvaLia
 		/// </summary>
 		/// <param name="booster">Booster.</param>
 		public virtual void StartBoosterEffect(GameBooster booster) {
-			// The booster and item lists are never created here, so they must be assigned before
-			// these calls.
 			ActiveBoosters.Add(booster);
 		}
 

@@ -112,9 +112,9 @@ namespace ElvaLia
         {
             // Any direction other than Left goes to the other lane state.
             if (_direction == ChangeLaneDirection.Left)
-                ChangeState(6);
-            else
                 ChangeState(5);
+            else
+                ChangeState(6);
         }
 
         #endregion
@@ -423,8 +423,7 @@ namespace ElvaLia
 
             if (PlayerController != null)
             {
-                // Transition 5 is checked against Left and 6 against Right. OnChangeLane pairs
-                // them the other way round: Left goes to 6.
+                // Transition 5 is checked against Left and 6 against Right.
                 if ((TransitionOnFinish == 5 && !PlayerController.CanChangeLane(ChangeLaneDirection.Left)) ||
                     (TransitionOnFinish == 6 && !PlayerController.CanChangeLane(ChangeLaneDirection.Right)))
                 {

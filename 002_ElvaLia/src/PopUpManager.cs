@@ -147,6 +147,14 @@ namespace ElvaLia
 				PopUpStack.Clear();
 			}
 
+			// The window below is back before the dismissed event, so it hears the pop-up it opened close.
+			UIManager below = GetPreviousPopUp();
+
+			if (wasOnTop && below != null)
+			{
+				below.gameObject.SetActive(true);
+			}
+
 			foreach (UIManager each in dismissed)
 			{
 				if (each != null)
@@ -156,11 +164,8 @@ namespace ElvaLia
 				}
 			}
 
-			UIManager below = GetPreviousPopUp();
-
 			if (wasOnTop && below != null)
 			{
-				below.gameObject.SetActive(true);
 				RaiseOnPopUpShowed(below);
 			}
 		}

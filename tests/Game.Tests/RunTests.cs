@@ -1,0 +1,176 @@
+using System.Globalization;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Eltanix;
+using ElvaLia;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>The run, through Player/: start, controls, pause, boosters, transformation, skill, level complete.</summary>
+	[Collection("engine")]
+	public class RunTests
+	{
+		static Ben10PlayerManager Players { get { return Ben10GameManager.Instance.Ben10PlayerManager; } }
+
+		/// <summary>The player line's value of a key (lane, state, character) or a coordinate of pos (x, y, z).</summary>
+		static string P(string screen, string key)
+		{
+			Match m = Regex.Matches(screen, @"player: lane=(\S+) pos=\((\S+),(\S+),(\S+)\) state=(\S+) character=(\S+)").Cast<Match>().Last();
+			int i = System.Array.IndexOf(new[] { "lane", "x", "y", "z", "state", "character" }, key);
+			return m.Groups[i + 1].Value;
+		}
+
+		static float F(string screen, string key) { return float.Parse(P(screen, key), CultureInfo.InvariantCulture); }
+
+		/// <summary>A returning player whose next level is level 3 (levels 1 and 2 finished), in the menu.</summary>
+		static void BootToLevel3()
+		{
+			Engine.BootToMenu();
+			Engine.Type("press UIHUDMenu.Run", "wait 3", "E", "wait 3", "press UILevelCompleteController.GoToMap", "wait 6");
+			Engine.Boot();
+			Engine.Type("wait 8");
+		}
+
+		[Fact]
+		public void RunLeavesTheRustbucketRunsAndGeneratesTheLevelAhead()
+		{
+			Engine.BootToMenu();
+			string start = Engine.Type("press UIHUDMenu.Run", "wait 1", "screen");
+			Assert.Contains("mode: Gameplay", start);
+			Assert.Equal("LeaveRustbucket", P(start, "state"));
+			string run = Engine.Type("wait 3", "screen");
+			Assert.Equal("Run", P(run, "state"));
+			Assert.Contains("ScoreText: 0", run);
+			Assert.Contains("CoinsGoalText: 20", run);
+			string later = Engine.Type("wait 5", "screen");
+			Assert.True(F(later, "z") > F(run, "z") + 20, later);
+			int Meters(string s) { return int.Parse(Regex.Match(s, @"MetersGoalText: (\d+)").Groups[1].Value); }
+			Assert.True(Meters(later) < Meters(run) && Meters(run) <= 400, later);
+			float z = F(Engine.Type("up", "wait 15", "screen"), "z");
+			var modules = Object.FindObjectsOfType<Module>().Select(m => m.transform.position.z).ToList();
+			Assert.Contains(modules, m => m > z);
+			Assert.DoesNotContain(modules, m => m + 120 < z - 60);
+			Assert.Equal("LVL_0002", PlayerPrefs.GetString("pref_last_played_level"));
+		}
+
+		[Fact]
+		public void ArrowKeysMoveTheRunnerTheWayTheySayAndStopAtTheEdges()
+		{
+			Engine.BootToMenu();
+			Engine.Type("press UIHUDMenu.Run", "wait 3");
+			string right = Engine.Type("right", "screen");
+			Assert.Equal("ChangeLaneRight", P(right, "state"));
+			string edge = Engine.Type("wait 0.5", "right", "wait 0.5", "screen");
+			Assert.Equal("2", P(edge, "lane"));
+			Assert.Equal(3f, F(edge, "x"));
+			string left = Engine.Type("left", "screen");
+			Assert.Equal("ChangeLaneLeft", P(left, "state"));
+			string leftEdge = Engine.Type("wait 0.5", "left", "wait 0.5", "left", "wait 0.5", "screen");
+			Assert.Equal("0", P(leftEdge, "lane"));
+			Assert.Equal(-3f, F(leftEdge, "x"));
+			string jump = Engine.Type("up", "screen");
+			Assert.Equal("Jump", P(jump, "state"));
+			Assert.True(F(jump, "y") > 0.5f, jump);
+			Assert.Equal("Roll", P(Engine.Type("wait 2", "down", "screen"), "state"));
+		}
+
+		[Fact]
+		public void PauseStopsTheRunContinueResumesExitAndGoToMenuLeave()
+		{
+			Engine.BootToMenu();
+			string paused = Engine.Type("press UIHUDMenu.Run", "wait 4.5", "escape", "screen");
+			Assert.Contains("popups: Pause", paused);
+			Assert.True(Ben10GameManager.Instance.IsPaused);
+			Assert.Equal(F(paused, "z"), F(Engine.Type("wait 2", "screen"), "z"));
+			string resumed = Engine.Type("press UIPauseController.Continue", "wait 1", "screen");
+			Assert.DoesNotContain("Pause", resumed.Split('\n')[2]);
+			Assert.True(F(resumed, "z") > F(paused, "z") + 5);
+			string menu = Engine.Type("press UIHUDGameplay.Pause", "press UIPauseController.GoToMenu", "wait 6", "screen");
+			Assert.Contains("mode: Menu", menu);
+			Assert.Contains("NextLevel: Level 2", menu);
+			string map = Engine.Type("press UIHUDMenu.Run", "wait 4", "press UIHUDGameplay.Pause", "press UIPauseController.Exit", "wait 6", "screen");
+			Assert.Contains("mode: Menu", map);
+			Assert.True(map.Contains("LevelNumber: 1"), map);
+			Assert.DoesNotContain("NextLevel", map);
+		}
+
+		[Fact]
+		public void OmnitrixTransformsIntoTheSlotsAlienSkillDrainsItAndTimeTurnsItBack()
+		{
+			BootToLevel3();
+			string charged = Engine.Type("press UIHUDMenu.Run", "wait 14", "up", "wait 2", "screen");
+			Assert.Equal("Eltanix", P(charged, "character"));
+			string alien = Engine.Type("press UIHUDTransformController.TransformIntoAlien", "screen");
+			TransformationManager omnitrix = Object.FindObjectOfType<TransformationManager>();
+			Assert.Equal(Players.GetTeam()[0], P(alien, "character"));
+			float before = omnitrix.CurrentTransformationTime;
+			Engine.Type("press UIHUDGameplay.Pause", "wait 3");
+			Assert.Equal(before, omnitrix.CurrentTransformationTime);
+			Engine.Type("press UIPauseController.Continue");
+			string skill = Engine.Type("tap", "screen");
+			Assert.Equal("Shoot", P(skill, "state"));
+			Assert.True(omnitrix.CurrentTransformationTime < before - Player.Game.KeyRunTime - 0.5f);
+			Assert.Equal("Eltanix", P(Engine.Type("wait 9", "screen"), "character"));
+		}
+
+		[Fact]
+		public void LevelCompleteSavesStarsAndScoreRetryReplaysNextGoesOnThroughExperience()
+		{
+			BootToLevel3();
+			string done = Engine.Type("press UIHUDMenu.Run", "wait 5", "E", "wait 3", "screen");
+			Assert.Contains("popups: LevelCompleted", done);
+			Assert.Contains("Level 3 complete!", done);
+			string retry = Engine.Type("press UILevelCompleteController.Retry", "wait 6", "screen");
+			Assert.Contains("mode: Gameplay", retry);
+			Assert.Equal("LVL_0003", Ben10GameManager.Instance.GetCurrentLevelId());
+			// Three unmet win conditions: no star, but the level counts as done and the next one opens.
+			Assert.Equal(0, Players.GetLevelPlayerData("LVL_0003").Stars);
+			Assert.False(Ben10LevelManager.Instance.IsLevelLocked("LVL_0004"));
+			Assert.Contains("popups: LevelCompleteExperience", Engine.Type("E", "wait 3", "press UILevelCompleteController.Next", "wait 3", "screen"));
+			string briefing = Engine.Type("press UILevelCompleteExperienceController.Next", "wait 3", "screen");
+			Assert.Contains("popups: LevelInfo", briefing);
+			string level4 = Engine.Type("press UILevelInfoController.StartLevel", "wait 8", "screen");
+			Assert.Contains("mode: Gameplay", level4);
+			Assert.Equal("LVL_0004", Ben10GameManager.Instance.GetCurrentLevelId());
+		}
+
+		[Fact]
+		public void StarsCountUnmetConditionsUpToThreeAndOnlyABetterResultIsKept()
+		{
+			Engine.BootToMenu();
+			Assert.Contains("LevelNumber: 1", Engine.Type("press UIHUDMenu.Run", "wait 3", "E", "wait 3", "press UILevelCompleteController.GoToMap", "wait 6", "screen"));
+			// Level 2 has two win conditions, both unmet: the third star comes from the padding.
+			Assert.Equal(1, Players.GetLevelPlayerData("LVL_0002").Stars);
+			Players.AddCompleteLevel(new PlayerLevelData { Id = "LVL_0002", Stars = 0, Score = 99 });
+			Assert.Equal(0f, Players.GetLevelPlayerData("LVL_0002").Score);
+			Players.AddCompleteLevel(new PlayerLevelData { Id = "LVL_0002", Stars = 1, Score = 5 });
+			Engine.Boot();
+			Engine.Type("wait 8");
+			Assert.Equal(5f, Players.GetLevelPlayerData("LVL_0002").Score);
+			Assert.Equal("LVL_0003", Ben10GameManager.Instance.GetNextLevelIdToPlay());
+			Ben10GameManager.Instance.Ben10ConfigManager.AppConfig.TopLevel = "LVL_0002";
+			Assert.Null(Ben10LevelManager.Instance.GetNextLevelIdTo("LVL_0002"));
+		}
+
+		[Fact]
+		public void TheRunOffersBoostersAndUseBoostersSpendsTheSelectedOwnedOne()
+		{
+			Engine.BootToMenu();
+			string offer = Engine.Type("press UIHUDMenu.Run", "wait 3.5", "screen");
+			Assert.Contains("popups: BoosterSelection", offer);
+			Assert.Contains("CoinMagnetAmount: x1", offer);
+			string open = Engine.Type("press UIHUDBoostersController.OpenBoosterSelection", "wait 2", "screen");
+			Assert.True(Ben10GameManager.Instance.IsPaused);
+			Assert.Equal(F(offer, "z"), F(open, "z"));
+			string used = Engine.Type("press CoinMagnet/UIHUDBoosterComponent.SetActive", "press UIHUDBoostersController.UseBoosters", "wait 0.5", "screen");
+			Assert.DoesNotContain("BoosterSelection", used);
+			Assert.False(Ben10GameManager.Instance.IsPaused);
+			Engine.Boot();
+			Engine.Type("wait 8");
+			Assert.Equal(0, Players.GetPlayerBooster("CoinMagnet").Amount);
+			Assert.Equal(1, Players.GetPlayerBooster("Shield").Amount);
+		}
+	}
+}

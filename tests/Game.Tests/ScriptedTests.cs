@@ -1,0 +1,230 @@
+using System.Linq;
+using UnityEngine;
+using Eltanix;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// Scripted run events (boss, win conditions, module triggers and level actions, tutorials, chapter stories): the
+	/// project's objects are placed in the runner's path as a module's layout would, and the frame loop and contacts do the rest.
+	/// </summary>
+	[Collection("engine")]
+	public class ScriptedTests
+	{
+		/// <summary>A first start: terms, story and level 1 (about 10 m in); then, if asked, another level from the run.</summary>
+		static void Play(string level = null)
+		{
+			Engine.Boot(fresh: true);
+			Engine.Type("wait 8", "press UITermsAndPolicyController.Accept", "wait 5", "tap", "wait 1", "tap", "wait 1", "tap", "wait 5");
+			if (level != null)
+			{
+				Engine.Type("press Ben10GameManager.GoToLevel " + level, "wait 6");
+			}
+		}
+
+		static Ben10PlayerController Runner { get { return Object.FindObjectOfType<Ben10PlayerController>(); } }
+
+		/// <summary>A trigger module object across the track, 2 m ahead of the runner; it is passed within the next 0.4 s.</summary>
+		static T Place<T>() where T : Component
+		{
+			GameObject go = new GameObject(typeof(T).Name);
+			go.transform.position = new Vector3(0f, 0f, Runner.transform.position.z + 2f);
+			BoxCollider box = go.AddComponent<BoxCollider>();
+			box.isTrigger = true;
+			box.center = new Vector3(0f, 1f, 0f);
+			box.size = new Vector3(12f, 6f, 1f);
+			return go.AddComponent<T>();
+		}
+
+		static string Pass()
+		{
+			return Engine.Type("wait 0.4", "screen");
+		}
+
+		[Fact]
+		public void CrystalsCostTheBossItsLivesAndItsDefeatCompletesTheLevel()
+		{
+			Play("LVL_0030");
+			Assert.Contains("BossHitGoalText: 3", Engine.Type("screen"));
+			Place<InstantiateBossTriggerModuleObject>().BossPath = Player.Boss.BigBotPath;
+			Pass();
+			Ben10BossEnemyController boss = GameObject.FindGameObjectWithTag("Boss").GetComponent<Ben10BossEnemyController>();
+			Assert.Equal(BossStateEnum.Idle, boss.ActiveStates.Id);
+			Place<BossGoUpTriggerModuleObject>();
+			Pass();
+			Assert.Equal(BossStateEnum.GoUp, boss.ActiveStates.Id);
+
+			for (int i = 0; i < 3; i++)
+			{
+				BossHurtButtonTrigger crystal = Place<BossHurtButtonTrigger>();
+				crystal.Index = i;
+				crystal.Damage = 1;
+				string hud = Pass();
+				Assert.Equal(2 - i, boss.BossData.Lives);
+				if (i < 2) Assert.Contains("BossHitGoalText: " + (2 - i), hud);
+			}
+			Assert.All(Object.FindObjectsOfType<UIHUDBossHitButtonController>(), b => Assert.Equal(BossHitButtonState.Off, b.State));
+
+			Place<BossLevelFinishedTriggerModuleObject>();
+			string end = Pass();
+			Assert.True(boss.IsDefeated);
+			Assert.Contains("popups: LevelCompleted", end);
+			Assert.Contains("Level 30 complete!", end);
+		}
+
+		[Fact]
+		public void ABossWithLivesLeftFailsTheLevelAtItsEnd()
+		{
+			Play("LVL_0030");
+			Place<InstantiateBossTriggerModuleObject>().BossPath = Player.Boss.BigBotPath;
+			Pass();
+			Place<BossHurtButtonTrigger>().Damage = 1;
+			Pass();
+			Place<BossLevelFinishedTriggerModuleObject>();
+			string end = Pass();
+			Assert.Contains("popups: LevelFailed", end);
+			Assert.False(Object.FindObjectOfType<Ben10BossEnemyController>().IsDefeated);
+		}
+		[Fact]
+		public void CoinsAndMetersCountDownInTheHudUntilDone()
+		{
+			Play("LVL_0006");
+			Assert.Contains("CoinsGoalText: 60", Engine.Type("screen"));
+			GameObject coin = Resources.Load<GameObject>(ElvaLia.ModuleObjectData.MODULE_OBJECT_RES_PATH + "Coin");
+			for (int i = 0; i < 60; i++)
+			{
+				Object.Instantiate(coin, new Vector3(0f, 0f, Runner.transform.position.z + 3f + i * 1.2f), Quaternion.identity);
+			}
+			string half = Engine.Type("wait 3", "screen");
+			Assert.Contains("CoinsGoalText: 34", half);
+			Assert.Contains("MetersGoalText: 553", half);
+
+			// Run on, keeping to each track piece's coin lane (its barrier and enemy take the other two).
+			while (Runner.transform.position.z < 605f && !Engine.Type("screen").Contains("popups: Continue"))
+			{
+				float z = Runner.transform.position.z, x = Runner.transform.position.x, piece = Mathf.Floor(z / 120f) * 120f;
+				Ben10Coin lane = Object.FindObjectsOfType<Ben10Coin>().FirstOrDefault(c => c.transform.position.z > piece && c.transform.position.z < piece + 120f);
+				Engine.Type(lane != null && lane.transform.position.x < x - 1f ? "left" : lane != null && lane.transform.position.x > x + 1f ? "right" : "wait 0.3");
+			}
+			string done = Engine.Type("screen");
+			Assert.DoesNotContain("CoinsGoalText", done);
+			Assert.DoesNotContain("MetersGoalText", done);
+			Assert.Contains("KillEnemiesByTypeGoalText: 5", done);
+			Assert.Equal(2, Ben10GameManager.Instance.MissionManager.GetCurrentMissionsCompleted());
+		}
+
+		[Fact]
+		public void ModuleTriggersBlockInputMoveTheCameraEndTransformationsAndKill()
+		{
+			Play();
+			Assert.False(Runner.OmnitrixModel.activeSelf);
+			Place<BlockInputTriggerModuleObject>();
+			Assert.Contains("lane=1", Engine.Type("wait 0.4", "left", "screen"));
+			Place<BlockInputTriggerModuleObject>().InputsEnabled = true;
+			Assert.Contains("lane=0", Engine.Type("wait 0.4", "left", "screen"));
+
+			Play("LVL_0002");
+			Assert.Contains("character=HeatBlast", Engine.Type("screen"));
+			Place<BackToBenTriggerModuleObject>();
+			Assert.Contains("character=Eltanix", Engine.Type("wait 0.6", "screen"));
+
+			Play("LVL_0006");
+			Engine.Type("wait 1");
+			ChangeCameraPositionTriggerModuleObject camera = Place<ChangeCameraPositionTriggerModuleObject>();
+			camera.CameraOffset = new Vector3(0f, 8f, -12f);
+			camera.FOV = 45f;
+			Engine.Type("wait 1");
+			Assert.Equal(45f, Camera.main.fieldOfView);
+			Assert.Equal(8f, Camera.main.transform.position.y, 1);
+			Place<ChangeCameraPositionTriggerModuleObject>().ResetDefaults = true;
+			Engine.Type("wait 1");
+			Assert.Equal(new Vector3(0f, 4f, -7f), Camera.main.GetComponent<Ben10FollowTarget>().Offset);
+			Assert.InRange(Camera.main.fieldOfView, 53f, 60f);
+			Assert.Equal(4f, Camera.main.transform.position.y, 1);
+			Place<HoleTriggerModuleObject>();
+			Assert.Contains("state=Die", Pass());
+		}
+
+		[Fact]
+		public void LevelStartAndFinishActionsOfTheirLevels()
+		{
+			Play("LVL_0006");
+			Assert.True(Runner.OmnitrixModel.activeSelf);
+			Assert.Equal(10f, Ben10GameManager.Instance.TransformationManager.RechargeTime);
+			Place<StartToRunTriggerModuleObject>();
+			string tapToRun = Pass();
+			Assert.Contains("state=Run", tapToRun);
+			Assert.Contains("popups: TapToRunInGame", tapToRun);
+
+			Engine.Type("press Ben10GameManager.GoToLevel LVL_0015", "wait 6");
+			Assert.Equal(20f, Ben10GameManager.Instance.TransformationManager.RechargeTime);
+
+			Engine.Type("press Ben10GameManager.GoToLevel LVL_0002", "wait 6");
+			Place<LevelFinishedTriggerModuleObject>();
+			Assert.Contains("popups: LevelCompleted", Pass());
+			Assert.Contains("mode: Menu", Engine.Type("press UILevelCompleteController.Next", "wait 6", "screen"));
+		}
+
+		[Fact]
+		public void TheGameTutorialFollowsTheGesturesAndMenuTutorialsShowOnce()
+		{
+			Play();
+			string first = Engine.Type("wait 3", "screen");
+			Assert.Contains("TutorialText: Swipe left to change lane.", first);
+			Assert.Contains("TutorialText: Swipe right to change lane.", Engine.Type("left", "screen"));
+			string after = Engine.Type("right", "wait 1", "screen");
+			Assert.DoesNotContain("popups: Tutorial", after);
+			Assert.DoesNotContain("TutorialText", after);
+
+			Engine.Type("E", "wait 3", "press UILevelCompleteController.GoToMap", "wait 5");
+			Engine.Boot();
+			Engine.Type("wait 8");
+			Assert.Contains("TutorialText: Store:", Engine.Type("press UIHUDMenuButtonsController.OpenStore", "wait 1", "screen"));
+			Assert.DoesNotContain("TutorialText", Engine.Type("press UITutorial.NextStep", "wait 1", "screen"));
+			Assert.Equal(1, PlayerPrefs.GetInt(Player.Tutorials.Store));
+			Engine.Type("press UIHUDMenuButtonsController.OpenStore", "wait 1");
+			Assert.DoesNotContain("TutorialText", Engine.Type("press UIHUDMenuButtonsController.OpenStore", "wait 1", "screen"));
+			Assert.Contains("TutorialText: Map:", Engine.Type("press UIHUDMenuButtonsController.OpenMap", "wait 1", "screen"));
+		}
+
+		[Fact]
+		public void ChapterStoriesPlayAtTheEndOfLevelsOneAndThirtyThenLeadOn()
+		{
+			Play();
+			Place<LevelFinishedTriggerModuleObject>();
+			Assert.Contains("Level 1 complete!", Pass());
+			Assert.Contains("UI_Cinematic_01 1/3", Engine.Type("press UILevelCompleteController.Next", "wait 5", "screen"));
+			string level2 = Engine.Type("tap", "wait 1", "tap", "wait 1", "tap", "wait 6", "screen");
+			Assert.Contains("mode: Gameplay", level2);
+			Assert.Equal("LVL_0002", Ben10GameManager.Instance.GetCurrentLevelId());
+
+			Engine.Type("press Ben10GameManager.GoToLevel LVL_0030", "wait 6");
+			Place<LevelFinishedTriggerModuleObject>();
+			Assert.Contains("Level 30 complete!", Pass());
+			Assert.Contains("UI_Cinematic_02 1/3", Engine.Type("press UILevelCompleteController.Next", "wait 5", "screen"));
+			string menu = Engine.Type("tap", "wait 1", "tap", "wait 1", "tap", "wait 8", "screen");
+			Assert.Contains("mode: Menu", menu);
+			Assert.False(PlayerPrefs.HasKey("story_id_pref"));
+		}
+
+		[Fact]
+		public void Explore()
+		{
+			Play("LVL_0030");
+			var t = Place<AlternativePathActivatorTrigger>(); t.AlternativePathIndexToActivate = 1; t.ValidCharacters = new System.Collections.Generic.List<string> { "Eltanix" };
+			var g = Object.FindObjectOfType<ElvaLia.ModuleGenerator>();
+			var fl = typeof(ElvaLia.ModuleGenerator).GetField("LevelFilterList", System.Reflection.BindingFlags.Instance|System.Reflection.BindingFlags.NonPublic|System.Reflection.BindingFlags.Public);
+			var ci = typeof(ElvaLia.ModuleGenerator).GetField("CurrentFilterIndex", System.Reflection.BindingFlags.Instance|System.Reflection.BindingFlags.NonPublic|System.Reflection.BindingFlags.Public);
+			var am = typeof(ElvaLia.ModuleGenerator).GetField("ActiveModules", System.Reflection.BindingFlags.Instance|System.Reflection.BindingFlags.NonPublic|System.Reflection.BindingFlags.Public);
+			System.Console.Error.WriteLine("DBG cur " + g.GetCurrentActiveModule() + " idx " + ci?.GetValue(g) + " filters " + ((System.Collections.IList)fl?.GetValue(g))?.Count + " active " + ((System.Collections.IList)am?.GetValue(g))?.Count);
+			foreach (var f in (System.Collections.IEnumerable)fl.GetValue(g)) { var fd = (ElvaLia.ModuleFilterData)f; System.Console.Error.WriteLine("DBG filter " + string.Join(",", fd.FixedModulesList ?? new System.Collections.Generic.List<string>()) + " alt " + fd.AlternativePaths?.Count); }
+			Engine.Type("wait 1");
+			System.Console.Error.WriteLine("DBG launched " + t.IsLaunched + " idx " + ci?.GetValue(g));
+			foreach (var m in Object.FindObjectsOfType<ElvaLia.Module>()) System.Console.Error.WriteLine("DBG " + m.name + " " + m.transform.position);
+			string r = Engine.Type("wait 12", "screen");
+			System.Console.Error.WriteLine("DBG " + r.Replace("\n"," | "));
+			foreach (var m in Object.FindObjectsOfType<ElvaLia.Module>()) System.Console.Error.WriteLine("DBG " + m.name + " " + m.transform.position);
+		}
+	}
+}
