@@ -37,6 +37,17 @@ namespace Game.Tests
 			return go.AddComponent<T>();
 		}
 
+		/// <summary>Runs on to z, keeping to each track piece's coin lane (its barrier and enemy take the other two).</summary>
+		static void RunOn(float z)
+		{
+			while (Runner.transform.position.z < z && !Engine.Type("screen").Contains("popups: Continue"))
+			{
+				float x = Runner.transform.position.x, piece = Mathf.Floor(Runner.transform.position.z / 120f) * 120f;
+				Ben10Coin lane = Object.FindObjectsOfType<Ben10Coin>().FirstOrDefault(c => c.transform.position.z > piece && c.transform.position.z < piece + 120f);
+				Engine.Type(lane != null && lane.transform.position.x < x - 1f ? "left" : lane != null && lane.transform.position.x > x + 1f ? "right" : "wait 0.3");
+			}
+		}
+
 		static string Pass()
 		{
 			return Engine.Type("wait 0.4", "screen");
@@ -100,13 +111,7 @@ namespace Game.Tests
 			Assert.Contains("CoinsGoalText: 34", half);
 			Assert.Contains("MetersGoalText: 553", half);
 
-			// Run on, keeping to each track piece's coin lane (its barrier and enemy take the other two).
-			while (Runner.transform.position.z < 605f && !Engine.Type("screen").Contains("popups: Continue"))
-			{
-				float z = Runner.transform.position.z, x = Runner.transform.position.x, piece = Mathf.Floor(z / 120f) * 120f;
-				Ben10Coin lane = Object.FindObjectsOfType<Ben10Coin>().FirstOrDefault(c => c.transform.position.z > piece && c.transform.position.z < piece + 120f);
-				Engine.Type(lane != null && lane.transform.position.x < x - 1f ? "left" : lane != null && lane.transform.position.x > x + 1f ? "right" : "wait 0.3");
-			}
+			RunOn(605f);
 			string done = Engine.Type("screen");
 			Assert.DoesNotContain("CoinsGoalText", done);
 			Assert.DoesNotContain("MetersGoalText", done);
@@ -144,6 +149,22 @@ namespace Game.Tests
 			Assert.Equal(4f, Camera.main.transform.position.y, 1);
 			Place<HoleTriggerModuleObject>();
 			Assert.Contains("state=Die", Pass());
+		}
+
+		[Fact]
+		public void AnAlternativePathOpensOnlyForItsCharacters()
+		{
+			Play("LVL_0030");
+			AlternativePathActivatorTrigger other = Place<AlternativePathActivatorTrigger>();
+			other.ValidCharacters = new System.Collections.Generic.List<string> { "HeatBlast" };
+			Pass();
+			AlternativePathActivatorTrigger ben = Place<AlternativePathActivatorTrigger>();
+			ben.AlternativePathIndexToActivate = 1;
+			ben.ValidCharacters = new System.Collections.Generic.List<string> { Player.Run.MainCharacterId };
+			Pass();
+			RunOn(150f);
+			ElvaLia.Module next = Object.FindObjectsOfType<ElvaLia.Module>().Single(m => m.transform.position.z == 240f);
+			Assert.Equal("M_Valley_Finish_0001", next.Data.Id);
 		}
 
 		[Fact]
@@ -208,23 +229,5 @@ namespace Game.Tests
 			Assert.False(PlayerPrefs.HasKey("story_id_pref"));
 		}
 
-		[Fact]
-		public void Explore()
-		{
-			Play("LVL_0030");
-			var t = Place<AlternativePathActivatorTrigger>(); t.AlternativePathIndexToActivate = 1; t.ValidCharacters = new System.Collections.Generic.List<string> { "Eltanix" };
-			var g = Object.FindObjectOfType<ElvaLia.ModuleGenerator>();
-			var fl = typeof(ElvaLia.ModuleGenerator).GetField("LevelFilterList", System.Reflection.BindingFlags.Instance|System.Reflection.BindingFlags.NonPublic|System.Reflection.BindingFlags.Public);
-			var ci = typeof(ElvaLia.ModuleGenerator).GetField("CurrentFilterIndex", System.Reflection.BindingFlags.Instance|System.Reflection.BindingFlags.NonPublic|System.Reflection.BindingFlags.Public);
-			var am = typeof(ElvaLia.ModuleGenerator).GetField("ActiveModules", System.Reflection.BindingFlags.Instance|System.Reflection.BindingFlags.NonPublic|System.Reflection.BindingFlags.Public);
-			System.Console.Error.WriteLine("DBG cur " + g.GetCurrentActiveModule() + " idx " + ci?.GetValue(g) + " filters " + ((System.Collections.IList)fl?.GetValue(g))?.Count + " active " + ((System.Collections.IList)am?.GetValue(g))?.Count);
-			foreach (var f in (System.Collections.IEnumerable)fl.GetValue(g)) { var fd = (ElvaLia.ModuleFilterData)f; System.Console.Error.WriteLine("DBG filter " + string.Join(",", fd.FixedModulesList ?? new System.Collections.Generic.List<string>()) + " alt " + fd.AlternativePaths?.Count); }
-			Engine.Type("wait 1");
-			System.Console.Error.WriteLine("DBG launched " + t.IsLaunched + " idx " + ci?.GetValue(g));
-			foreach (var m in Object.FindObjectsOfType<ElvaLia.Module>()) System.Console.Error.WriteLine("DBG " + m.name + " " + m.transform.position);
-			string r = Engine.Type("wait 12", "screen");
-			System.Console.Error.WriteLine("DBG " + r.Replace("\n"," | "));
-			foreach (var m in Object.FindObjectsOfType<ElvaLia.Module>()) System.Console.Error.WriteLine("DBG " + m.name + " " + m.transform.position);
-		}
 	}
 }
