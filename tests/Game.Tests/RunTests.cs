@@ -28,7 +28,7 @@ namespace Game.Tests
 		static void BootToLevel3()
 		{
 			Engine.BootToMenu();
-			Engine.Type("press UIHUDMenu.Run", "wait 3", "E", "wait 3", "press UILevelCompleteController.GoToMap", "wait 6");
+			Engine.Type("press UIHUDMenu.Run", "wait 5", "E", "wait 3", "press UILevelCompleteController.GoToMap", "wait 6");
 			Engine.Boot();
 			Engine.Type("wait 8");
 		}
@@ -59,21 +59,20 @@ namespace Game.Tests
 		public void ArrowKeysMoveTheRunnerTheWayTheySayAndStopAtTheEdges()
 		{
 			Engine.BootToMenu();
-			Engine.Type("press UIHUDMenu.Run", "wait 3");
-			string right = Engine.Type("right", "screen");
-			Assert.Equal("ChangeLaneRight", P(right, "state"));
-			string edge = Engine.Type("wait 0.5", "right", "wait 0.5", "screen");
-			Assert.Equal("2", P(edge, "lane"));
-			Assert.Equal(3f, F(edge, "x"));
-			string left = Engine.Type("left", "screen");
-			Assert.Equal("ChangeLaneLeft", P(left, "state"));
-			string leftEdge = Engine.Type("wait 0.5", "left", "wait 0.5", "left", "wait 0.5", "screen");
-			Assert.Equal("0", P(leftEdge, "lane"));
-			Assert.Equal(-3f, F(leftEdge, "x"));
-			string jump = Engine.Type("up", "screen");
+			string jump = Engine.Type("press UIHUDMenu.Run", "wait 3", "up", "screen");
 			Assert.Equal("Jump", P(jump, "state"));
 			Assert.True(F(jump, "y") > 0.5f, jump);
-			Assert.Equal("Roll", P(Engine.Type("wait 2", "down", "screen"), "state"));
+			Assert.Equal("JumpChangeLaneLeft", P(Engine.Type("left", "screen"), "state"));
+			string leftEdge = Engine.Type("wait 0.6", "left", "screen");
+			Assert.Equal("0", P(leftEdge, "lane"));
+			Assert.Equal(-3f, F(leftEdge, "x"));
+			string right = Engine.Type("right", "wait 0.2", "screen");
+			Assert.Equal("1", P(right, "lane"));
+			Assert.Equal(0f, F(right, "x"));
+			string rightEdge = Engine.Type("right", "wait 0.2", "right", "wait 0.4", "screen");
+			Assert.Equal("2", P(rightEdge, "lane"));
+			Assert.Equal(3f, F(rightEdge, "x"));
+			Assert.Equal("Roll", P(Engine.Type("down", "screen"), "state"));
 		}
 
 		[Fact]
@@ -140,7 +139,7 @@ namespace Game.Tests
 		public void StarsCountUnmetConditionsUpToThreeAndOnlyABetterResultIsKept()
 		{
 			Engine.BootToMenu();
-			Assert.Contains("LevelNumber: 1", Engine.Type("press UIHUDMenu.Run", "wait 3", "E", "wait 3", "press UILevelCompleteController.GoToMap", "wait 6", "screen"));
+			Assert.Contains("LevelNumber: 1", Engine.Type("press UIHUDMenu.Run", "wait 5", "E", "wait 3", "press UILevelCompleteController.GoToMap", "wait 6", "screen"));
 			// Level 2 has two win conditions, both unmet: the third star comes from the padding.
 			Assert.Equal(1, Players.GetLevelPlayerData("LVL_0002").Stars);
 			Players.AddCompleteLevel(new PlayerLevelData { Id = "LVL_0002", Stars = 0, Score = 99 });

@@ -120,6 +120,29 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void KilledEnemiesCountDownBothKillConditionsUntilDone()
+		{
+			foreach (string level in new[] { "LVL_0004", "LVL_0005" })
+			{
+				Play(level);
+				string goal = level == "LVL_0004" ? "KillEnemiesByTypeGoalText" : "KillEnemiesGoalText";
+				int count = level == "LVL_0004" ? 3 : 5;
+				Assert.Contains(goal + ": " + count, Engine.Type("press TransformationManager.StartTransformed HeatBlast", "wait 0.3", "screen"));
+				for (int left = count - 1; left >= 0; left--)
+				{
+					// The level's tutorial stops the run on the way: a tap moves it on; a further step asks for a transformation.
+					if (Engine.Type("screen").Contains("popups: Tutorial")) Engine.Type("tap", "wait 0.5");
+					if (Engine.Type("screen").Contains("popups: Tutorial")) Engine.Type("press UIHUDTransformController.TransformIntoAlien", "wait 0.5");
+					GameObject enemy = Object.Instantiate(Resources.Load<GameObject>(ElvaLia.ModuleObjectData.MODULE_OBJECT_RES_PATH + "Enemy_Drone"));
+					enemy.transform.position = new Vector3(-3f, 0f, Runner.transform.position.z + 6f);
+					string hud = Engine.Type(left == count - 1 ? "left" : "down", "wait 1.5", "screen");
+					Assert.Contains(left > 0 ? goal + ": " + left : "state=Run", hud);
+				}
+				Assert.DoesNotContain(goal, Engine.Type("screen"));
+			}
+		}
+
+		[Fact]
 		public void ModuleTriggersBlockInputMoveTheCameraEndTransformationsAndKill()
 		{
 			Play();
@@ -228,6 +251,8 @@ namespace Game.Tests
 			Assert.Contains("mode: Menu", menu);
 			Assert.False(PlayerPrefs.HasKey("story_id_pref"));
 		}
+
+
 
 	}
 }
