@@ -97,7 +97,8 @@ namespace Player
 
 			Ben10GameCharacter ben = Character(MainCharacterId, root);
 			player.MainCharacter = ben;
-			player.Data = new PlayerControllerData();
+			// Lanes 0, 1, 2 at x 3, 6, 9 (the lanes DestructibleObject.GetActualLane counts).
+			player.Data = new PlayerControllerData { InitialXOffset = 6f, TrackWidth = 3f };
 			root.AddComponent<CollisionManager>();
 			EnemyDetector(root);
 			Comp<Ben10ComboController>("ComboController", root);
@@ -200,7 +201,7 @@ namespace Player
 		public static Rustbucket Rustbucket()
 		{
 			GameObject root = Root("Rustbucket");
-			root.transform.position = new Vector3(0f, 0f, -6f);
+			root.transform.position = new Vector3(6f, 0f, -6f);
 			Rustbucket rustbucket = root.AddComponent<Rustbucket>();
 			rustbucket.Animator = root.AddComponent<Animator>();
 			rustbucket.Door = Go("Door", root).transform;

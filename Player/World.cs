@@ -247,7 +247,7 @@ namespace Player
 			// The track floor: the runner lands on it (its top is just above y = 0).
 			GameObject floor = Go("Floor", go);
 			BoxCollider floorBox = floor.AddComponent<BoxCollider>();
-			floorBox.center = new Vector3(0f, -0.499f, 60f);
+			floorBox.center = new Vector3(6f, -0.499f, 60f);
 			floorBox.size = new Vector3(9f, 1f, 120f);
 			Ben10ModuleObject floorObject = floor.AddComponent<Ben10ModuleObject>();
 			floorObject.Config = floor.GetComponent<ModuleObjectConfig>();
@@ -257,7 +257,7 @@ namespace Player
 			floorObject.CollisionConfig.DefaultCollisionAction = CollisionAction.Run;
 			floorObject.DisableColliderOnCollide = false;
 			// The track's edges: a blocking wall just under 3 units beside each outer lane's centre (PlayerController.CanChangeLane looks 3 units aside).
-			foreach (float side in new[] { -6.2f, 6.2f })
+			foreach (float side in new[] { 6f - 6.2f, 6f + 6.2f })
 			{
 				GameObject wall = Go("Wall", go);
 				BoxCollider wallBox = wall.AddComponent<BoxCollider>();
@@ -276,7 +276,7 @@ namespace Player
 			int lane = start ? 0 : id.Sum(c => (int)c) % 3 - 1;
 			for (int i = 0; i < 6; i++)
 			{
-				Place("Coin", go, new Vector3(lane * 3f, 1f, (start ? 60f : 20f) + i * 4f));
+				Place("Coin", go, new Vector3(6f + lane * 3f, 1f, (start ? 60f : 20f) + i * 4f));
 			}
 			if (start)
 			{
@@ -284,27 +284,29 @@ namespace Player
 				string tutorial = "Trigger_TUT_LVL_" + id.Substring(id.LastIndexOf('_') + 1);
 				if (ModuleObjectIds().Contains(tutorial))
 				{
-					Place(tutorial, go, new Vector3(0f, 0f, 30f));
+					Place(tutorial, go, new Vector3(6f, 0f, 30f));
 				}
 			}
 			else
 			{
 				// The coins' lane stays free; the barrier and the enemy take the other two.
 				int barrier = lane == 1 ? -1 : lane + 1;
-				Place("Obstacle_Barrier", go, new Vector3(barrier * 3f, 0f, 70f));
+				Place("Obstacle_Barrier", go, new Vector3(6f + barrier * 3f, 0f, 70f));
 				if (ModuleObjectIds().Contains("Enemy_Drone"))
 				{
-					Place("Enemy_Drone", go, new Vector3(-(lane + barrier) * 3f, 0f, 90f));
+					Place("Enemy_Drone", go, new Vector3(6f - (lane + barrier) * 3f, 0f, 90f));
 				}
-				Place("Chest_Generic", go, new Vector3(lane * 3f, 1f, 100f));
+				Place("Chest_Generic", go, new Vector3(6f + lane * 3f, 1f, 100f));
 			}
 			if (id.Contains("_Respawn_"))
 			{
-				Go("RespawnPoint", go).tag = "RespawnPoint";
+				GameObject respawn = Go("RespawnPoint", go);
+				respawn.tag = "RespawnPoint";
+				respawn.transform.localPosition = new Vector3(6f, 0f, 0f);
 			}
 			if (id.Contains("_Finish_"))
 			{
-				Place("Trigger_LevelFinished", go, new Vector3(0f, 0f, 100f));
+				Place("Trigger_LevelFinished", go, new Vector3(6f, 0f, 100f));
 			}
 			return go;
 		}

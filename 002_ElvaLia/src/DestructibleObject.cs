@@ -39,10 +39,10 @@ namespace ElvaLia {
 			float x = transform.position.x;
 			
 			// The integer division runs before Floor, so negative x rounds toward zero. Example:
-			// x=-3 → -1 → lane 0; x=0 → lane 1; x=3 → lane 2 (the player's lanes, centre lane 1 at x 0).
+			// x=4 → 4/3=1 → lane 0; x=7 → lane 1; x=-1 → 0 → lane -1.
 			int laneInstance = (int)Math.Floor((decimal)(Mathf.RoundToInt(x)/ 3));
 			
-			return laneInstance+1;
+			return laneInstance-1;
 			
 		}
 

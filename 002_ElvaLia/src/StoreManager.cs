@@ -70,7 +70,7 @@ namespace ElvaLia
 
                 if (DataManager != null)
                 {
-                    // Calls the DataManager's Init before reading the player data controller.
+                    // Calls the DataManager's Init before reading the store data controller.
                     DataManager.Init();
 
                     DataController controller = DataManager.GetDataController(DataController.DataControllerType.StoreData);

@@ -44,7 +44,7 @@ namespace Game.Tests
 			int lives = Saved("lives");
 			for (int i = 0; i < 44; i++)
 			{
-				Place("Coin", 0f, 27f + i, 1f);
+				Place("Coin", 6f, 27f + i, 1f);
 			}
 			// 6 coins of the start module and 44 more: the 50th gives a life, saved at once.
 			string run = Engine.Type("wait 7", "screen");
@@ -66,13 +66,13 @@ namespace Game.Tests
 			DestructibleObject.OnDied += count;
 			try
 			{
-				Place("Enemy_Drone", -3f, 6f);
+				Place("Enemy_Drone", 3f, 6f);
 				Engine.Type("left", "wait 1.5");
 				Assert.Equal(1, died);
-				Place("Enemy_Drone", -3f, 8f);
+				Place("Enemy_Drone", 3f, 8f);
 				Engine.Type("up", "wait 2");
 				Assert.Equal(2, died);
-				Place("Enemy_Drone", -3f, 6f);
+				Place("Enemy_Drone", 3f, 6f);
 				Engine.Type("down", "wait 1.5");
 				Assert.Equal(3, died);
 			}
@@ -92,11 +92,11 @@ namespace Game.Tests
 			StartLevel1();
 			// An alien hit on its last hit point turns back into Ben and runs on.
 			Engine.Type("press TransformationManager.StartTransformed HeatBlast", "wait 1");
-			Place("Obstacle_Barrier", 0f, 10f);
+			Place("Obstacle_Barrier", 6f, 10f);
 			Assert.Contains("state=Run character=Eltanix", Engine.Type("wait 4", "screen"));
 			Assert.Equal(3, Saved("lives"));
 			// Ben has one hit point: the barrier's hit is the last one.
-			Place("Obstacle_Barrier", 0f, 10f);
+			Place("Obstacle_Barrier", 6f, 10f);
 			string dead = Engine.Type("wait 3", "screen");
 			Assert.Contains("popups: Continue", dead);
 			Assert.Contains("state=Die", dead);
@@ -116,7 +116,7 @@ namespace Game.Tests
 			Assert.Equal(1, Saved("lives"));
 			Engine.Type("press UI_ContinueGameController.ContinueLevel", "wait 3");
 
-			Place("Obstacle_Barrier", 0f, 10f);
+			Place("Obstacle_Barrier", 6f, 10f);
 			Assert.Contains("popups: LevelFailed", Engine.Type("wait 3", "screen"));
 			Assert.Equal(0, Saved("lives"));
 			string map = Engine.Type("press UILevelLostController.Next", "wait 8", "screen");
@@ -128,7 +128,7 @@ namespace Game.Tests
 		public void AChestCollectedInARunIsOpenedFromLevelCompleteAndItsRewardSaved()
 		{
 			StartLevel1();
-			Place("Chest_Generic", 0f, 12f, 1f);
+			Place("Chest_Generic", 6f, 12f, 1f);
 			Engine.Type("wait 3");
 			Assert.Equal(new[] { "Chest_Generic" }, Ben10GameManager.Instance.Ben10ScoreManager.ChestsCollected);
 			int coins = Saved("s_coins") + (int)Ben10GameManager.Instance.ScoreManager.Coins, lives = Saved("lives");

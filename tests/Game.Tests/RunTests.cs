@@ -65,13 +65,13 @@ namespace Game.Tests
 			Assert.Equal("JumpChangeLaneLeft", P(Engine.Type("left", "screen"), "state"));
 			string leftEdge = Engine.Type("wait 0.6", "left", "screen");
 			Assert.Equal("0", P(leftEdge, "lane"));
-			Assert.Equal(-3f, F(leftEdge, "x"));
+			Assert.Equal(3f, F(leftEdge, "x"));
 			string right = Engine.Type("right", "wait 0.2", "screen");
 			Assert.Equal("1", P(right, "lane"));
-			Assert.Equal(0f, F(right, "x"));
+			Assert.Equal(6f, F(right, "x"));
 			string rightEdge = Engine.Type("right", "wait 0.2", "right", "wait 0.4", "screen");
 			Assert.Equal("2", P(rightEdge, "lane"));
-			Assert.Equal(3f, F(rightEdge, "x"));
+			Assert.Equal(9f, F(rightEdge, "x"));
 			Assert.Equal("Roll", P(Engine.Type("down", "screen"), "state"));
 		}
 

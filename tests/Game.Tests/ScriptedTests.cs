@@ -29,7 +29,7 @@ namespace Game.Tests
 		static T Place<T>() where T : Component
 		{
 			GameObject go = new GameObject(typeof(T).Name);
-			go.transform.position = new Vector3(0f, 0f, Runner.transform.position.z + 2f);
+			go.transform.position = new Vector3(6f, 0f, Runner.transform.position.z + 2f);
 			BoxCollider box = go.AddComponent<BoxCollider>();
 			box.isTrigger = true;
 			box.center = new Vector3(0f, 1f, 0f);
@@ -105,7 +105,7 @@ namespace Game.Tests
 			GameObject coin = Resources.Load<GameObject>(ElvaLia.ModuleObjectData.MODULE_OBJECT_RES_PATH + "Coin");
 			for (int i = 0; i < 60; i++)
 			{
-				Object.Instantiate(coin, new Vector3(0f, 0f, Runner.transform.position.z + 3f + i * 1.2f), Quaternion.identity);
+				Object.Instantiate(coin, new Vector3(6f, 0f, Runner.transform.position.z + 3f + i * 1.2f), Quaternion.identity);
 			}
 			string half = Engine.Type("wait 3", "screen");
 			Assert.Contains("CoinsGoalText: 34", half);
@@ -134,7 +134,7 @@ namespace Game.Tests
 					if (Engine.Type("screen").Contains("popups: Tutorial")) Engine.Type("tap", "wait 0.5");
 					if (Engine.Type("screen").Contains("popups: Tutorial")) Engine.Type("press UIHUDTransformController.TransformIntoAlien", "wait 0.5");
 					GameObject enemy = Object.Instantiate(Resources.Load<GameObject>(ElvaLia.ModuleObjectData.MODULE_OBJECT_RES_PATH + "Enemy_Drone"));
-					enemy.transform.position = new Vector3(-3f, 0f, Runner.transform.position.z + 6f);
+					enemy.transform.position = new Vector3(3f, 0f, Runner.transform.position.z + 6f);
 					string hud = Engine.Type(left == count - 1 ? "left" : "down", "wait 1.5", "screen");
 					Assert.Contains(left > 0 ? goal + ": " + left : "state=Run", hud);
 				}
