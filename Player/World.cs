@@ -70,7 +70,8 @@ namespace Player
 			{
 				string prefab = Str(item, "prefab") ?? Str(item, "id");
 				int type = Int(item, "type");
-				EngineHost.RegisterPrefab("Items/" + prefab, () => Item(prefab, type));
+				string id = Str(item, "id");
+				EngineHost.RegisterPrefab("Items/" + prefab, () => Item(prefab, id, type));
 			}
 			foreach (JsonElement module in List("modulesdata", "modules", "modules"))
 			{
@@ -213,16 +214,18 @@ namespace Player
 		}
 
 		/// <summary>An item prefab: the item class of its type (1 attack, 2 defense, 3 experience, 4 coins, 5 recharge).</summary>
-		static GameObject Item(string id, int type)
+		static GameObject Item(string prefab, string id, int type)
 		{
-			GameObject go = new GameObject(id);
+			GameObject go = new GameObject(prefab);
+			GameItem item;
 			switch (type)
 			{
-				case 1: go.AddComponent<AttackItem>(); break;
-				case 2: go.AddComponent<DefenseItem>(); break;
-				case 4: go.AddComponent<CoinsCollectibleItem>(); break;
-				default: go.AddComponent<GameItem>(); break;
+				case 1: item = go.AddComponent<AttackItem>(); break;
+				case 2: item = go.AddComponent<DefenseItem>(); break;
+				case 4: item = go.AddComponent<CoinsCollectibleItem>(); break;
+				default: item = go.AddComponent<GameItem>(); break;
 			}
+			item.Id = id;
 			return go;
 		}
 

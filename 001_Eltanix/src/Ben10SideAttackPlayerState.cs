@@ -219,7 +219,8 @@ namespace Eltanix
                 // (or zero), so the player faces that point.
                 PlayerController.gameObject.transform.LookAt(TargetPosition);
 
-                CurrentChangeLaneSpeed = ChangeLaneSpeed;
+                // With no target the base lane change moves by the speed's sign, negative to the left.
+                CurrentChangeLaneSpeed = IgnoreTargetPosition && CurrentChangeDirection == ChangeLaneDirection.Left ? -ChangeLaneSpeed : ChangeLaneSpeed;
                 CurrentTime = 0.0f;
                 LastHeight = 0.0f;
                 // JumpHeight, JumpCurve and LastHeight are only set here; Update in this class

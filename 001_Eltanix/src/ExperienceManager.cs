@@ -138,7 +138,7 @@ namespace Eltanix
 			float extraExp = scoreToAdd * ExperienceItemPercentage;
 			float totalExpToAdd = scoreToAdd + extraExp;
 			
-			Scores[characterId] = actualScore + scoreToAdd + totalExpToAdd; 
+			Scores[characterId] = actualScore + totalExpToAdd;
 		}
 		
 		/// <summary>

@@ -23,7 +23,7 @@ namespace Game.Tests
 		}
 
 		/// <summary>The module object of that data id, laid out by a filter at the lane's x, ahead of the runner, at a height.</summary>
-		static ModuleObject Place(string id, float x, float ahead, float y = 0f)
+		internal static ModuleObject Place(string id, float x, float ahead, float y = 0f)
 		{
 			ModuleObjectFilter filter = new GameObject(id + "Filter").AddComponent<ModuleObjectFilter>();
 			filter.transform.position = new Vector3(x, y, Runner.transform.position.z + ahead);

@@ -127,7 +127,14 @@ namespace Game.Tests
 			// Three unmet win conditions: no star, but the level counts as done and the next one opens.
 			Assert.Equal(0, Players.GetLevelPlayerData("LVL_0003").Stars);
 			Assert.False(Ben10LevelManager.Instance.IsLevelLocked("LVL_0004"));
+			// A drone destroyed as HeatBlast scores 150: a hundredth of it is HeatBlast's experience after the win, once.
+			float experience = Players.GetPlayerCharacter("HeatBlast").Exp;
+			// The level's tutorial stops the run: a tap, then a jump, moves it on.
+			Engine.Type("wait 2", "tap", "wait 0.5", "up", "wait 1", "press TransformationManager.StartTransformed HeatBlast", "wait 1");
+			ContentTests.Place("Enemy_Drone", 3f, 6f);
+			Assert.Contains("ScoreText: 150", Engine.Type("left", "wait 1.5", "screen"));
 			Assert.Contains("popups: LevelCompleteExperience", Engine.Type("E", "wait 3", "press UILevelCompleteController.Next", "wait 3", "screen"));
+			Assert.Equal(experience + 1f, Players.GetPlayerCharacter("HeatBlast").Exp);
 			string briefing = Engine.Type("press UILevelCompleteExperienceController.Next", "wait 3", "screen");
 			Assert.Contains("popups: LevelInfo", briefing);
 			string level4 = Engine.Type("press UILevelInfoController.StartLevel", "wait 8", "screen");
