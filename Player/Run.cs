@@ -40,8 +40,9 @@ namespace Player
 			// JumpChangeLanePlayerState moves to the next lane up (right) when its direction is Left.
 			(Ben10PlayerStateEnum.JumpChangeLaneLeft, typeof(Ben10JumpChangeLanePlayerState), ChangeLaneDirection.Right),
 			(Ben10PlayerStateEnum.JumpChangeLaneRight, typeof(Ben10JumpChangeLanePlayerState), ChangeLaneDirection.Left),
-			(Ben10PlayerStateEnum.FallChangeLaneLeft, typeof(Ben10FallChangeLanePlayerState), ChangeLaneDirection.Left),
-			(Ben10PlayerStateEnum.FallChangeLaneRight, typeof(Ben10FallChangeLanePlayerState), ChangeLaneDirection.Right),
+			// So does Ben10FallChangeLanePlayerState, a JumpChangeLanePlayerState.
+			(Ben10PlayerStateEnum.FallChangeLaneLeft, typeof(Ben10FallChangeLanePlayerState), ChangeLaneDirection.Right),
+			(Ben10PlayerStateEnum.FallChangeLaneRight, typeof(Ben10FallChangeLanePlayerState), ChangeLaneDirection.Left),
 			(Ben10PlayerStateEnum.WallRunRollLeft, typeof(Ben10WallRunRollPlayerState), ChangeLaneDirection.Left),
 			(Ben10PlayerStateEnum.WallRunRollRight, typeof(Ben10WallRunRollPlayerState), ChangeLaneDirection.Right),
 			(Ben10PlayerStateEnum.WallRunJumpLeft, typeof(Ben10WallRunJumpPlayerState), null),

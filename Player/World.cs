@@ -259,13 +259,14 @@ namespace Player
 			floorObject.CollisionConfig = floor.GetComponent<CollisionConfig>();
 			floorObject.CollisionConfig.DefaultCollisionAction = CollisionAction.Run;
 			floorObject.DisableColliderOnCollide = false;
-			// The track's edges: a blocking wall just under 3 units beside each outer lane's centre (PlayerController.CanChangeLane looks 3 units aside).
+			// The track's edges: a blocking wall just under 3 units beside each outer lane's centre (PlayerController.CanChangeLane looks 3 units aside),
+			// higher than any jump.
 			foreach (float side in new[] { 6f - 6.2f, 6f + 6.2f })
 			{
 				GameObject wall = Go("Wall", go);
 				BoxCollider wallBox = wall.AddComponent<BoxCollider>();
-				wallBox.center = new Vector3(side, 1f, 60f);
-				wallBox.size = new Vector3(0.5f, 4f, 120f);
+				wallBox.center = new Vector3(side, 9f, 60f);
+				wallBox.size = new Vector3(0.5f, 20f, 120f);
 				Ben10ModuleObject wallObject = wall.AddComponent<Ben10ModuleObject>();
 				wallObject.Config = wall.GetComponent<ModuleObjectConfig>();
 				wallObject.Config.Id = "Wall";

@@ -70,7 +70,10 @@ namespace Game.Tests
 				Engine.Type("left", "wait 1.5");
 				Assert.Equal(1, died);
 				Place("Enemy_Drone", 3f, 8f);
-				Engine.Type("up", "wait 2");
+				// Up through the drone; a swipe left in the air at the track's edge hits its side and falls back into the lane.
+				string edge = Engine.Type("up", "wait 0.4", "left", "wait 2", "screen");
+				Assert.Contains("player: lane=0 ", edge);
+				Assert.Contains("state=Run", edge);
 				Assert.Equal(2, died);
 				Place("Enemy_Drone", 3f, 6f);
 				Engine.Type("down", "wait 1.5");
