@@ -95,6 +95,7 @@ namespace Player
 			{
 				EngineHost.RegisterPrefab(StoryManager.STORIES_PATH + story, () => Story(story));
 			}
+			EngineHost.RegisterPrefab(ProjectilesPath + Projectile, () => Laser());
 		}
 
 		#region data ids
@@ -391,6 +392,22 @@ namespace Player
 			return go;
 		}
 
+		/// <summary>The shooting enemies' shot: the Resources folder and name (EnemyShootState.ProjectilesPath, ShootConfig.Projectile)
+		/// and its state id.</summary>
+		const string ProjectilesPath = "Projectiles/";
+		const string Projectile = "Laser";
+		const EnemyStateEnum Shoot = (EnemyStateEnum)6;
+
+		/// <summary>A shot: an obstacle that hurts, flying back along the track until its lifetime runs out.</summary>
+		static GameObject Laser()
+		{
+			GameObject go = ModuleObject(Projectile, (int)ModuleObjectType.OBSTACLE);
+			Ben10EnemyProjectile projectile = go.AddComponent<Ben10EnemyProjectile>();
+			projectile.Speed = 20f;
+			projectile.MaxLifeTime = 3f;
+			return go;
+		}
+
 		/// <summary>Enemy state class of each enemy state id.</summary>
 		static readonly (EnemyStateEnum id, Type type)[] EnemyStates =
 		{
@@ -404,6 +421,7 @@ namespace Player
 		/// </summary>
 		static ModuleObject Enemy(GameObject go)
 		{
+			bool shooter = go.name.Contains("Shooter");
 			go.layer = LayerMask.NameToLayer("Enemy");
 			go.AddComponent<Animator>();
 			EnemyConfig config = go.AddComponent<EnemyConfig>();
@@ -416,7 +434,7 @@ namespace Player
 			config.GoUpSpeed = 5f;
 			EnemyStatesFactory factory = go.AddComponent<EnemyStatesFactory>();
 			factory.EnemyStatesList = new List<EnemyState>();
-			foreach (var s in EnemyStates)
+			foreach (var s in shooter ? EnemyStates.Append((id: Shoot, type: typeof(Ben10EnemyShootState))) : EnemyStates)
 			{
 				factory.EnemyStatesList.Add(Prefabs.Asset(() =>
 				{
@@ -424,6 +442,10 @@ namespace Player
 					state.Id = (int)s.id;
 					state.DefaultTransitionOnFinish = (int)EnemyStateEnum.Idle;
 					state.IsExclusiveState = true;
+					if (state is Ben10EnemyShootState)
+					{
+						((Ben10EnemyShootState)state).ProjectilesPath = ProjectilesPath;
+					}
 					if (state is Ben10EnemyGoBackState)
 					{
 						// Thrown back in an arc: up and down again over the curve's time.
@@ -432,7 +454,21 @@ namespace Player
 					return state;
 				}));
 			}
-			Ben10EnemyController enemy = go.AddComponent<Ben10EnemyController>();
+			Ben10EnemyController enemy;
+			if (shooter)
+			{
+				// It shoots once when the runner comes within 30 units.
+				config.ShootConfig.Projectile = Projectile;
+				Ben10ShootingEnemyController shooting = go.AddComponent<Ben10ShootingEnemyController>();
+				shooting.ShootSource = Go("ShootSource", go).transform;
+				shooting.ShootSource.localPosition = new Vector3(0f, 1f, -1.5f);
+				go.AddComponent<EnemyDetectors>().DetectorsData = new List<EnemyDetectorsData> { new EnemyDetectorsData(30f, Shoot) };
+				enemy = shooting;
+			}
+			else
+			{
+				enemy = go.AddComponent<Ben10EnemyController>();
+			}
 			enemy.EnemyConfig = config;
 			enemy.EnemyStatesFactory = factory;
 			enemy.AttackPosition = Go("AttackPosition", go).transform;

@@ -93,10 +93,13 @@ namespace Game.Tests
 		public void AHitOrAHoleCostsALifeContinueRespawnsAndGameOverGoesToTheMapWithLivesRefilled()
 		{
 			StartLevel1();
-			// An alien hit on its last hit point turns back into Ben and runs on.
+			// An alien hit on its last hit point turns back into Ben and runs on: here by a shooting enemy's shot; the runner passes the enemy in the next lane.
 			Engine.Type("press TransformationManager.StartTransformed HeatBlast", "wait 1");
-			Place("Obstacle_Barrier", 6f, 10f);
-			Assert.Contains("state=Run character=Eltanix", Engine.Type("wait 4", "screen"));
+			ModuleObject shooter = Place("Enemy_Shooter", 6f, 60f);
+			Assert.Contains("state=Run character=Eltanix", Engine.Type("wait 4.5", "screen"));
+			Engine.Type("left", "wait 3", "right", "wait 1");
+			// Passed: dropped, as its module would be, so that no respawn meets it.
+			Object.Destroy(shooter.gameObject);
 			Assert.Equal(3, Saved("lives"));
 			// Ben has one hit point: the barrier's hit is the last one.
 			Place("Obstacle_Barrier", 6f, 10f);
