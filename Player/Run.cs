@@ -12,6 +12,9 @@ namespace Player
 	{
 		public const string MainCharacterId = "Eltanix";
 
+		/// <summary>The centre lane's x and the lanes' width: lanes 0, 1, 2 at x 3, 6, 9 (the lanes DestructibleObject.GetActualLane counts).</summary>
+		public const float CentreLaneX = 6f, LaneWidth = 3f;
+
 		/// <summary>
 		/// Player state prefabs: the state class that serves each Ben10PlayerStateEnum id, and the lane side of the
 		/// states that have one.
@@ -98,8 +101,7 @@ namespace Player
 
 			Ben10GameCharacter ben = Character(MainCharacterId, root);
 			player.MainCharacter = ben;
-			// Lanes 0, 1, 2 at x 3, 6, 9 (the lanes DestructibleObject.GetActualLane counts).
-			player.Data = new PlayerControllerData { InitialXOffset = 6f, TrackWidth = 3f };
+			player.Data = new PlayerControllerData { InitialXOffset = CentreLaneX, TrackWidth = LaneWidth };
 			root.AddComponent<CollisionManager>();
 			EnemyDetector(root);
 			Comp<Ben10ComboController>("ComboController", root);
@@ -202,7 +204,7 @@ namespace Player
 		public static Rustbucket Rustbucket()
 		{
 			GameObject root = Root("Rustbucket");
-			root.transform.position = new Vector3(6f, 0f, -6f);
+			root.transform.position = new Vector3(CentreLaneX, 0f, -6f);
 			Rustbucket rustbucket = root.AddComponent<Rustbucket>();
 			rustbucket.Animator = root.AddComponent<Animator>();
 			rustbucket.Door = Go("Door", root).transform;

@@ -71,13 +71,14 @@ namespace Player
 				string prefab = Str(item, "prefab") ?? Str(item, "id");
 				int type = Int(item, "type");
 				string id = Str(item, "id");
-				EngineHost.RegisterPrefab("Items/" + prefab, () => Item(prefab, id, type));
+				EngineHost.RegisterPrefab(ItemsManager.ITEMS_PATH + prefab, () => Item(prefab, id, type));
 			}
+			List<string> moduleObjectIds = ModuleObjectIds().ToList();
 			foreach (JsonElement module in List("modulesdata", "modules", "modules"))
 			{
 				string id = Str(module, "id");
 				string path = Str(module, "path") ?? id;
-				EngineHost.RegisterPrefab("Modules/" + path, () => Module(id));
+				EngineHost.RegisterPrefab(ModuleData.MODULE_RES_PATH + path, () => Module(id, moduleObjectIds));
 			}
 			foreach (JsonElement mo in List("moduleobjectsdata", "module_objects", "module_objects"))
 			{
@@ -234,7 +235,7 @@ namespace Player
 		/// A track piece: its anchors (start at z 0, finish at its length) and the places of its module objects:
 		/// a row of coins on a lane, a barrier, and the level end on the finish pieces.
 		/// </summary>
-		static GameObject Module(string id)
+		static GameObject Module(string id, List<string> moduleObjectIds)
 		{
 			GameObject go = new GameObject(id);
 			Ben10Module module = go.AddComponent<Ben10Module>();
@@ -251,7 +252,7 @@ namespace Player
 			// The track floor: the runner lands on it (its top is just above y = 0).
 			GameObject floor = Go("Floor", go);
 			BoxCollider floorBox = floor.AddComponent<BoxCollider>();
-			floorBox.center = new Vector3(6f, -0.499f, 60f);
+			floorBox.center = new Vector3(Run.CentreLaneX, -0.499f, 60f);
 			floorBox.size = new Vector3(9f, 1f, 120f);
 			Ben10ModuleObject floorObject = floor.AddComponent<Ben10ModuleObject>();
 			floorObject.Config = floor.GetComponent<ModuleObjectConfig>();
@@ -262,7 +263,7 @@ namespace Player
 			floorObject.DisableColliderOnCollide = false;
 			// The track's edges: a blocking wall just under 3 units beside each outer lane's centre (PlayerController.CanChangeLane looks 3 units aside),
 			// higher than any jump.
-			foreach (float side in new[] { 6f - 6.2f, 6f + 6.2f })
+			foreach (float side in new[] { Run.CentreLaneX - 6.2f, Run.CentreLaneX + 6.2f })
 			{
 				GameObject wall = Go("Wall", go);
 				BoxCollider wallBox = wall.AddComponent<BoxCollider>();
@@ -281,40 +282,43 @@ namespace Player
 			int lane = start ? 0 : id.Sum(c => (int)c) % 3 - 1;
 			for (int i = 0; i < 6; i++)
 			{
-				Place("Coin", go, new Vector3(6f + lane * 3f, 1f, (start ? 60f : 20f) + i * 4f));
+				Place("Coin", go, new Vector3(LaneX(lane), 1f, (start ? 60f : 20f) + i * 4f));
 			}
 			if (start)
 			{
 				// The level's tutorial (if it has one) starts as the runner leaves the Rustbucket.
 				string tutorial = "Trigger_TUT_LVL_" + id.Substring(id.LastIndexOf('_') + 1);
-				if (ModuleObjectIds().Contains(tutorial))
+				if (moduleObjectIds.Contains(tutorial))
 				{
-					Place(tutorial, go, new Vector3(6f, 0f, 30f));
+					Place(tutorial, go, new Vector3(Run.CentreLaneX, 0f, 30f));
 				}
 			}
 			else
 			{
 				// The coins' lane stays free; the barrier and the enemy take the other two.
 				int barrier = lane == 1 ? -1 : lane + 1;
-				Place("Obstacle_Barrier", go, new Vector3(6f + barrier * 3f, 0f, 70f));
-				if (ModuleObjectIds().Contains("Enemy_Drone"))
+				Place("Obstacle_Barrier", go, new Vector3(LaneX(barrier), 0f, 70f));
+				if (moduleObjectIds.Contains("Enemy_Drone"))
 				{
-					Place("Enemy_Drone", go, new Vector3(6f - (lane + barrier) * 3f, 0f, 90f));
+					Place("Enemy_Drone", go, new Vector3(LaneX(-(lane + barrier)), 0f, 90f));
 				}
-				Place("Chest_Generic", go, new Vector3(6f + lane * 3f, 1f, 100f));
+				Place("Chest_Generic", go, new Vector3(LaneX(lane), 1f, 100f));
 			}
 			if (id.Contains("_Respawn_"))
 			{
 				GameObject respawn = Go("RespawnPoint", go);
 				respawn.tag = "RespawnPoint";
-				respawn.transform.localPosition = new Vector3(6f, 0f, 0f);
+				respawn.transform.localPosition = new Vector3(Run.CentreLaneX, 0f, 0f);
 			}
 			if (id.Contains("_Finish_"))
 			{
-				Place("Trigger_LevelFinished", go, new Vector3(6f, 0f, 100f));
+				Place("Trigger_LevelFinished", go, new Vector3(Run.CentreLaneX, 0f, 100f));
 			}
 			return go;
 		}
+
+		/// <summary>The x of a lane counted from the centre one (-1 left, 0 centre, 1 right).</summary>
+		static float LaneX(int fromCentre) { return Run.CentreLaneX + fromCentre * Run.LaneWidth; }
 
 		static void Place(string moduleObjectId, GameObject module, Vector3 position)
 		{
