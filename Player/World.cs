@@ -462,7 +462,7 @@ namespace Player
 			if (shooter)
 			{
 				// It shoots once when the runner comes within 30 units.
-				config.ShootConfig.Projectile = Projectile;
+				config.ShootConfig = new ShootConfig { Projectile = Projectile };
 				Ben10ShootingEnemyController shooting = go.AddComponent<Ben10ShootingEnemyController>();
 				shooting.ShootSource = Go("ShootSource", go).transform;
 				shooting.ShootSource.localPosition = new Vector3(0f, 1f, -1.5f);

@@ -15,7 +15,7 @@ namespace Eltanix
             {
                 // Both enemy object types are hurt by the player here, and the player then moves
                 // to state 50.
-                if(collisionData.ModuleObject.Config.ObjectType == ModuleObjectType.ENEMY || collisionData.ModuleObject.Config.ObjectType == ModuleObjectType.ENEMY)
+                if(collisionData.ModuleObject.Config.ObjectType == ModuleObjectType.ENEMY)
                 {
                     // The flag is cleared before the enemy is hurt and the state changes.
                     PlayerController.Data.AttackPosition = false;

@@ -51,7 +51,7 @@ namespace Eltanix
 			base.AddCollectedObject(collectedObject);
 
 			//If is a chest also add to the chest collected area to save its state
-			if(collectedObject != null && collectedObject.CollectibleType == (int)Ben10CollectibleType.Chest)
+			if(collectedObject != null && collectedObject.CollectibleType == CollectibleType.CHEST)
 			{
 				GameChest chest = collectedObject.GetComponent<GameChest>();
 

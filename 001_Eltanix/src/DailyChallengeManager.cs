@@ -358,7 +358,7 @@ namespace Eltanix
         /// </summary>
         protected virtual void HandleOnCollectibleCollected(Collectible collectible)
         {
-            if(collectible != null && collectible.CollectibleType == (int)Ben10CollectibleType.Challenge)
+            if(collectible != null && collectible.CollectibleType == (int)CollectibleType.DailyChallenge)
             {
                 this.ItemCollected(collectible.gameObject);
             }

@@ -22,8 +22,6 @@ namespace ElvaLia {
 			public const int StoreData = 5;
 			public const int CharactersData = 8;
 			public const int TutorialData = 9;
-			public const int ChestsData = 11;
-			public const int LevelChestsData = 12;
 		}
 
 		protected const string ENGINE_BASE_RESOURCES_PATH = "Assets/ElvaLia/Resources/";

@@ -19,6 +19,6 @@ namespace ElvaLia
         public int Health;
         public int Strenght;
         [SerializeField]
-        public ShootConfig ShootConfig = new ShootConfig();
+        public ShootConfig ShootConfig;
     }
 }

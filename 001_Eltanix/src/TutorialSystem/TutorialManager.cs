@@ -72,7 +72,7 @@ namespace Eltanix.TutorialSystem
                 if (DataManager != null)
                 {
                     DataManager.Init();
-                    DataController dataController = DataManager.GetDataController((int)Ben10DataControllerType.Tutorials);
+                    DataController dataController = DataManager.GetDataController(DataController.DataControllerType.TutorialData);
                     if (dataController != null)
                     {
                         jsonData = dataController.Data;
