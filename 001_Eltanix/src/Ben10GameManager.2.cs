@@ -8,7 +8,7 @@ namespace Eltanix
 
 	/// <summary>
 	/// Tells a game mode which section, pop-up and level to open when it starts. By default it
-	/// opens the main menu with the fainted transition and no level.
+	/// opens no section, no pop-up and no level.
 	/// </summary>
 	[System.Serializable]
 	public class GameModeInitialData

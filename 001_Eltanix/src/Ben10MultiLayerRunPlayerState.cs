@@ -13,8 +13,7 @@ namespace Eltanix
         {
             if (collisionData != null && collisionData.ModuleObject != null && collisionData.ModuleObject.Config != null)
             {
-                // Both enemy object types are hurt by the player here, and the player then moves
-                // to state 50.
+                // An enemy is hurt by the player here, and the player then moves to state 50.
                 if(collisionData.ModuleObject.Config.ObjectType == ModuleObjectType.ENEMY)
                 {
                     // The flag is cleared before the enemy is hurt and the state changes.

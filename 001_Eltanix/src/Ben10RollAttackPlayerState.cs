@@ -18,7 +18,7 @@ namespace Eltanix
             if (collisionData != null && collisionData.ModuleObject != null && collisionData.ModuleObject.Config != null)
             {
                 
-                // Only EnemyHurt objects are handled here; anything else falls to the base roll
+                // Only ENEMY objects are handled here; anything else falls to the base roll
                 // collision logic.
                 if (collisionData.ModuleObject.Config.ObjectType == ModuleObjectType.ENEMY)
                 {

@@ -77,7 +77,7 @@ namespace Eltanix
         // En caso de que se choque con un modulo físico, no se debe chocar
         public override void OnHitModuleObject(CollisionData collisionData)
         {
-            // Only collisions whose config type is ModuleObject are handled here; every other hit
+            // Only collisions whose config type is ENEMY are handled here; every other hit
             // goes to the base lane-change handling.
             if (null != collisionData && null != collisionData.ModuleObject && null != collisionData.ModuleObject.Config && ModuleObjectType.ENEMY == collisionData.ModuleObject.Config.ObjectType)
             {

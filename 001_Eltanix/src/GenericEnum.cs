@@ -180,7 +180,7 @@ namespace Eltanix
         TermsOfUseDetail,
         Credits,
         /// <summary>
-        /// None and Count sit after the real popups, so Count is one past None rather than the
+        /// None and Count sit before the last four popups, so Count is one past None rather than the
         /// number of popups.
         /// </summary>
         None,

@@ -159,7 +159,6 @@ namespace ElvaLia
 				result = names[index];
 			}
 
-			// A non-enum K makes values null, so the loop above throws instead of returning.
 			return result;
 		}
 	}

@@ -21,8 +21,8 @@ namespace ElvaLia
 
                 if (TransitionOnFinish == (int)StatesEnum.NONE)
                 {
-                    // Overrides the base default of FRONT_ROLL, because base.StartActions already
-                    // put FRONT_ROLL there. As a result, a fast fall never goes on to RUN.
+                    // Overrides the base default of ROLL, because base.StartActions already
+                    // put ROLL there. As a result, a fast fall never goes on to RUN.
                     TransitionOnFinish = (int)StatesEnum.RUN;
                 }
             }
