@@ -9,28 +9,11 @@ namespace Eltanix
 	/// </summary>
 	public class Ben10ShootingEnemyController : Ben10EnemyController
 	{
-		public const string SHOOT_SOURCE_TAG = "ShootSource";
-
 		public GameObject LaserShoot;
 		public Transform ShootSource;
 
-		/// <summary>
-		/// Without an assigned source, the first child tagged ShootSource is used.
-		/// </summary>
 		protected override void Init()
 		{
-			if (ShootSource == null)
-			{
-				foreach (Transform child in GetComponentsInChildren<Transform>(true))
-				{
-					if (child != transform && child.CompareTag(SHOOT_SOURCE_TAG))
-					{
-						ShootSource = child;
-						break;
-					}
-				}
-			}
-
 			if (LaserShoot != null)
 			{
 				LaserShoot.SetActive(true);

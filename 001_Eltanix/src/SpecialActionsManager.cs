@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -6,8 +5,7 @@ namespace Eltanix
 {
 	/// <summary>
 	/// Scene object holding the per-level SpecialActions as children. An action's type is its
-	/// ActionId when that names a SpecialActionType, otherwise the hook its class overrides
-	/// (FinishLevelAction: finish action, else init action).
+	/// ActionId, a SpecialActionType name.
 	/// </summary>
 	public class SpecialActionsManager : MonoBehaviour
 	{
@@ -39,7 +37,7 @@ namespace Eltanix
 
 				foreach (SpecialActions action in Actions)
 				{
-					if (action != null && action.IsActive && levelId.Equals(action.AffectedLevelId) && GetActionType(action) == type)
+					if (action != null && action.IsActive && levelId.Equals(action.AffectedLevelId) && type.ToString().Equals(action.ActionId))
 					{
 						return action;
 					}
@@ -55,18 +53,6 @@ namespace Eltanix
 			{
 				Actions = new List<SpecialActions>(GetComponentsInChildren<SpecialActions>(true));
 			}
-		}
-
-		protected virtual SpecialActionType GetActionType(SpecialActions action)
-		{
-			SpecialActionType type;
-			if (!string.IsNullOrEmpty(action.ActionId) && Enum.TryParse(action.ActionId, true, out type) && Enum.IsDefined(typeof(SpecialActionType), type))
-			{
-				return type;
-			}
-
-			bool isFinish = action.GetType().GetMethod("FinishLevelAction").DeclaringType != typeof(SpecialActions);
-			return isFinish ? SpecialActionType.FinishLevel : SpecialActionType.InitLevel;
 		}
 	}
 }

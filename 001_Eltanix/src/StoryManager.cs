@@ -6,7 +6,7 @@ namespace Eltanix
 {
     /// <summary>
     /// Shows a story: loads the prefab "Stories/&lt;storyId&gt;", and shows the StoryPages it holds one by
-    /// one, in hierarchy order. A prefab with no page is shown as a single page.
+    /// one, in hierarchy order.
     /// </summary>
     public class StoryManager : Singleton<StoryManager>
     {
@@ -37,32 +37,14 @@ namespace Eltanix
             ClearStory();
 
             CurrentStoryId = storyId;
-            GameObject prefab = Resources.Load<GameObject>(STORIES_PATH + storyId);
-
-            if (prefab != null)
-            {
-                CurrentStory = Instantiate(prefab);
-            }
-            else
-            {
-                Debug.LogError("[StoryManager] There is no story " + storyId);
-                CurrentStory = new GameObject(storyId);
-            }
+            CurrentStory = Instantiate(Resources.Load<GameObject>(STORIES_PATH + storyId));
             CurrentStory.SetActive(true);
 
             Pages = new List<StoryPage>(CurrentStory.GetComponentsInChildren<StoryPage>(true));
-            if (Pages.Count == 0)
-            {
-                Pages.Add(CurrentStory.AddComponent<StoryPage>());
-            }
-
             for (int i = 0; i < Pages.Count; i++)
             {
                 Pages[i].IsLastPage = i == Pages.Count - 1;
-                if (Pages[i].gameObject != CurrentStory)
-                {
-                    Pages[i].gameObject.SetActive(false);
-                }
+                Pages[i].gameObject.SetActive(false);
             }
 
             CurrentPageIndex = 0;

@@ -12,11 +12,6 @@ namespace Eltanix
     {
         public Text ValueText;
 
-        /// <summary>
-        /// Format applied to the value, e.g. "x{0}".
-        /// </summary>
-        public string Format = "{0}";
-
         protected float CurrentValue = -1f;
 
         public override void InitControllers(bool forceLoad = false)
@@ -40,7 +35,7 @@ namespace Eltanix
             if (ValueText != null && newValue != CurrentValue)
             {
                 CurrentValue = newValue;
-                ValueText.text = string.Format(Format, Mathf.FloorToInt(newValue));
+                ValueText.text = Mathf.FloorToInt(newValue).ToString();
             }
         }
 

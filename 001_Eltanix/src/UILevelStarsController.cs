@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using UnityEngine;
 using UnityEngine.UI;
 using ElvaLia;
 
@@ -7,14 +6,12 @@ namespace Eltanix
 {
     /// <summary>
     /// Shows the stars the player got in a level: star i is lit when i is below the saved stars.
-    /// Lit/unlit use StarOn/StarOff sprites, or the image is just shown/hidden when they are not set.
+    /// A lit star's image is shown, an unlit one's hidden.
     /// Without a LevelId the level being played is used.
     /// </summary>
     public class UILevelStarsController : UIBaseController
     {
         public List<Image> Stars;
-        public Sprite StarOn;
-        public Sprite StarOff;
 
         public string LevelId { get; set; }
 
@@ -49,16 +46,7 @@ namespace Eltanix
                     continue;
                 }
 
-                bool lit = i < stars;
-                if (StarOn != null && StarOff != null)
-                {
-                    star.sprite = lit ? StarOn : StarOff;
-                    star.enabled = true;
-                }
-                else
-                {
-                    star.enabled = lit;
-                }
+                star.enabled = i < stars;
             }
         }
     }
