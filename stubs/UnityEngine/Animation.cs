@@ -5,37 +5,14 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
 	public enum AvatarIKGoal { LeftFoot = 0, RightFoot = 1, LeftHand = 2, RightHand = 3 }
-	public class RuntimeAnimatorController : Object { }
 
-	public struct AnimatorStateInfo
-	{
-		internal int m_Hash;
-		public bool IsName(string name) { return false; }
-		public bool IsTag(string tag) { return false; }
-		public float normalizedTime { get { return 1f; } }
-		public float length { get { return 1f; } }
-		public int fullPathHash { get { return m_Hash; } }
-		public int shortNameHash { get { return m_Hash; } }
-	}
-
-	/// <summary>Keeps parameters, triggers, layer weights and the last played state; states never run.</summary>
+	/// <summary>Keeps float parameters and triggers; layers, IK and states are taken and never run.</summary>
 	public class Animator : Behaviour
 	{
 		Dictionary<int, float> m_Floats = new Dictionary<int, float>();
-		Dictionary<int, int> m_Ints = new Dictionary<int, int>();
-		Dictionary<int, bool> m_Bools = new Dictionary<int, bool>();
 		HashSet<int> m_Triggers = new HashSet<int>();
-		Dictionary<int, float> m_LayerWeights = new Dictionary<int, float>();
-		Dictionary<AvatarIKGoal, Vector2> m_IK = new Dictionary<AvatarIKGoal, Vector2>();
-		int m_State;
 		public float speed = 1f;
-		public bool applyRootMotion;
-		public RuntimeAnimatorController runtimeAnimatorController;
-		internal override void OnCloned()
-		{
-			m_Triggers = new HashSet<int>(m_Triggers);
-			m_IK = new Dictionary<AvatarIKGoal, Vector2>(m_IK);
-		}
+		internal override void OnCloned() { m_Triggers = new HashSet<int>(m_Triggers); }
 		public static int StringToHash(string name) { unchecked { int h = 23; foreach (char c in name ?? "") h = h * 31 + c; return h; } }
 		public void SetTrigger(string name) { SetTrigger(StringToHash(name)); }
 		public void SetTrigger(int id) { m_Triggers.Add(id); }
@@ -43,27 +20,17 @@ namespace UnityEngine
 		public void ResetTrigger(int id) { m_Triggers.Remove(id); }
 		/// <summary>Whether a trigger was set and not reset (for tests).</summary>
 		public bool IsTriggerSet(string name) { return m_Triggers.Contains(StringToHash(name)); }
-		public void SetBool(string name, bool value) { m_Bools[StringToHash(name)] = value; }
-		public bool GetBool(string name) { bool v; return m_Bools.TryGetValue(StringToHash(name), out v) && v; }
 		public void SetFloat(string name, float value) { m_Floats[StringToHash(name)] = value; }
 		public float GetFloat(string name) { float v; return m_Floats.TryGetValue(StringToHash(name), out v) ? v : 0f; }
-		public void SetInteger(string name, int value) { m_Ints[StringToHash(name)] = value; }
-		public int GetInteger(string name) { int v; return m_Ints.TryGetValue(StringToHash(name), out v) ? v : 0; }
-		public void SetLayerWeight(int layer, float weight) { m_LayerWeights[layer] = weight; }
-		public float GetLayerWeight(int layer) { float v; return m_LayerWeights.TryGetValue(layer, out v) ? v : layer == 0 ? 1f : 0f; }
-		public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) { m_State = StringToHash(stateName); }
-		public void CrossFade(string stateName, float transitionDuration, int layer = -1, float normalizedTime = float.NegativeInfinity) { Play(stateName, layer); }
+		public void SetLayerWeight(int layer, float weight) { }
+		public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) { }
 		public bool IsInTransition(int layerIndex) { return false; }
-		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { m_Hash = m_State }; }
 		public void SetIKPosition(AvatarIKGoal goal, Vector3 goalPosition) { }
 		public void SetIKRotation(AvatarIKGoal goal, Quaternion goalRotation) { }
-		public void SetIKPositionWeight(AvatarIKGoal goal, float value) { Vector2 v; m_IK.TryGetValue(goal, out v); v.x = value; m_IK[goal] = v; }
-		public void SetIKRotationWeight(AvatarIKGoal goal, float value) { Vector2 v; m_IK.TryGetValue(goal, out v); v.y = value; m_IK[goal] = v; }
-		public float GetIKPositionWeight(AvatarIKGoal goal) { Vector2 v; m_IK.TryGetValue(goal, out v); return v.x; }
-		public float GetIKRotationWeight(AvatarIKGoal goal) { Vector2 v; m_IK.TryGetValue(goal, out v); return v.y; }
+		public void SetIKPositionWeight(AvatarIKGoal goal, float value) { }
+		public void SetIKRotationWeight(AvatarIKGoal goal, float value) { }
 		public void SetLookAtPosition(Vector3 lookAtPosition) { }
 		public void SetLookAtWeight(float weight) { }
-		public void Rebind() { m_Floats.Clear(); m_Ints.Clear(); m_Bools.Clear(); m_Triggers.Clear(); }
 	}
 
 	/// <summary>Playing state and emission flag; a played system stays alive for its duration plus particle lifetime (for ever while looping).</summary>

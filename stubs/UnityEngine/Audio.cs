@@ -20,6 +20,5 @@ namespace UnityEngine
 		public void PlayOneShot(AudioClip c, float volumeScale) { }
 		public void Stop() { m_EndTime = -1f; m_Paused = false; }
 		public void Pause() { m_Paused = true; }
-		public void UnPause() { m_Paused = false; }
 	}
 }

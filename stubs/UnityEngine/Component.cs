@@ -65,7 +65,6 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		internal bool m_Awoken, m_Started, m_EnableCalled;
-		public bool useGUILayout = true;
 		public static void print(object message) { Debug.Log(message); }
 
 		#region Coroutines
@@ -78,7 +77,6 @@ namespace UnityEngine
 			if (e == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
 			return Coroutines.Start(this, e, methodName);
 		}
-		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
 		public void StopCoroutine(IEnumerator routine) { Coroutines.Stop(this, routine); }
 		public void StopCoroutine(Coroutine routine) { Coroutines.Stop(this, routine); }
 		public void StopCoroutine(string methodName) { Coroutines.Stop(this, methodName); }
@@ -86,8 +84,7 @@ namespace UnityEngine
 		#endregion
 
 		#region Invoke
-		public void Invoke(string methodName, float time) { Coroutines.AddInvoke(this, methodName, time, -1f); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { Coroutines.AddInvoke(this, methodName, time, repeatRate); }
+		public void Invoke(string methodName, float time) { Coroutines.AddInvoke(this, methodName, time); }
 		public void CancelInvoke() { Coroutines.CancelInvoke(this, null); }
 		public void CancelInvoke(string methodName) { Coroutines.CancelInvoke(this, methodName); }
 		public bool IsInvoking() { return Coroutines.IsInvoking(this, null); }
@@ -116,7 +113,6 @@ namespace UnityEngine
 			EngineHost.CallMessage(so, "OnEnable");
 			return so;
 		}
-		public void SetDirty() { }
 		internal override Object CloneAsset()
 		{
 			Object o = base.CloneAsset();

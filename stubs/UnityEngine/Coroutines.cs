@@ -62,7 +62,7 @@ namespace UnityEngine
 	internal static class Coroutines
 	{
 		internal enum Phase { Normal, EndOfFrame }
-		class Invocation { public MonoBehaviour Owner; public string Method; public float Due, Rate; }
+		class Invocation { public MonoBehaviour Owner; public string Method; public float Due; }
 		static readonly List<Coroutine> s_Running = new List<Coroutine>();
 		static readonly List<Invocation> s_Invokes = new List<Invocation>();
 
@@ -153,9 +153,9 @@ namespace UnityEngine
 			s_Invokes.RemoveAll(i => i.Owner == owner);
 		}
 
-		internal static void AddInvoke(MonoBehaviour owner, string method, float time, float rate)
+		internal static void AddInvoke(MonoBehaviour owner, string method, float time)
 		{
-			s_Invokes.Add(new Invocation { Owner = owner, Method = method, Due = Time.time + Math.Max(0f, time), Rate = rate });
+			s_Invokes.Add(new Invocation { Owner = owner, Method = method, Due = Time.time + Math.Max(0f, time) });
 		}
 		internal static void CancelInvoke(MonoBehaviour owner, string method) { s_Invokes.RemoveAll(i => i.Owner == owner && (method == null || i.Method == method)); }
 		internal static bool IsInvoking(MonoBehaviour owner, string method) { return s_Invokes.Any(i => i.Owner == owner && (method == null || i.Method == method)); }
@@ -165,8 +165,7 @@ namespace UnityEngine
 			{
 				if (!s_Invokes.Contains(i)) continue;
 				if (i.Owner.m_Destroyed) { s_Invokes.Remove(i); continue; }
-				if (i.Rate > 0f) i.Due += i.Rate;
-				else s_Invokes.Remove(i);
+				s_Invokes.Remove(i);
 				EngineHost.CallMethod(i.Owner, i.Method, new object[0], true);
 			}
 		}

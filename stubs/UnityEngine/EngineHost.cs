@@ -57,7 +57,6 @@ namespace UnityEngine
 		internal static IEnumerable<GameObject> SceneObjects() { return s_Objects.ToArray().Where(g => !g.m_Destroyed); }
 		public static IEnumerable<GameObject> AllSceneObjects() { return SceneObjects(); }
 		internal static IEnumerable<MonoBehaviour> Behaviours() { return s_Behaviours.ToArray(); }
-		internal static int RootIndex(Transform t) { return s_Objects.Where(g => !g.m_Destroyed && g.m_Transform.m_Parent == null).Select(g => g.m_Transform).ToList().IndexOf(t); }
 		internal static IEnumerable<Object> FindObjects(Type type, bool firstOnly)
 		{
 			if (type == typeof(GameObject)) return SceneObjects().Where(g => g.activeInHierarchy);
@@ -84,8 +83,6 @@ namespace UnityEngine
 		}
 		public static bool BuildingAsset { get { return s_AssetDepth > 0; } }
 		public static void RegisterPrefab(string resourcePath, Func<GameObject> build) { Resources.RegisterPrefab(resourcePath, build); }
-		/// <summary>Registers a non-GameObject asset (ScriptableObject, Sprite, ...) that Resources.Load/LoadAll return for the path.</summary>
-		public static void RegisterAsset(string resourcePath, Func<Object> build) { Resources.RegisterAsset(resourcePath, build); }
 		public static void RegisterScene(int buildIndex, string name, Action build) { SceneManager.Register(buildIndex, name, build); }
 		public static void PressKey(KeyCode k) { Input.Press(k); }
 
@@ -161,11 +158,6 @@ namespace UnityEngine
 		{
 			foreach (MonoBehaviour mb in Behaviours())
 				if (mb.m_Started && mb.isActiveAndEnabled && FindMethod(mb.GetType(), message, 0) != null) CallMessage(mb, message);
-		}
-		/// <summary>OnApplicationPause(paused) to every active script.</summary>
-		public static void SendApplicationPause(bool paused)
-		{
-			foreach (MonoBehaviour mb in Behaviours()) if (mb.isActiveAndEnabled && mb.m_Awoken) CallMessage(mb, "OnApplicationPause", paused);
 		}
 		/// <summary>OnApplicationQuit to every script, as the player does when the application ends.</summary>
 		public static void Quit()

@@ -11,7 +11,6 @@ namespace UnityEngine.Events
 	public abstract class UnityEventBase
 	{
 		internal List<Delegate> m_Calls = new List<Delegate>();
-		public void RemoveAllListeners() { m_Calls.Clear(); }
 		/// <summary>A new event with the same listeners (what a cloned object gets).</summary>
 		internal UnityEventBase Copy()
 		{

@@ -8,25 +8,17 @@ namespace UnityEngine
 	#region Time
 	public static class Time
 	{
-		static float s_Time, s_Unscaled, s_LevelStart, s_FixedDelta = -1f, s_TimeScale = 1f;
+		static float s_Time, s_Unscaled, s_FixedDelta = -1f, s_TimeScale = 1f;
 		static int s_Frame;
-		internal static void Clear() { s_Time = s_Unscaled = s_LevelStart = 0f; s_Frame = 0; s_TimeScale = 1f; s_FixedDelta = -1f; }
+		internal static void Clear() { s_Time = s_Unscaled = 0f; s_Frame = 0; s_TimeScale = 1f; s_FixedDelta = -1f; }
 		internal static void Advance() { s_Time += deltaTime; s_Unscaled += EngineHost.FrameTime; s_Frame++; }
-		internal static void LevelLoaded() { s_LevelStart = s_Time; }
 		public static float deltaTime { get { return EngineHost.FrameTime * s_TimeScale; } }
 		public static float unscaledDeltaTime { get { return EngineHost.FrameTime; } }
-		public static float smoothDeltaTime { get { return deltaTime; } }
 		public static float fixedDeltaTime { get { return s_FixedDelta < 0 ? EngineHost.FrameTime : s_FixedDelta; } set { s_FixedDelta = value; } }
-		public static float fixedUnscaledDeltaTime { get { return fixedDeltaTime; } }
-		public static float maximumDeltaTime = 0.3333333f;
 		public static float time { get { return s_Time; } }
-		public static float fixedTime { get { return s_Time; } }
 		public static float unscaledTime { get { return s_Unscaled; } }
-		public static float realtimeSinceStartup { get { return s_Unscaled; } }
-		public static float timeSinceLevelLoad { get { return s_Time - s_LevelStart; } }
 		public static int frameCount { get { return s_Frame; } }
 		public static float timeScale { get { return s_TimeScale; } set { s_TimeScale = Math.Max(0f, value); } }
-		public static int captureFramerate;
 	}
 	#endregion
 
@@ -45,14 +37,6 @@ namespace UnityEngine
 		}
 		public static bool GetKeyDown(KeyCode key) { return s_Down.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return s_Up.Contains(key); }
-		public static bool GetKey(KeyCode key) { return s_Down.Contains(key); }
-		public static bool anyKey { get { return s_Down.Count > 0; } }
-		public static bool anyKeyDown { get { return s_Down.Count > 0; } }
-		public static bool GetMouseButton(int button) { return false; }
-		public static bool GetMouseButtonDown(int button) { return false; }
-		public static bool GetMouseButtonUp(int button) { return false; }
-		public static Vector3 mousePosition { get { return Vector3.zero; } }
-		public static int touchCount { get { return 0; } }
 	}
 	#endregion
 
@@ -90,7 +74,6 @@ namespace UnityEngine
 	{
 		static readonly Logger s_Logger = new Logger();
 		public static ILogger logger { get { return s_Logger; } }
-		public static ILogger unityLogger { get { return s_Logger; } }
 		public static bool isDebugBuild { get { return true; } }
 		public static void Log(object message) { s_Logger.Log(LogType.Log, message); }
 		public static void Log(object message, Object context) { Log(message); }
@@ -100,10 +83,8 @@ namespace UnityEngine
 		public static void LogWarningFormat(string format, params object[] args) { s_Logger.LogFormat(LogType.Warning, format, args); }
 		public static void LogError(object message) { s_Logger.Log(LogType.Error, message); }
 		public static void LogError(object message, Object context) { LogError(message); }
-		public static void LogErrorFormat(string format, params object[] args) { s_Logger.LogFormat(LogType.Error, format, args); }
 		public static void LogException(Exception exception) { s_Logger.LogException(exception); }
 		public static void LogException(Exception exception, Object context) { LogException(exception); }
-		public static void LogAssertion(object message) { s_Logger.Log(LogType.Assert, message); }
 		public static void Assert(bool condition) { if (!condition) s_Logger.Log(LogType.Assert, "Assertion failed"); }
 		public static void Assert(bool condition, object message) { if (!condition) s_Logger.Log(LogType.Assert, message); }
 		public static void Assert(bool condition, string format, params object[] args) { if (!condition) s_Logger.LogFormat(LogType.Assert, format, args); }
@@ -114,7 +95,6 @@ namespace UnityEngine
 
 	#region Application
 	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17 }
-	public enum SystemLanguage { Afrikaans = 0, Arabic = 1, Basque = 2, Belarusian = 3, Bulgarian = 4, Catalan = 5, Chinese = 6, Czech = 7, Danish = 8, Dutch = 9, English = 10, Estonian = 11, Faroese = 12, Finnish = 13, French = 14, German = 15, Greek = 16, Hebrew = 17, Icelandic = 19, Indonesian = 20, Italian = 21, Japanese = 22, Korean = 23, Latvian = 24, Lithuanian = 25, Norwegian = 26, Polish = 27, Portuguese = 28, Romanian = 29, Russian = 30, SerboCroatian = 31, Slovak = 32, Slovenian = 33, Spanish = 34, Swedish = 35, Thai = 36, Turkish = 37, Ukrainian = 38, Vietnamese = 39, ChineseSimplified = 40, ChineseTraditional = 41, Unknown = 42, Hungarian = 18 }
 	public static class Application
 	{
 		public static string persistentDataPath
@@ -126,14 +106,11 @@ namespace UnityEngine
 				return p;
 			}
 		}
-		public static string dataPath { get { return AppContext.BaseDirectory.TrimEnd('/', '\\'); } }
 		public static bool isPlaying { get { return true; } }
 		public static bool isEditor { get { return false; } }
-		public static bool isMobilePlatform { get { return true; } }
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static int targetFrameRate = -1;
 		public static string version = "1.0";
-		public static SystemLanguage systemLanguage = SystemLanguage.English;
 		public static bool quitRequested { get; private set; }
 		public static void Quit() { quitRequested = true; Debug.Log("Application.Quit"); }
 		public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
@@ -144,7 +121,6 @@ namespace UnityEngine
 	public static class Screen
 	{
 		public static int width = 720, height = 1280;
-		public static float dpi = 320f;
 	}
 	public enum FullScreenMovieControlMode { Full = 0, Minimal = 1, CancelOnInput = 2, Hidden = 3 }
 	public static class Handheld

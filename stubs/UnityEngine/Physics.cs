@@ -21,7 +21,6 @@ namespace UnityEngine
 		public int value { get { return m_Mask; } set { m_Mask = value; } }
 		public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
 		public static implicit operator LayerMask(int intVal) { return new LayerMask { m_Mask = intVal }; }
-		public static string LayerToName(int layer) { return layer >= 0 && layer < 32 ? s_Names[layer] ?? "" : ""; }
 		public static int NameToLayer(string layerName) { return Array.IndexOf(s_Names, layerName); }
 		public static int GetMask(params string[] layerNames)
 		{
@@ -67,7 +66,6 @@ namespace UnityEngine
 		internal CharacterController m_Controller;
 		internal Collider m_Collider;
 		internal Vector3 m_Point, m_Normal, m_MoveDirection;
-		internal float m_MoveLength;
 		public CharacterController controller { get { return m_Controller; } }
 		public Collider collider { get { return m_Collider; } }
 		public GameObject gameObject { get { return m_Collider.gameObject; } }
@@ -75,7 +73,6 @@ namespace UnityEngine
 		public Vector3 point { get { return m_Point; } }
 		public Vector3 normal { get { return m_Normal; } }
 		public Vector3 moveDirection { get { return m_MoveDirection; } }
-		public float moveLength { get { return m_MoveLength; } }
 	}
 
 	public class Collision
@@ -104,13 +101,12 @@ namespace UnityEngine
 	/// </summary>
 	public class CharacterController : Collider
 	{
-		public float height = 2f, radius = 0.5f, slopeLimit = 45f, stepOffset = 0.3f, skinWidth = 0.08f, minMoveDistance = 0.001f;
+		public float height = 2f, radius = 0.5f, stepOffset = 0.3f;
 		public Vector3 center;
-		public bool detectCollisions = true, enableOverlapRecovery = true;
+		public bool detectCollisions = true;
 		CollisionFlags m_Flags;
 		Vector3 m_Velocity;
 		public CollisionFlags collisionFlags { get { return m_Flags; } }
-		public bool isGrounded { get { return (m_Flags & CollisionFlags.Below) != 0; } }
 		public Vector3 velocity { get { return m_Velocity; } }
 		internal override Bounds LocalBox { get { return new Bounds(center, new Vector3(radius * 2f, Math.Max(height, radius * 2f), radius * 2f)); } }
 		public CollisionFlags Move(Vector3 motion)
@@ -138,7 +134,7 @@ namespace UnityEngine
 					n[best / 2] = best % 2 == 0 ? 1f : -1f;
 					t.position += n * pen[best];
 					flags |= best / 2 == 1 ? (best == 2 ? CollisionFlags.Below : CollisionFlags.Above) : CollisionFlags.Sides;
-					hits.Add(new ControllerColliderHit { m_Controller = this, m_Collider = c, m_Normal = n, m_Point = b.ClosestPoint(a.center), m_MoveDirection = motion.normalized, m_MoveLength = motion.magnitude });
+					hits.Add(new ControllerColliderHit { m_Controller = this, m_Collider = c, m_Normal = n, m_Point = b.ClosestPoint(a.center), m_MoveDirection = motion.normalized });
 				}
 			if (t.position.y < 0f) { t.position = new Vector3(t.position.x, 0f, t.position.z); flags |= CollisionFlags.Below; }
 			m_Flags = flags;
@@ -153,23 +149,21 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		public const int DefaultRaycastLayers = -5, AllLayers = -1, IgnoreRaycastLayer = 4;
+		public const int DefaultRaycastLayers = -5, AllLayers = -1;
 		public static bool queriesHitTriggers = true;
 		static readonly List<Collider> s_Colliders = new List<Collider>();
 		static readonly Dictionary<(int, int), (Collider, Collider)> s_Contacts = new Dictionary<(int, int), (Collider, Collider)>();
 		static readonly Dictionary<Collider, Vector3> s_LastPos = new Dictionary<Collider, Vector3>(ReferenceEqualityComparer.Instance);
-		static readonly HashSet<(int, int)> s_Ignored = new HashSet<(int, int)>();
 
 		internal static void Track(Collider c) { s_Colliders.Add(c); }
-		internal static void Clear() { s_Colliders.Clear(); s_Contacts.Clear(); s_LastPos.Clear(); s_Ignored.Clear(); }
+		internal static void Clear() { s_Colliders.Clear(); s_Contacts.Clear(); s_LastPos.Clear(); }
 		static IEnumerable<Collider> Live() { return s_Colliders.ToArray().Where(c => c.Live); }
 		static (int, int) Key(Collider a, Collider b) { return a.m_InstanceID < b.m_InstanceID ? (a.m_InstanceID, b.m_InstanceID) : (b.m_InstanceID, a.m_InstanceID); }
 		static bool Related(Collider a, Collider b)
 		{
-			return a.m_GameObject == b.m_GameObject || a.transform.IsChildOf(b.transform) || b.transform.IsChildOf(a.transform) || s_Ignored.Contains(Key(a, b));
+			return a.m_GameObject == b.m_GameObject || a.transform.IsChildOf(b.transform) || b.transform.IsChildOf(a.transform);
 		}
 		internal static IEnumerable<Collider> Candidates(Collider self) { return Live().Where(c => c != self && !Related(c, self)); }
-		public static void IgnoreCollision(Collider a, Collider b, bool ignore = true) { if (ignore) s_Ignored.Add(Key(a, b)); else s_Ignored.Remove(Key(a, b)); }
 
 		static void Send(Collider to, string msg, object arg)
 		{

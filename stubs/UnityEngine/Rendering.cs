@@ -25,7 +25,6 @@ namespace UnityEngine
 		public Material(Material source) { shader = source.shader; m_Name = source.m_Name; m_Values = new Dictionary<string, object>(source.m_Values); }
 		internal override Object CloneAsset() { return new Material(this); }
 		T Get<T>(string n, T def) { object v; return m_Values.TryGetValue(n, out v) && v is T ? (T)v : def; }
-		public bool HasProperty(string name) { return true; }
 		public void SetFloat(string name, float value) { m_Values[name] = value; }
 		public float GetFloat(string name) { return Get(name, 0f); }
 		public void SetColor(string name, Color value) { m_Values[name] = value; }
@@ -33,7 +32,6 @@ namespace UnityEngine
 		public void SetTexture(string name, Texture value) { m_Values[name] = value; }
 		public Texture GetTexture(string name) { return Get<Texture>(name, null); }
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 	}
 
 	public class Texture : Object { public int width = 1, height = 1; }
@@ -49,7 +47,6 @@ namespace UnityEngine
 		internal Material[] m_Materials = { new Material() };
 		internal bool m_Enabled = true, m_Owned;
 		public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
-		public bool isVisible { get { return m_Enabled && m_GameObject != null && m_GameObject.activeInHierarchy; } }
 		public Material sharedMaterial { get { return m_Materials.Length > 0 ? m_Materials[0] : null; } set { m_Materials = m_Materials.Length == 0 ? new Material[1] : (Material[])m_Materials.Clone(); m_Materials[0] = value; } }
 		public Material[] sharedMaterials { get { return (Material[])m_Materials.Clone(); } set { m_Materials = (Material[])(value ?? new Material[0]).Clone(); } }
 		/// <summary>As in the engine, reading material(s) gives this renderer its own copies.</summary>
@@ -66,15 +63,13 @@ namespace UnityEngine
 	public class TrailRenderer : Renderer
 	{
 		public float time = 5f;
-		public bool emitting = true;
 		public void Clear() { }
 	}
 
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f;
+		public float fieldOfView = 60f;
 		public DepthTextureMode depthTextureMode;
-		public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
 		/// <summary>The first enabled camera tagged MainCamera (else the first enabled camera).</summary>
 		public static Camera main
 		{
@@ -84,26 +79,13 @@ namespace UnityEngine
 				return all.FirstOrDefault(c => c.CompareTag("MainCamera")) ?? all.FirstOrDefault();
 			}
 		}
-		float Scale(float z) { return Screen.height / (2f * Math.Max(z, 0.001f) * (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2f)); }
-		/// <summary>Perspective projection onto the Screen size (pixels; z = depth).</summary>
-		public Vector3 WorldToScreenPoint(Vector3 p)
-		{
-			Vector3 l = transform.InverseTransformPoint(p);
-			float s = Scale(l.z);
-			return new Vector3(Screen.width / 2f + l.x * s, Screen.height / 2f + l.y * s, l.z);
-		}
-		public Vector3 ScreenToWorldPoint(Vector3 p)
-		{
-			float s = Scale(p.z);
-			return transform.TransformPoint(new Vector3((p.x - Screen.width / 2f) / s, (p.y - Screen.height / 2f) / s, p.z));
-		}
 	}
 
 	public static class RenderSettings
 	{
 		public static bool fog;
-		public static Color fogColor = Color.gray, ambientLight = Color.gray;
-		public static float fogDensity = 0.01f, fogStartDistance, fogEndDistance = 300f;
+		public static Color fogColor = Color.gray;
+		public static float fogDensity = 0.01f;
 		public static FogMode fogMode = FogMode.ExponentialSquared;
 		public static Material skybox;
 	}

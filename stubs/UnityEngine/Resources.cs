@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Resources (text files from the Resources folder, registered prefabs and assets, placeholders) and TextAsset.
+// Stand-in for the Unity engine: Resources (text files from the Resources folder, registered prefabs, placeholders) and TextAsset.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -28,14 +28,12 @@ namespace UnityEngine
 	public static class Resources
 	{
 		static readonly Dictionary<string, Func<GameObject>> s_PrefabBuilders = new Dictionary<string, Func<GameObject>>(StringComparer.OrdinalIgnoreCase);
-		static readonly Dictionary<string, Func<Object>> s_AssetBuilders = new Dictionary<string, Func<Object>>(StringComparer.OrdinalIgnoreCase);
 		static readonly Dictionary<string, Object> s_Loaded = new Dictionary<string, Object>(StringComparer.OrdinalIgnoreCase);
 		static readonly string[] s_TextExtensions = { ".json", ".txt", ".bytes", ".xml", ".csv", ".html", ".htm", ".yaml", "" };
 
-		internal static void Clear() { s_PrefabBuilders.Clear(); s_AssetBuilders.Clear(); s_Loaded.Clear(); }
+		internal static void Clear() { s_PrefabBuilders.Clear(); s_Loaded.Clear(); }
 		static string Norm(string path) { return (path ?? "").Replace('\\', '/').Trim('/'); }
 		internal static void RegisterPrefab(string path, Func<GameObject> build) { path = Norm(path); s_PrefabBuilders[path] = build; s_Loaded.Remove("go:" + path); }
-		internal static void RegisterAsset(string path, Func<Object> build) { path = Norm(path); s_AssetBuilders[path] = build; s_Loaded.Remove("asset:" + path); }
 		internal static IEnumerable<Object> LoadedAssets(Type type) { return s_Loaded.Values.Where(o => !Object.IsNull(o) && !(o is GameObject) && type.IsInstanceOfType(o)); }
 
 		static GameObject Prefab(string path)
@@ -48,17 +46,6 @@ namespace UnityEngine
 			if (g != null && string.IsNullOrEmpty(g.m_Name)) g.m_Name = Path.GetFileName(path);
 			s_Loaded["go:" + path] = g;
 			return g;
-		}
-		static Object Asset(string path)
-		{
-			Func<Object> build;
-			if (!s_AssetBuilders.TryGetValue(path, out build)) return null;
-			Object o;
-			if (s_Loaded.TryGetValue("asset:" + path, out o) && !Object.IsNull(o)) return o;
-			o = build();
-			if (o != null && string.IsNullOrEmpty(o.m_Name)) o.m_Name = Path.GetFileName(path);
-			s_Loaded["asset:" + path] = o;
-			return o;
 		}
 		static TextAsset Text(string path)
 		{
@@ -76,11 +63,9 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		/// <summary>What the path gives for the type: registered asset, registered prefab, text file, else a placeholder.</summary>
+		/// <summary>What the path gives for the type: registered prefab, text file, else a placeholder.</summary>
 		static Object Find(string path, Type type, bool placeholder)
 		{
-			Object a = Asset(path);
-			if (a != null && type.IsInstanceOfType(a)) return a;
 			if (type == typeof(GameObject) || type == typeof(Object) || typeof(Component).IsAssignableFrom(type) || type.IsInterface)
 			{
 				GameObject g = Prefab(path);
@@ -133,11 +118,6 @@ namespace UnityEngine
 			string dir = Norm(path);
 			Func<string, bool> under = p => dir.Length == 0 || p.StartsWith(dir + "/", StringComparison.OrdinalIgnoreCase) || p.Equals(dir, StringComparison.OrdinalIgnoreCase);
 			List<Object> r = new List<Object>();
-			foreach (string p in s_AssetBuilders.Keys.Where(under).OrderBy(p => p, StringComparer.Ordinal).ToArray())
-			{
-				Object a = Asset(p);
-				if (a != null && type.IsInstanceOfType(a)) r.Add(a);
-			}
 			if (type == typeof(GameObject) || type == typeof(Object) || typeof(Component).IsAssignableFrom(type) || type.IsInterface)
 				foreach (string p in s_PrefabBuilders.Keys.Where(under).OrderBy(p => p, StringComparer.Ordinal).ToArray())
 				{

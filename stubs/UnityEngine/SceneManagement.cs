@@ -11,13 +11,10 @@ namespace UnityEngine.SceneManagement
 	{
 		internal int m_Index;
 		internal string m_Name;
-		internal bool m_Loaded;
 		public int buildIndex { get { return m_Index; } }
 		public string name { get { return m_Name; } }
 		public string path { get { return "Assets/Scenes/" + m_Name + ".unity"; } }
-		public bool isLoaded { get { return m_Loaded; } }
 		public bool IsValid() { return m_Name != null; }
-		public int rootCount { get { return GetRootGameObjects().Length; } }
 		public GameObject[] GetRootGameObjects() { return EngineHost.SceneObjects().Where(g => g.m_Transform.m_Parent == null && !g.m_DontDestroy).ToArray(); }
 		public static bool operator ==(Scene a, Scene b) { return a.m_Index == b.m_Index && a.m_Name == b.m_Name; }
 		public static bool operator !=(Scene a, Scene b) { return !(a == b); }
@@ -40,13 +37,7 @@ namespace UnityEngine.SceneManagement
 			s_Scenes.RemoveAll(e => e.Index == index);
 			s_Scenes.Add(new Entry { Index = index, Name = name, Build = build });
 		}
-		public static int sceneCount { get { return s_Active.m_Name != null ? 1 : 0; } }
-		public static int sceneCountInBuildSettings { get { return s_Scenes.Count; } }
 		public static Scene GetActiveScene() { return s_Active; }
-		public static Scene GetSceneAt(int index) { return s_Active; }
-		public static Scene GetSceneByBuildIndex(int index) { return s_Active.m_Index == index ? s_Active : default(Scene); }
-		public static Scene GetSceneByName(string name) { return s_Active.m_Name == name ? s_Active : default(Scene); }
-		public static bool SetActiveScene(Scene scene) { return scene == s_Active; }
 
 		static Entry Lookup(int index) { return s_Scenes.FirstOrDefault(e => e.Index == index); }
 		static Entry Lookup(string name) { return s_Scenes.FirstOrDefault(e => e.Name == name || (name != null && name.EndsWith("/" + e.Name + ".unity"))); }
@@ -107,8 +98,7 @@ namespace UnityEngine.SceneManagement
 					if (!g.m_Destroyed && g.m_Transform.m_Parent == null && !g.m_DontDestroy) EngineHost.DestroyNow(g);
 				if (old.m_Name != null && sceneUnloaded != null) sceneUnloaded(old);
 			}
-			s_Active = new Scene { m_Index = e.Index, m_Name = e.Name, m_Loaded = true };
-			Time.LevelLoaded();
+			s_Active = new Scene { m_Index = e.Index, m_Name = e.Name };
 			EngineHost.BeginDefer();
 			try { if (e.Build != null) e.Build(); }
 			catch (Exception ex) { EngineHost.ReportException("Scene " + e.Name, "build", ex); }

@@ -7,8 +7,6 @@ namespace UnityEngine
 {
 	public class Canvas : Behaviour
 	{
-		public Camera worldCamera;
-		public int sortingOrder;
 		public bool overrideSorting;
 	}
 }
@@ -18,16 +16,10 @@ namespace UnityEngine.UI
 	public abstract class Graphic : UIBehaviour
 	{
 		protected Color m_Color = Color.white;
-		float m_Alpha = 1f;
 		public virtual Color color { get { return m_Color; } set { m_Color = value; } }
-		public bool raycastTarget = true;
 		public virtual Material material { get; set; }
 		public RectTransform rectTransform { get { return (RectTransform)transform; } }
 		public Canvas canvas { get { return GetComponentInParent<Canvas>(); } }
-		/// <summary>Fades take no time here: the end alpha is kept at once.</summary>
-		public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { m_Alpha = alpha; }
-		public float crossFadeAlpha { get { return m_Alpha; } }
-		public virtual void SetNativeSize() { }
 	}
 	public abstract class MaskableGraphic : Graphic { }
 	public class Text : MaskableGraphic
@@ -35,8 +27,6 @@ namespace UnityEngine.UI
 		protected string m_Text = "";
 		public virtual string text { get { return m_Text; } set { m_Text = value ?? ""; } }
 		public Font font;
-		public int fontSize = 14;
-		public bool supportRichText = true, resizeTextForBestFit;
 	}
 	public class Image : MaskableGraphic
 	{
@@ -47,7 +37,6 @@ namespace UnityEngine.UI
 		public Sprite overrideSprite { get { return m_OverrideSprite ?? sprite; } set { m_OverrideSprite = value; } }
 		public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
 		public Type type;
-		public bool preserveAspect;
 	}
 
 	public class Selectable : UIBehaviour
@@ -83,19 +72,16 @@ namespace UnityEngine.UI
 				onValueChanged.Invoke(v);
 			}
 		}
-		public float normalizedValue { get { return Mathf.Approximately(minValue, maxValue) ? 0f : Mathf.InverseLerp(minValue, maxValue, value); } set { this.value = Mathf.Lerp(minValue, maxValue, value); } }
 	}
 	public class ScrollRect : UIBehaviour
 	{
 		[Serializable] public class ScrollRectEvent : UnityEvent<Vector2> { }
 		public ScrollRectEvent onValueChanged = new ScrollRectEvent();
-		public RectTransform content, viewport;
+		public RectTransform content;
 		public bool horizontal = true, vertical = true;
 		public Vector2 velocity;
 		Vector2 m_Position = new Vector2(0f, 1f);
 		public Vector2 normalizedPosition { get { return m_Position; } set { if (m_Position == value) return; m_Position = value; onValueChanged.Invoke(value); } }
-		public float horizontalNormalizedPosition { get { return m_Position.x; } set { normalizedPosition = new Vector2(value, m_Position.y); } }
 		public float verticalNormalizedPosition { get { return m_Position.y; } set { normalizedPosition = new Vector2(m_Position.x, value); } }
-		public void StopMovement() { velocity = Vector2.zero; }
 	}
 }

@@ -9,14 +9,13 @@ using System.Threading.Tasks;
 namespace UnityEngine
 {
 	/// <summary>Polled with isDone (or yielded from a coroutine); error is null on success.</summary>
-	public class WWW : CustomYieldInstruction, IDisposable
+	public class WWW : CustomYieldInstruction
 	{
 		static readonly HttpClient s_Client = new HttpClient { Timeout = TimeSpan.FromSeconds(20) };
 		readonly string m_Url;
 		volatile bool m_Done;
 		byte[] m_Bytes = new byte[0];
 		string m_Error;
-		Dictionary<string, string> m_Headers = new Dictionary<string, string>();
 		public WWW(string url) : this(url, (HttpContent)null) { }
 		public WWW(string url, byte[] postData) : this(url, postData == null ? null : new ByteArrayContent(postData)) { }
 		static readonly List<KeyValuePair<Task, float>> s_Pending = new List<KeyValuePair<Task, float>>();
@@ -44,7 +43,6 @@ namespace UnityEngine
 					using (HttpResponseMessage r = post == null ? await s_Client.GetAsync(url) : await s_Client.PostAsync(url, post))
 					{
 						m_Bytes = await r.Content.ReadAsByteArrayAsync();
-						foreach (var h in r.Headers) m_Headers[h.Key.ToUpperInvariant()] = string.Join(",", h.Value);
 						if (!r.IsSuccessStatusCode) m_Error = (int)r.StatusCode + " " + r.ReasonPhrase;
 					}
 				}
@@ -58,7 +56,6 @@ namespace UnityEngine
 		public float progress { get { return m_Done ? 1f : 0f; } }
 		public string error { get { return m_Done ? m_Error : null; } }
 		public byte[] bytes { get { return m_Done ? m_Bytes : new byte[0]; } }
-		public int bytesDownloaded { get { return bytes.Length; } }
 		public string text
 		{
 			get
@@ -68,10 +65,6 @@ namespace UnityEngine
 				return Encoding.UTF8.GetString(b, skip, b.Length - skip);
 			}
 		}
-		public Dictionary<string, string> responseHeaders { get { return m_Done ? m_Headers : new Dictionary<string, string>(); } }
 		public override bool keepWaiting { get { return !m_Done; } }
-		public void Dispose() { }
-		public static string EscapeURL(string s) { return Uri.EscapeDataString(s ?? ""); }
-		public static string UnEscapeURL(string s) { return Uri.UnescapeDataString(s ?? ""); }
 	}
 }

@@ -16,11 +16,6 @@ namespace Billing
 		/// </summary>
 		public static bool AnswerPaid;
 
-		/// <summary>
-		/// Raised with each answered transaction, before the purchase's own callback.
-		/// </summary>
-		public static event Action<StoreTransactionData> OnTransactionReceived;
-
 		static readonly Queue<KeyValuePair<StoreTransactionData, Action<string, bool>>> pending = new Queue<KeyValuePair<StoreTransactionData, Action<string, bool>>>();
 		static BillingAnswerer answerer;
 
@@ -50,10 +45,6 @@ namespace Billing
 				StoreTransactionData transaction = request.Key;
 				bool paid = AnswerPaid;
 				Debug.Log("BillingService: purchase of '" + transaction.productIdentifier + "' " + (paid ? "paid" : "not paid"));
-				if (OnTransactionReceived != null)
-				{
-					OnTransactionReceived(transaction);
-				}
 				if (request.Value != null)
 				{
 					request.Value(transaction.productIdentifier, paid);

@@ -66,18 +66,10 @@ public class SwipeGesture : Gesture
 }
 
 /// <summary>
-/// Recognizes taps and sends "OnTap" with a TapGesture to its GameObject. With no touch screen, a host or test
-/// reports a touch through <see cref="RecognizeTap"/>.
+/// The tap recognizer component; with no touch screen it recognizes nothing (the tap is a key here).
 /// </summary>
 public class TapRecognizer : MonoBehaviour
 {
-	public void RecognizeTap(Vector2 position)
-	{
-		TapGesture gesture = new TapGesture();
-		gesture.Position = position;
-		gesture.State = GestureRecognitionState.Ended;
-		gameObject.SendMessage("OnTap", gesture, SendMessageOptions.DontRequireReceiver);
-	}
 }
 
 /// <summary>

@@ -25,8 +25,6 @@ namespace UnityEngine.UI.Extensions
 		/// </summary>
 		public int startingPageIndex;
 
-		public int CurrentPage { get; private set; }
-
 		protected virtual void Start()
 		{
 			ChangePage(startingPageIndex, true);
@@ -43,7 +41,6 @@ namespace UnityEngine.UI.Extensions
 			{
 				return;
 			}
-			CurrentPage = page;
 			if (onPageChange != null)
 			{
 				onPageChange(page);
