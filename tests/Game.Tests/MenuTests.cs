@@ -62,7 +62,7 @@ namespace Game.Tests
 			// A config that tops the game at level 1 locks level 2 although the progress opens it.
 			string config = File.ReadAllText(Path.Combine(EngineHost.ResourcesFolder, "Files/JSon/config.json"));
 			File.WriteAllText(Path.Combine(Application.persistentDataPath, "config.json"),
-				config.Replace("\"json_version\": \"1\"", "\"json_version\": \"2\"").Replace("LVL_0006", "LVL_0001"));
+				config.Replace("\"json_version\": \"1\"", "\"json_version\": \"2\"").Replace("LVL_0060", "LVL_0001"));
 			Engine.Boot();
 			Assert.Contains("LVL_0002: (button off)", Engine.Type("wait 8", "press UIHUDMenuButtonsController.OpenMap", "wait 1", "screen"));
 		}
