@@ -270,7 +270,7 @@ namespace Player
 		#region screen
 
 		/// <summary>
-		/// The scene, the game mode, the open pop-ups, every active text and, during a run, the player.
+		/// The scene, the game mode, the open pop-ups, every active text and, during a run, the player and the boss.
 		/// </summary>
 		public static string Screen()
 		{
@@ -306,6 +306,13 @@ namespace Player
 			if (player != null)
 			{
 				sb.Append(player).Append('\n');
+				Ben10BossEnemyController boss = UnityEngine.Object.FindObjectOfType<Ben10BossEnemyController>();
+				if (boss != null)
+				{
+					Vector3 p = boss.transform.position;
+					string state = boss.ActiveStates != null ? boss.ActiveStates.Id + " " + boss.ActiveStates.GetType().Name : "None";
+					sb.AppendFormat(CultureInfo.InvariantCulture, "boss: {0} lives={1} state={2} pos=({3:0.##},{4:0.##},{5:0.##})\n", boss.name, boss.BossData.Lives, state, p.x, p.y, p.z);
+				}
 			}
 			return sb.ToString();
 		}

@@ -278,6 +278,7 @@ namespace Player
 				wallObject.CollisionConfig.DefaultCollisionAction = CollisionAction.Return;
 				wallObject.DisableColliderOnCollide = false;
 			}
+			if (Boss.Layout(id, go, Place)) return go;
 			bool start = id.Contains("_Start_");
 			int lane = start ? 0 : id.Sum(c => (int)c) % 3 - 1;
 			for (int i = 0; i < 6; i++)

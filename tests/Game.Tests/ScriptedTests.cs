@@ -53,35 +53,45 @@ namespace Game.Tests
 			return Engine.Type("wait 0.4", "screen");
 		}
 
+		/// <summary>Plays on until the level ends or the runner dies, typing each step's command; returns the screens seen.</summary>
+		static string Fight(System.Func<string, string> step)
+		{
+			string seen = "", screen = Engine.Type("screen");
+			while (!screen.Contains("popups: Level") && !screen.Contains("popups: Continue"))
+			{
+				Engine.Type(step(screen));
+				seen += screen = Engine.Type("screen");
+			}
+			return seen;
+		}
+
+		/// <summary>A swipe towards the lane at x, or a short wait in it.</summary>
+		static string Towards(float x)
+		{
+			float me = Runner.transform.position.x;
+			return x < me - 1f ? "left" : x > me + 1f ? "right" : "wait 0.2";
+		}
+
 		[Fact]
 		public void CrystalsCostTheBossItsLivesAndItsDefeatCompletesTheLevel()
 		{
+			// Level 30 run straight on: BigBot comes, only the centre crystal is met, and with lives left the level fails at its end.
 			Play("LVL_0030");
 			Assert.Contains("BossHitGoalText: 3", Engine.Type("screen"));
-			Place<InstantiateBossTriggerModuleObject>().BossPath = Player.Boss.BigBotPath;
-			Pass();
-			Ben10BossEnemyController boss = GameObject.FindGameObjectWithTag("Boss").GetComponent<Ben10BossEnemyController>();
-			Assert.Equal(BossStateEnum.Idle, boss.ActiveStates.Id);
-			Place<BossGoUpTriggerModuleObject>();
-			Pass();
-			Assert.Equal(BossStateEnum.GoUp, boss.ActiveStates.Id);
+			string straight = Fight(screen => "wait 0.3");
+			Assert.Contains("boss: BigBot(Clone) lives=3 state=Idle", straight);
+			Assert.Contains("BossHitGoalText: 2", straight);
+			Assert.Contains("popups: LevelFailed", straight);
+			Assert.False(Object.FindObjectOfType<Ben10BossEnemyController>().IsDefeated);
 
-			for (int i = 0; i < 3; i++)
-			{
-				BossHurtButtonTrigger crystal = Place<BossHurtButtonTrigger>();
-				crystal.Index = i;
-				crystal.Damage = 1;
-				string hud = Pass();
-				Assert.Equal(2 - i, boss.BossData.Lives);
-				if (i < 2) Assert.Contains("BossHitGoalText: " + (2 - i), hud);
-			}
-			Assert.All(Object.FindObjectsOfType<UIHUDBossHitButtonController>(), b => Assert.Equal(BossHitButtonState.Off, b.State));
-
-			Place<BossLevelFinishedTriggerModuleObject>();
-			string end = Pass();
-			Assert.True(boss.IsDefeated);
-			Assert.Contains("popups: LevelCompleted", end);
-			Assert.Contains("Level 30 complete!", end);
+			// Keeping to the lane of the crystal ahead: each costs BigBot a life, and its defeat at the end completes the level.
+			Engine.Type("press Ben10GameManager.GoToLevel LVL_0030", "wait 6");
+			string fight = Fight(screen => Towards(Object.FindObjectsOfType<BossHurtButtonTrigger>().Select(c => c.transform.position)
+				.Where(c => c.z > Runner.transform.position.z).OrderBy(c => c.z).Select(c => c.x).DefaultIfEmpty(Runner.transform.position.x).First()));
+			Assert.Contains("BossHitGoalText: 1", fight);
+			Assert.Contains("popups: LevelCompleted", fight);
+			Assert.Contains("Level 30 complete!", fight);
+			Assert.True(Object.FindObjectOfType<Ben10BossEnemyController>().IsDefeated);
 		}
 
 		[Fact]
