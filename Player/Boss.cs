@@ -1,5 +1,5 @@
-// The start: the boss level's track pieces (level 30, BigBot) with their triggers and crystals, and the boss prefab a level's
-// InstantiateBossTriggerModuleObject loads by its BossPath.
+// The start: the boss levels' track pieces (level 30 BigBot, level 60 Hex) with their triggers and crystals, and the prefabs
+// they load: the boss a level's InstantiateBossTriggerModuleObject loads by its BossPath, Hex and its shot.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,16 +13,22 @@ namespace Player
 	public static class Boss
 	{
 		public const string BigBotPath = "Bosses/BigBot";
+		const string HexId = "Boss_Hex";
+		const string HexShotPath = "Projectiles/HexShot";
 
 		/// <summary>
 		/// The boss pieces: their length and module objects (id, lane counted from the centre one, z in the piece).
 		/// Level 30: BigBot comes, goes up and lands; its crystals rise, one a lane; then its interior and the end.
+		/// Level 60: Hex's arena; Hex meets the shoot and stop triggers, lands at each stop and waits there to be hit.
 		/// </summary>
 		static readonly Dictionary<string, (float length, (string id, int lane, float z)[] objects)> Layouts = new Dictionary<string, (float, (string, int, float)[])>
 		{
 			{ "M_Valley_Boss_0001", (120f, new[] { ("Trigger_Boss_BigBot", 0, 20f), ("Trigger_Boss_GoUp", 0, 60f), ("Trigger_Boss_DeadlyLanding", 0, 100f) }) },
 			{ "M_Valley_Boss_0002", (120f, new[] { ("Trigger_Boss_InitCristals", 0, 10f), ("Trigger_Boss_Cristal_0", -1, 40f), ("Trigger_Boss_Cristal_1", 0, 70f), ("Trigger_Boss_Cristal_2", 1, 100f) }) },
 			{ "M_Valley_Boss_0003", (120f, new[] { ("Trigger_Boss_Interior", 0, 40f), ("Trigger_Boss_LevelFinished", 0, 100f) }) },
+			{ "M_Valley_Boss_0004", (1000f, new[] { (HexId, 0, 40f), ("Trigger_Boss_StartShoot", 0, 120f), ("Trigger_Boss_Stop", 0, 200f),
+				("Trigger_Boss_StartShoot", 0, 400f), ("Trigger_Boss_Stop", 0, 460f), ("Trigger_Boss_StartShoot", 0, 660f), ("Trigger_Boss_Stop", 0, 720f),
+				("Trigger_Boss_LevelFinished", 0, 960f) }) },
 		};
 
 		/// <summary>The trigger class of each boss trigger module object.</summary>
@@ -33,11 +39,32 @@ namespace Player
 			{ "Trigger_Boss_Cristal_0", typeof(BossHurtButtonTrigger) }, { "Trigger_Boss_Cristal_1", typeof(BossHurtButtonTrigger) },
 			{ "Trigger_Boss_Cristal_2", typeof(BossHurtButtonTrigger) }, { "Trigger_Boss_Interior", typeof(BossInteriorControllerTrigger) },
 			{ "Trigger_Boss_LevelFinished", typeof(BossLevelFinishedTriggerModuleObject) },
+			{ "Trigger_Boss_StartShoot", typeof(BossStartShootModuleObject) }, { "Trigger_Boss_Stop", typeof(BossStopTriggerModuleObject) },
+		};
+
+		/// <summary>
+		/// Hex's state class of each state id, with the inspector values that differ: its charge and shot on the ground
+		/// stay in place, a hit throws it back for four seconds.
+		/// </summary>
+		static readonly (BossStateEnum id, Type type, Action<BossEnemyState> set)[] HexStates =
+		{
+			(BossStateEnum.Idle, typeof(Ben10HexIdleBossState), null), (BossStateEnum.GoUp, typeof(Ben10HexTurnGoBossState), null),
+			(BossStateEnum.IdleShoot, typeof(Ben10HexIdleShootBossState), null), (BossStateEnum.ShootCharge, typeof(Ben10HexChargeShootBossState), null),
+			(BossStateEnum.DieAdvance, typeof(Ben10HexShootBossState), null), (BossStateEnum.Landing, typeof(Ben10HexLandingBossState), null),
+			(BossStateEnum.GroundIdle, typeof(Ben10HexGroundIdleBossState), null),
+			(BossStateEnum.GroundChargeShoot, typeof(Ben10HexChargeShootBossState), s => ((Ben10HexChargeShootBossState)s).MustMove = false),
+			(BossStateEnum.DieLanding, typeof(Ben10HexShootBossState), s => ((Ben10HexShootBossState)s).MustMove = false),
+			(BossStateEnum.Hurt, typeof(Ben10HexHitBossState), s => ((Ben10HexHitBossState)s).GoBackTime = 4f),
+			(BossStateEnum.Die, typeof(Ben10HexDieBossState), null), (BossStateEnum.Advance, typeof(Ben10HexAdvanceBossState), null),
+			(BossStateEnum.ChangeLaneLeft, typeof(Ben10HexChangeLaneBossState), s => ((Ben10HexChangeLaneBossState)s).Direction = BossChangeLaneDirecction.Left),
+			(BossStateEnum.ChangeLaneRight, typeof(Ben10HexChangeLaneBossState), null),
 		};
 
 		public static void Register()
 		{
 			EngineHost.RegisterPrefab(BigBotPath, BigBot);
+			EngineHost.RegisterPrefab(ModuleObjectData.MODULE_OBJECT_RES_PATH + HexId, Hex);
+			EngineHost.RegisterPrefab(HexShotPath, HexShot);
 			foreach (KeyValuePair<string, Type> trigger in Triggers)
 			{
 				EngineHost.RegisterPrefab(ModuleObjectData.MODULE_OBJECT_RES_PATH + trigger.Key, () => Trigger(trigger.Key, trigger.Value));
@@ -69,7 +96,8 @@ namespace Player
 
 		/// <summary>
 		/// A boss trigger: across the track, a crystal one lane wide (its index from its id, a life a hit). The crystals
-		/// rise by the animators the init trigger holds.
+		/// rise by the animators the init trigger holds; Hex, not the runner, meets the shoot and stop triggers (BossTriggers
+		/// layer, at the height it flies at).
 		/// </summary>
 		static GameObject Trigger(string id, Type type)
 		{
@@ -98,6 +126,11 @@ namespace Player
 			if (trigger is InstantiateBossTriggerModuleObject)
 			{
 				((InstantiateBossTriggerModuleObject)trigger).BossPath = BigBotPath;
+			}
+			if (trigger is BossStartShootModuleObject || trigger is BossStopTriggerModuleObject)
+			{
+				go.layer = LayerMask.NameToLayer("BossTriggers");
+				box.center = Vector3.up * new BossData().GoUpHeight;
 			}
 			return go;
 		}
@@ -136,6 +169,43 @@ namespace Player
 			boss.Mesh = Go("Mesh", go);
 			boss.Interior = Go("Interior", go);
 			boss.InteriorModule = Go("InteriorModule", go);
+			return go;
+		}
+
+		/// <summary>
+		/// Hex, a module object of its arena (an enemy a roll or side attack hurts, that kills on contact): its states,
+		/// the collision manager that meets the BossTriggers, its box, its shot and where it shoots from, in the air
+		/// (one a lane, at the runner's height while it flies) and on the ground. A hit throws it back faster than the runner.
+		/// </summary>
+		static GameObject Hex()
+		{
+			GameObject go = World.ModuleObject(HexId, ModuleObjectType.ENEMY);
+			go.layer = LayerMask.NameToLayer("Enemy");
+			go.GetComponent<ModuleObject>().DisableColliderOnCollide = false;
+			go.AddComponent<Ben10BossCollisionManager>();
+			Animator animator = go.AddComponent<Animator>();
+			BossStatesFactory factory = States(go, HexStates);
+			Ben10HexBossController hex = go.AddComponent<Ben10HexBossController>();
+			hex.StatesFactory = factory;
+			hex.Animator = animator;
+			hex.HexCollider = go.GetComponent<BoxCollider>();
+			hex.ProjectilePath = HexShotPath;
+			Func<float, float, Transform> source = (x, y) => { Transform t = Go("ShootSource", go).transform; t.localPosition = new Vector3(x, y, -2f); return t; };
+			hex.GroundShootSource = source(0f, 0.5f);
+			float air = 0.5f - hex.BossData.GoUpHeight;
+			hex.AirShootSource = new List<Transform> { source(-Run.LaneWidth, air), source(0f, air), source(Run.LaneWidth, air) };
+			hex.BossData.GoBackSpeed = 30f;
+			return go;
+		}
+
+		/// <summary>Hex's shot: an obstacle that hurts, waiting where it is made until Hex shoots it back along the track.</summary>
+		static GameObject HexShot()
+		{
+			GameObject go = World.ModuleObject("HexShot", ModuleObjectType.OBSTACLE);
+			Ben10HexProjectile shot = go.AddComponent<Ben10HexProjectile>();
+			shot.Speed = 20f;
+			shot.MaxLifeTime = 3f;
+			shot.IsAlive = false;
 			return go;
 		}
 	}

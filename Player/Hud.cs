@@ -135,6 +135,7 @@ namespace Player
 				WinCondition<UIHUDEnemiesWinConditionController>(Ben10WinConditionType.KillEnemies, live),
 				WinCondition<UIHUDEnemiesByTypeWinConditionController>(Ben10WinConditionType.KillEnemiesByType, live),
 				WinCondition<UIHUDBossWinConditionController>(Ben10WinConditionType.BossHit, live),
+				WinCondition<UIHUDBossWinConditionController>(Ben10WinConditionType.HexHit, live),
 			};
 			return controller;
 		}

@@ -332,7 +332,7 @@ namespace Player
 		/// A module object of the data's type: coins and chests are collectibles, triggers span the track, the rest
 		/// are obstacles that block the run.
 		/// </summary>
-		static GameObject ModuleObject(string id, int type)
+		internal static GameObject ModuleObject(string id, int type)
 		{
 			GameObject go = new GameObject(id);
 			BoxCollider box = go.AddComponent<BoxCollider>();

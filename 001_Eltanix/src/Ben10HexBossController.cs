@@ -44,7 +44,7 @@ namespace Eltanix
 				ChangeState((int) BossStateEnum.ShootCharge);
 			}else if (collisionReceiver.gameObject.GetComponent<BossStopTriggerModuleObject> () != null)
 			{
-				ChangeState((int) BossStateEnum.IdleShoot);
+				ChangeState((int) BossStateEnum.Landing);
 			}
 			
 		}

@@ -11,7 +11,7 @@ namespace Eltanix
 			
 			if (boss != null)
 			{
-				boss.ChangeState((int) BossStateEnum.IdleShoot);
+				boss.ChangeState((int) BossStateEnum.Landing);
 			}
 		}
 	}

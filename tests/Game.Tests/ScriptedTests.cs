@@ -95,18 +95,34 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ABossWithLivesLeftFailsTheLevelAtItsEnd()
+		public void HexHitOnTheGroundLosesItsLivesAndItsDefeatCompletesTheLevel()
 		{
-			Play("LVL_0030");
-			Place<InstantiateBossTriggerModuleObject>().BossPath = Player.Boss.BigBotPath;
-			Pass();
-			Place<BossHurtButtonTrigger>().Damage = 1;
-			Pass();
-			Place<BossLevelFinishedTriggerModuleObject>();
-			string end = Pass();
-			Assert.Contains("popups: LevelFailed", end);
-			Assert.False(Object.FindObjectOfType<Ben10BossEnemyController>().IsDefeated);
+			Play("LVL_0060");
+			Assert.Contains("HexHitGoalText: 3", Engine.Type("screen"));
+			Ben10HexBossController hex = Object.FindObjectOfType<Ben10HexBossController>();
+			// Hex flies ahead, shoots at its shoot triggers and lands at its stops, shooting along its lane: the runner keeps out of
+			// its shots and, once it has landed, out of its lane and turns into an alien; when it waits with no shot left, back in its
+			// lane and a roll into it.
+			string fight = Fight(screen =>
+			{
+				Vector3 me = Runner.transform.position, at = hex.transform.position;
+				System.Func<float, bool> shot = x => Object.FindObjectsOfType<Ben10HexProjectile>().Any(p => Mathf.Abs(p.transform.position.x - x) < 1f && p.transform.position.z > me.z - 2f);
+				bool landed = at.y < 7.9f && at.z > me.z;
+				if (landed && screen.Contains("character=Eltanix")) Engine.Type("press UIHUDTransformController.TransformIntoAlien");
+				if (landed && hex.ActiveStates.Id == BossStateEnum.GroundIdle && hex.BossData.ShootsOnGround == 0 && !shot(at.x))
+				{
+					return Mathf.Abs(me.x - at.x) < 1f && at.z - me.z < 8f ? "down" : Towards(at.x);
+				}
+				return Towards(new[] { me.x, 3f, 9f, 6f }.Where(x => !shot(x) && !(landed && Mathf.Abs(x - at.x) < 1f)).DefaultIfEmpty(me.x).First());
+			});
+			foreach (string seen in new[] { "GoUp Ben10HexTurnGoBossState", "Landing Ben10HexLandingBossState", "GroundIdle Ben10HexGroundIdleBossState",
+				"Hurt Ben10HexHitBossState", "Die Ben10HexDieBossState", "HexHitGoalText: 2", "HexHitGoalText: 1", "popups: LevelCompleted", "Level 60 complete!" })
+			{
+				Assert.Contains(seen, fight);
+			}
+			Assert.True(hex.IsDefeated);
 		}
+
 		[Fact]
 		public void CoinsAndMetersCountDownInTheHudUntilDone()
 		{
