@@ -69,19 +69,6 @@ namespace Eltanix
 			IsInitialized = true;
 			IsDefeated = false;
 			CanGetHurt = false;
-
-			if (BossData == null)
-			{
-				BossData = new BossData();
-			}
-			if (Animator == null)
-			{
-				Animator = GetComponentInChildren<Animator>();
-			}
-			if (StatesFactory == null)
-			{
-				StatesFactory = GameObjectUtils.GetComponentInHierarchy<BossStatesFactory>(gameObject, true, true);
-			}
 		}
 
 		/// <summary>
@@ -98,12 +85,6 @@ namespace Eltanix
 			if (newStateId == (int)BossState.Defeated)
 			{
 				Defeat();
-				return;
-			}
-
-			if (StatesFactory == null)
-			{
-				Debug.LogWarning("[Ben10BossEnemyController] No BossStatesFactory for state " + newStateId);
 				return;
 			}
 
