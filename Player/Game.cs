@@ -311,7 +311,8 @@ namespace Player
 				{
 					Vector3 p = boss.transform.position;
 					string state = boss.ActiveStates != null ? boss.ActiveStates.Id + " " + boss.ActiveStates.GetType().Name : "None";
-					sb.AppendFormat(CultureInfo.InvariantCulture, "boss: {0} lives={1} state={2} pos=({3:0.##},{4:0.##},{5:0.##})\n", boss.name, boss.BossData.Lives, state, p.x, p.y, p.z);
+					string shots = string.Concat(UnityEngine.Object.FindObjectsOfType<Ben10HexProjectile>().Select(s => string.Format(CultureInfo.InvariantCulture, " ({0:0.##},{1:0.##},{2:0.##})", s.transform.position.x, s.transform.position.y, s.transform.position.z)));
+					sb.AppendFormat(CultureInfo.InvariantCulture, "boss: {0} lives={1} state={2} pos=({3:0.##},{4:0.##},{5:0.##}) shots:{6}\n", boss.name, boss.BossData.Lives, state, p.x, p.y, p.z, shots);
 				}
 			}
 			return sb.ToString();
