@@ -278,6 +278,7 @@ namespace Player
 				wallObject.CollisionConfig.DefaultCollisionAction = CollisionAction.Return;
 				wallObject.DisableColliderOnCollide = false;
 			}
+			if (Boss.Layout(id, go, Place)) return go;
 			bool start = id.Contains("_Start_");
 			int lane = start ? 0 : id.Sum(c => (int)c) % 3 - 1;
 			for (int i = 0; i < 6; i++)
@@ -331,7 +332,7 @@ namespace Player
 		/// A module object of the data's type: coins and chests are collectibles, triggers span the track, the rest
 		/// are obstacles that block the run.
 		/// </summary>
-		static GameObject ModuleObject(string id, int type)
+		internal static GameObject ModuleObject(string id, int type)
 		{
 			GameObject go = new GameObject(id);
 			BoxCollider box = go.AddComponent<BoxCollider>();

@@ -53,50 +53,76 @@ namespace Game.Tests
 			return Engine.Type("wait 0.4", "screen");
 		}
 
+		/// <summary>Plays on until the level ends or the runner dies, typing each step's command; returns the screens seen.</summary>
+		static string Fight(System.Func<string, string> step)
+		{
+			string seen = "", screen = Engine.Type("screen");
+			while (!screen.Contains("popups: Level") && !screen.Contains("popups: Continue"))
+			{
+				Engine.Type(step(screen));
+				seen += screen = Engine.Type("screen");
+			}
+			return seen;
+		}
+
+		/// <summary>A swipe towards the lane at x, or a short wait in it.</summary>
+		static string Towards(float x)
+		{
+			float me = Runner.transform.position.x;
+			return x < me - 1f ? "left" : x > me + 1f ? "right" : "wait 0.2";
+		}
+
 		[Fact]
 		public void CrystalsCostTheBossItsLivesAndItsDefeatCompletesTheLevel()
 		{
+			// Level 30 run straight on: BigBot comes, only the centre crystal is met, and with lives left the level fails at its end.
 			Play("LVL_0030");
 			Assert.Contains("BossHitGoalText: 3", Engine.Type("screen"));
-			Place<InstantiateBossTriggerModuleObject>().BossPath = Player.Boss.BigBotPath;
-			Pass();
-			Ben10BossEnemyController boss = GameObject.FindGameObjectWithTag("Boss").GetComponent<Ben10BossEnemyController>();
-			Assert.Equal(BossStateEnum.Idle, boss.ActiveStates.Id);
-			Place<BossGoUpTriggerModuleObject>();
-			Pass();
-			Assert.Equal(BossStateEnum.GoUp, boss.ActiveStates.Id);
+			string straight = Fight(screen => "wait 0.3");
+			Assert.Contains("boss: BigBot(Clone) lives=3 state=Idle", straight);
+			Assert.Contains("BossHitGoalText: 2", straight);
+			Assert.Contains("popups: LevelFailed", straight);
+			Assert.False(Object.FindObjectOfType<Ben10BossEnemyController>().IsDefeated);
 
-			for (int i = 0; i < 3; i++)
-			{
-				BossHurtButtonTrigger crystal = Place<BossHurtButtonTrigger>();
-				crystal.Index = i;
-				crystal.Damage = 1;
-				string hud = Pass();
-				Assert.Equal(2 - i, boss.BossData.Lives);
-				if (i < 2) Assert.Contains("BossHitGoalText: " + (2 - i), hud);
-			}
-			Assert.All(Object.FindObjectsOfType<UIHUDBossHitButtonController>(), b => Assert.Equal(BossHitButtonState.Off, b.State));
-
-			Place<BossLevelFinishedTriggerModuleObject>();
-			string end = Pass();
-			Assert.True(boss.IsDefeated);
-			Assert.Contains("popups: LevelCompleted", end);
-			Assert.Contains("Level 30 complete!", end);
+			// Keeping to the lane of the crystal ahead: each costs BigBot a life, and its defeat at the end completes the level.
+			Engine.Type("press Ben10GameManager.GoToLevel LVL_0030", "wait 6");
+			string fight = Fight(screen => Towards(Object.FindObjectsOfType<BossHurtButtonTrigger>().Select(c => c.transform.position)
+				.Where(c => c.z > Runner.transform.position.z).OrderBy(c => c.z).Select(c => c.x).DefaultIfEmpty(Runner.transform.position.x).First()));
+			Assert.Contains("BossHitGoalText: 1", fight);
+			Assert.Contains("popups: LevelCompleted", fight);
+			Assert.Contains("Level 30 complete!", fight);
+			Assert.True(Object.FindObjectOfType<Ben10BossEnemyController>().IsDefeated);
 		}
 
 		[Fact]
-		public void ABossWithLivesLeftFailsTheLevelAtItsEnd()
+		public void HexHitOnTheGroundLosesItsLivesAndItsDefeatCompletesTheLevel()
 		{
-			Play("LVL_0030");
-			Place<InstantiateBossTriggerModuleObject>().BossPath = Player.Boss.BigBotPath;
-			Pass();
-			Place<BossHurtButtonTrigger>().Damage = 1;
-			Pass();
-			Place<BossLevelFinishedTriggerModuleObject>();
-			string end = Pass();
-			Assert.Contains("popups: LevelFailed", end);
-			Assert.False(Object.FindObjectOfType<Ben10BossEnemyController>().IsDefeated);
+			Play("LVL_0060");
+			Assert.Contains("HexHitGoalText: 3", Engine.Type("screen"));
+			Ben10HexBossController hex = Object.FindObjectOfType<Ben10HexBossController>();
+			// Hex flies ahead, shoots at its shoot triggers and lands at its stops, shooting along its lane: the runner keeps out of
+			// its shots and, once it has landed, out of its lane and turns into an alien; when it waits with no shot left, back in its
+			// lane and a roll into it.
+			string fight = Fight(screen =>
+			{
+				Vector3 me = Runner.transform.position, at = hex.transform.position;
+				System.Func<float, bool> shot = x => Object.FindObjectsOfType<Ben10HexProjectile>().Any(p => Mathf.Abs(p.transform.position.x - x) < 1f && p.transform.position.z > me.z - 2f);
+				bool landed = at.y < 7.9f && at.z > me.z;
+				if (landed && screen.Contains("character=Eltanix")) Engine.Type("press UIHUDTransformController.TransformIntoAlien");
+				if (landed && hex.ActiveStates.Id == BossStateEnum.GroundIdle && hex.BossData.ShootsOnGround == 0 && !shot(at.x))
+				{
+					return Mathf.Abs(me.x - at.x) < 1f && at.z - me.z < 8f ? "down" : Towards(at.x);
+				}
+				return Towards(new[] { me.x, 3f, 9f, 6f }.Where(x => !shot(x) && !(landed && Mathf.Abs(x - at.x) < 1f)).DefaultIfEmpty(me.x).First());
+			});
+			foreach (string seen in new[] { "GoUp Ben10HexTurnGoBossState", "Landing Ben10HexLandingBossState", "GroundIdle Ben10HexGroundIdleBossState",
+				"Hurt Ben10HexHitBossState", "Die Ben10HexDieBossState", "HexHitGoalText: 2", "HexHitGoalText: 1", "popups: LevelCompleted", "Level 60 complete!" })
+			{
+				Assert.Contains(seen, fight);
+			}
+			Assert.True(hex.IsDefeated);
 		}
+
 		[Fact]
 		public void CoinsAndMetersCountDownInTheHudUntilDone()
 		{
