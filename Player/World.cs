@@ -78,7 +78,8 @@ namespace Player
 			{
 				string id = Str(module, "id");
 				string path = Str(module, "path") ?? id;
-				EngineHost.RegisterPrefab(ModuleData.MODULE_RES_PATH + path, () => Module(id, moduleObjectIds));
+				List<JsonElement> objects = Array(module, "objects").ToList();
+				EngineHost.RegisterPrefab(ModuleData.MODULE_RES_PATH + path, () => Module(id, moduleObjectIds, objects));
 			}
 			foreach (JsonElement mo in List("moduleobjectsdata", "module_objects", "module_objects"))
 			{
@@ -233,9 +234,10 @@ namespace Player
 
 		/// <summary>
 		/// A track piece: its anchors (start at z 0, finish at its length) and the places of its module objects:
-		/// a row of coins on a lane, a barrier, and the level end on the finish pieces.
+		/// a row of coins on a lane, a barrier, the level end on the finish pieces, and the objects its data lists
+		/// (id, lane from the centre one, height, z).
 		/// </summary>
-		static GameObject Module(string id, List<string> moduleObjectIds)
+		static GameObject Module(string id, List<string> moduleObjectIds, List<JsonElement> objects)
 		{
 			GameObject go = new GameObject(id);
 			Ben10Module module = go.AddComponent<Ben10Module>();
@@ -314,6 +316,10 @@ namespace Player
 			{
 				Place("Trigger_LevelFinished", go, new Vector3(Run.CentreLaneX, 0f, 100f));
 			}
+			foreach (JsonElement o in objects)
+			{
+				Place(Str(o, "id"), go, new Vector3(LaneX(Int(o, "lane")), Int(o, "y"), Int(o, "z")));
+			}
 			return go;
 		}
 
@@ -336,39 +342,33 @@ namespace Player
 			GameObject go = new GameObject(id);
 			BoxCollider box = go.AddComponent<BoxCollider>();
 			ModuleObject mo;
-			if (id.StartsWith("Trigger_LevelFinished"))
+			DailyChallengeCollectibleType daily;
+			bool isDaily = Enum.TryParse(id, out daily);
+			if (id.StartsWith("Trigger_"))
 			{
-				mo = go.AddComponent<LevelFinishedTriggerModuleObject>();
+				// A hole takes one lane, low enough to jump over; the other triggers span the track.
+				mo = Trigger(go, id);
 				box.isTrigger = true;
-				box.size = new Vector3(12f, 6f, 1f);
+				box.size = id == "Trigger_Hole" ? new Vector3(Run.LaneWidth - 0.5f, 1f, 2f) : new Vector3(12f, 6f, 1f);
 			}
-			else if (id.StartsWith("Trigger_StartToRun"))
+			else if (id.StartsWith("Coin") || id.StartsWith("Chest") || isDaily)
 			{
-				mo = go.AddComponent<StartToRunTriggerModuleObject>();
-				box.isTrigger = true;
-				box.size = new Vector3(12f, 6f, 1f);
-			}
-			else if (id.StartsWith("Trigger_"))
-			{
-				TutorialInstantiateTrigger tutorial = go.AddComponent<TutorialInstantiateTrigger>();
-				tutorial.TutorialId = id.Substring("Trigger_".Length);
-				mo = tutorial;
-				box.isTrigger = true;
-				box.size = new Vector3(12f, 6f, 1f);
-			}
-			else if (id.StartsWith("Coin") || id.StartsWith("Chest"))
-			{
-				// A collectible: the module object holds the piece that the runner picks up.
+				// A collectible: the module object holds the piece that the runner picks up (a daily challenge item
+				// is picked up as a coin is, with the challenge type and its kind).
 				mo = go.AddComponent<Ben10ModuleObject>();
 				UnityEngine.Object.DestroyImmediate(box);
 				GameObject piece = Go(id + "Piece", go);
 				piece.AddComponent<BoxCollider>().isTrigger = true;
-				Collectible collectible = id.StartsWith("Coin") ? (Collectible)piece.AddComponent<Ben10Coin>() : piece.AddComponent<GameChest>();
+				Collectible collectible = id.StartsWith("Coin") || isDaily ? (Collectible)piece.AddComponent<Ben10Coin>() : piece.AddComponent<GameChest>();
 				if (collectible is GameChest)
 				{
 					((GameChest)collectible).Id = id;
 				}
-				collectible.CollectibleType = (int)(id.StartsWith("Coin") ? Ben10CollectibleType.Coin : Ben10CollectibleType.Chest);
+				if (isDaily)
+				{
+					piece.AddComponent<DailyChallengeCollectible>().Type = (int)daily;
+				}
+				collectible.CollectibleType = (int)(id.StartsWith("Coin") ? Ben10CollectibleType.Coin : isDaily ? Ben10CollectibleType.Challenge : Ben10CollectibleType.Chest);
 				collectible.CollisionReceiverType = ElvaLia.CollisionReceiver.Type.COLLECTIBLE;
 				box = piece.GetComponent<BoxCollider>();
 			}
@@ -380,7 +380,12 @@ namespace Player
 			}
 			else
 			{
-				mo = go.AddComponent<Ben10ModuleObject>();
+				// A gate (Gate_ and the alien that breaks through it) blocks the others as a barrier does.
+				mo = id.StartsWith("Gate_") ? go.AddComponent<GateModuleObject>() : (ModuleObject)go.AddComponent<Ben10ModuleObject>();
+				if (mo is GateModuleObject)
+				{
+					((GateModuleObject)mo).ValidCharacters = new List<string> { id.Substring("Gate_".Length) };
+				}
 				mo.CollisionReceiverType = ElvaLia.CollisionReceiver.Type.MODULE_OBJECT;
 				go.layer = LayerMask.NameToLayer(id.StartsWith("Enemy") ? "Enemy" : "Obstacle");
 				box.size = new Vector3(2.5f, 2f, 1f);
@@ -394,6 +399,47 @@ namespace Player
 			mo.CollisionConfig = go.GetComponent<CollisionConfig>();
 			mo.CollisionConfig.DefaultCollisionAction = box.isTrigger ? CollisionAction.None : CollisionAction.Hurt;
 			return go;
+		}
+
+		/// <summary>
+		/// A trigger of its id with the values its prefab sets: the level's start and end, input blocked and restored,
+		/// the camera raised and reset, back to Ben, a hole, the alternative paths (0 for the aliens, 1 for Ben),
+		/// otherwise the tutorial it names.
+		/// </summary>
+		static TriggerModuleObject Trigger(GameObject go, string id)
+		{
+			switch (id)
+			{
+				case "Trigger_LevelFinished": return go.AddComponent<LevelFinishedTriggerModuleObject>();
+				case "Trigger_StartToRun": return go.AddComponent<StartToRunTriggerModuleObject>();
+				case "Trigger_BlockInput": return go.AddComponent<BlockInputTriggerModuleObject>();
+				case "Trigger_RestoreInput":
+					BlockInputTriggerModuleObject restore = go.AddComponent<BlockInputTriggerModuleObject>();
+					restore.InputsEnabled = true;
+					return restore;
+				case "Trigger_CameraHigh":
+					ChangeCameraPositionTriggerModuleObject camera = go.AddComponent<ChangeCameraPositionTriggerModuleObject>();
+					camera.CameraOffset = new Vector3(0f, 8f, -12f);
+					camera.FOV = 45f;
+					return camera;
+				case "Trigger_CameraReset":
+					ChangeCameraPositionTriggerModuleObject reset = go.AddComponent<ChangeCameraPositionTriggerModuleObject>();
+					reset.ResetDefaults = true;
+					return reset;
+				case "Trigger_BackToBen": return go.AddComponent<BackToBenTriggerModuleObject>();
+				case "Trigger_Hole": return go.AddComponent<HoleTriggerModuleObject>();
+				case "Trigger_AltPath_Aliens":
+				case "Trigger_AltPath_Ben":
+					AlternativePathActivatorTrigger path = go.AddComponent<AlternativePathActivatorTrigger>();
+					bool ben = id.EndsWith("Ben");
+					path.AlternativePathIndexToActivate = ben ? 1 : 0;
+					path.ValidCharacters = ben ? new List<string> { Run.MainCharacterId } : AlienIds().ToList();
+					return path;
+				default:
+					TutorialInstantiateTrigger tutorial = go.AddComponent<TutorialInstantiateTrigger>();
+					tutorial.TutorialId = id.Substring("Trigger_".Length);
+					return tutorial;
+			}
 		}
 
 		/// <summary>The shooting enemies' shot: the Resources folder and name (EnemyShootState.ProjectilesPath, ShootConfig.Projectile)
