@@ -7,7 +7,7 @@ namespace Eltanix
 	/// <summary>
 	/// Breakable gate on the track. A hit (the player running into it, or a wave projectile) by one of
 	/// the characters in ValidCharacters opens it and lets the player through; the others collide as
-	/// with a normal obstacle.
+	/// with a normal obstacle, and its collider stays on until it opens, so it keeps blocking.
 	/// </summary>
 	public class GateModuleObject : ModuleObject
 	{
