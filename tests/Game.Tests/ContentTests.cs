@@ -8,7 +8,8 @@ using Xunit;
 namespace Game.Tests
 {
 	/// <summary>What stands on the track in a run: coins, enemies, obstacles and holes, chests, daily items.
-	/// Each test runs level 1 from a first start and puts the project's own objects in the runner's path, as a module's layout would.</summary>
+	/// Each test runs level 1 from a first start; it meets what the levels' pieces place, or puts the project's own objects in the
+	/// runner's path, as a module's layout would.</summary>
 	[Collection("engine")]
 	public class ContentTests
 	{
@@ -93,37 +94,25 @@ namespace Game.Tests
 		public void AHitOrAHoleCostsALifeContinueRespawnsAndGameOverGoesToTheMapWithLivesRefilled()
 		{
 			StartLevel1();
-			// An alien hit on its last hit point turns back into Ben and runs on: here by a shooting enemy's shot; the runner passes the enemy in the next lane.
-			Engine.Type("press TransformationManager.StartTransformed HeatBlast", "wait 1");
-			ModuleObject shooter = Place("Enemy_Shooter", 6f, 60f);
-			Assert.Contains("state=Run character=Eltanix", Engine.Type("wait 4.5", "screen"));
-			Engine.Type("left", "wait 3", "right", "wait 1");
-			// Passed: dropped, as its module would be, so that no respawn meets it.
-			Object.Destroy(shooter.gameObject);
+			// Level 6's first piece: a shooting enemy in the right lane at z 40, a hole in the left one at 60.
+			Engine.Type("press Ben10GameManager.GoToLevel LVL_0006", "wait 6");
+			// An alien hit on its last hit point turns back into Ben and runs on: here by the shooter's shot.
+			Assert.Contains("state=Run character=Eltanix", Engine.Type("press TransformationManager.StartTransformed HeatBlast", "right", "wait 2", "screen"));
 			Assert.Equal(3, Saved("lives"));
-			// Ben has one hit point: the barrier's hit is the last one.
-			Place("Obstacle_Barrier", 6f, 10f);
-			string dead = Engine.Type("wait 3", "screen");
+			// Ben has one hit point: the hole takes it.
+			string dead = Engine.Type("left", "left", "wait 8", "screen");
 			Assert.Contains("popups: Continue", dead);
 			Assert.Contains("state=Die", dead);
 			Assert.Equal(2, Saved("lives"));
 			string again = Engine.Type("press UI_ContinueGameController.ContinueLevel", "wait 3", "screen");
-			Assert.Contains("popups: \n", again);
+			Assert.DoesNotContain("Continue", again);
 			Assert.Contains("state=Run", again);
 
-			// A hole in the track: a trigger that drops the runner to death.
-			GameObject hole = new GameObject("Hole");
-			hole.transform.position = Runner.transform.position + new Vector3(0f, 0f, 10f);
-			BoxCollider box = hole.AddComponent<BoxCollider>();
-			box.isTrigger = true;
-			box.size = new Vector3(9f, 2f, 2f);
-			hole.AddComponent<HoleTriggerModuleObject>();
-			Assert.Contains("popups: Continue", Engine.Type("wait 3", "screen"));
+			// Back at the piece's start: running into the shooter is a hit, and so is the respawn piece's barrier behind it.
+			Assert.Contains("popups: Continue", Engine.Type("right", "wait 5", "screen"));
 			Assert.Equal(1, Saved("lives"));
 			Engine.Type("press UI_ContinueGameController.ContinueLevel", "wait 3");
-
-			Place("Obstacle_Barrier", 6f, 10f);
-			Assert.Contains("popups: LevelFailed", Engine.Type("wait 3", "screen"));
+			Assert.Contains("popups: LevelFailed", Engine.Type("right", "wait 5", "screen"));
 			Assert.Equal(0, Saved("lives"));
 			string map = Engine.Type("press UILevelLostController.Next", "wait 8", "screen");
 			Assert.Contains("mode: Menu", map);
@@ -155,20 +144,11 @@ namespace Game.Tests
 		[Fact]
 		public void DailyItemsCollectedInRunsAreKeptAndTheRewardGoesOutOncePerDay()
 		{
+			// Level 1's first piece holds the five daily challenge items after its coins.
 			StartLevel1();
-			for (int i = 0; i < 5; i++)
-			{
-				// A daily challenge item: a collectible of the challenge type with its kind.
-				GameObject item = new GameObject("SumoRed");
-				item.transform.position = Runner.transform.position + new Vector3(0f, 0f, 12f + 4f * i);
-				item.AddComponent<BoxCollider>().center = Vector3.up;
-				Ben10Collectible collectible = item.AddComponent<Ben10Collectible>();
-				collectible.CollectibleType = (int)Ben10CollectibleType.Challenge;
-				collectible.CollisionReceiverType = CollisionReceiver.Type.COLLECTIBLE;
-				item.AddComponent<DailyChallengeCollectible>().Type = (int)DailyChallengeCollectibleType.SumoRed;
-			}
-			Engine.Type("wait 4");
-			Assert.Equal("SumoRed,SumoRed,SumoRed,SumoRed,SumoRed", PlayerPrefs.GetString("dc_items"));
+			Engine.Type("wait 5");
+			Assert.Equal("SumoBlue,SumoGreen,SumoOrange,SumoPurple,SumoRed", PlayerPrefs.GetString("dc_items"));
+			Engine.Type("E", "wait 3", "press UILevelCompleteController.GoToMap", "wait 6");
 			int coins = Saved("s_coins");
 
 			Assert.Contains("popups: Reward", Engine.Type("press DailyChallengeManager.Reward", "wait 1", "screen"));
@@ -176,13 +156,11 @@ namespace Game.Tests
 			Assert.Equal("", PlayerPrefs.GetString("dc_items"));
 			Assert.True(Saved("s_coins") > coins);
 			// Five more items the same day give no second reward.
-			for (int i = 0; i < 5; i++)
-			{
-				Ben10GameManager.Instance.DailyChallengeManager.ItemCollected("SumoBlue");
-			}
-			Engine.Type("press UI_RewardScreenController.Collect", "press DailyChallengeManager.Reward", "wait 1");
-			Assert.Equal("coins_01", PlayerPrefs.GetString("dc_prizes"));
+			Engine.Type("press UI_RewardScreenController.Collect", "press Ben10GameManager.GoToLevel LVL_0001", "wait 8", "left", "wait 1", "right", "wait 6");
 			Assert.Equal(5, PlayerPrefs.GetString("dc_items").Split(',').Length);
+			Engine.Type("E", "wait 3", "press UILevelCompleteController.GoToMap", "wait 6");
+			Assert.DoesNotContain("popups: Reward", Engine.Type("press DailyChallengeManager.Reward", "wait 1", "screen"));
+			Assert.Equal("coins_01", PlayerPrefs.GetString("dc_prizes"));
 		}
 	}
 }

@@ -6,8 +6,9 @@ using Xunit;
 namespace Game.Tests
 {
 	/// <summary>
-	/// Scripted run events (boss, win conditions, module triggers and level actions, tutorials, chapter stories): the
-	/// project's objects are placed in the runner's path as a module's layout would, and the frame loop and contacts do the rest.
+	/// Scripted run events (boss, win conditions, module triggers and level actions, tutorials, chapter stories): the runner
+	/// meets what the levels' pieces place, or the project's objects are placed in its path as a module's layout would, and the
+	/// frame loop and contacts do the rest.
 	/// </summary>
 	[Collection("engine")]
 	public class ScriptedTests
@@ -145,61 +146,66 @@ namespace Game.Tests
 		[Fact]
 		public void ModuleTriggersBlockInputMoveTheCameraEndTransformationsAndKill()
 		{
+			// Level 1's first piece holds input from z 10 to 20.
 			Play();
 			Assert.False(Runner.OmnitrixModel.activeSelf);
-			Place<BlockInputTriggerModuleObject>();
-			Assert.Contains("lane=1", Engine.Type("wait 0.4", "left", "screen"));
-			Place<BlockInputTriggerModuleObject>().InputsEnabled = true;
-			Assert.Contains("lane=0", Engine.Type("wait 0.4", "left", "screen"));
+			RunOn(13f);
+			Assert.Contains("lane=1", Engine.Type("left", "screen"));
+			RunOn(22f);
+			Assert.Contains("lane=0", Engine.Type("left", "screen"));
 
-			Play("LVL_0002");
-			Assert.Contains("character=HeatBlast", Engine.Type("screen"));
-			Place<BackToBenTriggerModuleObject>();
+			// Level 2 starts as HeatBlast; past its tutorial (a jump, a roll) Ben is back at z 90.
+			Engine.Type("press Ben10GameManager.GoToLevel LVL_0002", "wait 6");
+			Assert.Contains("character=HeatBlast", Engine.Type("wait 3", "up", "wait 1", "down", "wait 1", "screen"));
+			RunOn(88f);
 			Assert.Contains("character=Eltanix", Engine.Type("wait 0.6", "screen"));
 
-			Play("LVL_0006");
-			Engine.Type("wait 1");
-			ChangeCameraPositionTriggerModuleObject camera = Place<ChangeCameraPositionTriggerModuleObject>();
-			camera.CameraOffset = new Vector3(0f, 8f, -12f);
-			camera.FOV = 45f;
+			// Level 6's first piece: a hole in the left lane at z 60, the camera raised at 75 and reset at 110.
+			Engine.Type("press Ben10GameManager.GoToLevel LVL_0006", "wait 6");
+			Assert.Contains("state=Die", Engine.Type("left", "wait 6", "screen"));
+			Engine.Type("press UI_ContinueGameController.ContinueLevel");
+			RunOn(77f);
 			Engine.Type("wait 1");
 			Assert.Equal(45f, Camera.main.fieldOfView);
 			Assert.Equal(8f, Camera.main.transform.position.y, 1);
-			Place<ChangeCameraPositionTriggerModuleObject>().ResetDefaults = true;
+			RunOn(112f);
 			Engine.Type("wait 1");
 			Assert.Equal(new Vector3(0f, 4f, -7f), Camera.main.GetComponent<Ben10FollowTarget>().Offset);
 			Assert.InRange(Camera.main.fieldOfView, 53f, 60f);
 			Assert.Equal(4f, Camera.main.transform.position.y, 1);
-			Place<HoleTriggerModuleObject>();
-			Assert.Contains("state=Die", Pass());
 		}
 
 		[Fact]
 		public void AnAlternativePathOpensOnlyForItsCharacters()
 		{
-			Play("LVL_0030");
-			AlternativePathActivatorTrigger other = Place<AlternativePathActivatorTrigger>();
-			other.ValidCharacters = new System.Collections.Generic.List<string> { "HeatBlast" };
-			Pass();
-			AlternativePathActivatorTrigger ben = Place<AlternativePathActivatorTrigger>();
-			ben.AlternativePathIndexToActivate = 1;
-			ben.ValidCharacters = new System.Collections.Generic.List<string> { Player.Run.MainCharacterId };
-			Pass();
-			RunOn(150f);
-			ElvaLia.Module next = Object.FindObjectsOfType<ElvaLia.Module>().Single(m => m.transform.position.z == 240f);
-			Assert.Equal("M_Valley_Finish_0001", next.Data.Id);
+			// Level 4's tutorial asks for a transformation; its fork (the piece before the finish) opens path 0 for the aliens,
+			// path 1 for Ben.
+			Play("LVL_0004");
+			Engine.Type("wait 2", "tap", "wait 0.5", "press UIHUDTransformController.TransformIntoAlien", "wait 0.5");
+			RunOn(690f);
+			Engine.Type("press TransformationManager.StartTransformed FourArms");
+			RunOn(720f);
+			ElvaLia.Module next = Object.FindObjectsOfType<ElvaLia.Module>().Single(m => m.transform.position.z == 720f);
+			Assert.Equal("M_Forest_Gate_0001", next.Data.Id);
+			// Its gate stands in the centre lane: FourArms breaks through it and runs on.
+			GateModuleObject gate = Object.FindObjectOfType<GateModuleObject>();
+			string through = Engine.Type("right", "wait 1.5", "screen");
+			Assert.True(gate.IsOpen);
+			Assert.Contains("lane=1 ", through);
+			Assert.Contains("state=Run character=FourArms", through);
 		}
 
 		[Fact]
 		public void LevelStartAndFinishActionsOfTheirLevels()
 		{
+			// Level 6's first piece starts the run with the in-game tap to run.
 			Play("LVL_0006");
 			Assert.True(Runner.OmnitrixModel.activeSelf);
 			Assert.Equal(10f, Ben10GameManager.Instance.TransformationManager.RechargeTime);
-			Place<StartToRunTriggerModuleObject>();
-			string tapToRun = Pass();
+			string tapToRun = Engine.Type("screen");
 			Assert.Contains("state=Run", tapToRun);
 			Assert.Contains("popups: TapToRunInGame", tapToRun);
+
 
 			Engine.Type("press Ben10GameManager.GoToLevel LVL_0015", "wait 6");
 			Assert.Equal(20f, Ben10GameManager.Instance.TransformationManager.RechargeTime);
