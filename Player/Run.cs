@@ -99,7 +99,8 @@ namespace Player
 			player.PlayerStatesFactory = factory;
 			root.AddComponent<TransformationManager>();
 
-			Ben10GameCharacter ben = Character(MainCharacterId, root);
+			Ben10GameCharacter ben = World.CharacterModel(MainCharacterId, root);
+			ben.Config = Config(ben.gameObject, MainCharacterId);
 			player.MainCharacter = ben;
 			player.Data = new PlayerControllerData { InitialXOffset = CentreLaneX, TrackWidth = LaneWidth };
 			root.AddComponent<CollisionManager>();
@@ -131,21 +132,6 @@ namespace Player
 				detector.LocationConfig.Add(new CollisionDetectorData(location, new Vector3(x, y, z), size));
 			}
 			return detector;
-		}
-
-		/// <summary>
-		/// A character model: GameCharacter with its id, controller config, animator and renderer.
-		/// </summary>
-		public static Ben10GameCharacter Character(string id, GameObject parent)
-		{
-			GameObject go = parent != null ? Go(id, parent) : new GameObject(id);
-			go.AddComponent<Animator>();
-			go.AddComponent<SkinnedMeshRenderer>();
-			Ben10GameCharacter character = go.AddComponent<Ben10GameCharacter>();
-			character.Id = id;
-			character.Config = Config(go, id);
-			character.ParticleEmitter = Go("ParticleEmitter", go).transform;
-			return character;
 		}
 
 		/// <summary>

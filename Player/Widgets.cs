@@ -10,25 +10,20 @@ namespace Player
 {
 	public static class Widgets
 	{
-		public static UICoinsController Coins(string name, GameObject parent)
-		{
-			UICoinsController coins = Comp<UICoinsController>(name, parent);
-			coins.ValueText = Label(name + "Text", coins.gameObject);
-			return coins;
-		}
+		public static UICoinsController Coins(string name, GameObject parent) { return Counter<UICoinsController>(name, parent); }
 
-		public static UIHardCoinsController HardCoins(string name, GameObject parent)
-		{
-			UIHardCoinsController coins = Comp<UIHardCoinsController>(name, parent);
-			coins.ValueText = Label(name + "Text", coins.gameObject);
-			return coins;
-		}
+		public static UIHardCoinsController HardCoins(string name, GameObject parent) { return Counter<UIHardCoinsController>(name, parent); }
 
-		public static UILivesController Lives(string name, GameObject parent)
+		public static UILivesController Lives(string name, GameObject parent) { return Counter<UILivesController>(name, parent); }
+
+		/// <summary>
+		/// A counter (coins, hard coins, lives) with the text it writes its value to.
+		/// </summary>
+		static T Counter<T>(string name, GameObject parent) where T : UICoinsController
 		{
-			UILivesController lives = Comp<UILivesController>(name, parent);
-			lives.ValueText = Label(name + "Text", lives.gameObject);
-			return lives;
+			T counter = Comp<T>(name, parent);
+			counter.ValueText = Label(name + "Text", counter.gameObject);
+			return counter;
 		}
 
 		/// <summary>

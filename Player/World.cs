@@ -185,10 +185,13 @@ namespace Player
 
 		#region prefabs
 
-		static GameCharacter CharacterModel(string id)
+		/// <summary>
+		/// A character model: its character class, id, animator, renderer and particle emitter (under parent when given).
+		/// </summary>
+		internal static Ben10GameCharacter CharacterModel(string id, GameObject parent = null)
 		{
 			Type type;
-			GameObject go = new GameObject(id);
+			GameObject go = parent != null ? Go(id, parent) : new GameObject(id);
 			go.AddComponent<Animator>();
 			go.AddComponent<SkinnedMeshRenderer>();
 			Ben10GameCharacter character = (Ben10GameCharacter)go.AddComponent(CharacterTypes.TryGetValue(id, out type) ? type : typeof(Ben10GameCharacter));
@@ -388,7 +391,7 @@ namespace Player
 					((GateModuleObject)mo).ValidCharacters = new List<string> { id.Substring("Gate_".Length) };
 				}
 				mo.CollisionReceiverType = ElvaLia.CollisionReceiver.Type.MODULE_OBJECT;
-				go.layer = LayerMask.NameToLayer(id.StartsWith("Enemy") ? "Enemy" : "Obstacle");
+				go.layer = LayerMask.NameToLayer("Obstacle");
 				box.size = new Vector3(2.5f, 2f, 1f);
 				box.center = new Vector3(0f, 1f, 0f);
 			}

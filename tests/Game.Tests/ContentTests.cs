@@ -18,9 +18,7 @@ namespace Game.Tests
 		/// <summary>A first start into level 1, through its tutorial (swipe left, swipe right): the runner runs in the centre lane.</summary>
 		static string StartLevel1()
 		{
-			Engine.Boot(fresh: true);
-			return Engine.Type("wait 8", "press UITermsAndPolicyController.Accept", "wait 5", "tap", "wait 1", "tap", "wait 1", "tap", "wait 8",
-				"left", "wait 1", "right", "wait 1", "screen");
+			return Engine.FirstStart("wait 8", "left", "wait 1", "right", "wait 1", "screen");
 		}
 
 		/// <summary>The module object of that data id, laid out by a filter at the lane's x, ahead of the runner, at a height.</summary>

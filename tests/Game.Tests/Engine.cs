@@ -34,13 +34,17 @@ namespace Game.Tests
 			return string.Concat(lines.Select(Player.Game.Execute));
 		}
 
-		/// <summary>A first start that accepts the terms, goes through the story into level 1 and finishes it (the editor's key E);
-		/// the next start lands in the menu.</summary>
-		public static string BootToMenu()
+		/// <summary>A first start: accepts the terms and taps through the first story into level 1, then runs the commands given.</summary>
+		public static string FirstStart(params string[] then)
 		{
 			Boot(fresh: true);
-			Type("wait 8", "press UITermsAndPolicyController.Accept", "wait 5", "tap", "wait 1", "tap", "wait 1", "tap", "wait 8",
-				"E", "wait 3", "press UILevelCompleteController.GoToMap", "wait 5");
+			return Type(new[] { "wait 8", "press UITermsAndPolicyController.Accept", "wait 5", "tap", "wait 1", "tap", "wait 1", "tap" }.Concat(then).ToArray());
+		}
+
+		/// <summary>A first start that finishes level 1 (the editor's key E); the next start lands in the menu.</summary>
+		public static string BootToMenu()
+		{
+			FirstStart("wait 8", "E", "wait 3", "press UILevelCompleteController.GoToMap", "wait 5");
 			Boot();
 			return Type("wait 8", "screen");
 		}

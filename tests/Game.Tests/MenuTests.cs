@@ -72,8 +72,7 @@ namespace Game.Tests
 		{
 			int finished = 0;
 			Action<bool> count = success => finished++;
-			Engine.Boot(fresh: true);
-			Engine.Type("wait 8", "press UITermsAndPolicyController.Accept", "wait 5", "tap", "wait 1", "tap", "wait 1", "tap", "wait 8", "E", "wait 3");
+			Engine.FirstStart("wait 8", "E", "wait 3");
 			ConfigManager.OnConfigLoadFinished += count;
 			try
 			{

@@ -16,8 +16,7 @@ namespace Game.Tests
 		/// <summary>A first start: terms, story and level 1 (about 10 m in); then, if asked, another level from the run.</summary>
 		static void Play(string level = null)
 		{
-			Engine.Boot(fresh: true);
-			Engine.Type("wait 8", "press UITermsAndPolicyController.Accept", "wait 5", "tap", "wait 1", "tap", "wait 1", "tap", "wait 5");
+			Engine.FirstStart("wait 5");
 			if (level != null)
 			{
 				Engine.Type("press Ben10GameManager.GoToLevel " + level, "wait 6");
