@@ -140,7 +140,7 @@ namespace Player
 		}
 
 		/// <summary>
-		/// A condition's display prefab; a live one (run HUD, pause) counts from the running mission.
+		/// A condition's display prefab; a live one (run HUD, pause, level end) counts from the running mission.
 		/// </summary>
 		static UIHUDWinConditionsController.UIWinConditionData WinCondition<T>(Ben10WinConditionType type, bool live) where T : UIWinConditionController
 		{

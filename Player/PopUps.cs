@@ -162,7 +162,7 @@ namespace Player
 			prizeController.TapToOpenText = Label("TapToOpen", prize);
 			prizeController.ChestAmount = Label("ChestAmount", prize);
 			window.PrizeController = prizeController;
-			window.WinConditionsController = Hud.WinConditions(go);
+			window.WinConditionsController = Hud.WinConditions(go, true);
 			return window;
 		}
 

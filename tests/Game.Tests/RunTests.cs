@@ -143,15 +143,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void StarsCountUnmetConditionsUpToThreeAndOnlyABetterResultIsKept()
+		public void StarsCountMetConditionsUpToThreeAndOnlyABetterResultIsKept()
 		{
 			Engine.BootToMenu();
-			Assert.Contains("LevelNumber: 1", Engine.Type("press UIHUDMenu.Run", "wait 5", "E", "wait 3", "press UILevelCompleteController.GoToMap", "wait 6", "screen"));
-			// Level 2 has two win conditions, both unmet: the third star comes from the padding.
+			Engine.Type("press UIHUDMenu.Run", "wait 5", "E", "wait 3", "press UILevelCompleteController.Retry", "wait 5");
+			// Level 2 has two win conditions (400 m, 20 coins), both unmet: the third star comes from the padding.
 			Assert.Equal(1, Players.GetLevelPlayerData("LVL_0002").Stars);
-			Players.AddCompleteLevel(new PlayerLevelData { Id = "LVL_0002", Stars = 0, Score = 99 });
+			for (int i = 0; i < 20; i++)
+			{
+				ContentTests.Place("Coin", 6f, 3f + i, 1f);
+			}
+			Assert.Contains("LevelNumber: 1", Engine.Type("wait 3", "E", "wait 3", "press UILevelCompleteController.GoToMap", "wait 6", "screen"));
+			// The coins goal met: a star more.
+			Assert.Equal(2, Players.GetLevelPlayerData("LVL_0002").Stars);
+			Players.AddCompleteLevel(new PlayerLevelData { Id = "LVL_0002", Stars = 1, Score = 99 });
 			Assert.Equal(0f, Players.GetLevelPlayerData("LVL_0002").Score);
-			Players.AddCompleteLevel(new PlayerLevelData { Id = "LVL_0002", Stars = 1, Score = 5 });
+			Players.AddCompleteLevel(new PlayerLevelData { Id = "LVL_0002", Stars = 2, Score = 5 });
 			Engine.Boot();
 			Engine.Type("wait 8");
 			Assert.Equal(5f, Players.GetLevelPlayerData("LVL_0002").Score);
