@@ -150,11 +150,16 @@ namespace Player
 			omnitrix.FillImage = Comp<Image>("Fill", go);
 			GameObject options = Go("TransformOptions", go);
 			UIHUDTransformContainerController container = options.AddComponent<UIHUDTransformContainerController>();
-			container.GlowContainerImage = Comp<Image>("Glow", options);
+			// The containers the charge shows and hides: the three options go in the full-charge one.
+			container.BackgroundContainer = Comp<Animator>("Background", options);
+			container.MidOptionsContainer = Comp<Animator>("MidOptions", options);
+			container.AllOptionsContainer = Comp<Animator>("AllOptions", options);
+			container.GlowContainer = Comp<Animator>("Glow", options);
+			container.GlowContainerImage = container.GlowContainer.gameObject.AddComponent<Image>();
 			container.TransformOptions = new List<UIHUDTransformController>();
 			foreach (AlienSelectionPosition position in new[] { AlienSelectionPosition.Left, AlienSelectionPosition.Down, AlienSelectionPosition.Right })
 			{
-				UIHUDTransformController option = Comp<UIHUDTransformController>("Transform" + position, options);
+				UIHUDTransformController option = Comp<UIHUDTransformController>("Transform" + position, container.AllOptionsContainer.gameObject);
 				option.AlienPosition = position;
 				option.Arrow = Go("Arrow", option.gameObject, false);
 				container.TransformOptions.Add(option);

@@ -99,7 +99,8 @@ namespace Game.Tests
 		public void OmnitrixTransformsIntoTheSlotsAlienSkillDrainsItAndTimeTurnsItBack()
 		{
 			BootToLevel3();
-			string charged = Engine.Type("press UIHUDMenu.Run", "wait 14", "up", "wait 2", "screen");
+			// The omnitrix charges over 10 s of the run (not while the tutorial pauses it); only then are its options there.
+			string charged = Engine.Type("press UIHUDMenu.Run", "wait 14", "up", "wait 7", "screen");
 			Assert.Equal("Eltanix", P(charged, "character"));
 			string alien = Engine.Type("press UIHUDTransformController.TransformIntoAlien", "screen");
 			TransformationManager omnitrix = Object.FindObjectOfType<TransformationManager>();
