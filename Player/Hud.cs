@@ -19,7 +19,11 @@ namespace Player
 		{
 			GameObject root = Go("UI_MainMenu", ui, false);
 			UIHUDMenu menu = root.AddComponent<UIHUDMenu>();
-			menu.Header = Comp<RectTransform>("Header", root);
+			// The menu's own part, which its window shows and hides; the sections and their buttons beside it stay when
+			// it hides for them, and all go with the menu.
+			menu.Animator = Comp<Animator>("Body", root);
+			menu.OpenTriggerName = menu.CloseTriggerName = "";
+			menu.Header = Comp<RectTransform>("Header", menu.Animator.gameObject);
 
 			GameObject board = Go("Scoreboard", menu.Header.gameObject);
 			UIHUDMenuScoreboardController scoreboard = board.AddComponent<UIHUDMenuScoreboardController>();
@@ -29,8 +33,7 @@ namespace Player
 			scoreboard.ExpCoins = Widgets.HardCoins("HardCoins", board);
 			menu.ScoreboardController = scoreboard;
 
-			// The sections (store, map, team) stay on screen while the main menu hides for them.
-			GameObject sections = Go("UI_MenuSections", ui, false);
+			GameObject sections = Go("UI_MenuSections", root, false);
 			UIHUDMenuController controller = sections.AddComponent<UIHUDMenuController>();
 			controller.MenuHeader = menu.Header;
 			controller.StoreTutorialID = Tutorials.Store;
@@ -55,7 +58,7 @@ namespace Player
 			controller.TeamSectionController = teamController;
 			menu.MenuController = controller;
 
-			GameObject buttons = Go("MenuButtons", ui);
+			GameObject buttons = Go("MenuButtons", root);
 			UIHUDMenuButtonsController buttonsController = buttons.AddComponent<UIHUDMenuButtonsController>();
 			buttonsController.MenuController = controller;
 			buttonsController.MenuButtons = new List<UIHUDMenuButtonController>();
@@ -68,7 +71,7 @@ namespace Player
 			}
 			controller.ButtonsController = buttonsController;
 
-			GameObject card = Go("LevelDetails", root);
+			GameObject card = Go("LevelDetails", menu.Animator.gameObject);
 			UIHUDLevelDetailsController details = card.AddComponent<UIHUDLevelDetailsController>();
 			details.Title = Label("NextLevel", card);
 			details.WinConditionsController = WinConditions(card);
