@@ -19,7 +19,7 @@ namespace Player
 		/// </summary>
 		static readonly Dictionary<string, Func<GameObject>> Windows = new Dictionary<string, Func<GameObject>>
 		{
-			{ "TermsOfUsePopUp", () => Window<UITermsAndPolicyController>("TermsOfUsePopUp", "Accept", "TermOfUse", "PrivacyPolicy").gameObject },
+			{ "TermsOfUsePopUp", Terms },
 			{ "TermsOfUseDetail", TermsDetail },
 			{ "Settings", Settings },
 			{ "Pause", Pause },
@@ -84,6 +84,14 @@ namespace Player
 		#endregion
 
 		#region windows
+
+		static GameObject Terms()
+		{
+			// A window that must be answered: the back key does not close it.
+			UITermsAndPolicyController terms = Window<UITermsAndPolicyController>("TermsOfUsePopUp", "Accept", "TermOfUse", "PrivacyPolicy");
+			terms.IsAffectedByBackButton = false;
+			return terms.gameObject;
+		}
 
 		static GameObject TermsDetail()
 		{
