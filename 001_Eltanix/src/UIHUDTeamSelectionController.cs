@@ -60,8 +60,8 @@ namespace Eltanix {
 		{
 			PlayerManager = Ben10GameManager.Instance.PlayerManager;
 			CharacterManager = Ben10GameManager.Instance.CharacterManager;
-			// The selected slot comes from the game mode on every Init, so it must be written back
-			// there for a choice to survive a reload.
+			// The selected slot comes from the game mode on every Init; SelectTeamMember writes a
+			// choice back there, so it survives a reload.
 			CurrentTeamMemberSelected = Ben10GameManager.Instance.CurrentGameplayGameMode.CurrentTeamMemberSelected;
 
 			if (MustInitTeam) {
@@ -105,8 +105,8 @@ namespace Eltanix {
 			UIHUDTeamMember member = GetTeamMember (teamMemberIndex);
 			if (member != null) {
 				SelectAlienInAlienList (member.CharacterDataId);
-				// Stored only on this controller; Init overwrites it from the game mode.
-				CurrentTeamMemberSelected = teamMemberIndex;
+				// Stored on the game mode too, where Init reads it back from.
+				CurrentTeamMemberSelected = Ben10GameManager.Instance.CurrentGameplayGameMode.CurrentTeamMemberSelected = teamMemberIndex;
 
 				if (member.PlayerCharacterLevelData.Inventory != null && member.PlayerCharacterLevelData.Inventory.Count > 0) {
 					// Only the first equipped item is described.
