@@ -213,7 +213,7 @@ namespace Eltanix
 		{
 			RaiseOnFinishedBuy(itemId, success);
 			SetActualStoreItemData(GetItem(itemId));
-			Ben10GameManager.Instance.PopUpManager.Show(success ? (int)Ben10PopUpType.ShopSuccess : UIManager.UI_STORE_ITEM_BUY_FAILED_WINDOW, true);
+			Ben10GameManager.Instance.PopUpManager.Show(success ? (int)Ben10PopUpType.ShopSuccess : UIManager.UI_STORE_ITEM_BUY_FAILED_WINDOW, false);
 		}
 
 		protected virtual void RaiseOnFinishedBuy(string itemId, bool success)

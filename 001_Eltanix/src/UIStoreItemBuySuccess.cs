@@ -53,7 +53,7 @@ namespace Eltanix {
 		public virtual void CloseScreen() {
 			// Stops Update from closing the popup a second time.
 			active = false;
-			ClosePopUp (true);
+			ClosePopUp (false);
 		}
 
 		// Update is called once per frame
@@ -64,7 +64,7 @@ namespace Eltanix {
 				// With AutoCloseTime at zero or less the popup closes on the first frame.
 				if (AutoCloseTimeCounter >= AutoCloseTime) {
 					active = false;
-					ClosePopUp (true);
+					ClosePopUp (false);
 				}
 			}
 		}		
