@@ -437,6 +437,7 @@ namespace Player
 			config.GoBackDistance = 10f;
 			config.GoUpSpeed = 5f;
 			EnemyStatesFactory factory = go.AddComponent<EnemyStatesFactory>();
+			factory.StateParent = Go("States", go);
 			factory.EnemyStatesList = new List<EnemyState>();
 			foreach (var s in shooter ? EnemyStates.Append((id: Shoot, type: typeof(Ben10EnemyShootState))) : EnemyStates)
 			{
