@@ -101,17 +101,17 @@ namespace Game.Tests
 			Assert.Contains("HexHitGoalText: 3", Engine.Type("screen"));
 			Ben10HexBossController hex = Object.FindObjectOfType<Ben10HexBossController>();
 			// Hex flies ahead, shoots at its shoot triggers and lands at its stops, shooting along its lane: the runner keeps out of
-			// its shots and, once it has landed, out of its lane and turns into an alien; when it waits with no shot left, back in its
-			// lane and a roll into it.
+			// its shots and, once it has landed, out of its lane and, 50 m from it, turns into an alien (for 10 s, a full charge);
+			// when it waits with no shot left, back in its lane and one swipe down (a second turns the roll attack into a plain roll).
 			string fight = Fight(screen =>
 			{
 				Vector3 me = Runner.transform.position, at = hex.transform.position;
 				System.Func<float, bool> shot = x => Object.FindObjectsOfType<Ben10HexProjectile>().Any(p => Mathf.Abs(p.transform.position.x - x) < 1f && p.transform.position.z > me.z - 2f);
 				bool landed = at.y < 7.9f && at.z > me.z;
-				if (landed && screen.Contains("character=Eltanix")) Engine.Type("press UIHUDTransformController.TransformIntoAlien");
+				if (landed && at.z - me.z < 50f && screen.Contains("character=Eltanix")) Engine.Type("press UIHUDTransformController.TransformIntoAlien");
 				if (landed && hex.ActiveStates.Id == BossStateEnum.GroundIdle && hex.BossData.ShootsOnGround == 0 && !shot(at.x))
 				{
-					return Mathf.Abs(me.x - at.x) < 1f && at.z - me.z < 8f ? "down" : Towards(at.x);
+					return Mathf.Abs(me.x - at.x) < 1f && at.z - me.z < 8f && !screen.Contains("state=FrontAttack") ? "down" : Towards(at.x);
 				}
 				return Towards(new[] { me.x, 3f, 9f, 6f }.Where(x => !shot(x) && !(landed && Mathf.Abs(x - at.x) < 1f)).DefaultIfEmpty(me.x).First());
 			});
