@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Animator and ParticleSystem (parameters and state kept, nothing animated).
+// Stand-in for the Unity engine: Animator and ParticleSystem (particle settings kept, nothing animated).
 using System;
 using System.Collections.Generic;
 
@@ -6,22 +6,16 @@ namespace UnityEngine
 {
 	public enum AvatarIKGoal { LeftFoot = 0, RightFoot = 1, LeftHand = 2, RightHand = 3 }
 
-	/// <summary>Keeps float parameters and triggers; layers, IK and states are taken and never run.</summary>
+	/// <summary>Parameters, triggers, layers, IK and states are taken and never run.</summary>
 	public class Animator : Behaviour
 	{
-		Dictionary<int, float> m_Floats = new Dictionary<int, float>();
-		HashSet<int> m_Triggers = new HashSet<int>();
 		public float speed = 1f;
-		internal override void OnCloned() { m_Triggers = new HashSet<int>(m_Triggers); }
 		public static int StringToHash(string name) { unchecked { int h = 23; foreach (char c in name ?? "") h = h * 31 + c; return h; } }
 		public void SetTrigger(string name) { SetTrigger(StringToHash(name)); }
-		public void SetTrigger(int id) { m_Triggers.Add(id); }
+		public void SetTrigger(int id) { }
 		public void ResetTrigger(string name) { ResetTrigger(StringToHash(name)); }
-		public void ResetTrigger(int id) { m_Triggers.Remove(id); }
-		/// <summary>Whether a trigger was set and not reset (for tests).</summary>
-		public bool IsTriggerSet(string name) { return m_Triggers.Contains(StringToHash(name)); }
-		public void SetFloat(string name, float value) { m_Floats[StringToHash(name)] = value; }
-		public float GetFloat(string name) { float v; return m_Floats.TryGetValue(StringToHash(name), out v) ? v : 0f; }
+		public void ResetTrigger(int id) { }
+		public void SetFloat(string name, float value) { }
 		public void SetLayerWeight(int layer, float weight) { }
 		public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) { }
 		public bool IsInTransition(int layerIndex) { return false; }
