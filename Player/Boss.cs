@@ -1,5 +1,5 @@
-// The start: the boss levels' track pieces (level 30 BigBot, level 60 Hex) with their triggers and crystals, and the prefabs
-// they load: the boss a level's InstantiateBossTriggerModuleObject loads by its BossPath, Hex and its shot.
+// The start: the boss levels' triggers and crystals (level 30 BigBot, level 60 Hex; their pieces' data lays them out), and
+// the prefabs they load: the boss a level's InstantiateBossTriggerModuleObject loads by its BossPath, Hex and its shot.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -17,21 +17,10 @@ namespace Player
 		const string HexShotPath = "Projectiles/HexShot";
 
 		/// <summary>
-		/// The boss pieces: their length and module objects (id, lane counted from the centre one, z in the piece).
-		/// Level 30: BigBot comes, goes up and lands; its crystals rise, one a lane; then its interior and the end.
-		/// Level 60: Hex's arena; Hex meets the shoot and stop triggers, lands at each stop and waits there to be hit.
+		/// The trigger class of each boss trigger module object. Level 30: BigBot comes, goes up and lands; its crystals
+		/// rise, one a lane; then its interior and the end. Level 60: Hex meets the shoot and stop triggers, lands at each
+		/// stop and waits there to be hit.
 		/// </summary>
-		static readonly Dictionary<string, (float length, (string id, int lane, float z)[] objects)> Layouts = new Dictionary<string, (float, (string, int, float)[])>
-		{
-			{ "M_Valley_Boss_0001", (120f, new[] { ("Trigger_Boss_BigBot", 0, 20f), ("Trigger_Boss_GoUp", 0, 60f), ("Trigger_Boss_DeadlyLanding", 0, 100f) }) },
-			{ "M_Valley_Boss_0002", (120f, new[] { ("Trigger_Boss_InitCristals", 0, 10f), ("Trigger_Boss_Cristal_0", -1, 40f), ("Trigger_Boss_Cristal_1", 0, 70f), ("Trigger_Boss_Cristal_2", 1, 100f) }) },
-			{ "M_Valley_Boss_0003", (120f, new[] { ("Trigger_Boss_Interior", 0, 40f), ("Trigger_Boss_LevelFinished", 0, 100f) }) },
-			{ "M_Valley_Boss_0004", (1000f, new[] { (HexId, 0, 40f), ("Trigger_Boss_StartShoot", 0, 120f), ("Trigger_Boss_Stop", 0, 200f),
-				("Trigger_Boss_StartShoot", 0, 400f), ("Trigger_Boss_Stop", 0, 460f), ("Trigger_Boss_StartShoot", 0, 660f), ("Trigger_Boss_Stop", 0, 720f),
-				("Trigger_Boss_LevelFinished", 0, 960f) }) },
-		};
-
-		/// <summary>The trigger class of each boss trigger module object.</summary>
 		static readonly Dictionary<string, Type> Triggers = new Dictionary<string, Type>
 		{
 			{ "Trigger_Boss_BigBot", typeof(InstantiateBossTriggerModuleObject) }, { "Trigger_Boss_GoUp", typeof(BossGoUpTriggerModuleObject) },
@@ -65,54 +54,26 @@ namespace Player
 			EngineHost.RegisterPrefab(BigBotPath, BigBot);
 			EngineHost.RegisterPrefab(ModuleObjectData.MODULE_OBJECT_RES_PATH + HexId, Hex);
 			EngineHost.RegisterPrefab(HexShotPath, HexShot);
-			foreach (KeyValuePair<string, Type> trigger in Triggers)
-			{
-				EngineHost.RegisterPrefab(ModuleObjectData.MODULE_OBJECT_RES_PATH + trigger.Key, () => Trigger(trigger.Key, trigger.Value));
-			}
 		}
 
 		/// <summary>
-		/// Lays out a boss piece (true) or leaves the piece to World.Module (false); the floor and walls run its length.
+		/// A boss trigger of its id on the trigger box World.ModuleObject gives it (null for another id): a crystal is one lane
+		/// wide (its index from its id, a life a hit). The crystals rise by the animators the init trigger holds; Hex, not the
+		/// runner, meets the shoot and stop triggers (BossTriggers layer, at the height it flies at).
 		/// </summary>
-		public static bool Layout(string id, GameObject module, Action<string, GameObject, Vector3> place)
+		internal static TriggerModuleObject Trigger(GameObject go, string id)
 		{
-			(float length, (string id, int lane, float z)[] objects) layout;
-			if (!Layouts.TryGetValue(id, out layout))
+			Type type;
+			if (!Triggers.TryGetValue(id, out type))
 			{
-				return false;
+				return null;
 			}
-			module.GetComponent<ModuleConfig>().ModuleLength = layout.length;
-			foreach (BoxCollider box in module.GetComponentsInChildren<BoxCollider>())
-			{
-				box.center = new Vector3(box.center.x, box.center.y, layout.length / 2f);
-				box.size = new Vector3(box.size.x, box.size.y, layout.length);
-			}
-			foreach (var o in layout.objects)
-			{
-				place(o.id, module, new Vector3(Run.CentreLaneX + o.lane * Run.LaneWidth, 0f, o.z));
-			}
-			return true;
-		}
-
-		/// <summary>
-		/// A boss trigger: across the track, a crystal one lane wide (its index from its id, a life a hit). The crystals
-		/// rise by the animators the init trigger holds; Hex, not the runner, meets the shoot and stop triggers (BossTriggers
-		/// layer, at the height it flies at).
-		/// </summary>
-		static GameObject Trigger(string id, Type type)
-		{
-			GameObject go = new GameObject(id);
-			BoxCollider box = go.AddComponent<BoxCollider>();
-			box.isTrigger = true;
+			BoxCollider box = go.GetComponent<BoxCollider>();
 			TriggerModuleObject trigger = (TriggerModuleObject)go.AddComponent(type);
-			trigger.Config = go.GetComponent<ModuleObjectConfig>();
-			trigger.Config.Id = id;
-			trigger.Config.ObjectType = ModuleObjectType.ALL;
-			trigger.CollisionConfig = go.GetComponent<CollisionConfig>();
-			box.size = new Vector3(trigger is BossHurtButtonTrigger ? 2f : 12f, 6f, 1f);
 			BossHurtButtonTrigger cristal = trigger as BossHurtButtonTrigger;
 			if (cristal != null)
 			{
+				box.size = new Vector3(2f, 6f, 1f);
 				cristal.Index = id.Last() - '0';
 				cristal.Damage = 1;
 			}
@@ -132,7 +93,7 @@ namespace Player
 				go.layer = LayerMask.NameToLayer("BossTriggers");
 				box.center = Vector3.up * new BossData().GoUpHeight;
 			}
-			return go;
+			return trigger;
 		}
 
 		/// <summary>A state factory with a state prefab for each id, of its class.</summary>

@@ -79,7 +79,10 @@ namespace Player
 				string id = Str(module, "id");
 				string path = Str(module, "path") ?? id;
 				List<JsonElement> objects = Array(module, "objects").ToList();
-				EngineHost.RegisterPrefab(ModuleData.MODULE_RES_PATH + path, () => Module(id, moduleObjectIds, objects));
+				JsonElement setting;
+				module.TryGetProperty("module_setting", out setting);
+				float length = Int(setting, "mod_length");
+				EngineHost.RegisterPrefab(ModuleData.MODULE_RES_PATH + path, () => Module(id, length, moduleObjectIds, objects));
 			}
 			foreach (JsonElement mo in List("moduleobjectsdata", "module_objects", "module_objects"))
 			{
@@ -236,18 +239,17 @@ namespace Player
 		}
 
 		/// <summary>
-		/// A track piece: its anchors (start at z 0, finish at its length) and the places of its module objects:
-		/// a row of coins on a lane, a barrier, the level end on the finish pieces, and the objects its data lists
-		/// (id, lane from the centre one, height, z).
+		/// A track piece of its data's length: its anchors (start at z 0, finish at its length), floor and edges, the
+		/// generic layout (but on the boss pieces) and the objects its data lists (id, lane from the centre one, height, z).
 		/// </summary>
-		static GameObject Module(string id, List<string> moduleObjectIds, List<JsonElement> objects)
+		static GameObject Module(string id, float length, List<string> moduleObjectIds, List<JsonElement> objects)
 		{
 			GameObject go = new GameObject(id);
 			Ben10Module module = go.AddComponent<Ben10Module>();
 			module.Data = go.GetComponent<ModuleConfig>();
 			module.Data.Id = id;
 			module.Data.PrefabPath = id;
-			module.Data.ModuleLength = 120f;
+			module.Data.ModuleLength = length;
 			module.StartAnchorPoints = new List<ModuleAnchorPoint>
 			{
 				new ModuleAnchorPoint { AnchorPointIndex = 0, AnchorPointZ = 0, IsLeftAnchor = true },
@@ -257,8 +259,8 @@ namespace Player
 			// The track floor: the runner lands on it (its top is just above y = 0).
 			GameObject floor = Go("Floor", go);
 			BoxCollider floorBox = floor.AddComponent<BoxCollider>();
-			floorBox.center = new Vector3(Run.CentreLaneX, -0.499f, 60f);
-			floorBox.size = new Vector3(9f, 1f, 120f);
+			floorBox.center = new Vector3(Run.CentreLaneX, -0.499f, length / 2f);
+			floorBox.size = new Vector3(9f, 1f, length);
 			Ben10ModuleObject floorObject = floor.AddComponent<Ben10ModuleObject>();
 			floorObject.Config = floor.GetComponent<ModuleObjectConfig>();
 			floorObject.Config.Id = "Floor";
@@ -272,8 +274,8 @@ namespace Player
 			{
 				GameObject wall = Go("Wall", go);
 				BoxCollider wallBox = wall.AddComponent<BoxCollider>();
-				wallBox.center = new Vector3(side, 9f, 60f);
-				wallBox.size = new Vector3(0.5f, 20f, 120f);
+				wallBox.center = new Vector3(side, 9f, length / 2f);
+				wallBox.size = new Vector3(0.5f, 20f, length);
 				Ben10ModuleObject wallObject = wall.AddComponent<Ben10ModuleObject>();
 				wallObject.Config = wall.GetComponent<ModuleObjectConfig>();
 				wallObject.Config.Id = "Wall";
@@ -283,7 +285,24 @@ namespace Player
 				wallObject.CollisionConfig.DefaultCollisionAction = CollisionAction.Return;
 				wallObject.DisableColliderOnCollide = false;
 			}
-			if (Boss.Layout(id, go, Place)) return go;
+			// A boss piece holds only what its data lists.
+			if (!id.Contains("_Boss_"))
+			{
+				Layout(id, go, moduleObjectIds);
+			}
+			foreach (JsonElement o in objects)
+			{
+				Place(Str(o, "id"), go, new Vector3(LaneX(Int(o, "lane")), Int(o, "y"), Int(o, "z")));
+			}
+			return go;
+		}
+
+		/// <summary>
+		/// The generic layout of a 120 m piece: a row of coins on a lane; on a start piece the level's tutorial, on the
+		/// others a barrier, a drone and a chest; a respawn point and the level end where the piece's id names them.
+		/// </summary>
+		static void Layout(string id, GameObject go, List<string> moduleObjectIds)
+		{
 			bool start = id.Contains("_Start_");
 			int lane = start ? 0 : id.Sum(c => (int)c) % 3 - 1;
 			for (int i = 0; i < 6; i++)
@@ -320,11 +339,6 @@ namespace Player
 			{
 				Place("Trigger_LevelFinished", go, new Vector3(Run.CentreLaneX, 0f, 100f));
 			}
-			foreach (JsonElement o in objects)
-			{
-				Place(Str(o, "id"), go, new Vector3(LaneX(Int(o, "lane")), Int(o, "y"), Int(o, "z")));
-			}
-			return go;
 		}
 
 		/// <summary>The x of a lane counted from the centre one (-1 left, 0 centre, 1 right).</summary>
@@ -351,9 +365,9 @@ namespace Player
 			if (id.StartsWith("Trigger_"))
 			{
 				// A hole takes one lane, low enough to jump over; the other triggers span the track.
-				mo = Trigger(go, id);
 				box.isTrigger = true;
 				box.size = id == "Trigger_Hole" ? new Vector3(Run.LaneWidth - 0.5f, 1f, 2f) : new Vector3(12f, 6f, 1f);
+				mo = Trigger(go, id);
 			}
 			else if (id.StartsWith("Coin") || id.StartsWith("Chest") || isDaily)
 			{
@@ -407,8 +421,8 @@ namespace Player
 
 		/// <summary>
 		/// A trigger of its id with the values its prefab sets: the level's start and end, input blocked and restored,
-		/// the camera raised and reset, back to Ben, a hole, the alternative paths (0 for the aliens, 1 for Ben),
-		/// otherwise the tutorial it names.
+		/// the camera raised and reset, back to Ben, a hole, the alternative paths (0 for the aliens, 1 for Ben), a boss
+		/// level's trigger, otherwise the tutorial it names.
 		/// </summary>
 		static TriggerModuleObject Trigger(GameObject go, string id)
 		{
@@ -440,6 +454,11 @@ namespace Player
 					path.ValidCharacters = ben ? new List<string> { Run.MainCharacterId } : AlienIds().ToList();
 					return path;
 				default:
+					TriggerModuleObject boss = Boss.Trigger(go, id);
+					if (boss != null)
+					{
+						return boss;
+					}
 					TutorialInstantiateTrigger tutorial = go.AddComponent<TutorialInstantiateTrigger>();
 					tutorial.TutorialId = id.Substring("Trigger_".Length);
 					return tutorial;
