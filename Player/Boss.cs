@@ -134,7 +134,8 @@ namespace Player
 		}
 
 		/// <summary>
-		/// Hex, a module object of its arena (an enemy a roll or side attack hurts, that kills on contact): its states,
+		/// Hex, a destructible module object of its arena (an enemy a roll or side attack hurts, the side attack aiming at Hex
+		/// itself, that kills on contact): its states,
 		/// the collision manager that meets the BossTriggers, its box, its shot and where it shoots from, in the air
 		/// (one a lane, at the runner's height while it flies) and on the ground. A hit throws it back faster than the runner.
 		/// </summary>
@@ -142,7 +143,9 @@ namespace Player
 		{
 			GameObject go = World.ModuleObject(HexId, ModuleObjectType.ENEMY);
 			go.layer = LayerMask.NameToLayer("Enemy");
-			go.GetComponent<ModuleObject>().DisableColliderOnCollide = false;
+			DestructibleObject target = go.GetComponent<DestructibleObject>();
+			target.DisableColliderOnCollide = false;
+			target.AttackPosition = go.transform;
 			go.AddComponent<Ben10BossCollisionManager>();
 			Animator animator = go.AddComponent<Animator>();
 			BossStatesFactory factory = States(go, HexStates);

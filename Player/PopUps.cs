@@ -25,7 +25,7 @@ namespace Player
 			{ "Pause", Pause },
 			{ "LevelInfo", LevelInfo },
 			{ "LevelCompleted", () => LevelEnd<UILevelCompleteController>("LevelCompleted").gameObject },
-			{ "LevelFailed", () => LevelEnd<UILevelLostController>("LevelFailed").gameObject },
+			{ "LevelFailed", () => { UILevelLostController lost = LevelEnd<UILevelLostController>("LevelFailed"); lost.TitleFormatKey = "LEVEL_FAILED_TITLE"; return lost.gameObject; } },
 			{ "LevelCompleteExperience", Experience },
 			{ "Continue", Continue },
 			{ "TeamSelection", TeamSelection },
@@ -37,6 +37,8 @@ namespace Player
 			{ "ShopSuccess", ShopSuccess },
 			{ "StoreItemBuyFailed", StoreItemBuyFailed },
 			{ "StoreWaiting", () => Window<UICreditsController>("StoreWaiting").gameObject },
+			// The in-game tap to run hint: its full-screen button closes it, and the pop-up below (the booster offer) is back.
+			{ "TapToRunInGame", () => Window<UICreditsController>("TapToRunInGame", "BackButton").gameObject },
 			{ "Reward", () => Reward("Reward") },
 			{ "StoreReward", () => Reward("StoreReward") },
 			{ "Language", Language },

@@ -36,8 +36,9 @@ namespace Player
 			(Ben10PlayerStateEnum.LoseLife, typeof(Ben10LoseLifePlayerState), null),
 			(Ben10PlayerStateEnum.AttackFromAbove, typeof(Ben10AttackFromAbovePlayerState), null),
 			(Ben10PlayerStateEnum.DoubleJump, typeof(Ben10DoubleJumpPlayerState), null),
-			(Ben10PlayerStateEnum.ReturnToTrackLeft, typeof(Ben10ReturnToTrackPlayerState), ChangeLaneDirection.Left),
-			(Ben10PlayerStateEnum.ReturnToTrackRight, typeof(Ben10ReturnToTrackPlayerState), ChangeLaneDirection.Right),
+			// A change or side attack blocked on its way left enters ReturnToTrackLeft, which goes back right; and the other way.
+			(Ben10PlayerStateEnum.ReturnToTrackLeft, typeof(Ben10ReturnToTrackPlayerState), ChangeLaneDirection.Right),
+			(Ben10PlayerStateEnum.ReturnToTrackRight, typeof(Ben10ReturnToTrackPlayerState), ChangeLaneDirection.Left),
 			(Ben10PlayerStateEnum.WallRunLeft, typeof(Ben10WallRunPlayerState), ChangeLaneDirection.Left),
 			(Ben10PlayerStateEnum.WallRunRight, typeof(Ben10WallRunPlayerState), ChangeLaneDirection.Right),
 			// JumpChangeLanePlayerState moves to the next lane up (right) when its direction is Left.

@@ -202,7 +202,7 @@ namespace Player
 			Managers.Place();
 
 			// Run managers (the gameplay mode finds them).
-			Root("ScoreManager").AddComponent<Ben10ScoreManager>();
+			Root("ScoreManager").AddComponent<Ben10ScoreManager>().AutoInit = true;
 			Root("ModuleGenerator").AddComponent<Ben10ModuleGenerator>();
 			Root("InstantiateManager").AddComponent<RunnerInstantiateManager>();
 			Root("PerformanceChecker").AddComponent<RunnerPerformanceChecker>();

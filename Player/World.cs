@@ -398,8 +398,9 @@ namespace Player
 			}
 			else
 			{
-				// A gate (Gate_ and the alien that breaks through it) blocks the others as a barrier does.
-				mo = id.StartsWith("Gate_") ? go.AddComponent<GateModuleObject>() : (ModuleObject)go.AddComponent<Ben10ModuleObject>();
+				// A gate (Gate_ and the alien that breaks through it) blocks the others as a barrier does; an enemy that is
+				// no bot (Hex) is a destructible object, as the attacks take every enemy to be.
+				mo = id.StartsWith("Gate_") ? go.AddComponent<GateModuleObject>() : type == ModuleObjectType.ENEMY ? go.AddComponent<Ben10DestructibleObject>() : (ModuleObject)go.AddComponent<Ben10ModuleObject>();
 				if (mo is GateModuleObject)
 				{
 					((GateModuleObject)mo).ValidCharacters = new List<string> { id.Substring("Gate_".Length) };

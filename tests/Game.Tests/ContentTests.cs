@@ -86,6 +86,13 @@ namespace Game.Tests
 			string s = Engine.Type("screen"); Assert.True(s.Contains("ScoreText: 495"), s);
 			Assert.True(Runner.ComboController.IsComboTime);
 			Assert.Contains("state=Run character=HeatBlast", Engine.Type("screen"));
+
+			// A change into a barrier turns HeatBlast back into Ben, whose change goes on into the track's side and returns to the lane.
+			Engine.Type("right", "wait 1");
+			Place("Obstacle_Barrier", 9f, 3f);
+			string back = Engine.Type("right", "wait 1.5", "screen");
+			Assert.Contains("player: lane=2 pos=(9,", back);
+			Assert.Contains("state=Run character=Eltanix", back);
 		}
 
 		[Fact]
@@ -110,7 +117,9 @@ namespace Game.Tests
 			Assert.Contains("popups: Continue", Engine.Type("right", "wait 5", "screen"));
 			Assert.Equal(1, Saved("lives"));
 			Engine.Type("press UI_ContinueGameController.ContinueLevel", "wait 3");
-			Assert.Contains("popups: LevelFailed", Engine.Type("right", "wait 5", "screen"));
+			string failed = Engine.Type("right", "wait 5", "screen");
+			Assert.Contains("popups: LevelFailed", failed);
+			Assert.Contains("Title: Level 6 failed", failed);
 			Assert.Equal(0, Saved("lives"));
 			string map = Engine.Type("press UILevelLostController.Next", "wait 8", "screen");
 			Assert.Contains("mode: Menu", map);
@@ -153,8 +162,12 @@ namespace Game.Tests
 			Assert.Equal("coins_01", PlayerPrefs.GetString("dc_prizes"));
 			Assert.Equal("", PlayerPrefs.GetString("dc_items"));
 			Assert.True(Saved("s_coins") > coins);
+			// Collecting closes the window over the map.
+			string collected = Engine.Type("press UI_RewardScreenController.Collect", "wait 1", "screen");
+			Assert.DoesNotContain("error", collected);
+			Assert.Contains("popups: \n  LevelNumber: 1", collected);
 			// Five more items the same day give no second reward.
-			Engine.Type("press UI_RewardScreenController.Collect", "press Ben10GameManager.GoToLevel LVL_0001", "wait 8", "left", "wait 1", "right", "wait 6");
+			Engine.Type("press Ben10GameManager.GoToLevel LVL_0001", "wait 8", "left", "wait 1", "right", "wait 6");
 			Assert.Equal(5, PlayerPrefs.GetString("dc_items").Split(',').Length);
 			Engine.Type("E", "wait 3", "press UILevelCompleteController.GoToMap", "wait 6");
 			Assert.DoesNotContain("popups: Reward", Engine.Type("press DailyChallengeManager.Reward", "wait 1", "screen"));

@@ -53,11 +53,11 @@ namespace Game.Tests
 			return Engine.Type("wait 0.4", "screen");
 		}
 
-		/// <summary>Plays on until the level ends or the runner dies, typing each step's command; returns the screens seen.</summary>
+		/// <summary>Plays on until the level ends or the runner dies (or stands still), typing each step's command; returns the screens seen.</summary>
 		static string Fight(System.Func<string, string> step)
 		{
 			string seen = "", screen = Engine.Type("screen");
-			while (!screen.Contains("popups: Level") && !screen.Contains("popups: Continue"))
+			for (int steps = 0; steps < 1000 && !screen.Contains("popups: Level") && !screen.Contains("popups: Continue"); steps++)
 			{
 				Engine.Type(step(screen));
 				seen += screen = Engine.Type("screen");
@@ -102,7 +102,8 @@ namespace Game.Tests
 			Ben10HexBossController hex = Object.FindObjectOfType<Ben10HexBossController>();
 			// Hex flies ahead, shoots at its shoot triggers and lands at its stops, shooting along its lane: the runner keeps out of
 			// its shots and, once it has landed, out of its lane and, 50 m from it, turns into an alien (for 10 s, a full charge);
-			// when it waits with no shot left, back in its lane and one swipe down (a second turns the roll attack into a plain roll).
+			// when it waits with no shot left, the first hit is a side attack (a swipe into its lane from the next one), the others a
+			// roll attack in its lane (one swipe down: a second turns it into a plain roll).
 			string fight = Fight(screen =>
 			{
 				Vector3 me = Runner.transform.position, at = hex.transform.position;
@@ -111,7 +112,12 @@ namespace Game.Tests
 				if (landed && at.z - me.z < 50f && screen.Contains("character=Eltanix")) Engine.Type("press UIHUDTransformController.TransformIntoAlien");
 				if (landed && hex.ActiveStates.Id == BossStateEnum.GroundIdle && hex.BossData.ShootsOnGround == 0 && !shot(at.x))
 				{
-					return Mathf.Abs(me.x - at.x) < 1f && at.z - me.z < 8f && !screen.Contains("state=FrontAttack") ? "down" : Towards(at.x);
+					float side = Mathf.Abs(me.x - at.x);
+					if (hex.BossData.Lives == 3)
+					{
+						return side < 1f ? (me.x > Player.Run.CentreLaneX ? "left" : "right") : side > 4f ? Towards(Player.Run.CentreLaneX) : at.z - me.z < 8f ? Towards(at.x) : "wait 0.1";
+					}
+					return side < 1f && at.z - me.z < 8f && !screen.Contains("state=FrontAttack") ? "down" : Towards(at.x);
 				}
 				return Towards(new[] { me.x, 3f, 9f, 6f }.Where(x => !shot(x) && !(landed && Mathf.Abs(x - at.x) < 1f)).DefaultIfEmpty(me.x).First());
 			});
@@ -120,6 +126,7 @@ namespace Game.Tests
 			{
 				Assert.Contains(seen, fight);
 			}
+			Assert.Matches("state=(Left|Right)HitAttack", fight);
 			Assert.True(hex.IsDefeated);
 		}
 
@@ -230,6 +237,8 @@ namespace Game.Tests
 			string tapToRun = Engine.Type("screen");
 			Assert.Contains("state=Run", tapToRun);
 			Assert.Contains("popups: TapToRunInGame", tapToRun);
+			// Its button closes it, and the booster offer below it is back.
+			Assert.Contains("popups: BoosterSelection\n", Engine.Type("press UICreditsController.BackButton", "wait 0.1", "screen"));
 
 
 			Engine.Type("press Ben10GameManager.GoToLevel LVL_0015", "wait 6");
