@@ -142,7 +142,6 @@ namespace Player
 		static GameObject Hex()
 		{
 			GameObject go = World.ModuleObject(HexId, ModuleObjectType.ENEMY);
-			go.layer = LayerMask.NameToLayer("Enemy");
 			DestructibleObject target = go.GetComponent<DestructibleObject>();
 			target.DisableColliderOnCollide = false;
 			target.AttackPosition = go.transform;

@@ -399,14 +399,15 @@ namespace Player
 			else
 			{
 				// A gate (Gate_ and the alien that breaks through it) blocks the others as a barrier does; an enemy that is
-				// no bot (Hex) is a destructible object, as the attacks take every enemy to be.
-				mo = id.StartsWith("Gate_") ? go.AddComponent<GateModuleObject>() : type == ModuleObjectType.ENEMY ? go.AddComponent<Ben10DestructibleObject>() : (ModuleObject)go.AddComponent<Ben10ModuleObject>();
+				// no bot (Hex) is a destructible object on the Enemy layer, as the attacks take every enemy to be.
+				bool enemy = type == ModuleObjectType.ENEMY;
+				mo = id.StartsWith("Gate_") ? go.AddComponent<GateModuleObject>() : enemy ? go.AddComponent<Ben10DestructibleObject>() : (ModuleObject)go.AddComponent<Ben10ModuleObject>();
 				if (mo is GateModuleObject)
 				{
 					((GateModuleObject)mo).ValidCharacters = new List<string> { id.Substring("Gate_".Length) };
 				}
 				mo.CollisionReceiverType = ElvaLia.CollisionReceiver.Type.MODULE_OBJECT;
-				go.layer = LayerMask.NameToLayer("Obstacle");
+				go.layer = LayerMask.NameToLayer(enemy ? "Enemy" : "Obstacle");
 				box.size = new Vector3(2.5f, 2f, 1f);
 				box.center = new Vector3(0f, 1f, 0f);
 			}
