@@ -61,6 +61,7 @@ namespace Eltanix
 			if (this.EnemyDetector != null && this.PlayerController.Config.AttackConfig.JumpAttack  && this.PlayerController.Config.AttackConfig.JumpAttack && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.Up))
 			{
 				this.ChangeState(46, true);
+				return;
 			}
 			base.OnJump();
 		}
