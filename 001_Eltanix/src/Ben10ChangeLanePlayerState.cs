@@ -75,9 +75,9 @@ namespace Eltanix
 					ChangeLane(ChangeLaneDirection.Left);
 					break;
 				case (int)Ben10PlayerStateEnum.Jump:
-					// EnemyDetector is not null-checked here, unlike OnChangeLane, so the detector
-					// must exist when the queued transition is applied.
-					if (PlayerController.Config.AttackConfig.JumpAttack && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.Up) != null)
+					// EnemyDetector may be null here, as in OnChangeLane; without it the queued
+					// transition is applied as is.
+					if (PlayerController.Config.AttackConfig.JumpAttack && EnemyDetector != null && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.Up) != null)
 					{
 						this.ChangeState(46, true);
 					}
@@ -87,7 +87,7 @@ namespace Eltanix
 					}
 					break;
 				case (int)Ben10PlayerStateEnum.Roll:
-					if (PlayerController.Config.AttackConfig.RollAttack && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.DownForward))
+					if (PlayerController.Config.AttackConfig.RollAttack && EnemyDetector != null && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.DownForward))
 					{
 						this.ChangeState(45, true);
 					}

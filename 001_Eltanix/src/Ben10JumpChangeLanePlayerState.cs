@@ -65,8 +65,7 @@ namespace Eltanix
                     break;
 
                 case 2:
-                    // Assumes the detector is set; a null detector would throw here.
-                    if (PlayerController.Config.AttackConfig.JumpAttack && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.ENEMY_BELOW))
+                    if (PlayerController.Config.AttackConfig.JumpAttack && EnemyDetector != null && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.ENEMY_BELOW))
                     {
                         ChangeState(46);
                     }
@@ -79,7 +78,7 @@ namespace Eltanix
                 case 3:
                     // Roll attack looks straight ahead, unlike the drop attack which looks
                     // front-below.
-                    if (PlayerController.Config.AttackConfig.RollAttack && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.ENEMY_FRONT))
+                    if (PlayerController.Config.AttackConfig.RollAttack && EnemyDetector != null && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.ENEMY_FRONT))
                     {
                         ChangeState(48);
                     }

@@ -71,9 +71,9 @@ namespace Eltanix
                     }
                 case (int)Ben10PlayerStateEnum.Jump:
                     {
-                        // Queued jumps and rolls only consult the detector, which StartActions
-                        // must have set before the state finishes.
-                        if (PlayerController.Config.AttackConfig.JumpAttack && null != EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.LocationAround))
+                        // Queued jumps and rolls consult the detector only when StartActions
+                        // has set it.
+                        if (PlayerController.Config.AttackConfig.JumpAttack && null != EnemyDetector && null != EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.LocationAround))
                         {
                             ChangeState((int)Ben10PlayerStateEnum.UpAttack, true);
                         }
@@ -85,7 +85,7 @@ namespace Eltanix
                     }
                 case (int)Ben10PlayerStateEnum.Roll:
                     {
-                        if (PlayerController.Config.AttackConfig.RollAttack && null != EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.LocationFront))
+                        if (PlayerController.Config.AttackConfig.RollAttack && null != EnemyDetector && null != EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.LocationFront))
                         {
                             ChangeState((int)Ben10PlayerStateEnum.FrontAttack, true);
                         }

@@ -42,7 +42,7 @@ namespace Eltanix
                     }
                 case (int)Ben10PlayerStateEnum.Jump:
                     {
-                        if (PlayerController.Config.AttackConfig.JumpAttack && null != EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.LocationAround))
+                        if (PlayerController.Config.AttackConfig.JumpAttack && null != EnemyDetector && null != EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.LocationAround))
                         {
                             ChangeState((int)Ben10PlayerStateEnum.UpAttack, true);
                         }
@@ -54,7 +54,7 @@ namespace Eltanix
                     }
                 case (int)Ben10PlayerStateEnum.Roll:
                     {
-                        if (PlayerController.Config.AttackConfig.RollAttack && null != EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.LocationFront))
+                        if (PlayerController.Config.AttackConfig.RollAttack && null != EnemyDetector && null != EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.LocationFront))
                         {
                             ChangeState((int)Ben10PlayerStateEnum.FrontAttack, true);
                         }
