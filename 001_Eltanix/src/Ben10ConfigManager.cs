@@ -745,7 +745,9 @@ namespace Eltanix
 				List<string> aliensNA = new List<string>();
 				
 				foreach (KeyValuePair<string, bool> aliensState in AliensState) {
-					aliensNA.Add(aliensState.Key);
+					if (!aliensState.Value) {
+						aliensNA.Add(aliensState.Key);
+					}
 				}
 				
 				return aliensNA;
@@ -833,7 +835,10 @@ namespace Eltanix
 
                 foreach (KeyValuePair<string, bool> itemsState in ItemsState)
                 {
-                    itemsNA.Add(itemsState.Key);
+                    if (!itemsState.Value)
+                    {
+                        itemsNA.Add(itemsState.Key);
+                    }
                 }
 
                 return itemsNA;

@@ -41,7 +41,7 @@ namespace Game.Tests
 		[Fact]
 		public void ANewerRemoteConfigIsFetchedSavedAndUsed()
 		{
-			const string served = "{\"json_version\":\"9\",\"android\":{\"current_build\":{\"version\":\"1\",\"force_update\":\"False\",\"update_meesage\":\"\",\"update_download_link\":\"\"},\"app_config\":{\"top_level\":\"LVL_0002\"},\"aliens\":[],\"items\":[]}}";
+			const string served = "{\"json_version\":\"9\",\"android\":{\"current_build\":{\"version\":\"1\",\"force_update\":\"False\",\"update_meesage\":\"\",\"update_download_link\":\"\"},\"app_config\":{\"top_level\":\"LVL_0002\"},\"aliens\":[{\"id\":\"DiamondHead\",\"enabled\":\"True\"},{\"id\":\"HeatBlast\",\"enabled\":\"False\"}],\"items\":[]}}";
 			using (var listener = new HttpListener())
 			{
 				listener.Prefixes.Add("http://localhost:8765/");
@@ -66,6 +66,10 @@ namespace Game.Tests
 			string saved = File.ReadAllText(Path.Combine(Application.persistentDataPath, "config.json"));
 			Assert.Contains("\"json_version\":\"9\"", saved.Replace(" ", ""));
 			Assert.Equal("LVL_0002", Eltanix.Ben10ConfigManager.Instance.AppConfig.TopLevel);
+			// Of the aliens the config lists, the enabled one stays in the team and the disabled one leaves it.
+			var team = Eltanix.Ben10GameManager.Instance.Ben10PlayerManager.GetTeam();
+			Assert.Contains("DiamondHead", team);
+			Assert.DoesNotContain("HeatBlast", team);
 		}
 	}
 }
