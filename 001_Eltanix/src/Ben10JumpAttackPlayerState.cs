@@ -96,9 +96,9 @@ namespace Eltanix
                 Vector3 dir = TargetPosition - PlayerController.transform.position;
 
                 //normalize
-                dir = dir.normalized * PlayerController.Config.AttackConfig.RollAttackSpeed;
+                dir = Vector3.ClampMagnitude(dir.normalized * PlayerController.Config.AttackConfig.RollAttackSpeed * deltaTime, dir.magnitude);
 
-                PlayerController.CharacterController.Move(dir * deltaTime);
+                PlayerController.CharacterController.Move(dir);
 
                 // Within 5 cm of the attack point counts as a hit.
                 if (Vector3.Distance(PlayerController.transform.position, TargetPosition) < 0.05f)
