@@ -169,7 +169,7 @@ namespace Eltanix
                 float speedX = deltaTime * PlayerController.Data.CurrentSpeed;
 
                 //Calculo de Desaceleração na conclusão do eixo da faixa
-                bool IsJumpFinished = PlayerController.transform.position.y > JumpHeight;
+                bool IsJumpFinished = PlayerController.transform.position.y > PlayerController.Data.JumpDestinationHeight;
 
                 // Within the brake threshold, speed scales with the distance left; e.g. 0.2 m left
                 // at speed 10 gives 2 m/s.

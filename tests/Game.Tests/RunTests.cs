@@ -63,13 +63,15 @@ namespace Game.Tests
 			Assert.Equal("Jump", P(jump, "state"));
 			Assert.True(F(jump, "y") > 0.5f, jump);
 			Assert.Equal("JumpChangeLaneLeft", P(Engine.Type("left", "screen"), "state"));
-			string leftEdge = Engine.Type("wait 0.6", "left", "screen");
+			// The lane change in the air goes on up to the jump's height before the fall.
+			Assert.True(F(Engine.Type("wait 0.6", "screen"), "y") > 2f);
+			string leftEdge = Engine.Type("wait 0.4", "left", "screen");
 			Assert.Equal("0", P(leftEdge, "lane"));
 			Assert.Equal(3f, F(leftEdge, "x"));
 			string right = Engine.Type("right", "wait 0.2", "screen");
 			Assert.Equal("1", P(right, "lane"));
 			Assert.Equal(6f, F(right, "x"));
-			string rightEdge = Engine.Type("right", "wait 0.2", "right", "wait 0.4", "screen");
+			string rightEdge = Engine.Type("right", "wait 0.2", "right", "wait 0.1", "screen");
 			Assert.Equal("2", P(rightEdge, "lane"));
 			Assert.Equal(9f, F(rightEdge, "x"));
 			Assert.Equal("Roll", P(Engine.Type("down", "screen"), "state"));
