@@ -34,6 +34,7 @@ namespace Eltanix
         private int NextScene;
         private AsyncOperation ResourceUnloadTask;
         private AsyncOperation SceneLoadTask;
+        private Coroutine UpdateRoutine;
         public SceneStateEnum SceneState;
         public bool isEnabled;
 
@@ -191,7 +192,11 @@ namespace Eltanix
                 GameModeToStart = gameModeToStart;
                 GameModeInitialData = new GameModeInitialData(sectionToOpen, popUpToOpen, levelToInit);
                 isEnabled = true;
-                StartCoroutine(UpdateCoroutine());
+                if (UpdateRoutine != null)
+                {
+                    StopCoroutine(UpdateRoutine);
+                }
+                UpdateRoutine = StartCoroutine(UpdateCoroutine());
                 NextScene = nextScene;
                 PreviousScene = CurrentScene;
             }
