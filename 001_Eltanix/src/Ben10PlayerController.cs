@@ -170,10 +170,11 @@ namespace Eltanix
             else
             {
 
-                // The shield is reported as deactivated, but its id stays in ActiveBoosters.
+                // The shield is reported as deactivated and its id is removed from ActiveBoosters.
                 if (ActiveBoosters.Count > 0 && ActiveBoosters.Contains("Shield") && OnBoosterDeactivated != null)
                 {
                     OnBoosterDeactivated("Shield", false);
+                    ActiveBoosters.RemoveAll(id => id == "Shield");
                 }
                 base.GetHurt(Hurt, moduleObject);
             }
@@ -402,8 +403,7 @@ namespace Eltanix
         }
 
         /// <summary>
-        /// The name only switches the lookup on or off; the first material that has a shader is
-        /// returned whatever its name is.
+        /// Returns the first material whose shader or material name matches the configured name.
         /// </summary>
         protected virtual Material GetInvulnerabilityMaterial()
         {
@@ -415,7 +415,7 @@ namespace Eltanix
                 {
                     foreach (Material mtrl in materials)
                     {
-                        if (mtrl != null && mtrl.shader != null)
+                        if (mtrl != null && mtrl.shader != null && (mtrl.shader.name == InvulnerabilityMaterialName || mtrl.name.StartsWith(InvulnerabilityMaterialName)))
                         {
                             material = mtrl;
                             break;
@@ -450,11 +450,11 @@ namespace Eltanix
         public virtual void RespawnPlayerAtPosition(Vector3 RespawnPosition)
         {
             // Lanes are assumed to be 3 units apart; moving 6 units along x gives +2 lanes, and
-            // the value is rounded up, so -4 gives -1.
+            // the value is rounded to the nearest lane, so -4 gives -1.
             float lanePosition = transform.position.x;
             float objectLane = RespawnPosition.x;
             float distanceLanes = objectLane - lanePosition;
-            int lanesToUpdate = Mathf.CeilToInt(distanceLanes / 3);
+            int lanesToUpdate = Mathf.RoundToInt(distanceLanes / 3);
             Data.ActualLane += lanesToUpdate;
 
             transform.position = RespawnPosition; // Esta forma la usa ScreenSpace en el script
