@@ -198,12 +198,19 @@ namespace Eltanix
 					{
 						if(c.Id == itemId)
 						{
-							// Bumps usages only for an item already in the inventory; a new id is
-							// not added here.
+							// Bumps usages for an item already in the inventory; a new id is
+							// added with one usage.
 							if(Player.Inventory.Contains(GetItemInventory(itemId)))
 							{
 								int itemIndex = GetIndexOfItemInventory(itemId);
 								Player.Inventory[itemIndex].MaxUsages++;
+							}
+							else
+							{
+								PlayerCollectibleItemData newItem = new PlayerCollectibleItemData();
+								newItem.Id = itemId;
+								newItem.MaxUsages = 1;
+								Player.Inventory.Add(newItem);
 							}
 						}
 					}
