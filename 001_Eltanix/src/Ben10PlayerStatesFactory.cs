@@ -52,7 +52,9 @@ namespace Eltanix {
 								withCharacterCriteriaList.Add(s);
 								withoutSkillStateConfigList.Add(s);
 							}
-							else if(!ben10PlayerStateConfig.UseOnlyWithFixedCharacters)
+							else if(!ben10PlayerStateConfig.UseOnlyWithFixedCharacters
+								&& (!ben10PlayerStateConfig.UseWithSkill ||
+									isAppliedTheSkill))
 							{
 								withoutSkillStateConfigList.Add(s);
 							}
