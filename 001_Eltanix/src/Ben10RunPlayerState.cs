@@ -200,13 +200,13 @@ namespace Eltanix
             if (IsStarted && !IsFinished && !IsPaused && PlayerController != null)
             {
                 //Comprobación de suelo
-                bool touchingFloor = (PlayerController.CharacterController.collisionFlags == CollisionFlags.CollidedBelow);
+                bool touchingFloor = ((PlayerController.CharacterController.collisionFlags & CollisionFlags.CollidedBelow) != 0);
                 PlayerController.Data.TouchingFloor = touchingFloor;
                 if (!touchingFloor)
                 {
                     // Time off the floor builds up; at the default 0.1 it takes about six frames
-                    // at 60 fps before state 7 starts. The counter is only reset when that
-                    // happens.
+                    // at 60 fps before state 7 starts. The counter is reset when that
+                    // happens or when the floor is touched again.
                     OffsetBeforeNotify += Time.deltaTime;
                     if (OffsetBeforeNotify >= OffsetToNotifyDie)
                     {
@@ -216,6 +216,10 @@ namespace Eltanix
                         this.ChangeState(7, true);
                         OffsetBeforeNotify = 0;
                     }
+                }
+                else
+                {
+                    OffsetBeforeNotify = 0;
                 }
             }
         }

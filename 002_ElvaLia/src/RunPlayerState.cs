@@ -81,9 +81,8 @@ namespace ElvaLia
 		{
 			if (IsStarted && !IsFinished && !IsPaused && PlayerController != null)
 			{
-				// Only an exact Below flag counts as grounded; a side contact together with the
-				// floor reads as not grounded.
-				bool isOnFloor = PlayerController.CharacterController.collisionFlags == CollisionFlags.Below;
+				// The Below flag counts as grounded, also together with a side contact.
+				bool isOnFloor = (PlayerController.CharacterController.collisionFlags & CollisionFlags.Below) != 0;
 				PlayerController.Data.TouchingFloor = isOnFloor;
 				if (!isOnFloor)
 				{
@@ -96,6 +95,10 @@ namespace ElvaLia
 						ChangeState((int)StatesEnum.FALL);
 						OffsetBeforeNotify = 0;
 					}
+				}
+				else
+				{
+					OffsetBeforeNotify = 0;
 				}
 			}
 		}
