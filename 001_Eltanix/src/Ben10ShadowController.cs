@@ -39,6 +39,7 @@ namespace Eltanix
                 RaycastHit[] hitAll = Physics.RaycastAll(this.transform.position, Vector3.down, 20F);
                 if(hitAll != null)
                 {
+                    TargetY = float.MinValue;
                     for(int i = 0, iMax = hitAll.Length; i < iMax; i++)
                     {
                         RaycastHit hit = hitAll[i];
@@ -53,8 +54,8 @@ namespace Eltanix
 									// Modules with a negative MinHeight use their own transform
 									// height in place of the hit point.
 									float hitY = moduleObject.Config.MinHeight >= 0 ? hit.point.y : moduleObject.transform.position.y;
-									// Keeps the highest hit; TargetY is never reset between
-									// frames, so the shadow never moves back down.
+									// Keeps the highest hit; TargetY is reset each frame,
+									// so the shadow follows lower ground too.
 									if (TargetY < hitY)
 									{
 										TargetY = hitY;
@@ -64,7 +65,7 @@ namespace Eltanix
                         }
                     }
 
-					// With no hit ever found, drops the shadow to -10000 so that it sits out of
+					// With no hit found this frame, drops the shadow to -10000 so that it sits out of
 					// view.
 					if (TargetY == float.MinValue)
 					{
