@@ -17,6 +17,8 @@ namespace Eltanix
         protected float Speed = 0.0f;
 
         protected float ActualHeight = 0.0f;
+
+        protected float RemainingLaunchTime = 0.0f;
         #endregion
 
         public Ben10SuperJumpPlayerState()
@@ -65,6 +67,7 @@ namespace Eltanix
             // The starting height is stored so the peak is measured from the start point, not from
             // the world origin.
             ActualHeight = PlayerController.gameObject.transform.position.y;
+            RemainingLaunchTime = LaunchTime;
         }
 
         public override void FinishState()
@@ -85,11 +88,11 @@ namespace Eltanix
                 // second on both axes.
                 if (PlayerController.transform.position.y >= ActualHeight + JumpHeight)
                 {
-                    LaunchTime -= Time.deltaTime;
+                    RemainingLaunchTime -= Time.deltaTime;
                     PlayerController.transform.position = PlayerController.transform.position + new Vector3(0, 0, speed);
 
                     // IsPaused is checked again even though the outer check already excludes it.
-                    if (LaunchTime <= 0 && !IsPaused)
+                    if (RemainingLaunchTime <= 0 && !IsPaused)
                     {
                         ChangeState((int)Ben10PlayerStateEnum.Fall, true);
                     }
