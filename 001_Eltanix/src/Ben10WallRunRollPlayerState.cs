@@ -57,7 +57,7 @@ namespace Eltanix
                     }
                 case (int)Ben10PlayerStateEnum.Jump:
                     {
-                        if (PlayerController.Config.AttackConfig.JumpAttack && null != EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.LocationAround))
+                        if (PlayerController.Config.AttackConfig.JumpAttack && null != EnemyDetector && null != EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.LocationAround))
                         {
                             ChangeState((int)Ben10PlayerStateEnum.UpAttack, true);
                         }
@@ -69,7 +69,7 @@ namespace Eltanix
                     }
                 case (int)Ben10PlayerStateEnum.Roll:
                     {
-                        if (PlayerController.Config.AttackConfig.RollAttack && null != EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.LocationFront))
+                        if (PlayerController.Config.AttackConfig.RollAttack && null != EnemyDetector && null != EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.LocationFront))
                         {
                             // Here a roll near a front enemy goes to Attack, not the ToRollAttack
                             // used by the other wall states.
