@@ -248,6 +248,33 @@ public class ChestManager : Singleton<ChestManager>
         // Random.Range with ints excludes the upper bound, so any element index is possible; an
         // empty element list or unknown id throws here.
         int chestRandomElementId = UnityEngine.Random.Range(0, chestData.ChestElements.Count);
+        // Elements are weighted by Probability; when no element has a positive weight the
+        // uniform pick above is kept.
+        double totalWeight = 0;
+        foreach (var element in chestData.ChestElements)
+        {
+            if (element.Probability > 0)
+            {
+                totalWeight += element.Probability;
+            }
+        }
+        if (totalWeight > 0)
+        {
+            double roll = UnityEngine.Random.value * totalWeight;
+            for (int i = 0; i < chestData.ChestElements.Count; i++)
+            {
+                double weight = chestData.ChestElements[i].Probability;
+                if (weight > 0)
+                {
+                    chestRandomElementId = i;
+                    if (roll < weight)
+                    {
+                        break;
+                    }
+                    roll -= weight;
+                }
+            }
+        }
         string itemId = chestData.ChestElements[chestRandomElementId].ElementId;
         StoreItemData chestReward = Ben10GameManager.Instance.Ben10StoreManager.GetItem(itemId);
 
