@@ -21,6 +21,7 @@ namespace Eltanix
     public Color EffectMaterialColor = Color.red;
     public float EffectMaterialColorAlpha = 0.8f;      
     protected Color OriginalMaterialColor = Color.white;
+    protected float? InitialTimeBetweenGlow;
   
     protected virtual void OnEnable()
     {
@@ -56,6 +57,10 @@ namespace Eltanix
 
     protected virtual void LowPowerEffectInit()
     {
+      if (InitialTimeBetweenGlow == null)
+      {
+        InitialTimeBetweenGlow = TimeBetweenGlow;
+      }
       StartCoroutine("LowPowerEffectCoroutine");
     }
 
@@ -63,6 +68,11 @@ namespace Eltanix
     {
       // Stops the flashing before restoring the material so the coroutine can't overwrite it.
       StopAllCoroutines();
+      if (InitialTimeBetweenGlow != null)
+      {
+        TimeBetweenGlow = InitialTimeBetweenGlow.Value;
+        InitialTimeBetweenGlow = null;
+      }
       Material material = GetCharacterMaterial();
       if(material != null)
       {
@@ -82,9 +92,8 @@ namespace Eltanix
         material.SetFloat(MATERIAL_ALPHA_PARAM_NAME, 0);
         material.SetColor(MATERIAL_COLOR_PARAM_NAME, OriginalMaterialColor);
         yield return new WaitForSeconds(TimeBetweenGlow);
-        // This takes the interval below zero (0.25 - 0.25/0.53 ≈ -0.22), so later waits return at
-        // once and the flashing reruns each frame until RestoreEffect; the value is never reset.
-        TimeBetweenGlow -= TimeBetweenGlow/0.53f;
+        // This shortens the interval each cycle so the flashing speeds up; RestoreEffect resets it.
+        TimeBetweenGlow *= 0.53f;
         // Restarts itself through a new coroutine instead of looping.
         LowPowerEffectInit();
       }
