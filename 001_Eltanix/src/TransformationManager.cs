@@ -442,10 +442,12 @@ namespace Eltanix
 		/// </summary>
 		protected virtual void AlienSelectionUp(InputEventArgs obj)
 		{
-			// Swiping up closes the menu without transforming, but IsOmnitrixOpen is left as it
-			// is.
+			// Swiping up closes the menu without transforming.
 			if (IsOmnitrixOpen)
+			{
+				IsOmnitrixOpen = false;
 				this.RestorePlayerListenEvent();
+			}
 		}
 
 		/// <summary>
@@ -569,11 +571,10 @@ namespace Eltanix
 		{
 			if (this.CharactersContainer != null && this.CharactersContainer.transform.childCount > 0)
 			{
-				// GetChild(0) is read again on each pass because the loop is meant to remove the
-				// first child every time.
+				// Destroy is deferred to the end of the frame, so each child is reached by its index.
 				for (int i = 0, count = this.CharactersContainer.transform.childCount; i < count; i++)
 				{
-					GameObject.Destroy(this.CharactersContainer.transform.GetChild(0));
+					GameObject.Destroy(this.CharactersContainer.transform.GetChild(i).gameObject);
 				}
 			}
 		}
@@ -601,7 +602,7 @@ namespace Eltanix
 			if (this.CharactersTeam != null && this.CharactersTeam.Count > 0)
 			{
 				// Clean characters already loaded
-				this.CleanCache();
+				this.UnloadAllCharacters();
 
 				foreach (string name in this.CharactersTeam)
 				{
