@@ -56,10 +56,8 @@ namespace ElvaLia
             if (objectDict != null && objectDict.Count > 0)
             {
                 List<object> objectDictTemp = null;
-                if (objectDict.ContainsKey (JSON_SECTION_TAG))
+                if (objectDict.ContainsKey (JSON_SECTION_TAG) && objectDict[JSON_SECTION_TAG] is Dictionary<string, object>)
                 {
-                    // A non-dictionary value under the outer key leaves objectDict null, and the
-                    // next ContainsKey throws.
                     objectDict = objectDict[JSON_SECTION_TAG] as Dictionary<string, object>;
                 }
 			

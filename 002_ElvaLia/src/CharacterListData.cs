@@ -61,7 +61,7 @@ namespace ElvaLia
 
 				// The first check unwraps the outer section; the second then expects the list
 				// under the same key inside it.
-				if(objectDict.ContainsKey(TAG_THIS)) {
+				if(objectDict.ContainsKey(TAG_THIS) && objectDict[TAG_THIS] is Dictionary<string, object>) {
 					objectDict = objectDict[TAG_THIS] as Dictionary<string, object>;
 				}
 

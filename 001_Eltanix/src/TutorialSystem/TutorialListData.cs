@@ -61,9 +61,9 @@ namespace Eltanix.TutorialSystem
             {
                 List<object> levelObjList = null;
 
-                // Unwraps one "tutorials" object. The list itself must then sit under a second
-                // "tutorials" key: {"tutorials":{"tutorials":[...]}}.
-                if (objectDict.ContainsKey(JSON_SECTION_TAG))
+                // Unwraps one "tutorials" object, so the list is read from both
+                // {"tutorials":{"tutorials":[...]}} and {"tutorials":[...]}.
+                if (objectDict.ContainsKey(JSON_SECTION_TAG) && objectDict[JSON_SECTION_TAG] is Dictionary<string, object>)
                 {
                     objectDict = objectDict[JSON_SECTION_TAG] as Dictionary<string, object>;
                 }
@@ -97,8 +97,7 @@ namespace Eltanix.TutorialSystem
         }
 
         /// <summary>
-        /// Reads this instance's Tutorials rather than the argument's. Null entries are dropped,
-        /// and an empty map gives "{}".
+        /// Null entries are dropped, and an empty map gives "{}".
         /// </summary>
         public virtual string Serialize(TutorialListData objectToSerialize)
         {
@@ -108,12 +107,12 @@ namespace Eltanix.TutorialSystem
             {
                 string fields = string.Empty;
 
-                if (Tutorials != null && Tutorials.Count > 0)
+                if (objectToSerialize.Tutorials != null && objectToSerialize.Tutorials.Count > 0)
                 {
                     List<TutorialData> levelObjList = new List<TutorialData>();
-                    foreach (string key in Tutorials.Keys)
+                    foreach (string key in objectToSerialize.Tutorials.Keys)
                     {
-                        TutorialData curLevelData = Tutorials[key];
+                        TutorialData curLevelData = objectToSerialize.Tutorials[key];
                         if (curLevelData != null)
                         {
                             levelObjList.Add(curLevelData);
