@@ -107,8 +107,8 @@ namespace Eltanix.TutorialSystem
         /// <param name="id"></param>
         public virtual void LoadTutorial(string id)
         {
-            // IsTutorialPassed dereferences GetTutorial, so an id that is unknown or empty throws
-            // here.
+            // IsTutorialPassed treats an id that is unknown or empty as passed, so nothing is
+            // shown here.
             if (!IsTutorialPassed(id))
             {
                 ActualTutorialData = GetTutorial(id);
@@ -141,7 +141,8 @@ namespace Eltanix.TutorialSystem
 
         public virtual bool IsTutorialPassed( string id )
         {
-            bool isPassed = GetTutorial( id ).IsPassed;
+            TutorialData data = GetTutorial( id );
+            bool isPassed = data == null || data.IsPassed;
             return isPassed;
         }
 
