@@ -178,7 +178,7 @@ namespace Eltanix {
             {
                 foreach (var booster in this.Boosters) 
                 {
-                    if (booster.IsSelected) 
+                    if (booster != null && booster.IsSelected) 
                     {
                         // Listeners are notified before the booster is consumed and removed from
                         // the player's stock.
