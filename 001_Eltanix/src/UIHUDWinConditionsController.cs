@@ -58,14 +58,10 @@ namespace Eltanix
                     UIWinConditionController component = WinConditions[i];
                     if (component != null)
                     {
-                        // Widgets match data by position; this works when every data entry
-                        // produced a widget. A skipped type shifts later entries onto the wrong
-                        // widget.
+                        // Each widget keeps the data it was built for, so a skipped type does
+                        // not shift later entries onto the wrong widget.
                         if (i < count)
                         {
-                            WinConditionData data = WinConditionsData[i];
-                            component.WinConditionData = data;
-
                             component.Init(forceLoad);
                         }
                         else
@@ -197,6 +193,7 @@ namespace Eltanix
                                 controller.IsDecremental = DecrementalCounters;
                                 controller.IsCounter = UseCounterWinConditions;
                                 controller.ShowTotalCount = ShowTotalCounts;
+                                controller.WinConditionData = data;
                                 AddWinCondition(controller);
                             }
                         }
