@@ -182,7 +182,7 @@ namespace Eltanix
         protected void AddCompletedLevel()
         {
             System.Collections.Generic.List<bool> Stars = new System.Collections.Generic.List<bool>();
-            System.Collections.Generic.List<UIWinConditionController> WinConditions = WinConditionsController.GetWinConditions();
+            System.Collections.Generic.List<UIWinConditionController> WinConditions = WinConditionsController != null ? WinConditionsController.GetWinConditions() : null;
             if (WinConditions != null && WinConditions.Count > 0)
             {
                 // The list has at least MinStars entries, all true; with 2 conditions and MinStars
