@@ -52,7 +52,7 @@ namespace Eltanix
 
             // The text is rewritten only when the score changes, so calling this every frame costs
             // no string work while the score is steady.
-            if (ScoreText != null && CurrentValue != newValue)
+            if (ScoreText != null && ScoreManager != null && CurrentValue != newValue)
             {
                 CurrentValue = newValue;
                 ScoreText.text = ScoreManager.GetUIScore();
