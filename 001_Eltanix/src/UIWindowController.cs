@@ -52,10 +52,11 @@ namespace Eltanix
         /// <param name="openedCallback">The callback raised once the window has been opened.</param>
         public virtual void Open(bool instantAction = false, Action<UIWindowController> openedCallback = null)
         {
-            // With an open trigger the animation is expected to reveal the window, so the
-            // GameObject is not activated here.
+            // With an open trigger the animation is expected to reveal the window; the
+            // Animator's GameObject is activated first in case Hide turned it off.
             if (Animator != null && !string.IsNullOrEmpty(OpenTriggerName))
             {
+                Animator.gameObject.SetActive(true);
                 Animator.enabled = true;
                 Animator.SetTrigger(OpenTriggerName);
             }
