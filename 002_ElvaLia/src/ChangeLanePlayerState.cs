@@ -99,6 +99,7 @@ namespace ElvaLia
         protected override void StartActions()
         {
             base.StartActions();
+            OffsetBeforeNotify = 0;
             
             // Sound is played only for the controller whose id is "DefaultController".
             if (SFX != null && PlayerController.Config.ControllerId.Equals("DefaultController"))
@@ -154,9 +155,8 @@ namespace ElvaLia
         {
             if (IsStarted && !IsFinished && !IsPaused && PlayerController != null)
             {
-                // Only a flag of exactly Below counts as grounded. Combined flags such as
-                // Below|Sides read as airborne.
-                bool isFalling = PlayerController.CharacterController.collisionFlags == CollisionFlags.Below;
+                // The Below flag counts as grounded, also combined with Sides.
+                bool isFalling = (PlayerController.CharacterController.collisionFlags & CollisionFlags.Below) != 0;
                 PlayerController.Data.TouchingFloor = isFalling;
                 if (!isFalling)
                 {
@@ -169,11 +169,15 @@ namespace ElvaLia
 
                         BackToCenterLane();
                         ChangeState((int)StatesEnum.FALL);
-                        // The timer is reset only after a fall fires, so airborne time builds up
-                        // over the whole change.
+                        // The timer is reset at state start, on touching the floor again and
+                        // after a fall fires.
                         OffsetBeforeNotify = 0;
                     }
 
+                }
+                else
+                {
+                    OffsetBeforeNotify = 0;
                 }
             }
         }
