@@ -229,6 +229,10 @@ namespace ElvaLia
 			// e.g. level 2 with 90 exp gaining 20 reaches 110 and, if Levels[3] needs 100, moves
 			// to level 3.
 			GetPlayerCharacterLevelData(characterId).Exp += experience;
+			if (GetPlayerCharacterLevelData(characterId).Level + 1 >= CharactersData.Characters[characterId].Levels.Count) {
+				SavePlayerCharacterData();
+				return;
+			}
 			var exp = GetLevelData (GetPlayerCharacterLevelData(characterId).Level + 1, characterId).ExpToNextLevel; //+ 1 to get the next one
 			// At most one level is gained per call, however large the gain.
 			if (GetPlayerCharacterLevelData(characterId).Exp >= exp)
