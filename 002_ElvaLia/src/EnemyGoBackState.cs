@@ -68,7 +68,8 @@ namespace ElvaLia
 			
 			// Save onstructed variables
 			BackSpeed = EnemyController.EnemyConfig.GoBackSpeed;
-			// Distance is not reset here, so it counts from zero only on a fresh instance; with
+			Distance = 0;
+			// Distance is reset here, so each push counts from zero; with
 			// GoBackSpeed 6 and GoBackDistance 3 the push lasts about half a second.
 			TotalDistance = EnemyController.EnemyConfig.GoBackDistance;
 
