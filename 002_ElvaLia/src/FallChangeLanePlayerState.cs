@@ -93,6 +93,7 @@ namespace ElvaLia
             {
                 CurrentTime = 0;
                 LastHeight = 0;
+                LaneReached = false;
 
                 FallCurve = PlayerController.Config.FallConfig.FallCurve;
                 FallHeight = PlayerController.Config.FallConfig.FallHeight;
