@@ -244,9 +244,9 @@ namespace ElvaLia
 		
 		protected virtual void OnSwipe (SwipeGesture gesture)
 		{
-			// Swipe callbacks are used only in drag mode. Otherwise drags are forwarded raw and no
-			// swipe events are raised from gestures.
-			if (this.enableTouches == false || !this.CheckDragInsteadOfSwipe)
+			// Swipe callbacks are ignored in drag mode, where swipe events come from drag checks
+			// instead.
+			if (this.enableTouches == false || this.CheckDragInsteadOfSwipe)
 				return;
 
 			InputEventArgs eventArg = new InputEventArgs (gesture);
