@@ -283,7 +283,7 @@ namespace ElvaLia
             string result = string.Empty;
             if (!string.IsNullOrEmpty(key) && !string.IsNullOrEmpty(value))
             {
-                result = "\"" + key + "\":\"" + value + "\"";
+                result = "\"" + key + "\":\"" + value.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"";
             }
             if (!string.IsNullOrEmpty(result) && addCommaSeparator)
             {
@@ -398,13 +398,13 @@ namespace ElvaLia
 
                 result = "\"" + key + "\":[";
 
-                result += "\"" + valuesList[0].ToString() + "\"";
+                result += "\"" + valuesList[0].ToString().Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"";
                 for (int i = 1, len = valuesList.Count; i < len; ++i)
                 {
                     string str = valuesList[i] ;
                     if (!string.IsNullOrEmpty(str))
                     {
-                        result += ",\"" + str + "\"";
+                        result += ",\"" + str.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"";
                     }
                 }
                 result += "]";
@@ -463,7 +463,7 @@ namespace ElvaLia
         }
 
         /// <summary>
-        /// Elements are written as bare numbers, not quoted like the single float field.
+        /// Elements are written as quoted strings, like the single float field.
         /// </summary>
         public static string SerializeFloatListParam(string key, List<float> valuesList, bool addCommaSeparator = true)
         {
@@ -473,11 +473,11 @@ namespace ElvaLia
 
                 result = "\"" + key + "\":[";
                 
-                result += valuesList[0].ToString();
+                result += "\"" + valuesList[0].ToString() + "\"";
                 for (int i = 1,len = valuesList.Count; i < len; ++i)
                 {
                     float value = valuesList[i];
-                    result += "," + value.ToString();
+                    result += ",\"" + value.ToString() + "\"";
                 }
                 result += "]";
             }
