@@ -166,6 +166,7 @@ namespace ElvaLia
 			{
 				CurrentTime = 0;
 				LastHeight = 0;
+				LaneReached = false;
 				// Fixed per-frame downward step passed to Move, so the body sinks steadily during
 				// the change instead of following the jump curve.
 				FallSpeed = -0.15f;
