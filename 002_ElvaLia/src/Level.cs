@@ -250,7 +250,7 @@ namespace ElvaLia {
 			if (objectDict != null && objectDict.Count > 0) {
 				List<object> levelList = null;
 
-				if ( objectDict.ContainsKey( TAG_THIS ) ) {
+				if ( objectDict.ContainsKey( TAG_THIS ) && objectDict[ TAG_THIS ] is Dictionary<string, object> ) {
 					objectDict = objectDict[ TAG_THIS ] as Dictionary<string, object>;
 				}
 
