@@ -86,12 +86,15 @@ namespace ElvaLia
 		/// <summary>
 		/// Reuses existing components by index and makes child objects for any extra data entries.
 		/// Surplus old components are kept when the data is shorter, and empty data gives an empty
-		/// list. elementsList must not be null when dataList has entries.
+		/// list. A null elementsList is replaced by a new list.
 		/// </summary>
 		protected List<T> DeserializeList<T,K>( List<K> dataList, List<T> elementsList, string elementName = "" ) where T : Component, ISerializableComponent<K> where K : ISerializableObject<K>
 		{
 			if (dataList != null && dataList.Count > 0) {
 				
+				if (elementsList == null) {
+					elementsList = new List<T>();
+				}
 				int currentCount = elementsList.Count;
 				int newCount = dataList.Count;
 				
