@@ -31,15 +31,13 @@ namespace Eltanix {
 
 		// Loads the chest prefabs and save data from
 		public override void LoadAndSaveDataFromPrefabs(string path) {
-			// A null or empty path falls back to the configured prefabs path, which only serves as
-			// a guard here.
+			// A null or empty path falls back to the configured prefabs path.
 			if(string.IsNullOrEmpty(path)) {
 				path = PrefabsPath;
 			}
 
 			if(!string.IsNullOrEmpty(path)) {
-				// Prefabs are always loaded from PREFABS_BASE_PATH, whatever path was passed in.
-				Chest[] chestPrefabs = Resources.LoadAll<Chest>(PREFABS_BASE_PATH);
+				Chest[] chestPrefabs = Resources.LoadAll<Chest>(path);
 				if(chestPrefabs != null && chestPrefabs.Length > 0) {
 					Dictionary<string, ChestData> chestDictionary = new Dictionary<string, ChestData>();
 					foreach(Chest chest in chestPrefabs) {

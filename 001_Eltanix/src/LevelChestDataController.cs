@@ -34,13 +34,12 @@ namespace Eltanix {
 		// Loads the chest prefabs and save data from
 		public override void LoadAndSaveDataFromPrefabs(string path) {
 			if(string.IsNullOrEmpty(path)) {
-				// Empty path falls back to PrefabsPath; loading still uses PREFABS_BASE_PATH
-				// below.
+				// Empty path falls back to PrefabsPath.
 				path = PrefabsPath;
 			}
 			
 			if(!string.IsNullOrEmpty(path)) {
-				LevelChest[] levelChestPrefabs = Resources.LoadAll<LevelChest>(PREFABS_BASE_PATH);
+				LevelChest[] levelChestPrefabs = Resources.LoadAll<LevelChest>(path);
 				if(levelChestPrefabs != null && levelChestPrefabs.Length > 0) {
 					Dictionary<string, LevelChestData> levelChestDictionary = new Dictionary<string, LevelChestData>();
 					foreach(LevelChest levelChest in levelChestPrefabs) {

@@ -38,9 +38,7 @@ namespace ElvaLia
 
             if (!string.IsNullOrEmpty(path))
             {
-                // Loads from PrefabsPath, not from the path argument, which only decides whether
-                // to run at all.
-                Item[] _items = Resources.LoadAll<Item>(PrefabsPath);
+                Item[] _items = Resources.LoadAll<Item>(path);
 
                 // With no assets found, the existing data is left untouched and nothing is saved.
                 if (_items != null && _items.Length > 0)

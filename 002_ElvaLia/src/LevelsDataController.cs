@@ -38,9 +38,8 @@ namespace ElvaLia
 
             if (!string.IsNullOrEmpty(path))
             {
-                // Loads from PrefabsPath, not from the path argument, which only gates the
-                // rebuild.
-                Level[] _levels = Resources.LoadAll<Level>(PrefabsPath);
+                // Loads from the path argument, which falls back to PrefabsPath when empty.
+                Level[] _levels = Resources.LoadAll<Level>(path);
 
                 if (_levels != null && _levels.Length > 0)
                 {

@@ -39,8 +39,7 @@ namespace ElvaLia
 
             if (!string.IsNullOrEmpty(path))
             {
-                // Loads from PrefabsPath, not from the path argument.
-                ModuleObject[] moduleObjs = Resources.LoadAll<ModuleObject>(PrefabsPath);
+                ModuleObject[] moduleObjs = Resources.LoadAll<ModuleObject>(path);
 
                 if (moduleObjs != null && moduleObjs.Length > 0)
                 {
