@@ -20,6 +20,10 @@ namespace ElvaLia
 		/// </summary>
 		public float InvulnerableTime = 1.0f;
 		/// <summary>
+		/// The invulnerable time left in the current hit.
+		/// </summary>
+		private float invulnerableTimeLeft;
+		/// <summary>
 		/// The hit shader name, used for make the flash animation.
 		/// </summary>
 		public string HitShaderName = "Shader Forge/shd_halflambert";
@@ -37,6 +41,7 @@ namespace ElvaLia
 		protected override void StartActions()
 		{
 			base.StartActions();
+			invulnerableTimeLeft = InvulnerableTime;
 			if (PlayerController.CurrentCharacter != null)
 			{
 				// The flash only runs when a material with the HitShaderName shader is found on
@@ -58,10 +63,9 @@ namespace ElvaLia
 		protected override void Update()
 		{
 			base.Update();
-			// InvulnerableTime is decremented in place and never reset here, so a later hit on the
-			// same component starts with what is left.
-			InvulnerableTime -= Time.deltaTime;
-			if (InvulnerableTime <= 0)
+			// The time left is reset from InvulnerableTime each time the state starts.
+			invulnerableTimeLeft -= Time.deltaTime;
+			if (invulnerableTimeLeft <= 0)
 			{
 				ChangeState((int)StatesEnum.RUN);
 			}
@@ -75,6 +79,8 @@ namespace ElvaLia
 			if (PlayerController.CurrentCharacter != null && PlayerMaterial != null)
 			{
 				StopHitEffect();
+				CancelInvoke("StartHitEffect");
+				CancelInvoke("StopHitEffect");
 			}
 
 		}
