@@ -184,7 +184,7 @@ namespace ElvaLia
                 goHolder.transform.parent = transform;
                 goHolder.transform.localPosition = Vector3.zero;
                 goHolder.transform.rotation = transform.rotation;
-                goHolder.transform.localScale = transform.localScale;
+                goHolder.transform.localScale = Vector3.one;
                 // First sibling, so these holders sit ahead of the objects that the filters
                 // create.
                 goHolder.transform.SetAsFirstSibling();
