@@ -149,6 +149,10 @@ namespace ElvaLia
                                 }
                             }
                         }
+                        if(countOld > countNew)
+                        {
+                            this.AlternativePaths.RemoveRange(countNew, countOld - countNew);
+                        }
 
 
 
