@@ -166,8 +166,9 @@ namespace ElvaLia
 			{
 				CurrentLevelData = level;
 				CleanActiveModules();
-				// Regions are read from CurrentLevelRegion onward, and that field is not reset
+				// Regions are read from CurrentLevelRegion onward, and that field is reset
 				// here.
+				CurrentLevelRegion = 0;
 				LevelFilterList = GenerateFilterList(level);
 				CurrentFilterIndex = 0;
 				// restartMinZ is always passed as true here, whatever the caller asked for.
@@ -362,7 +363,14 @@ namespace ElvaLia
 				
 				if (playerPositionZ > moduleEndPoint)
 				{
-					DestroyModule(ActiveModules[0]);
+					if (firstModule == null)
+					{
+						ActiveModules.RemoveAt(0);
+					}
+					else
+					{
+						DestroyModule(firstModule);
+					}
 					modulesLeft++;
 				}
 				else
@@ -616,9 +624,16 @@ namespace ElvaLia
 				instance.gameObject.SetActive(true);
 				
 				Module lastModule = null;
-				if (ActiveModules.Count > 0)
+				if (index > 0)
 				{
-					lastModule = ActiveModules[ActiveModules.Count - 1];
+					lastModule = ActiveModules[index - 1];
+				}
+				else if (index == -1)
+				{
+					for (int i = ActiveModules.Count - 1; i >= 0 && lastModule == null; i--)
+					{
+						lastModule = ActiveModules[i];
+					}
 				}
 
 				Vector3 position = GetPositionToInstantiatedModule(instance, lastModule, alternativePathIndex, index);
@@ -626,7 +641,7 @@ namespace ElvaLia
 				{
 					// With no previous piece to attach to, initial pieces are spaced 120 units
 					// apart by slot. Example: slot 2 goes to z=240.
-					position.z = 120 * index;
+					position.z = 120 * (index == -1 ? ActiveModules.Count : index);
 				}
 
 				instance.transform.position = position;
@@ -785,6 +800,10 @@ namespace ElvaLia
 				for (int mCount = ActiveModules.Count; count < mCount && !foundIt; count++)
 				{
 					Module m = ActiveModules[count];
+					if (m == null)
+					{
+						continue;
+					}
 					float minZ = m.GetMinZ();
 					float maxZ = m.GetMaxZ();
 					// A piece spans Z from its minimum inclusive to its maximum exclusive, and the
