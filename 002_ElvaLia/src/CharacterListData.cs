@@ -104,12 +104,10 @@ namespace ElvaLia
 
 				string result = string.Empty;
 
-				// Reads this instance's Characters, not objectToSerialize's, so a different
-				// argument still serializes this list.
-				if(Characters != null && Characters.Count > 0) {
+				if(objectToSerialize.Characters != null && objectToSerialize.Characters.Count > 0) {
 					List<CharacterData> charactersList = new List<CharacterData>();
-					foreach (string key in Characters.Keys) {
-						CharacterData characterData = Characters[key];
+					foreach (string key in objectToSerialize.Characters.Keys) {
+						CharacterData characterData = objectToSerialize.Characters[key];
 						// Null entries are dropped; with no characters the output is "{}".
 						if(characterData != null) {
 							charactersList.Add(characterData);                                

@@ -287,13 +287,11 @@ namespace ElvaLia {
 			
 			if (objectToSerialize != null) {
 				serializedObject = string.Empty;
-				// This reads this.Levels rather than objectToSerialize.Levels; the two are the
-				// same when called through Serialize().
-				if (Levels != null && Levels.Count > 0) {
+				if (objectToSerialize.Levels != null && objectToSerialize.Levels.Count > 0) {
                     List<LevelData> levels = new List<LevelData>();
-                    foreach (string key in Levels.Keys)
+                    foreach (string key in objectToSerialize.Levels.Keys)
                     {
-                        LevelData level = this.Levels[key];
+                        LevelData level = objectToSerialize.Levels[key];
                         // Null entries are left out of the written list.
                         if (level != null)
                         {

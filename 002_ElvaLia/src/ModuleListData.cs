@@ -106,13 +106,13 @@ namespace ElvaLia
 				string strSerializedElement = string.Empty;
 
 				// dbList
-				if (this.Modules != null && this.Modules.Count > 0)
+				if (objectToSerialize.Modules != null && objectToSerialize.Modules.Count > 0)
 				{
 					List<ModuleData> dbList = new List<ModuleData>();
 					
-					foreach (string key in this.Modules.Keys)
+					foreach (string key in objectToSerialize.Modules.Keys)
 					{
-						ModuleData data = this.Modules[key];
+						ModuleData data = objectToSerialize.Modules[key];
 						if (data != null)
 						{
 							dbList.Add(data);

@@ -75,10 +75,6 @@ namespace ElvaLia
 			return Serialize (this);
 		}
 
-		/// <summary>
-		/// Reads this instance's ModuleObjects, not those of the argument, which is only checked
-		/// for null.
-		/// </summary>
 		public virtual string Serialize (ModuleObjectListData objectToSerialize)
 		{
 			string serializedObject = null;
@@ -86,10 +82,10 @@ namespace ElvaLia
 			if (objectToSerialize != null) {
 				string serializedAttr = "";
 
-				if (ModuleObjects != null && ModuleObjects.Count > 0) {
+				if (objectToSerialize.ModuleObjects != null && objectToSerialize.ModuleObjects.Count > 0) {
 					var moduleObjectList = new List<ModuleObjectData> ();
-					foreach (var moduleObjectId in ModuleObjects.Keys) {
-						var moduleObject = ModuleObjects [moduleObjectId];
+					foreach (var moduleObjectId in objectToSerialize.ModuleObjects.Keys) {
+						var moduleObject = objectToSerialize.ModuleObjects [moduleObjectId];
 						if (moduleObject != null) {
 							moduleObjectList.Add (moduleObject);
 						}
