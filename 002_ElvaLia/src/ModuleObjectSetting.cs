@@ -307,12 +307,12 @@ namespace ElvaLia{
 				// Type ALL on either side matches any type. Example: this MaxLevel 5 against other
 				// MinLevel 7 fails.
 				if (ObjectType != (int)ModuleObjectType.ALL && setting.ObjectType != (int)ModuleObjectType.ALL && ObjectType != setting.ObjectType ||
-				    MaxVelocity != -1 && setting.MaxVelocity != -1 && MaxVelocity < setting.MinVelocity ||
-				    MinVelocity != -1 && setting.MinVelocity != -1 && MinVelocity > setting.MaxVelocity ||
-				    MaxLevel != -1 && setting.MaxLevel != -1 && MaxLevel < setting.MinLevel ||
-				    MinLevel != -1 && setting.MinLevel != -1 && MinLevel > setting.MaxLevel ||
-				    MaxDifficulty != -1 && setting.MaxDifficulty != -1 && MaxDifficulty < setting.MinDifficulty ||
-				    MinDifficulty != -1 && setting.MinDifficulty != -1 && MinDifficulty > setting.MaxDifficulty ||
+				    MaxVelocity != -1 && setting.MinVelocity != -1 && MaxVelocity < setting.MinVelocity ||
+				    MinVelocity != -1 && setting.MaxVelocity != -1 && MinVelocity > setting.MaxVelocity ||
+				    MaxLevel != -1 && setting.MinLevel != -1 && MaxLevel < setting.MinLevel ||
+				    MinLevel != -1 && setting.MaxLevel != -1 && MinLevel > setting.MaxLevel ||
+				    MaxDifficulty != -1 && setting.MinDifficulty != -1 && MaxDifficulty < setting.MinDifficulty ||
+				    MinDifficulty != -1 && setting.MaxDifficulty != -1 && MinDifficulty > setting.MaxDifficulty ||
 				    MinHeight != -1 && setting.MinHeight != -1 && MinHeight != setting.MinHeight ||
 				    MinWidth != -1 && setting.MinWidth != -1 && MinWidth != setting.MinWidth ||
 				    MinLength != -1 && setting.MinLength != -1 && MinLength != setting.MinLength) {
