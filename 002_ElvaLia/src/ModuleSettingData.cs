@@ -57,7 +57,7 @@ namespace ElvaLia
 			this.MinDifficulty = -1;
 			InitialLaneCount = -1;
 			FinalLaneCount = -1;
-			ModuleLength = 0;
+			ModuleLength = -1;
 			
 			this.IsTransition = false;
 			this.IsRespawnModule = false;
@@ -82,36 +82,36 @@ namespace ElvaLia
 			{
 				match = 
 					// MaxVelocity is greater than settings Minimum Velocity?        
-					((MaxVelocity == -1 || setting.MaxVelocity == -1) ||
+					((MaxVelocity == -1 || setting.MinVelocity == -1) ||
 					 (MaxVelocity >= setting.MinVelocity)) &&
 
 					// MinVelocity is less than settings Maximum Velocity?
-					((MinVelocity == -1 || setting.MinVelocity == -1) ||
+					((MinVelocity == -1 || setting.MaxVelocity == -1) ||
 					 (MinVelocity <= setting.MaxVelocity)) &&
 				
 					// MaxLevel is greater than settings MinLevel?        
-					((MaxLevel == -1 || setting.MaxLevel == -1) ||
+					((MaxLevel == -1 || setting.MinLevel == -1) ||
 					 (MaxLevel >= setting.MinLevel)) &&
 				
 					// MinLevel is less than settings MaxLevel?
-					((MinLevel == -1 || setting.MinLevel == -1) ||
+					((MinLevel == -1 || setting.MaxLevel == -1) ||
 					 (MinLevel <= setting.MaxLevel)) &&
 				
 					// MaxDifficulty is greater than settings MinDifficulty?        
-					((MaxDifficulty == -1 || setting.MaxDifficulty == -1) ||
+					((MaxDifficulty == -1 || setting.MinDifficulty == -1) ||
 					 (MaxDifficulty >= setting.MinDifficulty)) &&
 				
 					// MinDifficulty is less than settings MaxDifficulty?
-					((MinDifficulty == -1 || setting.MinDifficulty == -1) ||
+					((MinDifficulty == -1 || setting.MaxDifficulty == -1) ||
 					 (MinDifficulty <= setting.MaxDifficulty)) &&
 					
 					// InitialLaneCount is not less than settings FinalLaneCount?
-					((InitialLaneCount == -1 || setting.InitialLaneCount == -1) ||
+					((InitialLaneCount == -1 || setting.FinalLaneCount == -1) ||
 					 (InitialLaneCount >= setting.FinalLaneCount)) &&
 
 						
 					// FinalLaneCount is not less than settings InitialLaneCount?
-					((FinalLaneCount == -1 || setting.FinalLaneCount == -1) ||
+					((FinalLaneCount == -1 || setting.InitialLaneCount == -1) ||
 					 (FinalLaneCount >= setting.InitialLaneCount))&&
 						
 					// ModuleLength is same?
