@@ -38,7 +38,7 @@ namespace ElvaLia
 
             if (!string.IsNullOrEmpty(path))
             {
-                Module[] modules = Resources.LoadAll<Module>(PrefabsPath);
+                Module[] modules = Resources.LoadAll<Module>(path);
 
                 if (modules != null && modules.Length > 0)
                 {
