@@ -146,11 +146,12 @@ namespace ElvaLia
 			// RestoreListenEvent toggle it.
 			if(Data.ListenEvents)
 			{
-				// The count is cached before the loop. A handler that calls ChangeState can shrink
-				// the list and make this index go past its end.
-				for(int i = 0, j = ActiveStates.Count; i < j; i++)
+				// The loop runs over a copy, so a handler that calls ChangeState cannot move the
+				// index past the end; states removed meanwhile are skipped.
+				PlayerState[] states = ActiveStates.ToArray();
+				for(int i = 0, j = states.Length; i < j; i++)
 				{
-					PlayerState state = ActiveStates[i];
+					PlayerState state = ActiveStates.Contains(states[i]) ? states[i] : null;
 					if(state != null)
 						state.OnTap();
 				}
@@ -168,9 +169,10 @@ namespace ElvaLia
 
 			if(Data.ListenEvents)
 			{
-				for(int i = 0, j = ActiveStates.Count; i < j; i++)
+				PlayerState[] states = ActiveStates.ToArray();
+				for(int i = 0, j = states.Length; i < j; i++)
 				{
-					PlayerState state = ActiveStates[i];
+					PlayerState state = ActiveStates.Contains(states[i]) ? states[i] : null;
 					if(state != null)									
 						state.OnChangeLane(ChangeLaneDirection.Left);					
 				}
@@ -183,9 +185,10 @@ namespace ElvaLia
 
 			if(Data.ListenEvents)
 			{
-				for(int i = 0, j = ActiveStates.Count; i < j; i++)
+				PlayerState[] states = ActiveStates.ToArray();
+				for(int i = 0, j = states.Length; i < j; i++)
 				{
-					PlayerState state = ActiveStates[i];
+					PlayerState state = ActiveStates.Contains(states[i]) ? states[i] : null;
 					if(state != null)
 						state.OnChangeLane(ChangeLaneDirection.Right);
 				}
@@ -198,9 +201,10 @@ namespace ElvaLia
 
 			if(Data.ListenEvents)
 			{
-				for(int i = 0, j = ActiveStates.Count; i < j; i++)
+				PlayerState[] states = ActiveStates.ToArray();
+				for(int i = 0, j = states.Length; i < j; i++)
 				{
-					PlayerState state = ActiveStates[i];
+					PlayerState state = ActiveStates.Contains(states[i]) ? states[i] : null;
 					if(state != null)
 						state.OnRoll();
 				}
@@ -214,9 +218,10 @@ namespace ElvaLia
 
 			if(Data.ListenEvents)
 			{
-				for(int i = 0, j = ActiveStates.Count; i < j; i++)
+				PlayerState[] states = ActiveStates.ToArray();
+				for(int i = 0, j = states.Length; i < j; i++)
 				{
-					PlayerState state = ActiveStates[i];
+					PlayerState state = ActiveStates.Contains(states[i]) ? states[i] : null;
 					if(state != null)
 						state.OnJump();
 				}
