@@ -402,12 +402,11 @@ namespace Eltanix
 				//Check if exist
 				if(levelData != null)
 				{
-					//Only remove and add the comming level if stars are higher
+					//Only replace the stored level in its place if stars are higher
 					if(levelData.Stars < level.Stars ||
 						(levelData.Stars == level.Stars && levelData.Score < level.Score))
 					{
-						Player.Levels.Remove(levelData);
-						Player.Levels.Add(level);
+						Player.Levels[Player.Levels.IndexOf(levelData)] = level;
 					}
 				}
 				else

@@ -408,8 +408,7 @@ namespace ElvaLia
                     PlayerLevelData oldLevelData = GetLevelPlayerData(level.Id);
                     if (level.Stars > oldLevelData.Stars)
                     {
-                        Player.Levels.Remove(oldLevelData);
-                        Player.Levels.Add(level);
+                        Player.Levels[Player.Levels.IndexOf(oldLevelData)] = level;
                     }
                 }
                 else
