@@ -7,8 +7,7 @@ namespace ElvaLia
     public class StoreItemListData : ISerializableObject<StoreItemListData>
     {
         /// <summary>
-        /// Serialize writes this key, but Deserialize reads the TAG_THIS key, so output from one is
-        /// not input for the other.
+        /// Serialize and Deserialize both use the TAG_THIS key for the items, not this one.
         /// </summary>
         public const string JSON_SECTION_TAG = "stritems";
 
@@ -83,15 +82,13 @@ namespace ElvaLia
             {
                 string strReturn = string.Empty;
 
-                // Reads this instance's Items, not the argument's, so passing another object
-                // serializes this one.
-                if (Items != null && Items.Count > 0)
+                if (objectToSerialize.Items != null && objectToSerialize.Items.Count > 0)
                 {
                     List<StoreItemData> tmpItems = new List<StoreItemData>();
 
-                    foreach (string key in Items.Keys)
+                    foreach (string key in objectToSerialize.Items.Keys)
                     {
-                        StoreItemData item = Items[key];
+                        StoreItemData item = objectToSerialize.Items[key];
                         if (item != null)
                         {
                             // Null entries are skipped rather than written as null.
@@ -100,7 +97,7 @@ namespace ElvaLia
                     }
 
                     // Add the items
-                    strReturn += JsonUtils.SerializeListParam<StoreItemData>(JSON_SECTION_TAG, tmpItems, true);
+                    strReturn += JsonUtils.SerializeListParam<StoreItemData>(TAG_THIS, tmpItems, true);
                 }
 
                 if (strReturn.Length > 0)
