@@ -103,9 +103,12 @@ namespace ElvaLia
 				PlayerController.Data.JumpDestinationHeight = PlayerController.transform.position.y + WallRunHeight;
 				if (CurrentWallDirection == ChangeLaneDirection.Left)
 				{
-					// Flips the sign in place, so starting a left wall run twice on the same
-					// component turns it back to positive.
-					FixVelocityToWall = -FixVelocityToWall;
+					// Always negative for a left wall, however many runs start on this component.
+					FixVelocityToWall = -Mathf.Abs(FixVelocityToWall);
+				}
+				else
+				{
+					FixVelocityToWall = Mathf.Abs(FixVelocityToWall);
 				}
 				if (CurrentWallDirection == ChangeLaneDirection.Left)
 				{
