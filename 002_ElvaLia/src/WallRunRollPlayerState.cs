@@ -89,6 +89,7 @@ namespace ElvaLia
 		protected override void StartActions()
 		{
 			base.StartActions();
+			LaneReached = false;
 			if (PlayerController != null)
 			{
 				DropSpeed = PlayerController.Config.DropConfig.DropVelocity;
