@@ -198,12 +198,19 @@ namespace Eltanix
 					{
 						if(c.Id == itemId)
 						{
-							// Bumps usages only for an item already in the inventory; a new id is
-							// not added here.
+							// Bumps usages for an item already in the inventory; a new id is
+							// added with one usage.
 							if(Player.Inventory.Contains(GetItemInventory(itemId)))
 							{
 								int itemIndex = GetIndexOfItemInventory(itemId);
 								Player.Inventory[itemIndex].MaxUsages++;
+							}
+							else
+							{
+								PlayerCollectibleItemData newItem = new PlayerCollectibleItemData();
+								newItem.Id = itemId;
+								newItem.MaxUsages = 1;
+								Player.Inventory.Add(newItem);
 							}
 						}
 					}
@@ -395,12 +402,11 @@ namespace Eltanix
 				//Check if exist
 				if(levelData != null)
 				{
-					//Only remove and add the comming level if stars are higher
+					//Only replace the stored level in its place if stars are higher
 					if(levelData.Stars < level.Stars ||
 						(levelData.Stars == level.Stars && levelData.Score < level.Score))
 					{
-						Player.Levels.Remove(levelData);
-						Player.Levels.Add(level);
+						Player.Levels[Player.Levels.IndexOf(levelData)] = level;
 					}
 				}
 				else
