@@ -35,12 +35,12 @@ namespace Eltanix
                 if (_direction == ChangeLaneDirection.Left && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.ForwardLeft) != null)
 				{
                     // changing to left-forward attack
-                    this.ChangeState(61, true);
+                    this.ChangeState((int)Ben10PlayerStateEnum.RightAttackOnAir, true);
 				}
                 else if (_direction == ChangeLaneDirection.Right && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.ForwardRight) != null)
 				{
                     // changing to right-forward attack
-                    this.ChangeState(62, true);
+                    this.ChangeState((int)Ben10PlayerStateEnum.LeftAttackOnAir, true);
 				}
 				else
 				{
@@ -63,7 +63,7 @@ namespace Eltanix
                 // Jump: Upwards double jump atack
                 if (this.EnemyDetector != null && this.PlayerController.Config.AttackConfig.JumpAttack  && this.PlayerController.Config.AttackConfig.JumpAttack && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.Up))
                 {
-                    this.ChangeState(46, true);
+                    this.ChangeState((int)Ben10PlayerStateEnum.UpAttack, true);
                 }
 
 
@@ -82,12 +82,12 @@ namespace Eltanix
                 if (EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.Down))
 				{
 					// attacking with focus
-					this.ChangeState(48, true);
+					this.ChangeState((int)Ben10PlayerStateEnum.DropAttack, true);
 				}
 				else
 				{
 					// change to drop attack, slide
-					this.ChangeState(9, true);
+					this.ChangeState((int)Ben10PlayerStateEnum.Drop, true);
 				}
 			}
 		}

@@ -35,7 +35,7 @@ namespace Eltanix
 						{
 							// if he is in a valid position to move, changes the state
 							// changing to left-forward attack
-							this.ChangeState(43, true);
+							this.ChangeState((int)Ben10PlayerStateEnum.RightAttack, true);
 							// Return so the base lane change does not run after the attack state
 							// has been entered.
 							return;
@@ -60,7 +60,7 @@ namespace Eltanix
 						if (this.PlayerController.transform.position.x - enemyXPositon < Ben10GameManager.Instance.CurrentMenuGameMode.TrackWidth + 2)
 						{
 							// changing to right-forward attack
-							this.ChangeState(42, true);
+							this.ChangeState((int)Ben10PlayerStateEnum.LeftAttack, true);
 							return;
 						}
 					}
@@ -86,7 +86,7 @@ namespace Eltanix
 			// The upward attack can replace the state that base.OnJump produced.
 			if (EnemyDetector != null && this.PlayerController.Config.AttackConfig.JumpAttack && this.PlayerController.Config.AttackConfig.JumpAttack && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.Up) != null)
 			{
-				this.ChangeState(46, true);
+				this.ChangeState((int)Ben10PlayerStateEnum.UpAttack, true);
 			}
 		}
 
@@ -101,12 +101,12 @@ namespace Eltanix
 					List<DestructibleObject> targets = PlayerController.GetComponentInChildren<Ben10EnemyDetector>().EnemiesAtLocation<DestructibleObject>(EnemyLocation.Down, "Enemy");
 					PlayerController.GetComponentInChildren<Ben10EnemyDetector>().AddObjectsToDestroy(targets);
 
-					this.ChangeState(48, true);
+					this.ChangeState((int)Ben10PlayerStateEnum.DropAttack, true);
 				}
 				else
 				{
 					// change to drop attack = slide
-					this.ChangeState(9, true);
+					this.ChangeState((int)Ben10PlayerStateEnum.Drop, true);
 				}
 			}
 		}

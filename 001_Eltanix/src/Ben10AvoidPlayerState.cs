@@ -60,7 +60,7 @@ namespace Eltanix
 			 //Jump: Upwards double jump atack
 			if (this.EnemyDetector != null && this.PlayerController.Config.AttackConfig.JumpAttack  && this.PlayerController.Config.AttackConfig.JumpAttack && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.Up))
 			{
-				this.ChangeState(46, true);
+				this.ChangeState((int)Ben10PlayerStateEnum.UpAttack, true);
 				return;
 			}
 			base.OnJump();

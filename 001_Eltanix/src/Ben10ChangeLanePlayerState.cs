@@ -47,8 +47,8 @@ namespace Eltanix
 			}
 			else
 			{
-				// When no lane is available the player goes to state 1.
-				this.ChangeState(1, true);
+				// When no lane is available the player goes back to running.
+				this.ChangeState((int)Ben10PlayerStateEnum.Run, true);
 			}
 		}
 
@@ -79,7 +79,7 @@ namespace Eltanix
 					// transition is applied as is.
 					if (PlayerController.Config.AttackConfig.JumpAttack && EnemyDetector != null && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.Up) != null)
 					{
-						this.ChangeState(46, true);
+						this.ChangeState((int)Ben10PlayerStateEnum.UpAttack, true);
 					}
 					else
 					{
@@ -89,7 +89,7 @@ namespace Eltanix
 				case (int)Ben10PlayerStateEnum.Roll:
 					if (PlayerController.Config.AttackConfig.RollAttack && EnemyDetector != null && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.DownForward))
 					{
-						this.ChangeState(45, true);
+						this.ChangeState((int)Ben10PlayerStateEnum.FrontAttack, true);
 					}
 					else
 					{
@@ -133,7 +133,7 @@ namespace Eltanix
 							{
 								// if he is in a valid position to move, changes the state
 								// changing to left-forward attack
-								this.ChangeState(43, true);
+								this.ChangeState((int)Ben10PlayerStateEnum.RightAttack, true);
 								return;
 							}
 						}
@@ -160,7 +160,7 @@ namespace Eltanix
 						if (this.PlayerController.transform.position.x - enemyXPositon < Ben10GameManager.Instance.CurrentMenuGameMode.TrackWidth + 2)
 						{
 							// changing to right-forward attack
-							this.ChangeState(42, true);
+							this.ChangeState((int)Ben10PlayerStateEnum.LeftAttack, true);
 							return;
 						}
 					}
@@ -178,7 +178,7 @@ namespace Eltanix
 			else
 			{
 				// not enough lanes avaiable
-				this.ChangeState(1, true);
+				this.ChangeState((int)Ben10PlayerStateEnum.Run, true);
 			}
 		}
 		// Inits the state.

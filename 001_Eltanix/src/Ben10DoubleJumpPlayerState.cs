@@ -35,7 +35,7 @@ namespace Eltanix
 							{
 								// if he is in a valid position to move, changes the state
 								// changing to left-forward attack
-								this.ChangeState(43, true);
+								this.ChangeState((int)Ben10PlayerStateEnum.RightAttack, true);
 								return;
 							}
 						}
@@ -56,7 +56,7 @@ namespace Eltanix
 							if (this.PlayerController.transform.position.x - enemyXPositon < Ben10GameManager.Instance.CurrentMenuGameMode.TrackWidth + 2)
 							{
 								// changing to right-forward attack
-								this.ChangeState(42, true);
+								this.ChangeState((int)Ben10PlayerStateEnum.LeftAttack, true);
 								return;
 							}
 						}
@@ -93,14 +93,14 @@ namespace Eltanix
 				if (EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.Down))
 				{
 					// attacking with focus
-					this.ChangeState(48, true);
+					this.ChangeState((int)Ben10PlayerStateEnum.DropAttack, true);
 					List<DestructibleObject> targets = PlayerController.GetComponentInChildren<Ben10EnemyDetector>().EnemiesAtLocation<DestructibleObject>(EnemyLocation.Down, "Enemy");
 					PlayerController.GetComponentInChildren<Ben10EnemyDetector>().AddObjectsToDestroy(targets);
 				}
 				else
 				{
 					// change to drop attack = slide
-					this.ChangeState(9, true);
+					this.ChangeState((int)Ben10PlayerStateEnum.Drop, true);
 				}
 			}
 		}

@@ -24,11 +24,11 @@ namespace Eltanix
 			if (collisionData != null && collisionData.ModuleObject != null && collisionData.ModuleObject.Config != null && collisionData.ModuleObject.Config.ObjectType == ModuleObjectType.ENEMY)
 			{
 				// Without AvoidAttack, every queued enemy is hurt; with it, the enemy is told it
-				// was avoided and the player goes to state 24 instead.
+				// was avoided and the player attacks from above instead.
 				if (!PlayerController.Config.AttackConfig.AvoidAttack)
 				{
 					this.AttackAffectedEnemies(collisionData);
-					this.ChangeState(54, true);
+					this.ChangeState((int)Ben10PlayerStateEnum.DropHitAttack, true);
 				}
 				else
 				{
@@ -37,7 +37,7 @@ namespace Eltanix
 						PlayerController.Data.AttackPosition = false;
 						collisionData.HitInfo.gameObject.GetComponent<EnemyController>().NotifyAvoided();
 					}
-					this.ChangeState(24, true);
+					this.ChangeState((int)Ben10PlayerStateEnum.AttackFromAbove, true);
 				}
 			}
 			else

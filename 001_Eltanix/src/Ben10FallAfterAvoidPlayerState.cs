@@ -4,7 +4,7 @@ using UnityEngine;
 namespace Eltanix
 {
     /// <summary>
-    /// Eltanix-specific: ChangeLane transitions to 5/6 (generic).
+    /// Eltanix-specific: ChangeLane transitions to ChangeLaneLeft/ChangeLaneRight (generic).
     /// </summary>
     public class Ben10FallAfterAvoidPlayerState : FallPlayerState
     {
@@ -27,11 +27,11 @@ namespace Eltanix
         {
             if (_direction == ChangeLaneDirection.Right)
             {
-                TransitionOnFinish = 5;
+                TransitionOnFinish = (int)Ben10PlayerStateEnum.ChangeLaneLeft;
             }
             else
             {
-                TransitionOnFinish = 6;
+                TransitionOnFinish = (int)Ben10PlayerStateEnum.ChangeLaneRight;
             }
         }
 
@@ -43,18 +43,18 @@ namespace Eltanix
             {
                 if (PlayerController.Config.AttackConfig.JumpAttack && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.ENEMY_BELOW))
                 {
-                    ChangeState(46);
+                    ChangeState((int)Ben10PlayerStateEnum.UpAttack);
                 }
                 else
                 {
-                    ChangeState(25);
+                    ChangeState((int)Ben10PlayerStateEnum.DoubleJump);
                 }
             }
             else
             {
                 // Queued jump: applied by ApplyTransitionOnFinish when CurrentTime passes
                 // FallSpeed.
-                TransitionOnFinish = 2;
+                TransitionOnFinish = (int)Ben10PlayerStateEnum.Jump;
             }
         }
 
@@ -66,16 +66,16 @@ namespace Eltanix
             {
                 if (EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.ENEMY_FRONT_BELOW))
                 {
-                    ChangeState(48);
+                    ChangeState((int)Ben10PlayerStateEnum.DropAttack);
                 }
                 else
                 {
-                    ChangeState(9);
+                    ChangeState((int)Ben10PlayerStateEnum.Drop);
                 }
             }
             else
             {
-                ChangeState(9);
+                ChangeState((int)Ben10PlayerStateEnum.Drop);
             }
         }
 
@@ -92,7 +92,7 @@ namespace Eltanix
                 }
                 else
                 {
-                    ChangeState(47);
+                    ChangeState((int)Ben10PlayerStateEnum.Shoot);
                 }
             }
         }

@@ -32,7 +32,7 @@ namespace Eltanix
 
                         PlayerController.GetComponentInChildren<Ben10EnemyDetector>().AddObjectsToDestroy(enemies);
 
-                        ChangeState(61);
+                        ChangeState((int)Ben10PlayerStateEnum.RightAttackOnAir);
                     }
                     else if (_direction == ChangeLaneDirection.Right && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.ENEMY_RIGHT_BELOW) != null)
                     {
@@ -40,7 +40,7 @@ namespace Eltanix
 
                         PlayerController.GetComponentInChildren<Ben10EnemyDetector>().AddObjectsToDestroy(enemies);
 
-                        ChangeState(62);
+                        ChangeState((int)Ben10PlayerStateEnum.LeftAttackOnAir);
                     }
                     else
                     {
@@ -63,11 +63,11 @@ namespace Eltanix
             {
                 if (PlayerController.Config.AttackConfig.JumpAttack && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.ENEMY_BELOW))
                 {
-                    ChangeState(46);
+                    ChangeState((int)Ben10PlayerStateEnum.UpAttack);
                 }
                 else if (PlayerController.Data.DoubleJumpEnable)
                 {
-                    ChangeState(25);
+                    ChangeState((int)Ben10PlayerStateEnum.DoubleJump);
                 }
             }
         }
@@ -85,12 +85,12 @@ namespace Eltanix
 
                     PlayerController.GetComponentInChildren<Ben10EnemyDetector>().AddObjectsToDestroy(enemies);
 
-                    ChangeState(48);
+                    ChangeState((int)Ben10PlayerStateEnum.DropAttack);
                 }
                 else
                 {
                     //Is in normal state
-                    ChangeState(9);
+                    ChangeState((int)Ben10PlayerStateEnum.Drop);
                 }
             }
         }

@@ -1,7 +1,7 @@
 namespace Eltanix
 {
     /// <summary>
-    /// Eltanix-specific: ApplyTransitionOnFinish checks TransitionOnFinish==2 for jump anim.
+    /// Eltanix-specific: ApplyTransitionOnFinish checks for a queued Jump for the jump anim.
     /// </summary>
     public class Ben10FallJumpPlayerState : Ben10FallPlayerState
     {
@@ -12,11 +12,11 @@ namespace Eltanix
 
         protected override void ApplyTransitionOnFinish()
         {
-            // Only a queued jump at the natural end of the fall goes to state 8; other cases use
-            // the base rules.
-            if (!IsStarted && TransitionOnFinish == 2)
+            // Only a queued jump at the natural end of the fall goes to the fast fall; other cases
+            // use the base rules.
+            if (!IsStarted && TransitionOnFinish == (int)Ben10PlayerStateEnum.Jump)
             {
-                ChangeState(8);
+                ChangeState((int)Ben10PlayerStateEnum.FastFall);
             }
             else
             {

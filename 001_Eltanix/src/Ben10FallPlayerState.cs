@@ -33,7 +33,7 @@ namespace Eltanix
 
                         PlayerController.GetComponentInChildren<Ben10EnemyDetector>().AddObjectsToDestroy(enemies);
 
-                        ChangeState(61);
+                        ChangeState((int)Ben10PlayerStateEnum.RightAttackOnAir);
                     }
                     else if (_direction == ChangeLaneDirection.Right && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.ENEMY_RIGHT_BELOW) != null)
                     {
@@ -43,7 +43,7 @@ namespace Eltanix
 
                         PlayerController.GetComponentInChildren<Ben10EnemyDetector>().AddObjectsToDestroy(enemies);
 
-                        ChangeState(62);
+                        ChangeState((int)Ben10PlayerStateEnum.LeftAttackOnAir);
                     }
                     else
                     {
@@ -65,17 +65,17 @@ namespace Eltanix
             {
                 if (EnemyDetector != null && PlayerController.Config.AttackConfig.JumpAttack && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.ENEMY_BELOW))
                 {
-                    ChangeState(46);
+                    ChangeState((int)Ben10PlayerStateEnum.UpAttack);
                 }
                 else
                 {
-                    ChangeState(25);
+                    ChangeState((int)Ben10PlayerStateEnum.DoubleJump);
                 }
             }
             else
             {
                 // Without double jump, the jump is queued and taken when the fall ends.
-                TransitionOnFinish = 2;
+                TransitionOnFinish = (int)Ben10PlayerStateEnum.Jump;
             }
         }
 
@@ -88,17 +88,17 @@ namespace Eltanix
                 if (EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.ENEMY_FRONT_BELOW))
                 {
                     // Unlike the change-lane states, enemies are not queued for destruction here.
-                    ChangeState(48);
+                    ChangeState((int)Ben10PlayerStateEnum.DropAttack);
                 }
                 else
                 {
                     //Is in normal state
-                    ChangeState(9);
+                    ChangeState((int)Ben10PlayerStateEnum.Drop);
                 }
             }
             else
             {
-                ChangeState(9);
+                ChangeState((int)Ben10PlayerStateEnum.Drop);
             }
         }
 
@@ -116,7 +116,7 @@ namespace Eltanix
                 }
                 else
                 {
-                    ChangeState(47);
+                    ChangeState((int)Ben10PlayerStateEnum.Shoot);
                 }
             }
         }

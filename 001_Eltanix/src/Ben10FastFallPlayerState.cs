@@ -21,11 +21,11 @@ namespace Eltanix
             {
                 if (_direction == ChangeLaneDirection.Left && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.ENEMY_LEFT_MID) != null)
                 {
-                    ChangeState(43);
+                    ChangeState((int)Ben10PlayerStateEnum.RightAttack);
                 }
                 else if (_direction == ChangeLaneDirection.Right && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.ENEMY_RIGHT_MID) != null)
                 {
-                    ChangeState(42);
+                    ChangeState((int)Ben10PlayerStateEnum.LeftAttack);
                 }
                 else
                 {
@@ -46,16 +46,16 @@ namespace Eltanix
             {
                 if (PlayerController.Config.AttackConfig.JumpAttack && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.ENEMY_BELOW))
                 {
-                    ChangeState(46);
+                    ChangeState((int)Ben10PlayerStateEnum.UpAttack);
                 }
                 else
                 {
-                    ChangeState(25);
+                    ChangeState((int)Ben10PlayerStateEnum.DoubleJump);
                 }
             }
             else
             {
-                TransitionOnFinish = 2;
+                TransitionOnFinish = (int)Ben10PlayerStateEnum.Jump;
             }
         }
 
@@ -65,18 +65,18 @@ namespace Eltanix
             {
                 if (EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.ENEMY_FRONT_BELOW))
                 {
-                    ChangeState(48);
+                    ChangeState((int)Ben10PlayerStateEnum.DropAttack);
                 }
                 else
                 {
                     //Is in normal state
-                    ChangeState(9);
+                    ChangeState((int)Ben10PlayerStateEnum.Drop);
                 }
             }
             else
             {
                 //Is in normal state
-                ChangeState(9);
+                ChangeState((int)Ben10PlayerStateEnum.Drop);
             }
         }
 
@@ -94,7 +94,7 @@ namespace Eltanix
                 }
                 else
                 {
-                    TransitionOnFinish = 47;
+                    TransitionOnFinish = (int)Ben10PlayerStateEnum.Shoot;
                 }
             }
         }

@@ -118,13 +118,13 @@ namespace Eltanix
                 {
                     PlayerController.Data.AttackPosition = false;
                     enemyController.GetHurt(PlayerController.CurrentCharacter.Level.Attack, true);
-                    ChangeState(49);
+                    ChangeState((int)Ben10PlayerStateEnum.AttackOnAir);
                 }
                 else
                 {
                     PlayerController.Data.AttackPosition = false;
                     enemyController.NotifyAvoided();
-                    ChangeState(58);
+                    ChangeState((int)Ben10PlayerStateEnum.AvoidEnemyUp);
                 }
             }
             else

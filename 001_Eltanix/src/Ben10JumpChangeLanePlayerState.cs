@@ -34,11 +34,11 @@ namespace Eltanix
                         //Charging another change to left/right
                         if (_direction == ChangeLaneDirection.Left)
                         {
-                            ChangeState(31);
+                            ChangeState((int)Ben10PlayerStateEnum.JumpChangeLaneRight);
                         }
                         else
                         {
-                            ChangeState(30);
+                            ChangeState((int)Ben10PlayerStateEnum.JumpChangeLaneLeft);
                         }
                     }
                     else
@@ -56,18 +56,18 @@ namespace Eltanix
             // when the input came.
             switch (TransitionOnFinish)
             {
-                case 5:
+                case (int)Ben10PlayerStateEnum.ChangeLaneLeft:
                     ChangeLane(ChangeLaneDirection.Right);
                     break;
 
-                case 6:
+                case (int)Ben10PlayerStateEnum.ChangeLaneRight:
                     ChangeLane(ChangeLaneDirection.Left);
                     break;
 
-                case 2:
+                case (int)Ben10PlayerStateEnum.Jump:
                     if (PlayerController.Config.AttackConfig.JumpAttack && EnemyDetector != null && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.ENEMY_BELOW))
                     {
-                        ChangeState(46);
+                        ChangeState((int)Ben10PlayerStateEnum.UpAttack);
                     }
                     else
                     {
@@ -75,12 +75,12 @@ namespace Eltanix
                     }
                     break;
 
-                case 3:
+                case (int)Ben10PlayerStateEnum.Roll:
                     // Roll attack looks straight ahead, unlike the drop attack which looks
                     // front-below.
                     if (PlayerController.Config.AttackConfig.RollAttack && EnemyDetector != null && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.ENEMY_FRONT))
                     {
-                        ChangeState(48);
+                        ChangeState((int)Ben10PlayerStateEnum.DropAttack);
                     }
                     else
                     {
@@ -109,30 +109,30 @@ namespace Eltanix
                     // between lanes.
                     if (PlayerController.Config.AttackConfig.MoveAttack && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.ENEMY_LEFT_MID))
                     {
-                        ChangeState(43);
+                        ChangeState((int)Ben10PlayerStateEnum.RightAttack);
                     }
                     else
                     {
-                        ChangeState(6);
+                        ChangeState((int)Ben10PlayerStateEnum.ChangeLaneRight);
                     }
                 }
                 else
                 {
                     if (PlayerController.Config.AttackConfig.MoveAttack && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.ENEMY_RIGHT_MID))
                     {
-                        ChangeState(42);
+                        ChangeState((int)Ben10PlayerStateEnum.LeftAttack);
                     }
                     else
                     {
-                        ChangeState(5);
+                        ChangeState((int)Ben10PlayerStateEnum.ChangeLaneLeft);
                     }
                 }
             }
             //Player can't change lane
             else
             {
-                // Blocked lane: leave the jump through state 1.
-                ChangeState(1);
+                // Blocked lane: leave the jump through the run state.
+                ChangeState((int)Ben10PlayerStateEnum.Run);
             }
         }
 

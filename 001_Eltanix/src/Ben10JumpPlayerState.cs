@@ -29,14 +29,14 @@ namespace Eltanix
 
                         PlayerController.GetComponentInChildren<Ben10EnemyDetector>().AddObjectsToDestroy(enemies);
 
-                        ChangeState(61);
+                        ChangeState((int)Ben10PlayerStateEnum.RightAttackOnAir);
                     }
                     else if (_direction == ChangeLaneDirection.Right && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.ENEMY_RIGHT_BELOW) != null)
                     {
                         var enemies = PlayerController.GetComponentInChildren<Ben10EnemyDetector>().EnemiesAtLocation<DestructibleObject>(EnemyLocation.ENEMY_RIGHT_BELOW, "Enemy");
                         PlayerController.GetComponentInChildren<Ben10EnemyDetector>().AddObjectsToDestroy(enemies);
 
-                        ChangeState(62);
+                        ChangeState((int)Ben10PlayerStateEnum.LeftAttackOnAir);
                     }
                     else
                     {
@@ -56,7 +56,7 @@ namespace Eltanix
             // applies.
             if (EnemyDetector != null && PlayerController.Config.AttackConfig.JumpAttack && EnemyDetector.GetNearestEnemyAtLocation(EnemyLocation.ENEMY_BELOW))
             {
-                ChangeState(46);
+                ChangeState((int)Ben10PlayerStateEnum.UpAttack);
             }
             else
             {
@@ -76,17 +76,17 @@ namespace Eltanix
 
                     PlayerController.GetComponentInChildren<Ben10EnemyDetector>().AddObjectsToDestroy(enemies);
 
-                    ChangeState(48);
+                    ChangeState((int)Ben10PlayerStateEnum.DropAttack);
                 }
                 else
                 {
                     //Is in normal state
-                    ChangeState(9);
+                    ChangeState((int)Ben10PlayerStateEnum.Drop);
                 }
             }
             else
             {
-                ChangeState(9);
+                ChangeState((int)Ben10PlayerStateEnum.Drop);
             }
         }
 
@@ -101,7 +101,7 @@ namespace Eltanix
                 }
                 else
                 {
-                    ChangeState(47);
+                    ChangeState((int)Ben10PlayerStateEnum.Shoot);
                 }
             }
         }

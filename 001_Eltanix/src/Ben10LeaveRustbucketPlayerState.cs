@@ -94,7 +94,7 @@ namespace Eltanix
                     PlayerController.transform.rotation = r;
                     // The flag is cleared before the state change so later LateUpdate calls do
                     // nothing.
-                    PlayerController.ChangeState(1);
+                    PlayerController.ChangeState((int)Ben10PlayerStateEnum.Run);
                 }
             }
         }

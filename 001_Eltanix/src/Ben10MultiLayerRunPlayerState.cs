@@ -13,13 +13,14 @@ namespace Eltanix
         {
             if (collisionData != null && collisionData.ModuleObject != null && collisionData.ModuleObject.Config != null)
             {
-                // An enemy is hurt by the player here, and the player then moves to state 50.
+                // An enemy is hurt by the player here, and the player then moves to the front hit
+                // attack.
                 if(collisionData.ModuleObject.Config.ObjectType == ModuleObjectType.ENEMY)
                 {
                     // The flag is cleared before the enemy is hurt and the state changes.
                     PlayerController.Data.AttackPosition = false;
                     collisionData.HitInfo.gameObject.GetComponent<EnemyController>().GetHurt(PlayerController.CurrentCharacter.Level.Attack, true);
-                    this.ChangeState(50, true);
+                    this.ChangeState((int)Ben10PlayerStateEnum.FrontHitAttack, true);
                 }
                 else
                 {

@@ -164,7 +164,7 @@ namespace Eltanix
             // notification.
             if (moduleObject.Config.Id == "Boss_Hex")
             {
-                ChangeState(18); // ejecuta animación de hurt grande con empuje contrario
+                ChangeState((int)Ben10PlayerStateEnum.Die); // ejecuta animación de hurt grande con empuje contrario
 
             }
             else
@@ -257,7 +257,7 @@ namespace Eltanix
                 character = CurrentCharacter;
             }
 
-            if (collisionReceiverType == 2)
+            if (collisionReceiverType == (int)CollisionReceiver.Type.TRIGGER)
             {
                 collisionReceiver.gameObject.GetComponent<TriggerModuleObject>().LaunchTrigger();
             }
@@ -462,7 +462,7 @@ namespace Eltanix
             // new position holds.
             GetComponent<CharacterController>().enabled = true;
 
-            ChangeState(1);
+            ChangeState((int)Ben10PlayerStateEnum.Run);
         }
 
         /// <summary>

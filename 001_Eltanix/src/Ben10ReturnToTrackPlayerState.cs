@@ -43,20 +43,20 @@ namespace Eltanix
                     {
                         // States 5 and 6 are the plain right and left lane changes used when no
                         // enemy is found.
-                        ChangeState(5, true);
+                        ChangeState((int)Ben10PlayerStateEnum.ChangeLaneLeft, true);
                     }
                     else
                     {
-                        ChangeState(6, true);
+                        ChangeState((int)Ben10PlayerStateEnum.ChangeLaneRight, true);
                     }
                 }
                 else if (_direction == ChangeLaneDirection.Right)
                 {
-                    ChangeState(5, true);
+                    ChangeState((int)Ben10PlayerStateEnum.ChangeLaneLeft, true);
                 }
                 else
                 {
-                    ChangeState(6, true);
+                    ChangeState((int)Ben10PlayerStateEnum.ChangeLaneRight, true);
                 }
             }
             else

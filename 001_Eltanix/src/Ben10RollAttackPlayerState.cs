@@ -27,12 +27,12 @@ namespace Eltanix
                     if (PlayerController.CurrentCharacter != null && !PlayerController.Config.AttackConfig.AvoidAttack)
                     {
                         // The boss with this id is not damaged directly; its controller is moved
-                        // to state 6 and the player to state 50.
+                        // to state 6 and the player to the front hit attack.
                         if (collisionData.ModuleObject.Config.Id.Equals("Boss_Hex"))
                         {
                             PlayerController.Data.AttackPosition = false;
-                            this.ChangeState(50, true);
-                            collisionData.ModuleObject.gameObject.GetComponentInParent<Ben10BossEnemyController>().ChangeState(6);
+                            this.ChangeState((int)Ben10PlayerStateEnum.FrontHitAttack, true);
+                            collisionData.ModuleObject.gameObject.GetComponentInParent<Ben10BossEnemyController>().ChangeState((int)Ben10PlayerStateEnum.ChangeLaneRight);
                         }
                         else
                         {
@@ -60,26 +60,26 @@ namespace Eltanix
                                     collisionData.HitInfo.gameObject.GetComponent<Ben10EnemyController>().ThrowEnemy(lineDirection);
                                     collisionData.HitInfo.gameObject.GetComponent<DestructibleObject>().GetHurt(((Ben10PlayerController)(this.PlayerController)).CurrentCharacter.Level.Attack, true);
                                 }
-                                this.ChangeState(63, true);
+                                this.ChangeState((int)Ben10PlayerStateEnum.ThrowObjects, true);
                             }
                             else
                             {
                                 collisionData.HitInfo.gameObject.GetComponent<DestructibleObject>().GetHurt(((Ben10PlayerController)(this.PlayerController)).CurrentCharacter.Level.Attack, true);
-                                this.ChangeState(50, true);
+                                this.ChangeState((int)Ben10PlayerStateEnum.FrontHitAttack, true);
                             }
 
                         }
                     }
                     else
                     {
-                        // An avoided enemy is notified and the player enters state 55. A non-enemy
-                        // is damaged only when it is a box, and the player then returns to state
-                        // 3.
+                        // An avoided enemy is notified and the player avoids it to the front. A
+                        // non-enemy is damaged only when it is a box, and the player then returns
+                        // to the roll.
                         if (collisionData.HitInfo.gameObject.GetComponent<EnemyController>() != null)
                         {
                             PlayerController.Data.AttackPosition = false;
                             collisionData.HitInfo.gameObject.GetComponent<EnemyController>().NotifyAvoided();
-                            this.ChangeState(55, true);
+                            this.ChangeState((int)Ben10PlayerStateEnum.AvoidEnemyFront, true);
                         }
                         else
                         {
@@ -88,7 +88,7 @@ namespace Eltanix
                             {
                                 box.GetHurt(((Ben10PlayerController)(this.PlayerController)).CurrentCharacter.Level.Attack, true);
                             }
-                            this.ChangeState(3, true);
+                            this.ChangeState((int)Ben10PlayerStateEnum.Roll, true);
                         }
                     }
                 }

@@ -7,7 +7,7 @@ namespace Eltanix
 {
     /// <summary>
     /// Run state with lane-centering movement, a steady downward push and ground checking that
-    /// drops the player into state 7 after a short time without floor contact.
+    /// drops the player into the fall after a short time without floor contact.
     /// </summary>
     public class Ben10RunPlayerState : RunPlayerState
     {
@@ -131,7 +131,7 @@ namespace Eltanix
                 // En todos los demás casos necesitamos el estado porque tiene que controlar el tiempo que dura
                 else
                 {
-                    ChangeState(47, true);
+                    ChangeState((int)Ben10PlayerStateEnum.Shoot, true);
                 }
             }
         }
@@ -205,7 +205,7 @@ namespace Eltanix
                 if (!touchingFloor)
                 {
                     // Time off the floor builds up; at the default 0.1 it takes about six frames
-                    // at 60 fps before state 7 starts. The counter is reset when that
+                    // at 60 fps before the fall starts. The counter is reset when that
                     // happens or when the floor is touched again.
                     OffsetBeforeNotify += Time.deltaTime;
                     if (OffsetBeforeNotify >= OffsetToNotifyDie)
@@ -213,7 +213,7 @@ namespace Eltanix
                         // IsStarted is cleared first so Update and FixedUpdate stop moving the
                         // player before the state change.
                         IsStarted = false;
-                        this.ChangeState(7, true);
+                        this.ChangeState((int)Ben10PlayerStateEnum.Fall, true);
                         OffsetBeforeNotify = 0;
                     }
                 }

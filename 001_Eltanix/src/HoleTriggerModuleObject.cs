@@ -13,8 +13,8 @@ namespace Eltanix
         public override void LaunchTrigger()
         {
             base.LaunchTrigger();
-            // Sets the player to state 18 when it enters a hole.
-            Ben10GameManager.Instance.Ben10PlayerManager.PlayerController.ChangeState(18);
+            // Sets the player to the die state when it enters a hole.
+            Ben10GameManager.Instance.Ben10PlayerManager.PlayerController.ChangeState((int)Ben10PlayerStateEnum.Die);
         }
 
         #endregion

@@ -110,7 +110,7 @@ namespace Eltanix
 			if (gameMode != null && gameMode.GameModeType == (int)Ben10GameModeType.Gameplay) {
 
 				if (PlayerController != null) {
-					PlayerController.ChangeState(60);
+					PlayerController.ChangeState((int)Ben10PlayerStateEnum.LeaveRustbucket);
 				}
 
 				Ben10GameManager.Instance.StartCurrentLevel ();
@@ -154,7 +154,7 @@ namespace Eltanix
 
 				PlayerController.ShowInvulnerableEffect = true;
 			
-				PlayerController.ChangeState(1);
+				PlayerController.ChangeState((int)Ben10PlayerStateEnum.Run);
 
 				// The level-specific start action is looked up by the level id of the current
 				// gameplay mode.

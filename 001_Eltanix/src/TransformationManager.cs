@@ -774,24 +774,24 @@ namespace Eltanix
 		    // Only the first active state is checked, and the list must not be empty.
 		    int stateId = Singleton<GameManager>.Instance.PlayerManager.PlayerController.ActiveStates[0].Id;
 
-		    return stateId == 43 ||
-		        stateId == 42 ||
-		        stateId == 45 ||
-		        stateId == 46 ||
-		        stateId == 24 ||
-		        stateId == 48 ||
-		        stateId == 2 ||
-		        stateId == 7 ||
-		        stateId == 5 ||
-		        stateId == 6 ||
-		        stateId == 32 ||
-		        stateId == 33 ||
-		        stateId == 26 ||
-		        stateId == 27 ||
-		        stateId == 18 ||
-		        stateId == 24 ||
-		        stateId == 24 ||
-		        stateId == 49;
+		    return stateId == (int)Ben10PlayerStateEnum.RightAttack ||
+		        stateId == (int)Ben10PlayerStateEnum.LeftAttack ||
+		        stateId == (int)Ben10PlayerStateEnum.FrontAttack ||
+		        stateId == (int)Ben10PlayerStateEnum.UpAttack ||
+		        stateId == (int)Ben10PlayerStateEnum.AttackFromAbove ||
+		        stateId == (int)Ben10PlayerStateEnum.DropAttack ||
+		        stateId == (int)Ben10PlayerStateEnum.Jump ||
+		        stateId == (int)Ben10PlayerStateEnum.Fall ||
+		        stateId == (int)Ben10PlayerStateEnum.ChangeLaneLeft ||
+		        stateId == (int)Ben10PlayerStateEnum.ChangeLaneRight ||
+		        stateId == (int)Ben10PlayerStateEnum.FallChangeLaneLeft ||
+		        stateId == (int)Ben10PlayerStateEnum.FallChangeLaneRight ||
+		        stateId == (int)Ben10PlayerStateEnum.ReturnToTrackLeft ||
+		        stateId == (int)Ben10PlayerStateEnum.ReturnToTrackRight ||
+		        stateId == (int)Ben10PlayerStateEnum.Die ||
+		        stateId == (int)Ben10PlayerStateEnum.AttackFromAbove ||
+		        stateId == (int)Ben10PlayerStateEnum.AttackFromAbove ||
+		        stateId == (int)Ben10PlayerStateEnum.AttackOnAir;
 		}
 
 		/// <summary>

@@ -39,14 +39,14 @@ namespace ElvaLia
 				// If enemy is dead
 				if(EnemyController.EnemyConfig.Health <= 0)
 				{
-					// The go-back state sends a dead enemy to state 4 and a living one to state 1;
-					// OnHitProjectile and OnHitPlayer also send a dead enemy to state 4.
-					ChangeState(4, true);
+					// The go-back state sends a dead enemy to dying and a living one to idle;
+					// OnHitProjectile and OnHitPlayer also send a dead enemy to dying.
+					ChangeState((int)EnemyStateEnum.Dying, true);
 				}
 				else
 				{
 					// The enemy is still alive
-					ChangeState(1, true);
+					ChangeState((int)EnemyStateEnum.Idle, true);
 				}
 			}
 			else

@@ -55,9 +55,9 @@ namespace ElvaLia
 			// If we have reached the player position
 			if(this.EnemyController.transform.position.y >= this.EnemyController.Player.transform.position.y)
 			{
-				// Once the enemy reaches or passes the player's height it goes to state 1; the
+				// Once the enemy reaches or passes the player's height it goes to idle; the
 				// last step can overshoot by up to one frame's movement.
-				ChangeState(1, true);
+				ChangeState((int)EnemyStateEnum.Idle, true);
 			}
 			else
 			{

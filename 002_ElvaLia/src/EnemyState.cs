@@ -106,17 +106,17 @@ namespace ElvaLia
 		#region ACTIONS METHODS
 		
 		/// <summary>
-		/// Any state can be cut short by a projectile hit; this always requests state 4 and
+		/// Any state can be cut short by a projectile hit; this always requests dying and
 		/// finishes the current state.
 		/// </summary>
 		public virtual void OnHitProjectile()
 		{
 			// Set to dead state due to is instantiated by the front roller
-			ChangeState(4);
+			ChangeState((int)EnemyStateEnum.Dying);
 		}
 		
 		/// <summary>
-		/// A push to state 9 wins whenever GoBackDistance is above zero, even for an enemy with no
+		/// A push back wins whenever GoBackDistance is above zero, even for an enemy with no
 		/// health left; with no push allowed, an enemy that is still alive stays in its current
 		/// state.
 		/// </summary>
@@ -125,12 +125,12 @@ namespace ElvaLia
 			// If enemy push is possible
 			if(applyPushIfPossible && EnemyController.EnemyConfig.GoBackDistance > 0.0f)
 			{
-				ChangeState(9, true);
+				ChangeState((int)EnemyStateEnum.GoBack, true);
 			}
 			else if(EnemyController.EnemyConfig.Health <= 0)
 			{
 				// Set to dead state due to is instantiated by the player (veto if hit player is forced)
-				ChangeState(4);
+				ChangeState((int)EnemyStateEnum.Dying);
 			}
 		}
 	

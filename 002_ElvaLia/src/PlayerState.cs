@@ -112,9 +112,9 @@ namespace ElvaLia
         {
             // Any direction other than Left goes to the other lane state.
             if (_direction == ChangeLaneDirection.Left)
-                ChangeState(5);
+                ChangeState((int)StatesEnum.CHANGE_LANE_LEFT);
             else
-                ChangeState(6);
+                ChangeState((int)StatesEnum.CHANGE_LANE_RIGHT);
         }
 
         #endregion
@@ -177,17 +177,17 @@ namespace ElvaLia
         {
             if (data != null)
             {
-                // Skips the change when already in state 1, so a run contact does not restart the
+                // Skips the change when already running, so a run contact does not restart the
                 // state that is already running.
-                if (this.Id != 1)
-                    ChangeState(1);
+                if (this.Id != (int)StatesEnum.RUN)
+                    ChangeState((int)StatesEnum.RUN);
             }
         }
 
         protected virtual void OnCollisionActionBlock(CollisionData data)
         {
             if (data != null)
-                ChangeState(18);
+                ChangeState((int)StatesEnum.DIE);
         }
 
         /// <summary>
@@ -241,11 +241,11 @@ namespace ElvaLia
         }
 
         /// <summary>
-        /// Touching any floor always returns to state 1, whatever state the runner is in.
+        /// Touching any floor always returns to running, whatever state the runner is in.
         /// </summary>
         public virtual void OnHitFloor(CollisionData collisionData)
         {
-            ChangeState(1);
+            ChangeState((int)StatesEnum.RUN);
         }
 
         /// <summary>
@@ -385,10 +385,10 @@ namespace ElvaLia
 
         protected virtual bool CanAttackFromAbove(CollisionData collisionData)
         {
-            // ObjectType 3 is the only type that can be attacked from above.
+            // Enemies are the only type that can be attacked from above.
             bool result = (collisionData != null && collisionData.ModuleObject != null
                 && collisionData.ModuleObject.Config != null
-                && collisionData.ModuleObject.Config.ObjectType == 3
+                && collisionData.ModuleObject.Config.ObjectType == ModuleObjectType.ENEMY
                 && IsDownMoving(collisionData.HitInfo.normal));
 
             return result;
@@ -407,14 +407,14 @@ namespace ElvaLia
         }
 
         /// <summary>
-        /// When the queued lane change is blocked, the runner falls back to state 1.
+        /// When the queued lane change is blocked, the runner falls back to running.
         /// </summary>
         protected virtual void ApplyTransitionOnFinish()
         {
             if (CanApplyTransitionOnFinish())
                 ChangeState(TransitionOnFinish);
             else
-                ChangeState(1);
+                ChangeState((int)StatesEnum.RUN);
         }
 
         protected virtual bool CanApplyTransitionOnFinish()
@@ -424,8 +424,8 @@ namespace ElvaLia
             if (PlayerController != null)
             {
                 // Transition 5 is checked against Left and 6 against Right.
-                if ((TransitionOnFinish == 5 && !PlayerController.CanChangeLane(ChangeLaneDirection.Left)) ||
-                    (TransitionOnFinish == 6 && !PlayerController.CanChangeLane(ChangeLaneDirection.Right)))
+                if ((TransitionOnFinish == (int)StatesEnum.CHANGE_LANE_LEFT && !PlayerController.CanChangeLane(ChangeLaneDirection.Left)) ||
+                    (TransitionOnFinish == (int)StatesEnum.CHANGE_LANE_RIGHT && !PlayerController.CanChangeLane(ChangeLaneDirection.Right)))
                 {
                     result = false;
                 }
