@@ -157,8 +157,7 @@ namespace Eltanix
         public void Select()
         {
             Ben10GameManager.Instance.SetCurrentLevel(LevelId);
-            // 2 is the popup index passed to PopUpManager.Show.
-            Ben10GameManager.Instance.PopUpManager.Show(2, true);
+            Ben10GameManager.Instance.PopUpManager.Show((int)Ben10PopUpType.LevelInfo, true);
             if (OnMapBaseSelected != null)
             {
                 OnMapBaseSelected(this);

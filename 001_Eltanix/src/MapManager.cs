@@ -277,9 +277,9 @@ namespace Eltanix
             // The level is stored before the reload so the reloaded scene can read it back as the
             // last played level.
             Ben10GameManager.Instance.Ben10PlayerManager.SetLastPlayedLevel(levelId);
-            // Reloads scene index 2 instead of swapping the map in place, so every object in the
-            // current scene is rebuilt.
-            Ben10LoadingManager.Instance.ReloadScene(2);
+            // Reloads the scene into the menu instead of swapping the map in place, so every object
+            // in the current scene is rebuilt.
+            Ben10LoadingManager.Instance.ReloadScene((int)Ben10GameModeType.Menu);
         }
 
         /// <summary>

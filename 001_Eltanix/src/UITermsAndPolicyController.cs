@@ -37,7 +37,7 @@ namespace Eltanix
             // switch starts directly. Otherwise the cinematic plays and leads into LVL_0001.
             if (Ben10GameManager.Instance.Ben10PlayerManager != null && Ben10GameManager.Instance.Ben10PlayerManager.GetLevelPlayerData("LVL_0001") != null)
             {
-                Ben10GameManager.Instance.LoadingManager.SwitchScene(2, false, 2, 3, 27, null);
+                Ben10GameManager.Instance.LoadingManager.SwitchScene((int)SceneEnum.Gameplay, false, (int)Ben10GameModeType.Menu, (int)MenuSection.None, (int)Ben10PopUpType.None, null);
             }
             else
             {

@@ -30,8 +30,8 @@ namespace Eltanix
             newLevelData.UnlockedStars = new List<bool> { true };
             Ben10GameManager.Instance.Ben10PlayerManager.AddCompleteLevel(newLevelData);
 
-            // The same scene reload as Exit except for the second argument.
-            Singleton<Ben10LoadingManager>.Instance.ReloadScene(2, 1, 27, null);
+            // The same scene reload as Exit except for the section, the map.
+            Singleton<Ben10LoadingManager>.Instance.ReloadScene((int)Ben10GameModeType.Menu, (int)MenuSection.Map, (int)Ben10PopUpType.None, null);
         }
 
         public static void AddCoins()
@@ -46,7 +46,7 @@ namespace Eltanix
 
         public void Exit()
         {
-            Singleton<Ben10LoadingManager>.Instance.ReloadScene(2, 3, 27, null);
+            Singleton<Ben10LoadingManager>.Instance.ReloadScene((int)Ben10GameModeType.Menu, (int)MenuSection.None, (int)Ben10PopUpType.None, null);
         }
     }
 }
