@@ -51,7 +51,7 @@ namespace ElvaLia
 
         public virtual BoosterListData Deserialize (Dictionary<string, object> objectDict)
         {
-            BoosterListData PetListPackData = null;
+            BoosterListData boosterListData = null;
 
             if (objectDict != null && objectDict.Count > 0)
             {
@@ -67,22 +67,22 @@ namespace ElvaLia
                     // A missing or empty list returns null instead of an empty BoosterListData.
                     if (objectDictTemp != null && objectDictTemp.Count > 0)
                     {
-                        PetListPackData = new BoosterListData();
+                        boosterListData = new BoosterListData();
 
                         foreach (System.Object itemConfig in objectDictTemp)
                         {
-                            Dictionary<string, object> petObjectData = itemConfig as Dictionary<string, object>;
-                            var petData = new BoosterData ().Deserialize (petObjectData);
+                            Dictionary<string, object> boosterObjectData = itemConfig as Dictionary<string, object>;
+                            var boosterData = new BoosterData ().Deserialize (boosterObjectData);
                             // Entries are keyed by Id; a duplicate Id keeps the last one, and an
                             // entry that is not a dictionary is still passed to the BoosterData
                             // deserializer.
-                            PetListPackData.Boosters[petData.Id] = petData;
+                            boosterListData.Boosters[boosterData.Id] = boosterData;
                         }
                     }
                 }
             }
 
-            return PetListPackData;
+            return boosterListData;
         }
 
         public virtual string Serialize ()

@@ -156,9 +156,9 @@ namespace ElvaLia
             if (IsStarted && !IsFinished && !IsPaused && PlayerController != null)
             {
                 // The Below flag counts as grounded, also combined with Sides.
-                bool isFalling = (PlayerController.CharacterController.collisionFlags & CollisionFlags.Below) != 0;
-                PlayerController.Data.TouchingFloor = isFalling;
-                if (!isFalling)
+                bool isOnFloor = (PlayerController.CharacterController.collisionFlags & CollisionFlags.Below) != 0;
+                PlayerController.Data.TouchingFloor = isOnFloor;
+                if (!isOnFloor)
                 {
                     // Time.deltaTime is used inside FixedUpdate. Once roughly 0.1 s has been spent
                     // off the floor, the player snaps to the lane and falls.
