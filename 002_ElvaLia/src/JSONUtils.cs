@@ -274,6 +274,14 @@ namespace ElvaLia
         #region "Serialization"
 
         /// <summary>
+        /// Escapes backslashes and double quotes so a string value stays valid JSON.
+        /// </summary>
+        private static string EscapeString(string value)
+        {
+            return value.Replace("\\", "\\\\").Replace("\"", "\\\"");
+        }
+
+        /// <summary>
         /// Fragments end with a comma by default so calls can be joined inside braces; the last
         /// field of an object needs addCommaSeparator false. A null or empty value produces no
         /// field at all.
@@ -283,7 +291,7 @@ namespace ElvaLia
             string result = string.Empty;
             if (!string.IsNullOrEmpty(key) && !string.IsNullOrEmpty(value))
             {
-                result = "\"" + key + "\":\"" + value.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"";
+                result = "\"" + key + "\":\"" + EscapeString(value) + "\"";
             }
             if (!string.IsNullOrEmpty(result) && addCommaSeparator)
             {
@@ -398,13 +406,13 @@ namespace ElvaLia
 
                 result = "\"" + key + "\":[";
 
-                result += "\"" + valuesList[0].ToString().Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"";
+                result += "\"" + EscapeString(valuesList[0].ToString()) + "\"";
                 for (int i = 1, len = valuesList.Count; i < len; ++i)
                 {
                     string str = valuesList[i] ;
                     if (!string.IsNullOrEmpty(str))
                     {
-                        result += ",\"" + str.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"";
+                        result += ",\"" + EscapeString(str) + "\"";
                     }
                 }
                 result += "]";
