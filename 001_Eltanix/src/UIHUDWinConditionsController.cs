@@ -51,8 +51,6 @@ namespace Eltanix
             if (WinConditions != null && WinConditions.Count > 0
                 && WinConditionsData != null && WinConditionsData.Count > 0)
             {
-                int count = WinConditionsData.Count;
-
                 for (int i = 0, countComponents = WinConditions.Count; i < countComponents; i++)
                 {
                     UIWinConditionController component = WinConditions[i];
@@ -60,16 +58,7 @@ namespace Eltanix
                     {
                         // Each widget keeps the data it was built for, so a skipped type does
                         // not shift later entries onto the wrong widget.
-                        if (i < count)
-                        {
-                            component.Init(forceLoad);
-                        }
-                        else
-                        {
-                            // Widgets with no data at their index are hidden rather than
-                            // destroyed.
-                            component.gameObject.SetActive(false);
-                        }
+                        component.Init(forceLoad);
                     }
                 }
             }
