@@ -149,9 +149,8 @@ namespace Eltanix
 		protected virtual bool CanRestorePause()
 		{
 			bool result = false;
-			// CurrentGameMode is dereferenced without a null check, so this must only be called
-			// after a game mode is set.
-			bool canBePaused = Instance.CurrentGameMode.GameModeType != (int)Ben10GameModeType.Loading && Instance.CurrentGameMode.GameModeType != (int)Ben10GameModeType.Credits;
+			// With no game mode set yet there is nothing to restore.
+			bool canBePaused = Instance.CurrentGameMode != null && Instance.CurrentGameMode.GameModeType != (int)Ben10GameModeType.Loading && Instance.CurrentGameMode.GameModeType != (int)Ben10GameModeType.Credits;
 
             if (canBePaused)
             {
@@ -284,6 +283,8 @@ namespace Eltanix
 
 		public void RestartLevelWithParameters(int sectionToOpen = (int)MenuSection.None, int popUpToOpen = (int)Ben10PopUpType.None, string levelIdToInit = null)
 		{
+			// Unpaused as in RestartGameWithParameters, so the reloaded level does not start paused.
+			PauseGame(false);
 			LoadingManager.ReloadScene((int)Ben10GameModeType.Gameplay, sectionToOpen, popUpToOpen, levelIdToInit);
 		}
 
