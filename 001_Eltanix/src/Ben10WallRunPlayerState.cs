@@ -99,9 +99,6 @@ namespace Eltanix
             {
                 base.OnRoll();
             }
-            // This runs after the branches above, so the base roll also runs after ToRollAttack or
-            // after the earlier base call.
-            base.OnRoll();
         }
 
         public override void OnTap()
@@ -206,14 +203,14 @@ namespace Eltanix
         {
             bool isAWall = false;
             var angle = Vector3.zero;
-            // Right casts along Vector3.left and Left along Vector3.right.
+            // Right casts along Vector3.right and Left along Vector3.left, toward the wall asked for.
             if (direction == ChangeLaneDirection.Right)
             {
-                angle = Vector3.left;
+                angle = Vector3.right;
             }
             else
             {
-                angle = Vector3.right;
+                angle = Vector3.left;
             }
             RaycastHit hit;
             // Hace un cast que chequea si hay una pared al lado
