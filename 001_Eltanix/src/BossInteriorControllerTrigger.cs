@@ -25,7 +25,7 @@ namespace Eltanix
 				boss.InteriorModule.SetActive(true);
 
 				if (boss.BossData.Lives <= 1){
-					boss.ActiveStates = new BossEnemyState ();
+					boss.ActiveStates = new GameObject ().AddComponent<BossEnemyState> ();
 				}
 
 
