@@ -51,10 +51,10 @@ namespace Eltanix
         /// <param name="forceLoad">If set to <c>true</c> force load.</param>
         public override void Init(bool forceLoad = false)
         {
+            Animator = gameObject.GetComponentInHierarchy<Animator>(true, true);
             // The container is hidden first, so Show always begins from an inactive animator
             // object.
             DisableContainer();
-            Animator = gameObject.GetComponentInHierarchy<Animator>(true, true);
             UpdateFillImage();
             // Resetting the time to zero means each Show refills the bar from empty.
             this.CurrentRechargeTime = 0f;
