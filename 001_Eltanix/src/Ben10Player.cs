@@ -33,8 +33,8 @@ namespace Eltanix
             ben10Data.Inventory = data.Inventory;
             ben10Data.Boosters = data.Boosters;
             ben10Data.Levels = data.Levels;
-            // Omnitrix must be assigned here, unlike in FromData, which tolerates a null.
-            ben10Data.Omnitrix = Omnitrix.ToData();
+            // A null Omnitrix is tolerated here as in FromData, and leaves the data without one.
+            ben10Data.Omnitrix = Omnitrix != null ? Omnitrix.ToData() : null;
             return ben10Data;
         }
 
