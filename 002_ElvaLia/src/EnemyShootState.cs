@@ -45,6 +45,8 @@ namespace ElvaLia
 				projectile.transform.position = new Vector3(this.EnemyController.transform.position.x, 
 				                                            this.EnemyController.transform.position.y + 1.0f, 
 				                                            this.EnemyController.transform.position.z + 1.5f);
+
+				projectile.Init();
 			}
 		}
 		
