@@ -101,6 +101,11 @@ namespace ElvaLia
             {
                 if(data != null)
                 {
+                    // A filter built from data, with no config of its own, gets one to hold the data's.
+                    if(this.ModuleConfig == null && data.ModuleConfig != null)
+                    {
+                        this.ModuleConfig = gameObject.AddComponent<ModuleConfig>();
+                    }
                     if(this.ModuleConfig != null)
                     {
                         this.ModuleConfig.FromData(data.ModuleConfig);
