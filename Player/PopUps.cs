@@ -226,6 +226,10 @@ namespace Player
 			foreach (string id in World.AlienIds())
 			{
 				UIHUDAlien alien = Widgets.Alien(id, aliens);
+				// The aliens stand in a row, each in its own column, where the selector is moved to.
+				RectTransform cell = alien.GetComponent<RectTransform>();
+				cell.anchorMin = new Vector2(window.AlienList.Count * 0.1f, 0f);
+				cell.anchorMax = cell.anchorMin + new Vector2(0.1f, 1f);
 				window.AlienList.Add(alien);
 			}
 			window.Items = new List<UIHUDCollectibleItem>();

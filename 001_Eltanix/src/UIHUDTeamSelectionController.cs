@@ -135,7 +135,7 @@ namespace Eltanix {
 		}
 
 		public void SelectItem(string itemId) {
-			bool isEquipedOnAlien = IsItemEquipedOnAlien (itemId);
+			bool isEquipedOnAlien = CurrentTeamMemberSelected >= 0 && IsItemEquipedOnAlien (itemId);
 			bool isSelectedAvailable = IsItemSelectedAvailable (itemId);
 
 			// An item is equipped only if a slot is selected, the item is not already on that
@@ -182,9 +182,7 @@ namespace Eltanix {
 		}
 
 		public virtual void SelectAlienInAlienList(string alienId) {
-			// The alienId is ignored, and the loop below leaves the selector on the last entry of
-			// the list.
-			SetAlienListMemberSelectorPosition ();
+			SetAlienListMemberSelectorPosition (alienId);
 		}
 
 		protected void SelectItemInItemList(List<string> itemIds) {
@@ -248,10 +246,10 @@ namespace Eltanix {
 			}
 		}
 
-		protected void SetAlienListMemberSelectorPosition() {
+		protected void SetAlienListMemberSelectorPosition(string alienId) {
 			if (Team != null && Team.Count > 0) {
 				foreach (UIHUDAlien alienListMember in AlienList) {
-					if (alienListMember != null && AlienListMemberSelector != null) {
+					if (alienListMember != null && alienListMember.CharacterDataId == alienId && AlienListMemberSelector != null) {
 						AlienListMemberSelector.rectTransform.anchorMax = alienListMember.GetComponent<RectTransform>().anchorMax;
 						AlienListMemberSelector.rectTransform.anchorMin = alienListMember.GetComponent<RectTransform>().anchorMin;
 						AlienListMemberSelector.gameObject.SetActive(true);

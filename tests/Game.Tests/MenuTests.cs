@@ -97,6 +97,9 @@ namespace Game.Tests
 			Engine.Type("press UIHUDTeamSelectionController.SelectAlien DiamondHead");
 			Assert.Equal(new[] { "DiamondHead", "HeatBlast", "FourArms" }, Players.GetTeam());
 			Engine.Type("press UIHUDTeamSelectionController.SelectAlien XLR8");
+			// The alien list's selector stands on the alien chosen.
+			UIHUDTeamSelectionController window = UnityEngine.Object.FindObjectOfType<UIHUDTeamSelectionController>();
+			Assert.Equal(window.AlienList.Single(a => a.CharacterDataId == "XLR8").GetComponent<RectTransform>().anchorMin, window.AlienListMemberSelector.rectTransform.anchorMin);
 			string items = Engine.Type("press UIHUDTeamSelectionController.SelectItem Attack1", "press UIHUDTeamSelectionController.SelectItem Defense1", "screen");
 			Assert.Contains("Attack1Amount: x0", items);
 			Assert.Contains("ObjectTitle: Attack item 1", items);
