@@ -222,7 +222,7 @@ namespace Player
 			return go;
 		}
 
-		/// <summary>An item prefab: the item class of its type (1 attack, 2 defense, 3 experience, 4 coins, 5 recharge).</summary>
+		/// <summary>An item prefab: the item class of its type (1 attack, 2 defense, 3 experience, 4 coins, 7 recharge).</summary>
 		static GameObject Item(string prefab, string id, int type)
 		{
 			GameObject go = new GameObject(prefab);
@@ -231,7 +231,9 @@ namespace Player
 			{
 				case 1: item = go.AddComponent<AttackItem>(); break;
 				case 2: item = go.AddComponent<DefenseItem>(); break;
+				case 3: item = go.AddComponent<ExperienceCollectibleItem>(); break;
 				case 4: item = go.AddComponent<CoinsCollectibleItem>(); break;
+				case 7: item = go.AddComponent<RechargeTimeCollectibleItem>(); break;
 				default: item = go.AddComponent<GameItem>(); break;
 			}
 			item.Id = id;

@@ -859,9 +859,9 @@ namespace Eltanix
 		{
 			if (this.IsTransfromed)
 			{
-				// The bonus scales with the charge already gathered, so at zero charge it adds
-				// nothing.
-				float extraTimeCooldown = CurrentRechargeTime * percentage;
+				// The bonus is a share of the whole recharge time, a head start for the recharge
+				// after this transformation (the charge is spent while transformed).
+				float extraTimeCooldown = RechargeTime * percentage;
 				this.CurrentRechargeTime += extraTimeCooldown;
 			}
 		}

@@ -101,12 +101,17 @@ namespace Game.Tests
 		public void OmnitrixTransformsIntoTheSlotsAlienSkillDrainsItAndTimeTurnsItBack()
 		{
 			BootToLevel3();
+			// A charge item bought and equipped on the first alien: a tenth of the recharge as a head start once it is out.
+			Engine.Type("press UIHUDMenuButtonsController.OpenStore", "wait 1", "press Charge1/UIStoreItem.Select", "wait 1", "press UIStoreItemDetailsController.BuyItem", "wait 5",
+				"press UIHUDMenuButtonsController.OpenTeam", "wait 1", "press UIHUDTeamSectionController.SelectTeamMember 0", "wait 1",
+				"press UIHUDTeamSelectionController.SelectItem Charge1", "press UIHUDTeamSelectionController.ClosePopUp false", "wait 1", "press UIHUDMenuButtonsController.OpenTeam", "wait 1");
 			// The omnitrix charges over 10 s of the run (not while the tutorial pauses it); only then are its options there.
 			string charged = Engine.Type("press UIHUDMenu.Run", "wait 14", "up", "wait 7", "screen");
 			Assert.Equal("Eltanix", P(charged, "character"));
 			string alien = Engine.Type("press UIHUDTransformController.TransformIntoAlien", "screen");
 			TransformationManager omnitrix = Object.FindObjectOfType<TransformationManager>();
 			Assert.Equal(Players.GetTeam()[0], P(alien, "character"));
+			Assert.Equal(1f, omnitrix.CurrentRechargeTime);
 			float before = omnitrix.CurrentTransformationTime;
 			Engine.Type("press UIHUDGameplay.Pause", "wait 3");
 			Assert.Equal(before, omnitrix.CurrentTransformationTime);
