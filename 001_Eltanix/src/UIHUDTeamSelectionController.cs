@@ -135,12 +135,12 @@ namespace Eltanix {
 		}
 
 		public void SelectItem(string itemId) {
-			bool isEquipedOnAlien = CurrentTeamMemberSelected >= 0 && IsItemEquipedOnAlien (itemId);
 			bool isSelectedAvailable = IsItemSelectedAvailable (itemId);
 
 			// An item is equipped only if a slot is selected, the item is not already on that
-			// alien, and the player holds one with usages left.
-			if (CurrentTeamMemberSelected >= 0 && !isEquipedOnAlien && isSelectedAvailable) {
+			// alien, and the player holds one with usages left. The alien is asked only once a
+			// slot is known to be selected.
+			if (CurrentTeamMemberSelected >= 0 && !IsItemEquipedOnAlien (itemId) && isSelectedAvailable) {
 				UIHUDTeamMember member = GetTeamMember (CurrentTeamMemberSelected);
 				Ben10GameManager.Instance.Ben10PlayerManager.EquipItemsToPlayerCharacter(member.CharacterDataId, itemId);
 				// Reloaded so the slot shows the inventory just saved.
